@@ -1,0 +1,73 @@
+namespace AngleSharp.Scripting
+{
+    using AngleSharp.Dom.Events;
+    using System.CodeDom.Compiler;
+
+    [GeneratedCode("AngleSharp.Generators", "1.0.0")]
+    public static partial class CoreDom
+    {
+        private static void R4(DomRegistry registry)
+        {
+            registry.Mixin<IGlobalEventHandlers>("GlobalEventHandlers").WithoutInterfaceObject()
+                    .EventHandler("onabort", (t, h) => t.Aborted += h, (t, h) => t.Aborted -= h)
+                    .EventHandler("onblur", (t, h) => t.Blurred += h, (t, h) => t.Blurred -= h)
+                    .EventHandler("oncancel", (t, h) => t.Cancelled += h, (t, h) => t.Cancelled -= h)
+                    .EventHandler("oncanplay", (t, h) => t.CanPlay += h, (t, h) => t.CanPlay -= h)
+                    .EventHandler("oncanplaythrough", (t, h) => t.CanPlayThrough += h, (t, h) => t.CanPlayThrough -= h)
+                    .EventHandler("onchange", (t, h) => t.Changed += h, (t, h) => t.Changed -= h)
+                    .EventHandler("onclick", (t, h) => t.Clicked += h, (t, h) => t.Clicked -= h)
+                    .EventHandler("oncuechange", (t, h) => t.CueChanged += h, (t, h) => t.CueChanged -= h)
+                    .EventHandler("ondblclick", (t, h) => t.DoubleClick += h, (t, h) => t.DoubleClick -= h)
+                    .EventHandler("ondrag", (t, h) => t.Drag += h, (t, h) => t.Drag -= h)
+                    .EventHandler("ondragend", (t, h) => t.DragEnd += h, (t, h) => t.DragEnd -= h)
+                    .EventHandler("ondragenter", (t, h) => t.DragEnter += h, (t, h) => t.DragEnter -= h)
+                    .EventHandler("ondragexit", (t, h) => t.DragExit += h, (t, h) => t.DragExit -= h)
+                    .EventHandler("ondragleave", (t, h) => t.DragLeave += h, (t, h) => t.DragLeave -= h)
+                    .EventHandler("ondragover", (t, h) => t.DragOver += h, (t, h) => t.DragOver -= h)
+                    .EventHandler("ondragstart", (t, h) => t.DragStart += h, (t, h) => t.DragStart -= h)
+                    .EventHandler("ondrop", (t, h) => t.Dropped += h, (t, h) => t.Dropped -= h)
+                    .EventHandler("ondurationchange", (t, h) => t.DurationChanged += h, (t, h) => t.DurationChanged -= h)
+                    .EventHandler("onemptied", (t, h) => t.Emptied += h, (t, h) => t.Emptied -= h)
+                    .EventHandler("onended", (t, h) => t.Ended += h, (t, h) => t.Ended -= h)
+                    .EventHandler("onerror", (t, h) => t.Error += h, (t, h) => t.Error -= h)
+                    .EventHandler("onfocus", (t, h) => t.Focused += h, (t, h) => t.Focused -= h)
+                    .EventHandler("oninput", (t, h) => t.Input += h, (t, h) => t.Input -= h)
+                    .EventHandler("oninvalid", (t, h) => t.Invalid += h, (t, h) => t.Invalid -= h)
+                    .EventHandler("onkeydown", (t, h) => t.KeyDown += h, (t, h) => t.KeyDown -= h)
+                    .EventHandler("onkeypress", (t, h) => t.KeyPress += h, (t, h) => t.KeyPress -= h)
+                    .EventHandler("onkeyup", (t, h) => t.KeyUp += h, (t, h) => t.KeyUp -= h)
+                    .EventHandler("onload", (t, h) => t.Loaded += h, (t, h) => t.Loaded -= h)
+                    .EventHandler("onloadeddata", (t, h) => t.LoadedData += h, (t, h) => t.LoadedData -= h)
+                    .EventHandler("onloadedmetadata", (t, h) => t.LoadedMetadata += h, (t, h) => t.LoadedMetadata -= h)
+                    .EventHandler("onloadstart", (t, h) => t.Loading += h, (t, h) => t.Loading -= h)
+                    .EventHandler("onmousedown", (t, h) => t.MouseDown += h, (t, h) => t.MouseDown -= h)
+                    .EventHandler("onmouseenter", (t, h) => t.MouseEnter += h, (t, h) => t.MouseEnter -= h)
+                    .EventHandler("onmouseleave", (t, h) => t.MouseLeave += h, (t, h) => t.MouseLeave -= h)
+                    .EventHandler("onmousemove", (t, h) => t.MouseMove += h, (t, h) => t.MouseMove -= h)
+                    .EventHandler("onmouseout", (t, h) => t.MouseOut += h, (t, h) => t.MouseOut -= h)
+                    .EventHandler("onmouseover", (t, h) => t.MouseOver += h, (t, h) => t.MouseOver -= h)
+                    .EventHandler("onmouseup", (t, h) => t.MouseUp += h, (t, h) => t.MouseUp -= h)
+                    .EventHandler("onmousewheel", (t, h) => t.MouseWheel += h, (t, h) => t.MouseWheel -= h)
+                    .EventHandler("onpause", (t, h) => t.Paused += h, (t, h) => t.Paused -= h)
+                    .EventHandler("onplay", (t, h) => t.Played += h, (t, h) => t.Played -= h)
+                    .EventHandler("onplaying", (t, h) => t.Playing += h, (t, h) => t.Playing -= h)
+                    .EventHandler("onprogress", (t, h) => t.Progress += h, (t, h) => t.Progress -= h)
+                    .EventHandler("onratechange", (t, h) => t.RateChanged += h, (t, h) => t.RateChanged -= h)
+                    .EventHandler("onreset", (t, h) => t.Resetted += h, (t, h) => t.Resetted -= h)
+                    .EventHandler("onresize", (t, h) => t.Resized += h, (t, h) => t.Resized -= h)
+                    .EventHandler("onscroll", (t, h) => t.Scrolled += h, (t, h) => t.Scrolled -= h)
+                    .EventHandler("onseeked", (t, h) => t.Seeked += h, (t, h) => t.Seeked -= h)
+                    .EventHandler("onseeking", (t, h) => t.Seeking += h, (t, h) => t.Seeking -= h)
+                    .EventHandler("onselect", (t, h) => t.Selected += h, (t, h) => t.Selected -= h)
+                    .EventHandler("onbeforetoggle", (t, h) => t.BeforeToggle += h, (t, h) => t.BeforeToggle -= h)
+                    .EventHandler("onshow", (t, h) => t.Shown += h, (t, h) => t.Shown -= h)
+                    .EventHandler("onstalled", (t, h) => t.Stalled += h, (t, h) => t.Stalled -= h)
+                    .EventHandler("onsubmit", (t, h) => t.Submitted += h, (t, h) => t.Submitted -= h)
+                    .EventHandler("onsuspend", (t, h) => t.Suspended += h, (t, h) => t.Suspended -= h)
+                    .EventHandler("ontimeupdate", (t, h) => t.TimeUpdated += h, (t, h) => t.TimeUpdated -= h)
+                    .EventHandler("ontoggle", (t, h) => t.Toggled += h, (t, h) => t.Toggled -= h)
+                    .EventHandler("onvolumechange", (t, h) => t.VolumeChanged += h, (t, h) => t.VolumeChanged -= h)
+                    .EventHandler("onwaiting", (t, h) => t.Waiting += h, (t, h) => t.Waiting -= h);
+        }
+    }
+}

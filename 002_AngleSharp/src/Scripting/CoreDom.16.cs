@@ -1,0 +1,39 @@
+namespace AngleSharp.Scripting;
+
+using AngleSharp;
+using AngleSharp.Dom;
+using AngleSharp.Dom.Geometry;
+using AngleSharp.Dom.Events;
+using System;
+
+/// <summary>
+/// Contains all DOM type registrations.
+/// </summary>
+[System.CodeDom.Compiler.GeneratedCode("AngleSharp.Generators", "1.0.0")]
+public static partial class CoreDom
+{
+    static void R172(DomRegistry registry)
+    {
+        registry.Type<MessageEvent>("MessageEvent").Inherits<Event>().Constructor(a => new MessageEvent(a.Get<string>(0), a.GetMember<bool>(1, "bubbles", default), a.GetMember<bool>(1, "cancelable", default), a.GetMember<object>(1, "data", default), a.GetMember<String>(1, "origin", default), a.GetMember<String>(1, "lastEventId", default), a.GetMember<IWindow>(1, "source", default), a.GetMember<IMessagePort[]>(1, "ports", default)), new DomSignature(1, false, typeof(string), typeof(object))).Property<object>("data", t => t.Data, flags: DomPropertyFlags.None).Property<string>("origin", t => t.Origin, flags: DomPropertyFlags.None).Property<string>("lastEventId", t => t.LastEventId, flags: DomPropertyFlags.None).Property<IWindow>("source", t => t.Source, flags: DomPropertyFlags.None).Property<IMessagePort[]>("ports", t => t.Ports, flags: DomPropertyFlags.None).Method("initMessageEvent", (t, a) => { t.Init(a.Get<string>(0), a.Get<bool>(1), a.Get<bool>(2), a.Get<object>(3), a.Get<String>(4), a.Get<String>(5), a.Get<IWindow>(6), Rest<IMessagePort>(a, 7)); }, new DomSignature(7, true, typeof(string), typeof(bool), typeof(bool), typeof(object), typeof(string), typeof(string), typeof(IWindow), typeof(IMessagePort[])));
+    }
+    static void R173(DomRegistry registry)
+    {
+        registry.Type<PageTransitionEvent>("PageTransitionEvent").Inherits<Event>().Constructor(a => new PageTransitionEvent(a.Get<string>(0), a.GetMember<bool>(1, "bubbles", default), a.GetMember<bool>(1, "cancelable", default), a.GetMember<bool>(1, "persisted", default)), new DomSignature(1, false, typeof(string), typeof(object))).Property<bool>("persisted", t => t.IsPersisted, flags: DomPropertyFlags.None).Method("initPageTransitionEvent", (t, a) => { t.Init(a.Get<string>(0), a.Get<bool>(1), a.Get<bool>(2), a.Get<bool>(3)); }, new DomSignature(4, false, typeof(string), typeof(bool), typeof(bool), typeof(bool)));
+    }
+    static void R174(DomRegistry registry)
+    {
+        registry.Type<UiEvent>("UIEvent").Inherits<Event>().Constructor(a => new UiEvent(a.Get<string>(0), a.GetMember<bool>(1, "bubbles", default), a.GetMember<bool>(1, "cancelable", default), a.GetMember<IWindow>(1, "view", default), a.GetMember<int>(1, "detail", default)), new DomSignature(1, false, typeof(string), typeof(object))).Property<IWindow>("view", t => t.View, flags: DomPropertyFlags.None).Property<int>("detail", t => t.Detail, flags: DomPropertyFlags.None).Method("initUIEvent", (t, a) => { t.Init(a.Get<string>(0), a.Get<bool>(1), a.Get<bool>(2), a.Get<IWindow>(3), a.Get<int>(4)); }, new DomSignature(5, false, typeof(string), typeof(bool), typeof(bool), typeof(IWindow), typeof(int)));
+    }
+    static void R175(DomRegistry registry)
+    {
+        registry.Type<DomMatrix>("DOMMatrix").Inherits<DomMatrixReadOnly>().Alias("SVGMatrix").Alias("WebKitCSSMatrix").Constructor(a => new DomMatrix(), new DomSignature()).Static("fromMatrix", a => DomMatrix.FromMatrix(a.Get<DomMatrixInit>(0, null)), new DomSignature(0, false, typeof(DomMatrixInit))).Static("fromFloat32Array", a => DomMatrix.FromFloat32Array(a.Get<float[]>(0)), new DomSignature(1, false, typeof(float[]))).Static("fromFloat64Array", a => DomMatrix.FromFloat64Array(a.Get<double[]>(0)), new DomSignature(1, false, typeof(double[]))).Method("multiplySelf", (t, a) => t.MultiplySelf(a.Get<DomMatrixInit>(0, null)), new DomSignature(0, false, typeof(DomMatrixInit))).Method("preMultiplySelf", (t, a) => t.PreMultiplySelf(a.Get<DomMatrixInit>(0, null)), new DomSignature(0, false, typeof(DomMatrixInit))).Method("translateSelf", (t, a) => t.TranslateSelf(a.Get<double>(0, 0d), a.Get<double>(1, 0d), a.Get<double>(2, 0d)), new DomSignature(0, false, typeof(double), typeof(double), typeof(double))).Method("scaleSelf", (t, a) => t.ScaleSelf(a.Get<double>(0, 1d), a.Get<Double?>(1, default), a.Get<double>(2, 1d), a.Get<double>(3, 0d), a.Get<double>(4, 0d), a.Get<double>(5, 0d)), new DomSignature(0, false, typeof(double), typeof(double?), typeof(double), typeof(double), typeof(double), typeof(double))).Method("scale3dSelf", (t, a) => t.Scale3dSelf(a.Get<double>(0, 1d), a.Get<double>(1, 0d), a.Get<double>(2, 0d), a.Get<double>(3, 0d)), new DomSignature(0, false, typeof(double), typeof(double), typeof(double), typeof(double))).Method("rotateSelf", (t, a) => t.RotateSelf(a.Get<double>(0, 0d), a.Get<Double?>(1, default), a.Get<Double?>(2, default)), new DomSignature(0, false, typeof(double), typeof(double?), typeof(double?))).Method("rotateFromVectorSelf", (t, a) => t.RotateFromVectorSelf(a.Get<double>(0, 0d), a.Get<double>(1, 0d)), new DomSignature(0, false, typeof(double), typeof(double))).Method("rotateAxisAngleSelf", (t, a) => t.RotateAxisAngleSelf(a.Get<double>(0, 0d), a.Get<double>(1, 0d), a.Get<double>(2, 0d), a.Get<double>(3, 0d)), new DomSignature(0, false, typeof(double), typeof(double), typeof(double), typeof(double))).Method("skewXSelf", (t, a) => t.SkewXSelf(a.Get<double>(0, 0d)), new DomSignature(0, false, typeof(double))).Method("skewYSelf", (t, a) => t.SkewYSelf(a.Get<double>(0, 0d)), new DomSignature(0, false, typeof(double))).Method("invertSelf", (t, a) => t.InvertSelf(), new DomSignature()).Method("setMatrixValue", (t, a) => t.SetMatrixValue(a.Get<string>(0)), new DomSignature(1, false, typeof(string))).Method("toString", (t, a) => t.ToString(), new DomSignature());
+    }
+    static void R176(DomRegistry registry)
+    {
+        registry.Type<DomMatrix2DInit>("DOMMatrix2DInit").Property<Double?>("a", t => t.A, (t, v) => t.A = v, DomPropertyFlags.None).Property<Double?>("b", t => t.B, (t, v) => t.B = v, DomPropertyFlags.None).Property<Double?>("c", t => t.C, (t, v) => t.C = v, DomPropertyFlags.None).Property<Double?>("d", t => t.D, (t, v) => t.D = v, DomPropertyFlags.None).Property<Double?>("e", t => t.E, (t, v) => t.E = v, DomPropertyFlags.None).Property<Double?>("f", t => t.F, (t, v) => t.F = v, DomPropertyFlags.None).Property<Double?>("m11", t => t.M11, (t, v) => t.M11 = v, DomPropertyFlags.None).Property<Double?>("m12", t => t.M12, (t, v) => t.M12 = v, DomPropertyFlags.None).Property<Double?>("m21", t => t.M21, (t, v) => t.M21 = v, DomPropertyFlags.None).Property<Double?>("m22", t => t.M22, (t, v) => t.M22 = v, DomPropertyFlags.None).Property<Double?>("m41", t => t.M41, (t, v) => t.M41 = v, DomPropertyFlags.None).Property<Double?>("m42", t => t.M42, (t, v) => t.M42 = v, DomPropertyFlags.None);
+    }
+    static void R177(DomRegistry registry)
+    {
+        registry.Type<DomMatrixInit>("DOMMatrixInit").Inherits<DomMatrix2DInit>().Property<Double?>("m13", t => t.M13, (t, v) => t.M13 = v, DomPropertyFlags.None).Property<Double?>("m14", t => t.M14, (t, v) => t.M14 = v, DomPropertyFlags.None).Property<Double?>("m23", t => t.M23, (t, v) => t.M23 = v, DomPropertyFlags.None).Property<Double?>("m24", t => t.M24, (t, v) => t.M24 = v, DomPropertyFlags.None).Property<Double?>("m31", t => t.M31, (t, v) => t.M31 = v, DomPropertyFlags.None).Property<Double?>("m32", t => t.M32, (t, v) => t.M32 = v, DomPropertyFlags.None).Property<Double?>("m33", t => t.M33, (t, v) => t.M33 = v, DomPropertyFlags.None).Property<Double?>("m34", t => t.M34, (t, v) => t.M34 = v, DomPropertyFlags.None).Property<Double?>("m43", t => t.M43, (t, v) => t.M43 = v, DomPropertyFlags.None).Property<Double?>("m44", t => t.M44, (t, v) => t.M44 = v, DomPropertyFlags.None).Property<Boolean?>("is2D", t => t.Is2D, (t, v) => t.Is2D = v, DomPropertyFlags.None);
+    }
+}
