@@ -1,0 +1,11 @@
+namespace AngleSharp.Dom;
+
+using AngleSharp.Attributes;
+
+/// <summary>
+/// A text node.
+/// </summary>
+[DomName("Text")]
+public interface IText : INode
+{
+}
