@@ -3,7 +3,6 @@ namespace AngleSharp.Scripting
     using AngleSharp.Dom.Events;
     using System.CodeDom.Compiler;
 
-    [GeneratedCode("AngleSharp.Generators", "1.0.0")]
     public static partial class CoreDom
     {
         private static void R4(DomRegistry registry)

@@ -4,15 +4,12 @@
 #nullable disable annotations
 using System;
 using AngleSharp;
-using AngleSharp.Css;
 using AngleSharp.Css.Dom;
 using AngleSharp.Dom;
-using AngleSharp.Media;
 using AngleSharp.Text;
 
 namespace AngleSharp.Scripting
 {
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("AngleSharp.Generators", "1.0.0")]
     public static partial class CoreDom
     {
         private static void R111(DomRegistry registry)
@@ -72,7 +69,7 @@ namespace AngleSharp.Scripting
         {
             // innerHTML is writable and replaces the shadow root's content. styleSheets is flagged
             // SameObject, like childNodes on Node.
-            registry.Type<IShadowRoot>("ShadowRoot").Inherits<IDocumentFragment>().Property<IElement>("activeElement", t => t.ActiveElement, null, DomPropertyFlags.None).Property<IElement>("host", t => t.Host, null, DomPropertyFlags.None).Property<System.String>("innerHTML", t => t.InnerHtml, (t, v) => t.InnerHtml = v, DomPropertyFlags.None).Property<ShadowRootMode>("mode", t => t.Mode, null, DomPropertyFlags.None).Property<IStyleSheetList>("styleSheets", t => t.StyleSheets, null, DomPropertyFlags.SameObject).Method("setHTMLUnsafe", (t, a) => ((IElement)t).SetHtmlUnsafe(a.Get<System.String>(0)), new DomSignature(1, false, typeof(System.String))).Method("setHTMLUnsafe", (t, a) => t.SetHtmlUnsafe(a.Get<System.String>(0)), new DomSignature(1, false, typeof(System.String)));
+            registry.Type<IShadowRoot>("ShadowRoot").Inherits<IDocumentFragment>().Property<IElement>("activeElement", t => t.ActiveElement, null, DomPropertyFlags.None).Property<IElement>("host", t => t.Host, null, DomPropertyFlags.None).Property<System.String>("innerHTML", t => t.InnerHtml, (t, v) => t.InnerHtml = v, DomPropertyFlags.None).Property<ShadowRootMode>("mode", t => t.Mode, null, DomPropertyFlags.None).Property<IStyleSheetList>("styleSheets", t => t.StyleSheets, null, DomPropertyFlags.SameObject).Method("setHTMLUnsafe", (t, a) => t.SetHtmlUnsafe(a.Get<System.String>(0)), new DomSignature(1, false, typeof(System.String)));
         }
 
         private static void R119(DomRegistry registry)

@@ -12,7 +12,6 @@ namespace AngleSharp.Scripting
     using System.Collections.Immutable;
     using System.Reflection;
 
-    [GeneratedCode("AngleSharp.Generators", "1.0.0")]
     public static partial class CoreDom
     {
         private static void R157(DomRegistry registry)

@@ -9,7 +9,6 @@ using System;
 /// <summary>
 /// Contains all DOM type registrations.
 /// </summary>
-[System.CodeDom.Compiler.GeneratedCode("AngleSharp.Generators", "1.0.0")]
 public static partial class CoreDom
 {
     static void R172(DomRegistry registry)

@@ -1,27 +1,18 @@
 using AngleSharp.Dom;
 using AngleSharp.Dom.Events;
 using AngleSharp.Dom.Geometry;
-using AngleSharp.Dom.Io;
-using AngleSharp.Dom.Profiling;
 using AngleSharp.Html.Dom;
 using AngleSharp.Html.Dom.Events;
-using AngleSharp.Html.Parser;
-using AngleSharp.Io.Network;
-using AngleSharp.Mathml.Dom;
 using AngleSharp.Media.Dom;
-using AngleSharp.Media.Dom.Events;
 using AngleSharp.Scripting;
 using AngleSharp.Svg.Dom;
-using AngleSharp.Xml.Dom;
 using AngleSharp.Text;
 using System;
 using System.CodeDom.Compiler;
 using System.Net.Cache;
-using static AngleSharp.DomNames;
 
 namespace AngleSharp.Scripting
 {
-    [GeneratedCode("AngleSharp.Generators", "1.0.0")]
     public static partial class CoreDom
     {
 
@@ -31,7 +22,7 @@ namespace AngleSharp.Scripting
                 new DomMatrixReadOnly()
             ).Static("fromMatrix", a =>
                 DomMatrixReadOnly.FromMatrix(a.Get<DomMatrixInit>(0, null))
-            , types: [typeof(DomMatrixInit)]).Static("fromFloat32Array", a =>
+            , new DomSignature(0, false, [typeof(DomMatrixInit)])).Static("fromFloat32Array", a =>
                 DomMatrixReadOnly.FromFloat32Array(a.Get<Single[]>(0))
             , new DomSignature(1, false, [typeof(Single[])])).Static("fromFloat64Array", a =>
                 DomMatrixReadOnly.FromFloat64Array(a.Get<Double[]>(0))
@@ -85,25 +76,25 @@ namespace AngleSharp.Scripting
                 t.IsIdentity
             ).Method("translate", (t, a) =>
                 t.Translate(a.Get<Double>(0, 0), a.Get<Double>(1, 0), a.Get<Double>(2, 0))
-            , types: [typeof(Double), typeof(Double), typeof(Double)]).Method("scale", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double), typeof(Double)])).Method("scale", (t, a) =>
                 t.Scale(a.Get<Double>(0, 1), a.Get<System.Nullable<Double>>(1, null), a.Get<Double>(2, 1), a.Get<Double>(3, 0), a.Get<Double>(4, 0), a.Get<Double>(5, 0))
-            , types: [typeof(Double), typeof(System.Nullable<Double>), typeof(Double), typeof(Double), typeof(Double), typeof(Double)]).Method("scaleNonUniform", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double), typeof(System.Nullable<Double>), typeof(Double), typeof(Double), typeof(Double), typeof(Double)])).Method("scaleNonUniform", (t, a) =>
                 t.ScaleNonUniform(a.Get<Double>(0, 1), a.Get<Double>(1, 1))
-            , types: [typeof(Double), typeof(Double)]).Method("scale3d", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double)])).Method("scale3d", (t, a) =>
                 t.Scale3d(a.Get<Double>(0, 1), a.Get<Double>(1, 0), a.Get<Double>(2, 0), a.Get<Double>(3, 0))
-            , types: [typeof(Double), typeof(Double), typeof(Double), typeof(Double)]).Method("rotate", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double), typeof(Double), typeof(Double)])).Method("rotate", (t, a) =>
                 t.Rotate(a.Get<Double>(0, 0), a.Get<System.Nullable<Double>>(1, null), a.Get<System.Nullable<Double>>(2, null))
-            , types: [typeof(Double), typeof(System.Nullable<Double>), typeof(System.Nullable<Double>)]).Method("rotateFromVector", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double), typeof(System.Nullable<Double>), typeof(System.Nullable<Double>)])).Method("rotateFromVector", (t, a) =>
                 t.RotateFromVector(a.Get<Double>(0, 0), a.Get<Double>(1, 0))
-            , types: [typeof(Double), typeof(Double)]).Method("rotateAxisAngle", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double)])).Method("rotateAxisAngle", (t, a) =>
                 t.RotateAxisAngle(a.Get<Double>(0, 0), a.Get<Double>(1, 0), a.Get<Double>(2, 0), a.Get<Double>(3, 0))
-            , types: [typeof(Double), typeof(Double), typeof(Double), typeof(Double)]).Method("skewX", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double), typeof(Double), typeof(Double)])).Method("skewX", (t, a) =>
                 t.SkewX(a.Get<Double>(0, 0))
-            , types: [typeof(Double)]).Method("skewY", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double)])).Method("skewY", (t, a) =>
                 t.SkewY(a.Get<Double>(0, 0))
-            , types: [typeof(Double)]).Method("multiply", (t, a) =>
+            , new DomSignature(0, false, [typeof(Double)])).Method("multiply", (t, a) =>
                 t.Multiply(a.Get<DomMatrixInit>(0, null))
-            , types: [typeof(DomMatrixInit)]).Method("flipX", (t, a) =>
+            , new DomSignature(0, false, [typeof(DomMatrixInit)])).Method("flipX", (t, a) =>
                 t.FlipX()
             ).Method("flipY", (t, a) =>
                 t.FlipY()
@@ -111,7 +102,7 @@ namespace AngleSharp.Scripting
                 t.Inverse()
             ).Method("transformPoint", (t, a) =>
                 t.TransformPoint(a.Get<DomPointInit>(0, null))
-            , types: [typeof(DomPointInit)]).Method("toFloat32Array", (t, a) =>
+            , new DomSignature(0, false, [typeof(DomPointInit)])).Method("toFloat32Array", (t, a) =>
                 t.ToFloat32Array()
             ).Method("toFloat64Array", (t, a) =>
                 t.ToFloat64Array()
@@ -124,9 +115,9 @@ namespace AngleSharp.Scripting
         {
             registry.Type<DomPoint>("DOMPoint").Inherits<DomPointReadOnly>().Alias("SVGPoint").Constructor(a =>
                 new DomPoint(a.Get<Double>(0, 0), a.Get<Double>(1, 0), a.Get<Double>(2, 0), a.Get<Double>(3, 1))
-            , types: [typeof(Double), typeof(Double), typeof(Double), typeof(Double)]).Static("fromPoint", a =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double), typeof(Double), typeof(Double)])).Static("fromPoint", a =>
                 DomPoint.FromPoint(a.Get<DomPointInit>(0, null))
-            , types: [typeof(DomPointInit)]);
+            , new DomSignature(0, false, [typeof(DomPointInit)]));
         }
 
         private static void R180(DomRegistry registry)
@@ -146,9 +137,9 @@ namespace AngleSharp.Scripting
         {
             registry.Type<DomPointReadOnly>("DOMPointReadOnly").Constructor(a =>
                 new DomPointReadOnly(a.Get<Double>(0, 0), a.Get<Double>(1, 0), a.Get<Double>(2, 0), a.Get<Double>(3, 1))
-            , types: [typeof(Double), typeof(Double), typeof(Double), typeof(Double)]).Static("fromPoint", a =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double), typeof(Double), typeof(Double)])).Static("fromPoint", a =>
                 DomPointReadOnly.FromPoint(a.Get<DomPointInit>(0, null))
-            , types: [typeof(DomPointInit)]).Property<Double>("x", t =>
+            , new DomSignature(0, false, [typeof(DomPointInit)])).Property<Double>("x", t =>
                 t.X
             ).Property<Double>("y", t =>
                 t.Y
@@ -160,18 +151,18 @@ namespace AngleSharp.Scripting
                 t.ToJson()
             ).Method("matrixTransform", (t, a) =>
                 t.MatrixTransform(a.Get<DomMatrixInit>(0, null))
-            , types: [typeof(DomMatrixInit)]);
+            , new DomSignature(0, false, [typeof(DomMatrixInit)]));
         }
 
         private static void R182(DomRegistry registry)
         {
             registry.Type<DomQuad>("DOMQuad").Constructor(a =>
                 new DomQuad(a.Get<DomPointInit>(0, null), a.Get<DomPointInit>(1, null), a.Get<DomPointInit>(2, null), a.Get<DomPointInit>(3, null))
-            , types: [typeof(DomPointInit), typeof(DomPointInit), typeof(DomPointInit), typeof(DomPointInit)]).Static("fromRect", a =>
+            , new DomSignature(0, false, [typeof(DomPointInit), typeof(DomPointInit), typeof(DomPointInit), typeof(DomPointInit)])).Static("fromRect", a =>
                 DomQuad.FromRect(a.Get<DomRectInit>(0, null))
-            , types: [typeof(DomRectInit)]).Static("fromQuad", a =>
+            , new DomSignature(0, false, [typeof(DomRectInit)])).Static("fromQuad", a =>
                 DomQuad.FromQuad(a.Get<DomQuadInit>(0, null))
-            , types: [typeof(DomQuadInit)]).Property<IDomPoint>("p1", t =>
+            , new DomSignature(0, false, [typeof(DomQuadInit)])).Property<IDomPoint>("p1", t =>
                 t.P1
             ).Property<IDomPoint>("p2", t =>
                 t.P2
@@ -201,9 +192,9 @@ namespace AngleSharp.Scripting
         {
             registry.Type<DomRect>("DOMRect").Inherits<DomRectReadOnly>().Alias("SVGRect").Constructor(a =>
                 new DomRect(a.Get<Double>(0, 0), a.Get<Double>(1, 0), a.Get<Double>(2, 0), a.Get<Double>(3, 0))
-            , types: [typeof(Double), typeof(Double), typeof(Double), typeof(Double)]).Static("fromRect", a =>
+            , new DomSignature(0, false, [typeof(Double), typeof(Double), typeof(Double), typeof(Double)])).Static("fromRect", a =>
                 DomRect.FromRect(a.Get<DomRectInit>(0, null))
-            , types: [typeof(DomRectInit)]);
+            , new DomSignature(0, false, [typeof(DomRectInit)]));
         }
 
         private static void R185(DomRegistry registry)

@@ -138,7 +138,7 @@ using System.Linq;
             registry.Type<MutationObserver>("MutationObserver").
                 Constructor(a => new MutationObserver(a.Get<MutationCallback>(0)), new DomSignature(1, false, typeof(MutationCallback))).
                 Method("disconnect", (t, a) => t.Disconnect(), new DomSignature()).
-                Method("observe", (t, a) => t.Connect(a.Get<INode>(0), a.GetMember<Boolean>(1, "childList"), a.GetMember<Boolean>(1, "subtree"), a.GetMember<Boolean?>(1, "attributes", null), a.GetMember<Boolean?>(1, "characterData", null), a.GetMember<Boolean?>(1, "attributeOldValue", null), a.GetMember<Boolean?>(1, "characterDataOldValue", null), a.GetMember<IEnumerable<String>>(1, "attributeFilter")), new DomSignature(1, false, typeof(INode), typeof(Object))).
+                Method("observe", (t, a) => t.Connect(a.Get<INode>(0), a.GetMember<Boolean>(1, "childList", false), a.GetMember<Boolean>(1, "subtree", false), a.GetMember<Boolean?>(1, "attributes", null), a.GetMember<Boolean?>(1, "characterData", null), a.GetMember<Boolean?>(1, "attributeOldValue", null), a.GetMember<Boolean?>(1, "characterDataOldValue", null), a.GetMember<IEnumerable<String>>(1, "attributeFilter", null)), new DomSignature(1, false, typeof(INode), typeof(Object))).
                 Method("takeRecords", (t, a) => t.Flush(), new DomSignature());
         }
 

@@ -51,7 +51,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer((t, n) => t[n])
                 ;
         }
 
@@ -69,7 +69,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlAnchorElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlAnchorElement>((t, n) => t[n])
                 ;
         }
 
@@ -80,7 +80,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlAreaElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlAreaElement>((t, n) => t[n])
                 ;
         }
 
@@ -91,7 +91,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlElement>((t, n) => t[n])
                 ;
         }
 
@@ -102,7 +102,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlEmbedElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlEmbedElement>((t, n) => t[n])
                 ;
         }
 
@@ -113,7 +113,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlFormElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlFormElement>((t, n) => t[n])
                 ;
         }
 
@@ -124,7 +124,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlImageElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlImageElement>((t, n) => t[n])
                 ;
         }
 
@@ -135,7 +135,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlOptionElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlOptionElement>((t, n) => t[n])
                 ;
         }
 
@@ -146,7 +146,7 @@ namespace AngleSharp.Scripting
                 .Method("item", (t, a) => t[a.Get<Int32>(0)], new DomSignature(1, false, typeof(Int32)))
                 .Method("namedItem", (t, a) => t[a.Get<String>(0)], new DomSignature(1, false, typeof(String)))
                 .Indexer((t, i) => t[i])
-                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlScriptElement>(name: (t, n) => t[n])
+                .Collection(t => t.Length, (t, i) => t[i]).NamedIndexer<IHtmlScriptElement>((t, n) => t[n])
                 ;
         }
     }

@@ -11,8 +11,7 @@ namespace AngleSharp.Scripting
     /// <summary>
     /// Core DOM mapping for Scripting.
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCode("AngleSharp.Generators", "1.0.0")]
-    public static class CoreDom
+    public static partial class CoreDom
     {
         #region Helpers
         private static void R203(DomRegistry registry)

@@ -2,11 +2,9 @@ using AngleSharp.Css.Dom;
 using AngleSharp.Dom;
 using AngleSharp.Html;
 using AngleSharp.Html.Dom;
-using AngleSharp.Io;
 using AngleSharp.Io.Dom;
 using AngleSharp.Svg.Dom;
 using AngleSharp.Text;
-using AngleSharp.Xml.Dom;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
@@ -15,7 +13,6 @@ namespace AngleSharp.Scripting
     /// <summary>
     /// An automatic generated script API for AngleSharp.Core.
     /// </summary>
-    [GeneratedCode("AngleSharp.Generators", "1.0.0")]
     public static partial class CoreDom
     {
         private static void R46(DomRegistry registry)

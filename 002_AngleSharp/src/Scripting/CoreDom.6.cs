@@ -3,9 +3,7 @@ namespace AngleSharp.Scripting
     using AngleSharp.Css.Dom;
     using AngleSharp.Dom;
     using AngleSharp.Html.Dom;
-    using AngleSharp.Html.Forms;
     using AngleSharp.Html;
-    using AngleSharp.Io;
     using AngleSharp.Media.Dom;
     using AngleSharp.Text;
     using System;

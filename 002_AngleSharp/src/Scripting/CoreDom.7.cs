@@ -12,7 +12,6 @@ using AngleSharp.Html.Dom;
 /// <summary>
 /// The script-related DOM objects.
 /// </summary>
-[GeneratedCode("AngleSharp.Generators", "1.0.0")]
 public static partial class CoreDom
 {
     static void R58(DomRegistry registry)

@@ -3,9 +3,6 @@ namespace AngleSharp.Scripting
     using AngleSharp.Browser.Dom;
     using AngleSharp.Dom;
     using AngleSharp.Dom.Events;
-    using AngleSharp.Dom.Svg;
-    using AngleSharp.Io;
-    using AngleSharp.Js;
     using AngleSharp.Media.Dom;
     using AngleSharp.Text;
     using System;

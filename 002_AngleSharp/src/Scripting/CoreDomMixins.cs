@@ -6,7 +6,6 @@ namespace AngleSharp.Scripting
     using global::AngleSharp.Dom;
     using global::AngleSharp.Dom.Events;
     using global::AngleSharp.Text;
-    using global::AngleSharp.Xml;
 
     /// <summary>
     /// Core DOM implementations (mixins and types).

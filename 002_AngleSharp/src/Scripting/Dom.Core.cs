@@ -3,8 +3,6 @@ using AngleSharp.Dom;
 using AngleSharp.Dom.Events;
 using AngleSharp.Html;
 using AngleSharp.Html.Dom;
-using AngleSharp.Html.Parser;
-using AngleSharp.Html.Parser.Tokens;
 using AngleSharp.Media.Dom;
 using AngleSharp.Text;
 using System;
