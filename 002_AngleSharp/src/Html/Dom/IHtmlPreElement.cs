@@ -1,0 +1,11 @@
+namespace AngleSharp.Html.Dom;
+
+using AngleSharp.Attributes;
+
+/// <summary>
+/// The pre element.
+/// </summary>
+[DomName("HTMLPreElement")]
+public interface IHtmlPreElement : IHtmlElement
+{
+}

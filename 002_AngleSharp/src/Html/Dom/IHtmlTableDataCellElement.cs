@@ -1,0 +1,11 @@
+namespace AngleSharp.Html.Dom;
+
+using AngleSharp.Attributes;
+
+/// <summary>
+/// The td element.
+/// </summary>
+[DomName("HTMLTableDataCellElement")]
+public interface IHtmlTableDataCellElement : IHtmlTableCellElement
+{
+}

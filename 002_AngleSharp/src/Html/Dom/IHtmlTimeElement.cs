@@ -1,0 +1,17 @@
+namespace AngleSharp.Html.Dom;
+
+using AngleSharp.Attributes;
+using System;
+
+/// <summary>
+/// The time element.
+/// </summary>
+[DomName("HTMLTimeElement")]
+public interface IHtmlTimeElement : IHtmlElement
+{
+    /// <summary>
+    /// Gets or sets the date and time.
+    /// </summary>
+    [DomName("datetime")]
+    String? DateTime { get; set; }
+}
