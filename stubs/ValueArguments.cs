@@ -55,12 +55,16 @@ public sealed class ValueArguments(IWindow? window) : DomArgumentReader
             return value;
         }
 
-        if (value is IConvertible && (target.IsPrimitive || target == typeof(String) || target == typeof(Decimal)))
+        try
         {
-            return System.Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture);
+            return value is IConvertible && (target.IsPrimitive || target == typeof(String))
+                ? System.Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture)
+                : null;
         }
-
-        return null;
+        catch (FormatException)
+        {
+            return null;
+        }
     }
 
     private sealed class DelegateCallback(Delegate function) : DomCallback
