@@ -733,7 +733,7 @@ namespace AngleSharp.Generators
         /// <summary>
         /// Encodes the given parameters behind the already encoded receiver and writes the matching signature.
         /// </summary>
-        String BuildCall(IMethodSymbol method, Int32 skip, String? receiver, ISymbol owner, out String signature)
+        String? BuildCall(IMethodSymbol method, Int32 skip, String? receiver, ISymbol owner, out String signature)
         {
             return BuildCall(method, skip, receiver, owner, out signature, out _);
         }

@@ -120,12 +120,12 @@ namespace AngleSharp.Generators
         public void Unresolved(ISymbol source, String name) =>
             _report(Diagnostic.Create(Diagnostics.Unresolved, GetLocation(source), source.Name, name));
 
-        private Location GetLocation(ISymbol symbol)
+        private Location? GetLocation(ISymbol symbol)
         {
-            // Metadata-only symbols have no source location, so the diagnostic falls back to the
-            // compilation's own assembly location.
+            // Metadata-only symbols and symbols in another compilation's trees have no location in
+            // this compilation, so the diagnostic falls back to the compilation's own assembly location.
             var location = symbol.Locations.FirstOrDefault();
-            return location != null && location.IsInSource
+            return location != null && location.IsInSource && Compilation.ContainsSyntaxTree(location.SourceTree)
                 ? location
                 : Compilation.Assembly.Locations.FirstOrDefault();
         }
@@ -292,6 +292,15 @@ namespace AngleSharp.Generators
                     .ToList();
                 var definition = new DomType(type, names, isMixin, noInterfaceObject, own, exposed!);
 
+                // A foreign name already taken by an earlier referenced assembly keeps its
+                // first definition; the later one is skipped entirely and never reaches
+                // _instances.
+                if (own == false && _foreignByName.TryGetValue(definition.Name, out var first) &&
+                    SymbolEqualityComparer.Default.Equals(first.Symbol.ContainingAssembly, assembly) == false)
+                {
+                    continue;
+                }
+
                 _definitions[type] = definition;
 
                 // Reached again for an own definition is a variant only when at least one of the
@@ -309,14 +318,6 @@ namespace AngleSharp.Generators
                 }
                 else
                 {
-                    // A foreign name already taken by an earlier referenced assembly keeps its
-                    // first definition; the later one is skipped entirely and never reaches
-                    // _instances.
-                    if (own == false && _foreignByName.ContainsKey(definition.Name))
-                    {
-                        continue;
-                    }
-
                     table[definition.Name] = definition;
 
                     if (type.IsGenericType == false)
