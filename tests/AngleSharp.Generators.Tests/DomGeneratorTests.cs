@@ -1,0 +1,114 @@
+namespace AngleSharp.Generators.Tests;
+
+using AngleSharp.Scripting;
+using AngleSharp.Stubs;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using Microsoft.CodeAnalysis.Diagnostics;
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+public class DomGeneratorTests
+{
+    const String Sample = """
+        using AngleSharp.Attributes;
+        using AngleSharp.Dom;
+        namespace Sample
+        {
+            [DomName("Widget")]
+            public interface IWidget
+            {
+                [DomName("label")] string Label { get; set; }
+                [DomName("twice")] int Twice(int x);
+                [DomName("bump")] void Bump(ref int x);
+                [DomName("onping")] event DomEventHandler Ping;
+            }
+            [DomLiterals] public enum Mode { [DomName("on")] On, [DomName("off")] Off }
+            [DomExposed("Widget")]
+            public static class WidgetExtensions
+            {
+                [DomName("shout")] public static string Shout(this IWidget w) => w.Label.ToUpperInvariant();
+            }
+            public class Widget : IWidget
+            {
+                public string Label { get; set; }
+                public int Twice(int x) => 2 * x;
+                public void Bump(ref int x) => x++;
+                public event DomEventHandler Ping;
+            }
+        }
+        """;
+
+    [Fact]
+    public void EmitsARegistrationThatCompilesAndDeclaresTheSample()
+    {
+        var output = Run("Sample.SampleDom").Output;
+        using var stream = new MemoryStream();
+        var result = output.Emit(stream);
+        Assert.True(result.Success, String.Join("\n", result.Diagnostics));
+        var assembly = Assembly.Load(stream.ToArray());
+        var registry = new RecordingRegistry();
+        assembly.GetType("Sample.SampleDom")!.GetMethod("Register")!.CreateDelegate<DomRegistration>()(registry);
+
+        var widget = registry.Types["Widget"];
+        var instance = Activator.CreateInstance(assembly.GetType("Sample.Widget")!)!;
+        Assert.Equal(["label", "twice", "onping", "shout"], widget.Members.Keys);
+        Assert.Equal(MemberKind.EventHandler, widget["onping"].Kind);
+        widget["label"].Set!(instance, "hi");
+        Assert.Equal("hi", widget["label"].Get!(instance));
+        Assert.Equal(42, widget["twice"].Call(instance, 21));
+        Assert.Equal("HI", widget["shout"].Call(instance));
+        Assert.Equal(["on", "off"], registry.LiteralGroups.Single().Value.Values);
+    }
+
+    [Fact]
+    public void ReportsAMethodWithARefParameterAsSkipped()
+    {
+        var skipped = Assert.Single(Run("Sample.SampleDom").Diagnostics);
+        Assert.Equal("ASG001", skipped.Id);
+        Assert.Contains("'Bump'", skipped.GetMessage());
+        Assert.True(skipped.Location.IsInSource);
+    }
+
+    [Fact]
+    public void EmitsNothingWithoutTheProperty()
+    {
+        var (output, diagnostics) = Run(null);
+        Assert.Single(output.SyntaxTrees);
+        Assert.Empty(diagnostics);
+    }
+
+    static (Compilation Output, ImmutableArray<Diagnostic> Diagnostics) Run(String? name)
+    {
+        var runtime = Path.GetDirectoryName(typeof(Object).Assembly.Location);
+        var references = ((String)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")!).Split(Path.PathSeparator)
+            .Where(m => Path.GetDirectoryName(m) == runtime)
+            .Append(typeof(DomRegistry).Assembly.Location)
+            .Select(m => MetadataReference.CreateFromFile(m));
+        var compilation = CSharpCompilation.Create("Sample", [CSharpSyntaxTree.ParseText(Sample)], references,
+            new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+        var options = new Options(name == null ? [] : new() { ["build_property.AngleSharpDomRegistration"] = name });
+        CSharpGeneratorDriver.Create([new DomGenerator().AsSourceGenerator()], optionsProvider: options)
+            .RunGeneratorsAndUpdateCompilation(compilation, out var output, out var diagnostics);
+        return (output, diagnostics);
+    }
+
+    sealed class Options(Dictionary<String, String> values) : AnalyzerConfigOptionsProvider
+    {
+        public override AnalyzerConfigOptions GlobalOptions { get; } = new Values(values);
+
+        public override AnalyzerConfigOptions GetOptions(SyntaxTree tree) => new Values([]);
+
+        public override AnalyzerConfigOptions GetOptions(AdditionalText textFile) => new Values([]);
+    }
+
+    sealed class Values(Dictionary<String, String> values) : AnalyzerConfigOptions
+    {
+        public override Boolean TryGetValue(String key, out String value) => values.TryGetValue(key, out value!);
+    }
+}
