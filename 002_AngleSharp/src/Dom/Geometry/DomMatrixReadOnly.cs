@@ -438,8 +438,9 @@ public class DomMatrixReadOnly
         Create2D(1.0, Math.Tan(ay * Math.PI / 180.0), Math.Tan(ax * Math.PI / 180.0), 1.0, 0.0, 0.0);
 
     /// <summary>
-    /// The rotation around the axis (x, y, z) by the angle in degrees, as CSS rotate3d defines
-    /// it; a zero axis gives the identity.
+    /// The rotation around the axis (x, y, z) by the angle in degrees, the one of CSS rotate3d
+    /// written with the full angle (Rodrigues), so rotate(90) gives cos 90° and not a
+    /// half-angle rounding; a zero axis gives the identity.
     /// </summary>
     internal static Double[] Rotation(Double x, Double y, Double z, Double angle)
     {
@@ -453,14 +454,15 @@ public class DomMatrixReadOnly
         x /= length;
         y /= length;
         z /= length;
-        var half = angle * Math.PI / 360.0;
-        var sc = Math.Sin(half) * Math.Cos(half);
-        var sq = Math.Sin(half) * Math.Sin(half);
+        var radians = angle * Math.PI / 180.0;
+        var c = Math.Cos(radians);
+        var s = Math.Sin(radians);
+        var t = 1.0 - c;
         return
         [
-            1.0 - 2.0 * (y * y + z * z) * sq, 2.0 * (x * y * sq + z * sc), 2.0 * (x * z * sq - y * sc), 0.0,
-            2.0 * (x * y * sq - z * sc), 1.0 - 2.0 * (x * x + z * z) * sq, 2.0 * (y * z * sq + x * sc), 0.0,
-            2.0 * (x * z * sq + y * sc), 2.0 * (y * z * sq - x * sc), 1.0 - 2.0 * (x * x + y * y) * sq, 0.0,
+            c + x * x * t, x * y * t + z * s, x * z * t - y * s, 0.0,
+            x * y * t - z * s, c + y * y * t, y * z * t + x * s, 0.0,
+            x * z * t + y * s, y * z * t - x * s, c + z * z * t, 0.0,
             0.0, 0.0, 0.0, 1.0,
         ];
     }
