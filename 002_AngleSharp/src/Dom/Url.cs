@@ -494,12 +494,17 @@ public sealed class Url : IEquatable<Url>
 
     /// <summary>
     /// Parses with System.Uri: an absolute address or, with a base, a reference to resolve.
-    /// A backslash before the query counts as a slash.
+    /// Uri sees only the part before the query, with backslashes as slashes; the query and
+    /// fragment are taken and encoded here, since Uri would escape more than the standard.
     /// </summary>
     void ParseSpecial(String input, Url? baseUrl)
     {
-        var end = input.IndexOfAny(['?', '#']);
-        input = end < 0 ? input.Replace('\\', '/') : input[..end].Replace('\\', '/') + input[end..];
+        var hash = input.IndexOf('#');
+        var fragment = hash < 0 ? null : input[(hash + 1)..];
+        input = hash < 0 ? input : input[..hash];
+        var question = input.IndexOf('?');
+        var query = question < 0 ? null : input[(question + 1)..];
+        input = (question < 0 ? input : input[..question]).Replace('\\', '/');
         Uri? uri = null;
         var valid = baseUrl is null
             ? Uri.TryCreate(input, UriKind.Absolute, out uri)
@@ -519,8 +524,9 @@ public sealed class Url : IEquatable<Url>
         _host = GetHost(uri);
         _port = uri.IsDefaultPort || uri.Port < 0 ? String.Empty : uri.Port.ToString(CultureInfo.InvariantCulture);
         _path = uri.AbsolutePath;
-        _query = uri.Query.Length > 0 ? uri.Query[1..] : null;
-        _fragment = uri.Fragment.Length > 0 ? uri.Fragment[1..] : null;
+        // An empty reference keeps the base's query.
+        _query = query is not null ? Encode(query, SpecialQuerySet) : uri.Query.Length > 0 ? uri.Query[1..] : null;
+        _fragment = fragment is null ? null : Encode(fragment, FragmentSet);
     }
 
     /// <summary>
