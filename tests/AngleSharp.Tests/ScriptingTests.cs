@@ -81,7 +81,7 @@ public class ScriptingTests
 
     private sealed class Recorder : DomCallback
     {
-        protected override Object? CallCore(Object? thisArgument, Object?[] arguments, Type? resultType) =>
+        protected internal override Object? CallCore(Object? thisArgument, Object?[] arguments, Type? resultType) =>
             $"{thisArgument}:{String.Join(",", arguments)}";
     }
 }

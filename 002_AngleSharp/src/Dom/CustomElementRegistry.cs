@@ -128,7 +128,7 @@ namespace AngleSharp.Dom
         /// </summary>
         private static CustomElementData GetOrAddData(Element element) => Of(element.Owner!)._elements.GetOrCreateValue(element);
 
-        private static CustomElementState GetState(Element element) => GetData(element)?.State ?? CustomElementState.Undefined;
+        private static CustomElementState GetState(Element element) => GetData(element)?.State ?? CustomElementState.Uncustomized;
 
         private static CustomElementDefinition? GetDefinition(Element element) => GetData(element)?.Definition;
 
@@ -552,8 +552,8 @@ namespace AngleSharp.Dom
 
             foreach (var element in elements)
             {
-                // Elements without data read as Undefined and are skipped; only Uncustomized ones
-                // are tried.
+                // Elements without data read as Uncustomized and are tried too; Custom, Constructing
+                // and Failed ones are skipped.
                 if (GetState(element) == CustomElementState.Uncustomized)
                 {
                     Schedule(element, () => TryUpgrade(element));

@@ -1,0 +1,35 @@
+namespace AngleSharp.Dom;
+
+using AngleSharp.Attributes;
+using System;
+
+/// <summary>
+/// An error raised by a DOM operation.
+/// </summary>
+[DomName("DOMException")]
+public class DomException : Exception
+{
+    /// <summary>
+    /// Creates a new exception with the given error code.
+    /// </summary>
+    /// <param name="code">The error code.</param>
+    public DomException(DomError code)
+        : base(GetMessage(code))
+    {
+        Code = code;
+    }
+
+    /// <summary>
+    /// Gets the error code.
+    /// </summary>
+    [DomName("code")]
+    public DomError Code { get; }
+
+    private static String GetMessage(DomError code) => code switch
+    {
+        DomError.InvalidCharacter => "The string contains invalid characters.",
+        DomError.NotFound => "The object could not be found here.",
+        DomError.NotSupported => "The operation is not supported.",
+        _ => "The string did not match the expected pattern.",
+    };
+}

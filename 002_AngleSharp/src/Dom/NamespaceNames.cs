@@ -1,0 +1,19 @@
+namespace AngleSharp.Dom;
+
+using System;
+
+/// <summary>
+/// The namespaces of elements.
+/// </summary>
+public static class NamespaceNames
+{
+    /// <summary>
+    /// The namespace of HTML elements.
+    /// </summary>
+    public const String HtmlUri = "http://www.w3.org/1999/xhtml";
+
+    /// <summary>
+    /// The namespace of SVG elements.
+    /// </summary>
+    public const String SvgUri = "http://www.w3.org/2000/svg";
+}

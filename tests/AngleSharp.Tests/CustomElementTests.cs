@@ -1,0 +1,96 @@
+namespace AngleSharp.Tests;
+
+using AngleSharp.Dom;
+using AngleSharp.Stubs;
+using System;
+using System.Threading.Tasks;
+using Xunit;
+
+public class CustomElementTests
+{
+    [Fact]
+    public async Task DefineUpgradesTheTreeAndCallsBack()
+    {
+        var host = new RecordingElementHost();
+        var window = new BrowsingContext(host).Window;
+        var document = window.Document;
+        var registry = window.CustomElements();
+        var early = (Element)document.AppendChild(document.CreateElement("my-el"));
+        var holder = (Element)document.CreateElement("div");
+        var detached = holder.AppendChild(document.CreateElement("my-el"));
+        var constructor = new RecordingElementHost.Constructor("title");
+        var defined = registry.WhenDefined("my-el");
+
+        Assert.False(defined.IsCompleted);
+        registry.Define("my-el", constructor);
+        early.SetAttribute("title", "a");
+        early.SetAttribute("lang", "en");
+        document.RemoveChild(early);
+        registry.Upgrade(holder);
+        holder.RemoveChild(detached);
+        document.CreateElement("my-el");
+
+        Assert.Same(constructor, await defined);
+        Assert.Same(constructor, registry.Get("my-el"));
+        Assert.Equal("my-el", registry.GetName(constructor));
+        Assert.Equal(new[]
+        {
+            "construct my-el", "connectedCallback my-el", "attributeChangedCallback my-el title null a null",
+            "disconnectedCallback my-el", "construct my-el", "construct my-el",
+        }, host.Calls);
+    }
+
+    [Fact]
+    public void CreateElementWithIsUpgradesACustomizedBuiltIn()
+    {
+        var host = new RecordingElementHost();
+        var window = new BrowsingContext(host).Window;
+        var document = window.Document;
+        var early = (Element)document.CreateElement("button");
+        early.SetAttribute("is", "fancy-button");
+        document.AppendChild(early);
+        var options = new ElementDefinitionOptions { Extends = "button" };
+
+        window.CustomElements().Define("fancy-button", new RecordingElementHost.Constructor(), options);
+        var button = document.CreateElement("button", new ElementCreationOptions { Is = "fancy-button" });
+        document.CreateElement("div", new ElementCreationOptions { Is = "fancy-button" });
+
+        Assert.Equal("button", button.LocalName);
+        Assert.Equal(new[] { "construct fancy-button", "connectedCallback button", "construct fancy-button" }, host.Calls);
+    }
+
+    [Theory]
+    [InlineData("myel", null, DomError.Syntax)]
+    [InlineData("my-el", null, DomError.NotSupported)]
+    [InlineData("x-el", "blink", DomError.NotSupported)]
+    [InlineData("x-el", "y-el", DomError.NotSupported)]
+    public void DefineRejects(String name, String? extends, DomError error)
+    {
+        var registry = new BrowsingContext(new RecordingElementHost()).Window.CustomElements();
+        registry.Define("my-el", new RecordingElementHost.Constructor());
+
+        var exception = Assert.Throws<DomException>(() =>
+            registry.Define(name, new RecordingElementHost.Constructor(), new ElementDefinitionOptions { Extends = extends }));
+
+        Assert.Equal(error, exception.Code);
+    }
+
+    [Fact]
+    public void AdoptionCallsBackThroughTheDefiningRegistry()
+    {
+        var host = new RecordingElementHost();
+        var first = new BrowsingContext(host).Window;
+        var second = new BrowsingContext(host).Window.Document;
+        first.CustomElements().Define("my-el", new RecordingElementHost.Constructor());
+        var element = (Element)first.Document.AppendChild(first.Document.CreateElement("my-el"));
+
+        second.AppendChild(element);
+
+        Assert.Same(second, element.Owner);
+        Assert.Equal(new[]
+        {
+            "construct my-el", "connectedCallback my-el", "disconnectedCallback my-el",
+            "adoptedCallback my-el document document", "connectedCallback my-el",
+        }, host.Calls);
+    }
+}

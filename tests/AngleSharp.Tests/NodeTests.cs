@@ -1,0 +1,97 @@
+namespace AngleSharp.Tests;
+
+using AngleSharp.Dom;
+using AngleSharp.Dom.Events;
+using AngleSharp.Html.Dom;
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+public class NodeTests
+{
+    [Fact]
+    public void IsConnectedFollowsTheDocument()
+    {
+        var document = new BrowsingContext().Window.Document;
+        var parent = (Element)document.CreateElement("div");
+        var child = parent.AppendChild(document.CreateElement("span"));
+
+        Assert.False(child.IsConnected());
+        document.AppendChild(parent);
+        Assert.True(child.IsConnected());
+        Assert.True(document.IsConnected());
+        document.RemoveChild(parent);
+        Assert.False(child.IsConnected());
+    }
+
+    [Theory]
+    [InlineData(false, null, true)]
+    [InlineData(true, null, false)]
+    [InlineData(true, true, true)]
+    [InlineData(false, false, false)]
+    public void ToggleAttributeFollowsForce(Boolean present, Boolean? force, Boolean expected)
+    {
+        var element = new BrowsingContext().Window.Document.CreateElement("div");
+
+        if (present)
+        {
+            element.SetAttribute("hidden", "");
+        }
+
+        Assert.Equal(expected, element.ToggleAttribute("Hidden", force));
+        Assert.Equal(expected, element.HasAttribute("hidden"));
+    }
+
+    [Theory]
+    [InlineData("a-b.c:d_1", true)]
+    [InlineData("\u00e9\ud800\udc00", true)]
+    [InlineData("", false)]
+    [InlineData("1a", false)]
+    [InlineData("-a", false)]
+    [InlineData("a b", false)]
+    [InlineData("a\u00d7", false)]
+    public void ToggleAttributeNeedsAnXmlName(String name, Boolean valid)
+    {
+        var element = new BrowsingContext().Window.Document.CreateElement("div");
+
+        if (valid)
+        {
+            Assert.False(element.ToggleAttribute(name, false));
+        }
+        else
+        {
+            Assert.Equal(DomError.InvalidCharacter, Assert.Throws<DomException>(() => element.ToggleAttribute(name)).Code);
+        }
+    }
+
+    [Theory]
+    [InlineData("DIV", "div", false)]
+    [InlineData("my-el", "my-el", false)]
+    [InlineData("blink", "blink", true)]
+    public void CreateElementLowersAndKnowsTheHtmlTags(String name, String localName, Boolean unknown)
+    {
+        var element = new BrowsingContext().Window.Document.CreateElement(name);
+
+        Assert.Equal(localName, element.LocalName);
+        Assert.Equal(unknown, element is IHtmlUnknownElement);
+    }
+
+    [Fact]
+    public void DispatchCallsTheListenersOfTheType()
+    {
+        var target = new EventTarget();
+        var seen = new List<String>();
+        DomEventHandler first = (sender, ev) => seen.Add("first " + ev.Type);
+        DomEventHandler second = (sender, ev) => seen.Add("second " + (sender == target));
+        target.AddEventListener("x", first);
+        target.AddEventListener("x", first);
+        target.AddEventListener("x", second);
+        target.AddEventListener("y", first);
+
+        target.Dispatch(new Event("x"));
+        target.RemoveEventListener("x", first);
+        target.Dispatch(new Event("x"));
+
+        Assert.Equal(new[] { "first x", "second True", "second True" }, seen);
+    }
+}
