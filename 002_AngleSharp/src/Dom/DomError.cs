@@ -8,6 +8,16 @@ using AngleSharp.Attributes;
 public enum DomError
 {
     /// <summary>
+    /// An index or offset is outside the allowed range.
+    /// </summary>
+    [DomName("INDEX_SIZE_ERR")]
+    IndexSize = 1,
+    /// <summary>
+    /// The node cannot be inserted at this place of the tree.
+    /// </summary>
+    [DomName("HIERARCHY_REQUEST_ERR")]
+    HierarchyRequest = 3,
+    /// <summary>
     /// A string contains characters that are not allowed.
     /// </summary>
     [DomName("INVALID_CHARACTER_ERR")]
@@ -23,8 +33,23 @@ public enum DomError
     [DomName("NOT_SUPPORTED_ERR")]
     NotSupported = 9,
     /// <summary>
+    /// The attribute already belongs to another element.
+    /// </summary>
+    [DomName("INUSE_ATTRIBUTE_ERR")]
+    InUse = 10,
+    /// <summary>
+    /// The object is in a state that does not allow the operation.
+    /// </summary>
+    [DomName("INVALID_STATE_ERR")]
+    InvalidState = 11,
+    /// <summary>
     /// A string does not match the expected pattern.
     /// </summary>
     [DomName("SYNTAX_ERR")]
     Syntax = 12,
+    /// <summary>
+    /// The operation is not allowed by the rules of namespaces.
+    /// </summary>
+    [DomName("NAMESPACE_ERR")]
+    Namespace = 14,
 }

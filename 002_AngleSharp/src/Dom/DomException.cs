@@ -30,6 +30,11 @@ public class DomException : Exception
         DomError.InvalidCharacter => "The string contains invalid characters.",
         DomError.NotFound => "The object could not be found here.",
         DomError.NotSupported => "The operation is not supported.",
+        DomError.IndexSize => "The index is not in the allowed range.",
+        DomError.HierarchyRequest => "The operation would yield an incorrect node tree.",
+        DomError.InUse => "The attribute is in use by another element.",
+        DomError.InvalidState => "The object is in an invalid state.",
+        DomError.Namespace => "The operation is not allowed by namespaces in XML.",
         _ => "The string did not match the expected pattern.",
     };
 }

@@ -3,14 +3,29 @@ namespace AngleSharp.Dom;
 using AngleSharp.Text;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// An element: a named node with attributes.
 /// </summary>
-public abstract class Element : Node, IElement
+public abstract partial class Element : Node, IElement
 {
-    private readonly List<(String Name, String Value)> _attributes = new();
+    private const String XmlUri = "http://www.w3.org/XML/1998/namespace";
+    private const String XmlNsUri = "http://www.w3.org/2000/xmlns/";
+
+    /// <summary>
+    /// The names of the HTML elements that may host a shadow root, besides custom elements.
+    /// </summary>
+    private static readonly HashSet<String> ShadowHostNames = new(StringComparer.Ordinal)
+    {
+        "article", "aside", "blockquote", "body", "div", "footer", "h1", "h2", "h3", "h4", "h5",
+        "h6", "header", "main", "nav", "p", "section", "span",
+    };
+
+    private readonly List<Attr> _attributes = new();
     private TokenList? _classList;
+    private NamedNodeMap? _attributeMap;
+    private ShadowRoot? _shadowRoot;
 
     /// <summary>
     /// Creates a new element.
@@ -43,9 +58,151 @@ public abstract class Element : Node, IElement
     public ITokenList ClassList => _classList ??= new TokenList(this, "class");
 
     /// <summary>
-    /// Gets the shadow root. This core attaches no shadow trees yet, so it is always null.
+    /// Gets the shadow root, whatever its mode, if one is attached.
     /// </summary>
-    public IShadowRoot? ShadowRoot => null;
+    public IShadowRoot? ShadowRoot => _shadowRoot;
+
+    /// <summary>
+    /// Gets the attributes in their order.
+    /// </summary>
+    internal IReadOnlyList<Attr> AttributeList => _attributes;
+
+    /// <inheritdoc />
+    public INamedNodeMap Attributes => _attributeMap ??= new NamedNodeMap(this);
+
+    /// <summary>
+    /// Gets or sets the class attribute.
+    /// </summary>
+    public String? ClassName
+    {
+        get => GetAttribute("class") ?? String.Empty;
+        set => SetAttribute("class", value ?? String.Empty);
+    }
+
+    /// <summary>
+    /// Gets or sets the id attribute.
+    /// </summary>
+    public String? Id
+    {
+        get => GetAttribute("id") ?? String.Empty;
+        set => SetAttribute("id", value ?? String.Empty);
+    }
+
+    /// <summary>
+    /// Gets or sets the slot attribute.
+    /// </summary>
+    public String? Slot
+    {
+        get => GetAttribute("slot") ?? String.Empty;
+        set => SetAttribute("slot", value ?? String.Empty);
+    }
+
+    /// <summary>
+    /// Gets the qualified name, in ASCII uppercase for HTML elements.
+    /// </summary>
+    public String TagName
+    {
+        get
+        {
+            var name = Prefix is null ? LocalName : Prefix + ":" + LocalName;
+            return NamespaceUri.Is(NamespaceNames.HtmlUri) ?
+                String.Create(name.Length, name, static (chars, source) =>
+                {
+                    for (var i = 0; i < source.Length; i++)
+                    {
+                        chars[i] = Char.IsAsciiLetterLower(source[i]) ? (Char)(source[i] - 32) : source[i];
+                    }
+                }) : name;
+        }
+    }
+
+    /// <inheritdoc />
+    public override String NodeName => TagName;
+
+    /// <inheritdoc />
+    public IElement? AssignedSlot => FindAssignedSlot();
+
+    /// <inheritdoc />
+    public IHtmlCollection<IElement> Children => GetChildElements();
+
+    /// <inheritdoc />
+    public IElement? FirstElementChild => GetFirstElementChild();
+
+    /// <inheritdoc />
+    public IElement? LastElementChild => GetLastElementChild();
+
+    /// <inheritdoc />
+    public Int32 ChildElementCount => GetChildElementCount();
+
+    /// <inheritdoc />
+    public IElement? NextElementSibling => GetNextElementSibling();
+
+    /// <inheritdoc />
+    public IElement? PreviousElementSibling => GetPreviousElementSibling();
+
+    /// <inheritdoc />
+    public void Append(params INode[] nodes) => AppendNodes(nodes);
+
+    /// <inheritdoc />
+    public void Prepend(params INode[] nodes) => PrependNodes(nodes);
+
+    /// <inheritdoc />
+    public void ReplaceChildren(params INode[] nodes) => ReplaceChildNodes(nodes);
+
+    /// <inheritdoc />
+    public void Before(params INode[] nodes) => InsertBeforeSelf(nodes);
+
+    /// <inheritdoc />
+    public void After(params INode[] nodes) => InsertAfterSelf(nodes);
+
+    /// <inheritdoc />
+    public void Replace(params INode[] nodes) => ReplaceSelf(nodes);
+
+    /// <inheritdoc />
+    public void Remove() => RemoveSelf();
+
+    /// <summary>
+    /// Gets the open shadow root, if any.
+    /// </summary>
+    public IShadowRoot? GetShadowRoot() => _shadowRoot is { Mode: ShadowRootMode.Open } ? _shadowRoot : null;
+
+    /// <summary>
+    /// Attaches a shadow root to an element that may host one: a valid custom element name or
+    /// one of the HTML elements allowed to, in the HTML namespace, with no shadow root yet.
+    /// </summary>
+    /// <param name="mode">The mode of the shadow root.</param>
+    /// <returns>The new shadow root.</returns>
+    public IShadowRoot AttachShadow(ShadowRootMode mode = ShadowRootMode.Open)
+    {
+        if (!NamespaceUri.Is(NamespaceNames.HtmlUri) ||
+            !(ShadowHostNames.Contains(LocalName) || CustomElementRegistry.IsValidName(LocalName)) ||
+            _shadowRoot is not null)
+        {
+            throw new DomException(DomError.NotSupported);
+        }
+
+        return _shadowRoot = new ShadowRoot(this, mode);
+    }
+
+    /// <summary>
+    /// Gets if the inert attribute is there.
+    /// </summary>
+    public Boolean GetInert() => HasAttribute("inert");
+
+    /// <summary>
+    /// Sets or removes the inert attribute.
+    /// </summary>
+    public void SetInert(Boolean value)
+    {
+        if (value)
+        {
+            SetAttribute("inert", String.Empty);
+        }
+        else
+        {
+            RemoveAttribute("inert");
+        }
+    }
 
     /// <summary>
     /// Gets the value of the given attribute.
@@ -61,23 +218,30 @@ public abstract class Element : Node, IElement
     /// <inheritdoc />
     public Boolean HasAttribute(String name) => IndexOf(ToAttributeName(name)) >= 0;
 
-    /// <inheritdoc />
+    /// <summary>
+    /// Sets the attribute of the name, which must be an XML name, to the value; a new one has no
+    /// namespace.
+    /// </summary>
+    /// <param name="name">The name of the attribute.</param>
+    /// <param name="value">The new value.</param>
     public void SetAttribute(String name, String value)
     {
+        if (!name.IsXmlName())
+        {
+            throw new DomException(DomError.InvalidCharacter);
+        }
+
         name = ToAttributeName(name);
         var index = IndexOf(name);
-        var oldValue = index < 0 ? null : _attributes[index].Value;
 
         if (index < 0)
         {
-            _attributes.Add((name, value));
+            AppendAttribute(new Attr(null, null, name, value));
         }
         else
         {
-            _attributes[index] = (name, value);
+            ChangeAttribute(_attributes[index], value);
         }
-
-        CustomElementRegistry.NotifyAttributeChanged(this, name, oldValue, value, null);
     }
 
     /// <inheritdoc />
@@ -88,10 +252,191 @@ public abstract class Element : Node, IElement
 
         if (index >= 0)
         {
-            var oldValue = _attributes[index].Value;
-            _attributes.RemoveAt(index);
-            CustomElementRegistry.NotifyAttributeChanged(this, name, oldValue, null, null);
+            RemoveAttributeNode(_attributes[index]);
         }
+    }
+
+    /// <inheritdoc />
+    public Boolean HasAttribute(String? namespaceUri, String localName) => FindAttribute(namespaceUri, localName) is not null;
+
+    /// <inheritdoc />
+    public String? GetAttribute(String? namespaceUri, String localName) => FindAttribute(namespaceUri, localName)?.Value;
+
+    /// <summary>
+    /// Sets the attribute of the namespace and qualified name to the value. The name must be a
+    /// qualified name that fits the namespace: a prefix needs a namespace, xml the XML one, and
+    /// xmlns goes with the XMLNS namespace only.
+    /// </summary>
+    /// <param name="namespaceUri">The namespace, null or empty for none.</param>
+    /// <param name="name">The qualified name.</param>
+    /// <param name="value">The new value.</param>
+    public void SetAttribute(String? namespaceUri, String name, String value)
+    {
+        namespaceUri = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
+        var colon = name.IndexOf(':');
+
+        if (!name.IsXmlName() || colon == 0 || colon == name.Length - 1 || (colon > 0 && name.IndexOf(':', colon + 1) >= 0))
+        {
+            throw new DomException(DomError.InvalidCharacter);
+        }
+
+        var prefix = colon > 0 ? name.Substring(0, colon) : null;
+        var localName = colon > 0 ? name.Substring(colon + 1) : name;
+
+        if ((prefix is not null && namespaceUri is null) ||
+            (prefix.Is("xml") && !namespaceUri.Is(XmlUri)) ||
+            ((name.Is("xmlns") || prefix.Is("xmlns")) != namespaceUri.Is(XmlNsUri)))
+        {
+            throw new DomException(DomError.Namespace);
+        }
+
+        if (FindAttribute(namespaceUri, localName) is { } attr)
+        {
+            ChangeAttribute(attr, value);
+        }
+        else
+        {
+            AppendAttribute(new Attr(namespaceUri, prefix, localName, value));
+        }
+    }
+
+    /// <inheritdoc />
+    public void RemoveAttribute(String? namespaceUri, String localName)
+    {
+        if (FindAttribute(namespaceUri, localName) is { } attr)
+        {
+            RemoveAttributeNode(attr);
+        }
+    }
+
+    /// <inheritdoc />
+    public String[] GetAttributeNames() => _attributes.Select(m => m.Name).ToArray();
+
+    /// <inheritdoc />
+    public Boolean HasAttributes() => _attributes.Count > 0;
+
+    /// <inheritdoc />
+    public IAttr? GetAttributeNode(String name)
+    {
+        var index = IndexOf(ToAttributeName(name));
+        return index < 0 ? null : _attributes[index];
+    }
+
+    /// <inheritdoc />
+    public IAttr? GetAttributeNode(String? namespaceUri, String localName) => FindAttribute(namespaceUri, localName);
+
+    /// <summary>
+    /// Returns the descendant elements that have all the classes, as a live collection; no
+    /// classes give none.
+    /// </summary>
+    /// <param name="classNames">The classes, separated by ASCII whitespace.</param>
+    /// <returns>The collection.</returns>
+    public IHtmlCollection<IElement> GetElementsByClassName(String classNames)
+    {
+        var classes = classNames.Split(TokenList.Whitespace, StringSplitOptions.RemoveEmptyEntries);
+        return new HtmlCollection<IElement>(() => classes.Length == 0 ? Enumerable.Empty<IElement>() :
+            GetDescendants().OfType<Element>().Where(m => classes.All(m.ClassList.Contains)));
+    }
+
+    /// <summary>
+    /// Returns the descendant elements with the qualified name, in ASCII lowercase for HTML
+    /// elements, or all for "*", as a live collection.
+    /// </summary>
+    /// <param name="tagName">The qualified name.</param>
+    /// <returns>The collection.</returns>
+    public IHtmlCollection<IElement> GetElementsByTagName(String tagName)
+    {
+        var lowerName = tagName.ToAsciiLowercase();
+        return new HtmlCollection<IElement>(() => GetDescendants().OfType<Element>().Where(m => tagName.Is("*") ||
+            (m.Prefix is null ? m.LocalName : m.Prefix + ":" + m.LocalName).Is(m.NamespaceUri.Is(NamespaceNames.HtmlUri) ? lowerName : tagName)));
+    }
+
+    /// <summary>
+    /// Returns the descendant elements with the namespace and local name, where "*" stands for
+    /// any, as a live collection.
+    /// </summary>
+    /// <param name="namespaceUri">The namespace, null or empty for none.</param>
+    /// <param name="tagName">The local name.</param>
+    /// <returns>The collection.</returns>
+    public IHtmlCollection<IElement> GetElementsByTagNameNS(String? namespaceUri, String tagName)
+    {
+        namespaceUri = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
+        return new HtmlCollection<IElement>(() => GetDescendants().OfType<Element>().Where(m =>
+            (namespaceUri.Is("*") || m.NamespaceUri.Is(namespaceUri)) && (tagName.Is("*") || m.LocalName.Is(tagName))));
+    }
+
+    /// <summary>
+    /// Inserts the element before this one, as its first or last child, or after it.
+    /// </summary>
+    /// <param name="where">beforebegin, afterbegin, beforeend or afterend, in any case.</param>
+    /// <param name="element">The element to insert.</param>
+    /// <returns>The inserted element, or null without a parent where one is needed.</returns>
+    public IElement? InsertAdjacentElement(String where, IElement element) => (IElement?)InsertAdjacent(where, element);
+
+    /// <summary>
+    /// Inserts a new text node before this element, as its first or last child, or after it.
+    /// </summary>
+    /// <param name="where">beforebegin, afterbegin, beforeend or afterend, in any case.</param>
+    /// <param name="data">The text.</param>
+    public void InsertAdjacentText(String where, String data) => InsertAdjacent(where, new TextNode(Owner!, data));
+
+    /// <summary>
+    /// Adds the attribute, or puts it in place of the one with its namespace and local name.
+    /// </summary>
+    /// <param name="attr">The attribute, which may belong to no other element.</param>
+    /// <returns>The replaced attribute, if any.</returns>
+    internal Attr? SetAttributeNode(Attr attr)
+    {
+        if (attr.Element is not null && attr.Element != this)
+        {
+            throw new DomException(DomError.InUse);
+        }
+
+        var oldAttr = FindAttribute(attr.NamespaceUri, attr.LocalName);
+
+        if (oldAttr == attr)
+        {
+            return attr;
+        }
+        else if (oldAttr is not null)
+        {
+            _attributes[_attributes.IndexOf(oldAttr)] = attr;
+            oldAttr.Element = null;
+            attr.Element = this;
+            attr.Owner = Owner;
+            CustomElementRegistry.NotifyAttributeChanged(this, attr.LocalName, oldAttr.Value, attr.Value, attr.NamespaceUri);
+        }
+        else
+        {
+            AppendAttribute(attr);
+        }
+
+        return oldAttr;
+    }
+
+    /// <summary>
+    /// Removes the attribute of this element.
+    /// </summary>
+    /// <param name="attr">The attribute to remove.</param>
+    /// <returns>The removed attribute.</returns>
+    internal Attr RemoveAttributeNode(Attr attr)
+    {
+        _attributes.Remove(attr);
+        attr.Element = null;
+        CustomElementRegistry.NotifyAttributeChanged(this, attr.LocalName, attr.Value, null, attr.NamespaceUri);
+        return attr;
+    }
+
+    /// <summary>
+    /// Changes the value of the attribute of this element, and tells the registry.
+    /// </summary>
+    /// <param name="attr">The attribute.</param>
+    /// <param name="value">The new value.</param>
+    internal void ChangeAttribute(Attr attr, String value)
+    {
+        var oldValue = attr.Value;
+        attr.SetValue(value);
+        CustomElementRegistry.NotifyAttributeChanged(this, attr.LocalName, oldValue, value, attr.NamespaceUri);
     }
 
     /// <summary>
@@ -111,7 +456,7 @@ public abstract class Element : Node, IElement
     protected void CloneElement(Element target, Document owner, Boolean deep)
     {
         CustomElementRegistry.CopyIsValue(this, target);
-        target._attributes.AddRange(_attributes);
+        target._attributes.AddRange(_attributes.Select(m => new Attr(m.NamespaceUri, m.Prefix, m.LocalName, m.Value) { Element = target, Owner = owner }));
         owner.CustomElements?.ElementCloned(target);
 
         if (deep)
@@ -127,4 +472,34 @@ public abstract class Element : Node, IElement
         NamespaceUri.Is(NamespaceNames.HtmlUri) ? name.ToAsciiLowercase() : name;
 
     private Int32 IndexOf(String name) => _attributes.FindIndex(m => m.Name.Is(name));
+
+    private Attr? FindAttribute(String? namespaceUri, String localName)
+    {
+        namespaceUri = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
+        return _attributes.Find(m => m.NamespaceUri.Is(namespaceUri) && m.LocalName.Is(localName));
+    }
+
+    /// <summary>
+    /// Appends the new attribute to this element, and tells the registry.
+    /// </summary>
+    private void AppendAttribute(Attr attr)
+    {
+        _attributes.Add(attr);
+        attr.Element = this;
+        attr.Owner = Owner;
+        CustomElementRegistry.NotifyAttributeChanged(this, attr.LocalName, null, attr.Value, attr.NamespaceUri);
+    }
+
+    /// <summary>
+    /// Inserts the node at the position named by where, and returns it; null if the position
+    /// is beside this element and it has no parent.
+    /// </summary>
+    private INode? InsertAdjacent(String where, INode node) => where.ToAsciiLowercase() switch
+    {
+        "beforebegin" => Parent?.InsertBefore(node, this),
+        "afterbegin" => InsertBefore(node, FirstChild),
+        "beforeend" => AppendChild(node),
+        "afterend" => Parent?.InsertBefore(node, NextSibling),
+        _ => throw new DomException(DomError.Syntax),
+    };
 }

@@ -8,9 +8,10 @@ using System.Collections.Generic;
 /// <summary>
 /// A target of DOM events: it keeps the listeners and calls them when an event is dispatched.
 /// </summary>
-public class EventTarget
+public class EventTarget : IEventTarget
 {
     private List<(String Type, DomEventHandler Callback, Boolean Capture)>? _listeners;
+    private HashSet<(String Type, DomEventHandler Callback, Boolean Capture)>? _once;
 
     /// <summary>
     /// Registers a listener for events of the given type. A null callback, or one already
@@ -28,6 +29,35 @@ public class EventTarget
     }
 
     /// <summary>
+    /// Registers a listener with the capture flag of the options; with once set, a newly added
+    /// listener is removed before its first call. Passive and signal change nothing here, as
+    /// dispatched events cannot be canceled and signals carry no state.
+    /// </summary>
+    /// <param name="type">The type of the events.</param>
+    /// <param name="callback">The listener to call.</param>
+    /// <param name="options">The options of the listener.</param>
+    public void AddEventListener(String type, DomEventHandler? callback, AddEventListenerOptions options)
+    {
+        var isNew = callback is not null && _listeners?.Contains((type, callback, options.Capture)) != true;
+        AddEventListener(type, callback, options.Capture);
+
+        if (isNew && options.Once)
+        {
+            (_once ??= new()).Add((type, callback!, options.Capture));
+        }
+    }
+
+    /// <summary>
+    /// Removes the listener registered with the same type, callback and the capture flag of the
+    /// options, if any.
+    /// </summary>
+    /// <param name="type">The type of the events.</param>
+    /// <param name="callback">The listener to remove.</param>
+    /// <param name="options">The options of the listener.</param>
+    public void RemoveEventListener(String type, DomEventHandler? callback, EventListenerOptions options) =>
+        RemoveEventListener(type, callback, options.Capture);
+
+    /// <summary>
     /// Removes the listener registered with the same type, callback and capture flag, if any.
     /// </summary>
     /// <param name="type">The type of the events.</param>
@@ -38,6 +68,7 @@ public class EventTarget
         if (callback is not null)
         {
             _listeners?.Remove((type, callback, capture));
+            _once?.Remove((type, callback, capture));
         }
     }
 
@@ -55,6 +86,12 @@ public class EventTarget
             {
                 if (listener.Type.Is(ev.Type))
                 {
+                    // A listener added with once is removed before it is called.
+                    if (_once?.Remove(listener) == true)
+                    {
+                        _listeners.Remove(listener);
+                    }
+
                     listener.Callback(this, ev);
                 }
             }

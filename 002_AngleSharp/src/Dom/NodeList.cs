@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The ordered children of a node.
 /// </summary>
-public sealed class NodeList : IEnumerable<Node>
+public sealed class NodeList : IEnumerable<Node>, INodeList
 {
     private readonly List<Node> _nodes = new();
 
@@ -20,6 +20,11 @@ public sealed class NodeList : IEnumerable<Node>
     /// </summary>
     /// <param name="index">The zero-based index.</param>
     public Node this[Int32 index] => _nodes[index];
+
+    /// <summary>
+    /// Gets the node at the given index, or null if outside the list.
+    /// </summary>
+    INode? INodeList.this[Int32 index] => index >= 0 && index < _nodes.Count ? _nodes[index] : null;
 
     /// <summary>
     /// Gets the number of nodes.
@@ -42,6 +47,17 @@ public sealed class NodeList : IEnumerable<Node>
         Version++;
     }
 
+    internal void Insert(Int32 index, Node node)
+    {
+        _nodes.Insert(index, node);
+        Version++;
+    }
+
+    /// <summary>
+    /// Copies the nodes, so that the tree can change while they are walked.
+    /// </summary>
+    internal Node[] ToArray() => _nodes.ToArray();
+
     internal void Remove(Node node)
     {
         _nodes.Remove(node);
@@ -50,6 +66,8 @@ public sealed class NodeList : IEnumerable<Node>
 
     /// <inheritdoc />
     public IEnumerator<Node> GetEnumerator() => _nodes.GetEnumerator();
+
+    IEnumerator<INode> IEnumerable<INode>.GetEnumerator() => GetEnumerator();
 
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 }

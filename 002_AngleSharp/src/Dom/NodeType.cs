@@ -13,13 +13,38 @@ public enum NodeType
     [DomName("ELEMENT_NODE")]
     Element = 1,
     /// <summary>
+    /// An attribute.
+    /// </summary>
+    [DomName("ATTRIBUTE_NODE")]
+    Attribute = 2,
+    /// <summary>
     /// A text node.
     /// </summary>
     [DomName("TEXT_NODE")]
     Text = 3,
     /// <summary>
+    /// A processing instruction.
+    /// </summary>
+    [DomName("PROCESSING_INSTRUCTION_NODE")]
+    ProcessingInstruction = 7,
+    /// <summary>
+    /// A comment.
+    /// </summary>
+    [DomName("COMMENT_NODE")]
+    Comment = 8,
+    /// <summary>
     /// A document.
     /// </summary>
     [DomName("DOCUMENT_NODE")]
     Document = 9,
+    /// <summary>
+    /// A document type.
+    /// </summary>
+    [DomName("DOCUMENT_TYPE_NODE")]
+    DocumentType = 10,
+    /// <summary>
+    /// A document fragment.
+    /// </summary>
+    [DomName("DOCUMENT_FRAGMENT_NODE")]
+    DocumentFragment = 11,
 }
