@@ -566,18 +566,20 @@ public abstract class Node : EventTarget, INode
 
         if (NodeType == NodeType.Document)
         {
-            var others = ChildNodes.Where(m => !replacing || m != child).ToArray();
+            var children = ChildNodes.ToArray();
+            var index = child is null ? children.Length : ChildNodes.Index(child);
+            var others = children.Where(m => !replacing || m != child).ToArray();
             var hasElement = others.Any(m => m.NodeType == NodeType.Element);
-            var doctypeFollows = child is not null && ChildNodes.Skip(ChildNodes.Index(child) + 1).Any(m => m.NodeType == NodeType.DocumentType);
-            var elementPrecedes = child is not null && ChildNodes.Take(ChildNodes.Index(child)).Any(m => m.NodeType == NodeType.Element);
+            var doctypeFollows = children.Skip(index + 1).Any(m => m.NodeType == NodeType.DocumentType);
+            var elementPrecedes = children.Take(index).Any(m => m.NodeType == NodeType.Element);
             var elements = node.NodeType switch
             {
-                NodeType.DocumentFragment => node.ChildNodes.Count(m => m.NodeType == NodeType.Element),
+                NodeType.DocumentFragment => node.ChildNodes.ToArray().Count(m => m.NodeType == NodeType.Element),
                 NodeType.Element => 1,
                 _ => 0,
             };
 
-            if (node.NodeType == NodeType.DocumentFragment && (elements > 1 || node.ChildNodes.Any(m => m.NodeType == NodeType.Text)))
+            if (node.NodeType == NodeType.DocumentFragment && (elements > 1 || node.ChildNodes.ToArray().Any(m => m.NodeType == NodeType.Text)))
             {
                 throw new DomException(DomError.HierarchyRequest);
             }
@@ -632,9 +634,15 @@ public abstract class Node : EventTarget, INode
         var secondPath = GetPath(second);
         var i = 0;
 
-        while (firstPath[i] == secondPath[i])
+        while (i < firstPath.Count && i < secondPath.Count && firstPath[i] == secondPath[i])
         {
             i++;
+        }
+
+        // An ancestor comes before its descendants.
+        if (i == firstPath.Count || i == secondPath.Count)
+        {
+            return i == firstPath.Count;
         }
 
         var parent = firstPath[i - 1];
@@ -727,13 +735,13 @@ public abstract class Node : EventTarget, INode
     /// Gets the next sibling that is an element, if any.
     /// </summary>
     protected IElement? GetNextElementSibling() =>
-        Parent?.ChildNodes.Skip(Parent.ChildNodes.Index(this) + 1).OfType<Element>().FirstOrDefault();
+        Parent?.ChildNodes.ToArray().Skip(Parent.ChildNodes.Index(this) + 1).OfType<Element>().FirstOrDefault();
 
     /// <summary>
     /// Gets the previous sibling that is an element, if any.
     /// </summary>
     protected IElement? GetPreviousElementSibling() =>
-        Parent?.ChildNodes.Take(Parent.ChildNodes.Index(this)).OfType<Element>().LastOrDefault();
+        Parent?.ChildNodes.ToArray().Take(Parent.ChildNodes.Index(this)).OfType<Element>().LastOrDefault();
 
     /// <summary>
     /// Inserts the nodes after the last child.
