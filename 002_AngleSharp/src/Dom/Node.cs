@@ -881,7 +881,7 @@ public abstract class Node : EventTarget, INode
     /// Every node of the subtree changes its owner before the old registry hears of any move,
     /// since the registry reads the element's new owner.
     /// </summary>
-    private static void Adopt(Node node, Document oldDocument, Document document)
+    protected static void Adopt(Node node, Document oldDocument, Document document)
     {
         var nodes = new List<Node>();
         Collect(node, nodes);
