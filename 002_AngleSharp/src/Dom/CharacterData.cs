@@ -7,6 +7,8 @@ using System;
 /// </summary>
 public abstract class CharacterData : Node, ICharacterData
 {
+    private String _data = String.Empty;
+
     /// <summary>
     /// Creates a new node with the given data.
     /// </summary>
@@ -20,9 +22,13 @@ public abstract class CharacterData : Node, ICharacterData
     }
 
     /// <summary>
-    /// Gets or sets the data of the node.
+    /// Gets or sets the data of the node; null sets it empty.
     /// </summary>
-    public String Data { get; set; }
+    public String Data
+    {
+        get => _data;
+        set => _data = value ?? String.Empty;
+    }
 
     /// <summary>
     /// Gets the number of UTF-16 code units of the data.

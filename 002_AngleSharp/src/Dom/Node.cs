@@ -72,10 +72,26 @@ public abstract class Node : EventTarget, INode
     INodeList INode.ChildNodes => ChildNodes;
 
     /// <summary>
-    /// Gets the base address: the one of the owner document; a node without one has none but
-    /// about:blank.
+    /// Gets the base address of the node's document: the href of its first HTML base element
+    /// that has one, resolved against the document's address, else that address. An attribute
+    /// of no element has about:blank.
     /// </summary>
-    public virtual String BaseUri => Owner is INode owner ? owner.BaseUri : "about:blank";
+    public String BaseUri
+    {
+        get
+        {
+            if ((this as Document ?? Owner) is not { } document)
+            {
+                return "about:blank";
+            }
+
+            var address = ((IDocument)document).Url;
+            var href = document.GetDescendants().OfType<Element>().FirstOrDefault(m =>
+                m.NamespaceUri.Is(NamespaceNames.HtmlUri) && m.LocalName.Is("base") && m.HasAttribute("href"))?.GetAttribute("href");
+            var url = href is null ? null : new Url(new Url(address), href);
+            return url is { IsInvalid: false, IsRelative: false } ? url.Href : address;
+        }
+    }
 
     /// <summary>
     /// Gets the name of the node; the node types with a fixed name give it here.
