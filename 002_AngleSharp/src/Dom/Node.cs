@@ -72,10 +72,26 @@ public abstract class Node : EventTarget, INode
     INodeList INode.ChildNodes => ChildNodes;
 
     /// <summary>
-    /// Gets the base address: the one of the owner document; a node without one has none but
-    /// about:blank.
+    /// Gets the base address of the node's document: the href of its first HTML base element
+    /// that has one, resolved against the document's address, else that address. An attribute
+    /// of no element has about:blank.
     /// </summary>
-    public virtual String BaseUri => Owner is INode owner ? owner.BaseUri : "about:blank";
+    public String BaseUri
+    {
+        get
+        {
+            if ((this as Document ?? Owner) is not { } document)
+            {
+                return "about:blank";
+            }
+
+            var address = ((IDocument)document).Url;
+            var href = document.GetDescendants().OfType<Element>().FirstOrDefault(m =>
+                m.NamespaceUri.Is(NamespaceNames.HtmlUri) && m.LocalName.Is("base") && m.HasAttribute("href"))?.GetAttribute("href");
+            var url = href is null ? null : new Url(new Url(address), href);
+            return url is { IsInvalid: false, IsRelative: false } ? url.Href : address;
+        }
+    }
 
     /// <summary>
     /// Gets the name of the node; the node types with a fixed name give it here.
@@ -566,18 +582,20 @@ public abstract class Node : EventTarget, INode
 
         if (NodeType == NodeType.Document)
         {
-            var others = ChildNodes.Where(m => !replacing || m != child).ToArray();
+            var children = ChildNodes.ToArray();
+            var index = child is null ? children.Length : ChildNodes.Index(child);
+            var others = children.Where(m => !replacing || m != child).ToArray();
             var hasElement = others.Any(m => m.NodeType == NodeType.Element);
-            var doctypeFollows = child is not null && ChildNodes.Skip(ChildNodes.Index(child) + 1).Any(m => m.NodeType == NodeType.DocumentType);
-            var elementPrecedes = child is not null && ChildNodes.Take(ChildNodes.Index(child)).Any(m => m.NodeType == NodeType.Element);
+            var doctypeFollows = children.Skip(index + 1).Any(m => m.NodeType == NodeType.DocumentType);
+            var elementPrecedes = children.Take(index).Any(m => m.NodeType == NodeType.Element);
             var elements = node.NodeType switch
             {
-                NodeType.DocumentFragment => node.ChildNodes.Count(m => m.NodeType == NodeType.Element),
+                NodeType.DocumentFragment => node.ChildNodes.ToArray().Count(m => m.NodeType == NodeType.Element),
                 NodeType.Element => 1,
                 _ => 0,
             };
 
-            if (node.NodeType == NodeType.DocumentFragment && (elements > 1 || node.ChildNodes.Any(m => m.NodeType == NodeType.Text)))
+            if (node.NodeType == NodeType.DocumentFragment && (elements > 1 || node.ChildNodes.ToArray().Any(m => m.NodeType == NodeType.Text)))
             {
                 throw new DomException(DomError.HierarchyRequest);
             }
@@ -632,9 +650,15 @@ public abstract class Node : EventTarget, INode
         var secondPath = GetPath(second);
         var i = 0;
 
-        while (firstPath[i] == secondPath[i])
+        while (i < firstPath.Count && i < secondPath.Count && firstPath[i] == secondPath[i])
         {
             i++;
+        }
+
+        // An ancestor comes before its descendants.
+        if (i == firstPath.Count || i == secondPath.Count)
+        {
+            return i == firstPath.Count;
         }
 
         var parent = firstPath[i - 1];
@@ -727,13 +751,13 @@ public abstract class Node : EventTarget, INode
     /// Gets the next sibling that is an element, if any.
     /// </summary>
     protected IElement? GetNextElementSibling() =>
-        Parent?.ChildNodes.Skip(Parent.ChildNodes.Index(this) + 1).OfType<Element>().FirstOrDefault();
+        Parent?.ChildNodes.ToArray().Skip(Parent.ChildNodes.Index(this) + 1).OfType<Element>().FirstOrDefault();
 
     /// <summary>
     /// Gets the previous sibling that is an element, if any.
     /// </summary>
     protected IElement? GetPreviousElementSibling() =>
-        Parent?.ChildNodes.Take(Parent.ChildNodes.Index(this)).OfType<Element>().LastOrDefault();
+        Parent?.ChildNodes.ToArray().Take(Parent.ChildNodes.Index(this)).OfType<Element>().LastOrDefault();
 
     /// <summary>
     /// Inserts the nodes after the last child.
@@ -873,7 +897,7 @@ public abstract class Node : EventTarget, INode
     /// Every node of the subtree changes its owner before the old registry hears of any move,
     /// since the registry reads the element's new owner.
     /// </summary>
-    private static void Adopt(Node node, Document oldDocument, Document document)
+    protected static void Adopt(Node node, Document oldDocument, Document document)
     {
         var nodes = new List<Node>();
         Collect(node, nodes);
