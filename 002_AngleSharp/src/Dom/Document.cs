@@ -1,14 +1,31 @@
 namespace AngleSharp.Dom;
 
+using AngleSharp.Dom.Events;
 using AngleSharp.Html;
+using AngleSharp.Html.Dom;
+using AngleSharp.Html.Dom.Events;
+using AngleSharp.Svg.Dom;
 using AngleSharp.Text;
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 
 /// <summary>
 /// A document: the root of a DOM tree, shown in a browsing context.
 /// </summary>
-public class Document : Node, IDocument
+public partial class Document : Node, IDocument
 {
+    private String _designMode = "off";
+    private IImplementation? _implementation;
+    private IHtmlAllCollection? _all;
+    private IHtmlCollection<IHtmlAnchorElement>? _anchors;
+    private IHtmlCollection<IHtmlFormElement>? _forms;
+    private IHtmlCollection<IHtmlImageElement>? _images;
+    private IHtmlCollection<IHtmlScriptElement>? _scripts;
+    private IHtmlCollection<IHtmlEmbedElement>? _plugins;
+    private IHtmlCollection<IElement>? _links;
+
     internal Document(IBrowsingContext context)
         : base(null, NodeType.Document)
     {
@@ -79,4 +96,488 @@ public class Document : Node, IDocument
 
         return HtmlElementFactory.Instance.Create(this, localName.ToAsciiLowercase());
     }
+
+    /// <inheritdoc />
+    public IImplementation Implementation => _implementation ??= new DomImplementation(this);
+
+    /// <summary>
+    /// Gets or sets the design mode, "on" or "off". Other values are ignored.
+    /// </summary>
+    public String DesignMode
+    {
+        get => _designMode;
+        set
+        {
+            var mode = value.ToAsciiLowercase();
+
+            if (mode is "on" or "off")
+            {
+                _designMode = mode;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Gets or sets the dir attribute of the html element, limited to "ltr", "rtl" and "auto".
+    /// Without an html element it is empty, and setting it does nothing.
+    /// </summary>
+    public String Direction
+    {
+        get
+        {
+            var dir = HtmlRoot?.GetAttribute("dir")?.ToAsciiLowercase();
+            return dir is "ltr" or "rtl" or "auto" ? dir : String.Empty;
+        }
+        set => HtmlRoot?.SetAttribute("dir", value);
+    }
+
+    /// <summary>
+    /// Gets the address of the document; no loader gives documents another one than about:blank.
+    /// </summary>
+    public String DocumentUri => "about:blank";
+
+    /// <inheritdoc />
+    public String Url => DocumentUri;
+
+    /// <summary>
+    /// Gets the encoding of the document, always UTF-8.
+    /// </summary>
+    public String CharacterSet => "UTF-8";
+
+    /// <inheritdoc />
+    public String GetCharset() => CharacterSet;
+
+    /// <summary>
+    /// Gets the compat mode: no parser sets quirks mode, so it is always "CSS1Compat".
+    /// </summary>
+    public String CompatMode => "CSS1Compat";
+
+    /// <summary>
+    /// Gets the content type, always "text/html".
+    /// </summary>
+    public String ContentType => "text/html";
+
+    /// <inheritdoc />
+    public IDocumentType? Doctype => ChildNodes.OfType<IDocumentType>().FirstOrDefault();
+
+    /// <inheritdoc />
+    public IElement? DocumentElement => ChildNodes.OfType<Element>().FirstOrDefault();
+
+    /// <summary>
+    /// Gets the time of the last modification; with no server to tell it, the current local time
+    /// in the form MM/dd/yyyy HH:mm:ss.
+    /// </summary>
+    public String LastModified => DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+
+    /// <summary>
+    /// Gets the ready state: no parser loads documents here, so it is always complete.
+    /// </summary>
+    public DocumentReadyState ReadyState => DocumentReadyState.Complete;
+
+    /// <summary>
+    /// Gets the live collection of all elements in tree order.
+    /// </summary>
+    public IHtmlAllCollection All => _all ??= new HtmlAllCollection(() => Elements);
+
+    /// <summary>
+    /// Gets the live collection of the anchor elements that have a name attribute.
+    /// </summary>
+    public IHtmlCollection<IHtmlAnchorElement> Anchors =>
+        _anchors ??= new HtmlCollection<IHtmlAnchorElement>(() => Elements.OfType<IHtmlAnchorElement>().Where(m => m.HasAttribute("name")));
+
+    /// <summary>
+    /// Gets the live collection of the form elements.
+    /// </summary>
+    public IHtmlCollection<IHtmlFormElement> Forms =>
+        _forms ??= new HtmlCollection<IHtmlFormElement>(() => Elements.OfType<IHtmlFormElement>());
+
+    /// <summary>
+    /// Gets the live collection of the image elements.
+    /// </summary>
+    public IHtmlCollection<IHtmlImageElement> Images =>
+        _images ??= new HtmlCollection<IHtmlImageElement>(() => Elements.OfType<IHtmlImageElement>());
+
+    /// <summary>
+    /// Gets the live collection of the script elements.
+    /// </summary>
+    public IHtmlCollection<IHtmlScriptElement> Scripts =>
+        _scripts ??= new HtmlCollection<IHtmlScriptElement>(() => Elements.OfType<IHtmlScriptElement>());
+
+    /// <summary>
+    /// Gets the live collection of the embed elements, for both embeds and plugins.
+    /// </summary>
+    public IHtmlCollection<IHtmlEmbedElement> Plugins =>
+        _plugins ??= new HtmlCollection<IHtmlEmbedElement>(() => Elements.OfType<IHtmlEmbedElement>());
+
+    /// <summary>
+    /// Gets the command and menuitem elements that have an id.
+    /// </summary>
+    public IHtmlCollection<IElement> Commands =>
+        new HtmlCollection<IElement>(() => Elements.Where(m => m is IHtmlCommandElement or IHtmlMenuItemElement && !String.IsNullOrEmpty(m.GetAttribute("id"))));
+
+    /// <summary>
+    /// Gets the live collection of the a and area elements that have an href attribute.
+    /// </summary>
+    public IHtmlCollection<IElement> Links =>
+        _links ??= new HtmlCollection<IElement>(() => Elements.Where(m => (IsHtml(m, "a") || IsHtml(m, "area")) && m.HasAttribute("href")));
+
+    /// <summary>
+    /// Gets or sets the title: the text of the first title element, with the whitespace stripped
+    /// and collapsed. Setting it replaces the text of that element, and creates one in the head
+    /// (or as the first child of an svg root) if there is none.
+    /// </summary>
+    public String Title
+    {
+        get
+        {
+            var text = TitleElement is { } title ? String.Concat(title.ChildNodes.OfType<TextNode>().Select(m => m.Data)) : String.Empty;
+            return String.Join(' ', text.Split(TokenList.Whitespace, StringSplitOptions.RemoveEmptyEntries));
+        }
+        set
+        {
+            var title = TitleElement;
+
+            if (DocumentElement is not (SvgSvgElement or Element { NamespaceUri: NamespaceNames.HtmlUri }))
+            {
+                return;
+            }
+            else if (title is null && DocumentElement is SvgSvgElement svg)
+            {
+                title = Context.GetFactory<IElementFactory<Document, SvgElement>>().Create(this, TagNames.Title);
+                svg.InsertBefore(title, svg.FirstChild);
+            }
+            else if (title is null && HeadElement is { } head)
+            {
+                title = CreateUncustomizedElement("title");
+                head.AppendChild(title);
+            }
+
+            if (title is not null)
+            {
+                title.TextContent = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Gets the head element: the first head child of the html element.
+    /// </summary>
+    public IHtmlHeadElement? Head => HeadElement as IHtmlHeadElement;
+
+    /// <summary>
+    /// Gets or sets the body element: the first body or frameset child of the html element.
+    /// Setting replaces the current one, or appends the new one to the document element.
+    /// </summary>
+    public IHtmlElement? Body
+    {
+        get => BodyElement as IHtmlElement;
+        set
+        {
+            if (value is not Element element || !(IsHtml(element, "body") || IsHtml(element, "frameset")))
+            {
+                throw new DomException(DomError.HierarchyRequest);
+            }
+
+            var body = BodyElement;
+
+            if (body == element)
+            {
+                return;
+            }
+            else if (body is not null)
+            {
+                body.Parent!.ReplaceChild(element, body);
+            }
+            else if (DocumentElement is { } root)
+            {
+                root.AppendChild(element);
+            }
+            else
+            {
+                throw new DomException(DomError.HierarchyRequest);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Gets or sets the cookie string, a plain stored value: there is no cookie store.
+    /// </summary>
+    public String Cookie { get; set; } = String.Empty;
+
+    /// <summary>
+    /// Gets the origin; an about:blank document of its own has an opaque origin, "null".
+    /// </summary>
+    public String? Origin => "null";
+
+    /// <summary>
+    /// Gets or sets the domain, a plain stored value.
+    /// </summary>
+    public String Domain { get; set; } = String.Empty;
+
+    /// <summary>
+    /// Gets the referrer: no navigation led here, so it is empty.
+    /// </summary>
+    public String Referrer => String.Empty;
+
+    /// <summary>
+    /// Gets the active element: nothing takes the focus here, so it is the body, else the
+    /// document element.
+    /// </summary>
+    public IElement? ActiveElement => BodyElement ?? DocumentElement;
+
+    /// <summary>
+    /// Gets the script element that is running: none, as no parser runs scripts.
+    /// </summary>
+    public IHtmlScriptElement? CurrentScript => null;
+
+    /// <summary>
+    /// Gets the window of the browsing context, if this is the document it shows.
+    /// </summary>
+    public IWindow? DefaultView => Context is BrowsingContext { Window: var window } && window.Document == this ? window : null;
+
+    /// <summary>
+    /// Gets the element that scrolls the viewport: in no-quirks mode the document element.
+    /// </summary>
+    public IElement? GetScrollingElement() => DocumentElement;
+
+    /// <summary>
+    /// Gets if the document is hidden: nothing shows it, so it stays hidden.
+    /// </summary>
+    public Boolean GetHidden() => true;
+
+    /// <summary>
+    /// Gets the visibility state: nothing shows the document, so it stays "hidden".
+    /// </summary>
+    public String GetVisibilityState() => "hidden";
+
+    /// <summary>
+    /// Checks if the document has the focus: nothing takes the focus here.
+    /// </summary>
+    public Boolean HasFocus() => false;
+
+    /// <inheritdoc />
+    public IHtmlCollection<IElement> Children => GetChildElements();
+
+    /// <inheritdoc />
+    public IElement? FirstElementChild => GetFirstElementChild();
+
+    /// <inheritdoc />
+    public IElement? LastElementChild => GetLastElementChild();
+
+    /// <inheritdoc />
+    public Int32 ChildElementCount => GetChildElementCount();
+
+    /// <inheritdoc />
+    public void Append(params INode[] nodes) => AppendNodes(nodes);
+
+    /// <inheritdoc />
+    public void Prepend(params INode[] nodes) => PrependNodes(nodes);
+
+    /// <inheritdoc />
+    public void ReplaceChildren(params INode[] nodes) => ReplaceChildNodes(nodes);
+
+    /// <inheritdoc />
+    public IElement? GetElementById(String elementId) => FindElementById(elementId);
+
+    /// <summary>
+    /// Returns the live list of the HTML elements with the given name attribute.
+    /// </summary>
+    public INodeList GetElementsByName(String name) =>
+        new LiveNodeList(() => Elements.Where(m => m.NamespaceUri.Is(NamespaceNames.HtmlUri) && m.GetAttribute("name").Is(name)));
+
+    /// <summary>
+    /// Returns the live collection of the elements that have all the given classes.
+    /// </summary>
+    public IHtmlCollection<IElement> GetElementsByClassName(String classNames)
+    {
+        var classes = classNames.Split(TokenList.Whitespace, StringSplitOptions.RemoveEmptyEntries);
+        return new HtmlCollection<IElement>(() => classes.Length == 0 ? [] : Elements.Where(m => classes.All(m.ClassList.Contains)));
+    }
+
+    /// <summary>
+    /// Returns the live collection of the elements with the given qualified name, "*" for all.
+    /// The name is lowercased for HTML elements.
+    /// </summary>
+    public IHtmlCollection<IElement> GetElementsByTagName(String tagName)
+    {
+        var lowered = tagName.ToAsciiLowercase();
+        return new HtmlCollection<IElement>(() => Elements.Where(m => tagName.Is("*") ||
+            (m.Prefix is null ? m.LocalName : m.Prefix + ":" + m.LocalName).Is(m.NamespaceUri.Is(NamespaceNames.HtmlUri) ? lowered : tagName)));
+    }
+
+    /// <summary>
+    /// Returns the live collection of the elements with the given namespace and local name; "*"
+    /// matches any of either.
+    /// </summary>
+    public IHtmlCollection<IElement> GetElementsByTagName(String? namespaceUri, String tagName)
+    {
+        var ns = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
+        return new HtmlCollection<IElement>(() => Elements.Where(m =>
+            (ns.Is("*") || m.NamespaceUri.Is(ns)) && (tagName.Is("*") || m.LocalName.Is(tagName))));
+    }
+
+    /// <summary>
+    /// Creates an uninitialized event of the interface with the given name, compared without
+    /// case, as the DOM standard's table of createEvent names lists them.
+    /// </summary>
+    public Event CreateEvent(String type) => type.ToAsciiLowercase() switch
+    {
+        "event" or "events" or "htmlevents" or "svgevents" => new Event(String.Empty),
+        "customevent" => new CustomEvent(String.Empty, false, false, null),
+        "compositionevent" => new CompositionEvent(String.Empty, false, false, null, null),
+        "focusevent" => new FocusEvent(String.Empty, false, false, null, 0, null),
+        "hashchangeevent" => new HashChangedEvent(String.Empty, false, false, null, null),
+        "keyboardevent" => new KeyboardEvent(String.Empty, null, false, false, null, 0, null, KeyboardLocation.Standard, false, false, false, false, false, false),
+        "messageevent" => new MessageEvent(String.Empty, false, false, null, String.Empty, String.Empty, null),
+        "mouseevent" or "mouseevents" => new MouseEvent(String.Empty, MouseButtons.None, false, false, null, 0, 0, 0, 0, 0, false, false, false, false, MouseButton.Primary, null, 0, 0),
+        "touchevent" => new TouchEvent(String.Empty, false, false, null, 0, null, null, null, false, false, false, false),
+        "uievent" or "uievents" => new UiEvent(String.Empty, false, false, null, 0),
+        _ => throw new DomException(DomError.NotSupported),
+    };
+
+    /// <summary>
+    /// Creates a range that is collapsed at the start of the document.
+    /// </summary>
+    public IRange CreateRange() => new Range(this);
+
+    /// <inheritdoc />
+    public IComment CreateComment(String data) => new Comment(this, data);
+
+    /// <inheritdoc />
+    public IDocumentFragment CreateDocumentFragment() => new DocumentFragment(this);
+
+    /// <summary>
+    /// Creates an element of the given namespace and qualified name. HTML elements are checked
+    /// against the custom element definitions, as with CreateElement.
+    /// </summary>
+    public IElement CreateElement(String? namespaceUri, String qualifiedName)
+    {
+        var (ns, prefix, localName) = ValidateAndExtract(namespaceUri, qualifiedName);
+        Element element = ns switch
+        {
+            NamespaceNames.HtmlUri => HtmlElementFactory.Instance.Create(this, localName, prefix),
+            NamespaceNames.SvgUri => Context.GetFactory<IElementFactory<Document, SvgElement>>().Create(this, localName, prefix),
+            _ => CreateForeignElement(ns, prefix, localName),
+        };
+        CustomElements?.ElementCreated(element);
+        return element;
+    }
+
+    /// <summary>
+    /// Creates an attribute node with the name in ASCII lowercase.
+    /// </summary>
+    public IAttr CreateAttribute(String name) =>
+        name.IsXmlName() ? new Attr(null, null, name.ToAsciiLowercase(), String.Empty) : throw new DomException(DomError.InvalidCharacter);
+
+    /// <inheritdoc />
+    public IAttr CreateAttribute(String? namespaceUri, String qualifiedName)
+    {
+        var (ns, prefix, localName) = ValidateAndExtract(namespaceUri, qualifiedName);
+        return new Attr(ns, prefix, localName, String.Empty);
+    }
+
+    /// <summary>
+    /// Creates a processing instruction; the target must be an XML name and the data must not
+    /// contain "?&gt;".
+    /// </summary>
+    public IProcessingInstruction CreateProcessingInstruction(String target, String data) =>
+        target.IsXmlName() && !data.Contains("?>") ? new ProcessingInstruction(this, target, data) : throw new DomException(DomError.InvalidCharacter);
+
+    /// <inheritdoc />
+    public INodeIterator CreateNodeIterator(INode root, FilterSettings settings = FilterSettings.All, NodeFilter? filter = null) =>
+        new NodeIterator(root, settings, filter);
+
+    /// <inheritdoc />
+    public ITreeWalker CreateTreeWalker(INode root, FilterSettings settings = FilterSettings.All, NodeFilter? filter = null) =>
+        new TreeWalker(root, settings, filter);
+
+    /// <summary>
+    /// Returns a copy of the node, with its descendants if deep, owned by this document.
+    /// Documents and shadow roots cannot be imported.
+    /// </summary>
+    public INode Import(INode externalNode, Boolean deep = true) => externalNode is IDocument or IShadowRoot ?
+        throw new DomException(DomError.NotSupported) :
+        ((Node)externalNode).Clone(this, deep);
+
+    /// <summary>
+    /// Removes the node from its parent and moves it with its descendants into this document;
+    /// custom elements among them hear of the move. Documents and shadow roots cannot be adopted.
+    /// </summary>
+    public INode Adopt(INode externalNode)
+    {
+        if (externalNode is IDocument)
+        {
+            throw new DomException(DomError.NotSupported);
+        }
+        else if (externalNode is IShadowRoot)
+        {
+            throw new DomException(DomError.HierarchyRequest);
+        }
+
+        var node = (Node)externalNode;
+        node.Parent?.RemoveChild(node);
+
+        if (node.Owner is { } oldDocument && oldDocument != this)
+        {
+            Adopt(node, oldDocument, this);
+        }
+
+        return node;
+    }
+
+    /// <summary>
+    /// Splits a qualified name into prefix and local name, and checks both and the namespace by
+    /// the rules of namespaces in XML. An empty namespace is null.
+    /// </summary>
+    internal static (String? NamespaceUri, String? Prefix, String LocalName) ValidateAndExtract(String? namespaceUri, String qualifiedName)
+    {
+        var ns = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
+        var parts = SplitQualifiedName(qualifiedName);
+        var prefix = parts.Length == 2 ? parts[0] : null;
+        var localName = parts[^1];
+
+        if ((prefix is not null && ns is null) ||
+            (prefix.Is("xml") && !ns.Is(NamespaceNames.XmlUri)) ||
+            ((prefix.Is("xmlns") || qualifiedName.Is("xmlns")) != ns.Is(NamespaceNames.XmlNsUri)))
+        {
+            throw new DomException(DomError.Namespace);
+        }
+
+        return (ns, prefix, localName);
+    }
+
+    /// <summary>
+    /// Splits a qualified name at its colon, and throws an InvalidCharacterError unless it is one
+    /// XML name without a colon, or two joined by one.
+    /// </summary>
+    internal static String[] SplitQualifiedName(String qualifiedName)
+    {
+        var parts = qualifiedName.Split(':');
+        return parts.Length <= 2 && parts.All(m => m.IsXmlName()) ? parts : throw new DomException(DomError.InvalidCharacter);
+    }
+
+    /// <summary>
+    /// The html element: the document element if it is an HTML html element.
+    /// </summary>
+    private Element? HtmlRoot => DocumentElement is Element root && IsHtml(root, "html") ? root : null;
+
+    /// <summary>
+    /// The title element: under an svg root its first SVG title child, else the first HTML title
+    /// element in tree order.
+    /// </summary>
+    private Element? TitleElement => DocumentElement is SvgSvgElement svg ?
+        svg.ChildNodes.OfType<SvgTitleElement>().FirstOrDefault() :
+        Elements.FirstOrDefault(m => IsHtml(m, "title"));
+
+    private Element? HeadElement => HtmlRoot?.ChildNodes.OfType<Element>().FirstOrDefault(m => IsHtml(m, "head"));
+
+    private Element? BodyElement => HtmlRoot?.ChildNodes.OfType<Element>().FirstOrDefault(m => IsHtml(m, "body") || IsHtml(m, "frameset"));
+
+    private static Boolean IsHtml(Element element, String localName) =>
+        element.NamespaceUri.Is(NamespaceNames.HtmlUri) && element.LocalName.Is(localName);
+
+    /// <summary>
+    /// The descendant elements in tree order.
+    /// </summary>
+    private IEnumerable<Element> Elements => GetDescendants().OfType<Element>();
 }

@@ -18,6 +18,11 @@ public enum DomError
     [DomName("HIERARCHY_REQUEST_ERR")]
     HierarchyRequest = 3,
     /// <summary>
+    /// The node belongs to another document or tree.
+    /// </summary>
+    [DomName("WRONG_DOCUMENT_ERR")]
+    WrongDocument = 4,
+    /// <summary>
     /// A string contains characters that are not allowed.
     /// </summary>
     [DomName("INVALID_CHARACTER_ERR")]
@@ -52,4 +57,9 @@ public enum DomError
     /// </summary>
     [DomName("NAMESPACE_ERR")]
     Namespace = 14,
+    /// <summary>
+    /// The node is of a type that the operation does not take.
+    /// </summary>
+    [DomName("INVALID_NODE_TYPE_ERR")]
+    InvalidNodeType = 24,
 }

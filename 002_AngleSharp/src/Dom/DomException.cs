@@ -35,6 +35,8 @@ public class DomException : Exception
         DomError.InUse => "The attribute is in use by another element.",
         DomError.InvalidState => "The object is in an invalid state.",
         DomError.Namespace => "The operation is not allowed by namespaces in XML.",
+        DomError.WrongDocument => "The node belongs to another document or tree.",
+        DomError.InvalidNodeType => "The node is of a type that the operation does not take.",
         _ => "The string did not match the expected pattern.",
     };
 }

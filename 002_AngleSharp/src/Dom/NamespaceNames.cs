@@ -16,4 +16,14 @@ public static class NamespaceNames
     /// The namespace of SVG elements.
     /// </summary>
     public const String SvgUri = "http://www.w3.org/2000/svg";
+
+    /// <summary>
+    /// The namespace of the xml prefix.
+    /// </summary>
+    public const String XmlUri = "http://www.w3.org/XML/1998/namespace";
+
+    /// <summary>
+    /// The namespace of the xmlns prefix and attribute.
+    /// </summary>
+    public const String XmlNsUri = "http://www.w3.org/2000/xmlns/";
 }

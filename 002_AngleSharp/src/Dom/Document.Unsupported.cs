@@ -1,0 +1,124 @@
+// Stand-ins: this project holds no HTML parser, no selector engine, no CSS parser, no editing, no
+// navigation and no element class outside HTML and SVG; these members of Document throw
+// NotSupportedException.
+namespace AngleSharp.Dom;
+
+using System;
+
+/// <summary>
+/// The members of a document that need an engine this project does not hold.
+/// </summary>
+public partial class Document
+{
+    /// <summary>
+    /// Stand-in: opening a document for writing needs an HTML parser.
+    /// </summary>
+    public IDocument Open(String type = "text/html", String? replace = null) => throw Unsupported("document.open needs an HTML parser");
+
+    /// <summary>
+    /// Stand-in: closing the input stream needs an HTML parser.
+    /// </summary>
+    public void Close() => throw Unsupported("document.close needs an HTML parser");
+
+    /// <summary>
+    /// Stand-in: writing markup needs an HTML parser.
+    /// </summary>
+    public void Write(String content) => throw Unsupported("document.write needs an HTML parser");
+
+    /// <summary>
+    /// Stand-in: writing markup needs an HTML parser.
+    /// </summary>
+    public void WriteLine(String content) => throw Unsupported("document.writeln needs an HTML parser");
+
+    /// <summary>
+    /// Stand-in: loading needs a loader and an HTML parser.
+    /// </summary>
+    public void Load(String url) => throw Unsupported("document.load needs a loader and an HTML parser");
+
+    /// <summary>
+    /// Stand-in: the location belongs to navigation.
+    /// </summary>
+    public ILocation? Location => throw Unsupported("document.location needs navigation");
+
+    /// <summary>
+    /// Stand-in: selector queries need a selector engine.
+    /// </summary>
+    public IElement? QuerySelector(String selectors) => throw Unsupported("querySelector needs a selector engine");
+
+    /// <summary>
+    /// Stand-in: selector queries need a selector engine.
+    /// </summary>
+    public IHtmlCollection<IElement> QuerySelectorAll(String selectors) => throw Unsupported("querySelectorAll needs a selector engine");
+
+    /// <summary>
+    /// Stand-in: editing commands need an editing engine.
+    /// </summary>
+    public Boolean ExecuteCommand(String commandId, Boolean showUserInterface = false, String value = "") => throw Unsupported("execCommand needs an editing engine");
+
+    /// <summary>
+    /// Stand-in: editing commands need an editing engine.
+    /// </summary>
+    public Boolean IsCommandEnabled(String commandId) => throw Unsupported("queryCommandEnabled needs an editing engine");
+
+    /// <summary>
+    /// Stand-in: editing commands need an editing engine.
+    /// </summary>
+    public Boolean IsCommandIndeterminate(String commandId) => throw Unsupported("queryCommandIndeterm needs an editing engine");
+
+    /// <summary>
+    /// Stand-in: editing commands need an editing engine.
+    /// </summary>
+    public Boolean IsCommandExecuted(String commandId) => throw Unsupported("queryCommandState needs an editing engine");
+
+    /// <summary>
+    /// Stand-in: editing commands need an editing engine.
+    /// </summary>
+    public Boolean IsCommandSupported(String commandId) => throw Unsupported("queryCommandSupported needs an editing engine");
+
+    /// <summary>
+    /// Stand-in: editing commands need an editing engine.
+    /// </summary>
+    public String? GetCommandValue(String commandId) => throw Unsupported("queryCommandValue needs an editing engine");
+
+    /// <summary>
+    /// Stand-in: style sheets come from a CSS parser.
+    /// </summary>
+    public IStyleSheetList StyleSheets => throw Unsupported("styleSheets needs a CSS parser");
+
+    /// <summary>
+    /// Stand-in: style sheet sets come from a CSS parser.
+    /// </summary>
+    public String? SelectedStyleSheetSet
+    {
+        get => throw Unsupported("selectedStyleSheetSet needs a CSS parser");
+        set => throw Unsupported("selectedStyleSheetSet needs a CSS parser");
+    }
+
+    /// <summary>
+    /// Stand-in: style sheet sets come from a CSS parser.
+    /// </summary>
+    public String? LastStyleSheetSet => throw Unsupported("lastStyleSheetSet needs a CSS parser");
+
+    /// <summary>
+    /// Stand-in: style sheet sets come from a CSS parser.
+    /// </summary>
+    public String? PreferredStyleSheetSet => throw Unsupported("preferredStyleSheetSet needs a CSS parser");
+
+    /// <summary>
+    /// Stand-in: style sheet sets come from a CSS parser.
+    /// </summary>
+    public IStringList StyleSheetSets => throw Unsupported("styleSheetSets needs a CSS parser");
+
+    /// <summary>
+    /// Stand-in: style sheet sets come from a CSS parser.
+    /// </summary>
+    public void EnableStyleSheetsForSet(String? name) => throw Unsupported("enableStyleSheetsForSet needs a CSS parser");
+
+    /// <summary>
+    /// Stand-in: this project has element classes for the HTML and SVG namespaces only.
+    /// </summary>
+    private Element CreateForeignElement(String? namespaceUri, String? prefix, String localName) =>
+        throw Unsupported("An element of the namespace '" + namespaceUri + "' needs an element class");
+
+    private static NotSupportedException Unsupported(String message) => new(message + ", which this project does not hold.");
+}
