@@ -48,7 +48,20 @@ public sealed class ElementInternals
     /// Gets the form that the element belongs to, its nearest form ancestor.
     /// </summary>
     [DomName("form")]
-    public IHtmlFormElement? Form => _host.Closest("form") as IHtmlFormElement;
+    public IHtmlFormElement? Form
+    {
+        get
+        {
+            var parent = _host.ParentElement;
+
+            while (parent != null && parent is not IHtmlFormElement)
+            {
+                parent = parent.ParentElement;
+            }
+
+            return parent as IHtmlFormElement;
+        }
+    }
 
     /// <summary>
     /// Gets the shadow root of the element, if it has one.

@@ -1,0 +1,88 @@
+namespace AngleSharp.Tests;
+
+using AngleSharp.Dom;
+using AngleSharp.Dom.Events;
+using AngleSharp.Html.Dom;
+using AngleSharp.Scripting;
+using AngleSharp.Stubs;
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+public class CoreDomTests
+{
+    private static RecordingRegistry Registered()
+    {
+        var registry = new RecordingRegistry();
+        CoreDom.Register(registry);
+        return registry;
+    }
+
+    [Fact]
+    public void RegisterDeclaresTheCoreAndMergesRepeatedNames()
+    {
+        var types = Registered().Types;
+
+        foreach (var name in new[] { "Node", "Element", "Document", "Window", "EventTarget", "HTMLCollection", "CustomElementRegistry" })
+        {
+            Assert.False(types[name].IsMixin, name);
+        }
+
+        Assert.True(types["ChildNode"].IsMixin);
+        Assert.Equal(1, types["Node"].Constants["ELEMENT_NODE"]);
+        Assert.Contains("appendChild", types["Node"].Members.Keys);
+        Assert.Equal(12, types["HTMLCollection"].ClrTypes.Count);
+        Assert.Equal([typeof(IEventTarget), typeof(EventTarget)], types["EventTarget"].ClrTypes);
+        Assert.Equal(2, types["Document"].Members["createElement"].Count);
+        Assert.Equal(2, types["EventTarget"].Members["addEventListener"].Count);
+        Assert.Single(types["Element"].Members["setHTMLUnsafe"]);
+    }
+
+    [Fact]
+    public void RecordedMembersWorkOnTheCore()
+    {
+        var types = Registered().Types;
+        var host = new RecordingElementHost();
+        var window = new BrowsingContext(host).Window;
+        var document = window.Document;
+        var createElement = types["Document"].Members["createElement"];
+        var element = createElement[0].Call(document, "div")!;
+
+        types["Element"]["setAttribute"].Call(element, "title", "a");
+        types["Element"]["toggleAttribute"].Call(element, "hidden");
+        Assert.Equal("a", types["Element"]["getAttribute"].Call(element, "title"));
+        Assert.True(((IElement)element).HasAttribute("hidden"));
+        Assert.Equal(false, types["Node"]["isConnected"].Get!(element));
+        types["Node"]["appendChild"].Call(document, element);
+        Assert.Equal(true, types["Node"]["isConnected"].Get!(element));
+
+        var registry = types["Window"]["customElements"].Get!(window)!;
+        types["CustomElementRegistry"]["define"].Call(registry, "my-button", new RecordingElementHost.Constructor(), new ElementDefinitionOptions { Extends = "button" });
+        var button = (Element)createElement[1].Call(document, "button", new ElementCreationOptions { Is = "my-button" })!;
+        Assert.Equal(["construct my-button"], host.Calls);
+        Assert.IsAssignableFrom<IHtmlElement>(button);
+
+        var seen = new List<String>();
+        DomEventHandler listener = (sender, ev) => seen.Add(ev.Type);
+        var ev = types["Event"].Constructors[0].Call(null, "ping", new Dictionary<String, Object?> { ["bubbles"] = true })!;
+        types["EventTarget"].Members["addEventListener"][0].Call(element, "ping", listener);
+        types["EventTarget"]["dispatchEvent"].Call(element, ev);
+        Assert.Equal(["ping"], seen);
+        Assert.Equal(true, types["Event"]["bubbles"].Get!(ev));
+
+        var url = types["URL"].Constructors[0].Call(null, "b?x=1", "https://example.org/a/")!;
+        Assert.Equal("https://example.org/a/b?x=1", types["URL"]["href"].Get!(url));
+    }
+
+    [Fact]
+    public void CombineRunsCoreDomFirst()
+    {
+        var order = new List<Int32>();
+        var registry = new RecordingRegistry();
+
+        DomRegistrations.Combine(CoreDom.Register, r => order.Add(((RecordingRegistry)r).Types.Count))(registry);
+
+        Assert.Equal([registry.Types.Count], order);
+        Assert.True(registry.Types.ContainsKey("Node"));
+    }
+}
