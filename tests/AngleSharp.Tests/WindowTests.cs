@@ -13,7 +13,7 @@ public class WindowTests
     [Fact]
     public void EventHandlerPropertyListensToTheOnNameWithoutOn()
     {
-        var window = new BrowsingContext().Window;
+        IWindow window = new BrowsingContext().Window;
         var clicks = 0;
         var hashChanges = 0;
         DomEventHandler onClick = (_, _) => clicks++;
@@ -79,7 +79,7 @@ public class WindowTests
         var window = new BrowsingContext().Window;
         using var reported = new ManualResetEventSlim();
         Exception? error = null;
-        window.Error += (_, ev) => { error = (ev as ErrorEvent)?.Error; reported.Set(); };
+        ((IWindow)window).Error += (_, ev) => { error = (ev as ErrorEvent)?.Error; reported.Set(); };
 
         window.SetTimeout(_ => throw new InvalidOperationException("boom"));
 
