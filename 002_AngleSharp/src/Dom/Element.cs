@@ -10,9 +10,6 @@ using System.Linq;
 /// </summary>
 public abstract partial class Element : Node, IElement
 {
-    private const String XmlUri = "http://www.w3.org/XML/1998/namespace";
-    private const String XmlNsUri = "http://www.w3.org/2000/xmlns/";
-
     /// <summary>
     /// The names of the HTML elements that may host a shadow root, besides custom elements.
     /// </summary>
@@ -272,31 +269,15 @@ public abstract partial class Element : Node, IElement
     /// <param name="value">The new value.</param>
     public void SetAttribute(String? namespaceUri, String name, String value)
     {
-        namespaceUri = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
-        var colon = name.IndexOf(':');
+        var (ns, prefix, localName) = Document.ValidateAndExtract(namespaceUri, name);
 
-        if (!name.IsXmlName() || colon == 0 || colon == name.Length - 1 || (colon > 0 && name.IndexOf(':', colon + 1) >= 0))
-        {
-            throw new DomException(DomError.InvalidCharacter);
-        }
-
-        var prefix = colon > 0 ? name.Substring(0, colon) : null;
-        var localName = colon > 0 ? name.Substring(colon + 1) : name;
-
-        if ((prefix is not null && namespaceUri is null) ||
-            (prefix.Is("xml") && !namespaceUri.Is(XmlUri)) ||
-            ((name.Is("xmlns") || prefix.Is("xmlns")) != namespaceUri.Is(XmlNsUri)))
-        {
-            throw new DomException(DomError.Namespace);
-        }
-
-        if (FindAttribute(namespaceUri, localName) is { } attr)
+        if (FindAttribute(ns, localName) is { } attr)
         {
             ChangeAttribute(attr, value);
         }
         else
         {
-            AppendAttribute(new Attr(namespaceUri, prefix, localName, value));
+            AppendAttribute(new Attr(ns, prefix, localName, value));
         }
     }
 

@@ -12,9 +12,6 @@ using System.Text;
 /// </summary>
 public abstract class Node : EventTarget, INode
 {
-    private const String XmlUri = "http://www.w3.org/XML/1998/namespace";
-    private const String XmlNsUri = "http://www.w3.org/2000/xmlns/";
-
     private HtmlCollection<IElement>? _children;
 
     /// <summary>
@@ -703,18 +700,18 @@ public abstract class Node : EventTarget, INode
         {
             if (prefix.Is("xml"))
             {
-                return XmlUri;
+                return NamespaceNames.XmlUri;
             }
             else if (prefix.Is("xmlns"))
             {
-                return XmlNsUri;
+                return NamespaceNames.XmlNsUri;
             }
             else if (element.NamespaceUri is not null && element.Prefix.Is(prefix))
             {
                 return element.NamespaceUri;
             }
 
-            var declaration = element.AttributeList.FirstOrDefault(m => m.NamespaceUri.Is(XmlNsUri) &&
+            var declaration = element.AttributeList.FirstOrDefault(m => m.NamespaceUri.Is(NamespaceNames.XmlNsUri) &&
                 (prefix is null ? m.Prefix is null && m.LocalName.Is("xmlns") : m.Prefix.Is("xmlns") && m.LocalName.Is(prefix)));
 
             if (declaration is not null)
