@@ -22,6 +22,11 @@ public class NodeTests
         Assert.True(document.IsConnected());
         document.RemoveChild(parent);
         Assert.False(child.IsConnected());
+
+        var inShadow = parent.AttachShadow().AppendChild(document.CreateElement("b"));
+        Assert.False(inShadow.IsConnected());
+        document.AppendChild(parent);
+        Assert.True(inShadow.IsConnected());
     }
 
     [Theory]
