@@ -3,7 +3,7 @@ namespace AngleSharp.Dom;
 
 using System;
 
-public sealed partial class DocumentFragment
+public partial class DocumentFragment
 {
     /// <summary>
     /// Would return the first descendant element that matches the selectors; always throws, as

@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// A lightweight container of nodes without a parent; inserting it inserts its children.
 /// </summary>
-public sealed partial class DocumentFragment : Node, IDocumentFragment
+public partial class DocumentFragment : Node, IDocumentFragment
 {
     /// <summary>
     /// Creates a new, empty fragment.

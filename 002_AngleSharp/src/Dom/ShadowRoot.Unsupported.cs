@@ -1,5 +1,5 @@
-// Stand-ins: this project holds no HTML parser or serializer, no selector engine and no CSS style
-// sheets; these members throw NotSupportedException.
+// Stand-ins: this project holds no HTML parser or serializer and no CSS style sheets; these
+// members throw NotSupportedException.
 namespace AngleSharp.Dom;
 
 using System;
@@ -29,18 +29,4 @@ public sealed partial class ShadowRoot
     /// </summary>
     public void SetHtmlUnsafe(String html) =>
         throw new NotSupportedException("No HTML parser is available.");
-
-    /// <summary>
-    /// Would return the first descendant element that matches the selectors; always throws, as
-    /// no selector engine is available.
-    /// </summary>
-    public IElement? QuerySelector(String selectors) =>
-        throw new NotSupportedException("No selector engine is available.");
-
-    /// <summary>
-    /// Would return the descendant elements that match the selectors; always throws, as no
-    /// selector engine is available.
-    /// </summary>
-    public IHtmlCollection<IElement> QuerySelectorAll(String selectors) =>
-        throw new NotSupportedException("No selector engine is available.");
 }

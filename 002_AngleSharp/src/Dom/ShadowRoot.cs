@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// The root of a shadow tree that an element hosts.
 /// </summary>
-public sealed partial class ShadowRoot : Node, IShadowRoot
+public sealed partial class ShadowRoot : DocumentFragment, IShadowRoot
 {
     /// <summary>
     /// Creates the shadow root of the host.
@@ -13,7 +13,7 @@ public sealed partial class ShadowRoot : Node, IShadowRoot
     /// <param name="host">The element that hosts the shadow tree.</param>
     /// <param name="mode">The mode of the shadow root.</param>
     internal ShadowRoot(Element host, ShadowRootMode mode)
-        : base(host.Owner, NodeType.DocumentFragment)
+        : base(host.Owner!)
     {
         Host = host;
         Mode = mode;
@@ -53,45 +53,5 @@ public sealed partial class ShadowRoot : Node, IShadowRoot
 
             return null;
         }
-    }
-
-    /// <inheritdoc />
-    public IHtmlCollection<IElement> Children => GetChildElements();
-
-    /// <inheritdoc />
-    public IElement? FirstElementChild => GetFirstElementChild();
-
-    /// <inheritdoc />
-    public IElement? LastElementChild => GetLastElementChild();
-
-    /// <inheritdoc />
-    public Int32 ChildElementCount => GetChildElementCount();
-
-    /// <inheritdoc />
-    public void Append(params INode[] nodes) => AppendNodes(nodes);
-
-    /// <inheritdoc />
-    public void Prepend(params INode[] nodes) => PrependNodes(nodes);
-
-    /// <inheritdoc />
-    public void ReplaceChildren(params INode[] nodes) => ReplaceChildNodes(nodes);
-
-    /// <inheritdoc />
-    public IElement? GetElementById(String elementId) => FindElementById(elementId);
-
-    /// <summary>
-    /// Creates a fragment with copies of the children, as a shadow root is cloned as a
-    /// fragment.
-    /// </summary>
-    public override Node Clone(Document owner, Boolean deep)
-    {
-        var clone = new DocumentFragment(owner);
-
-        if (deep)
-        {
-            CloneChildren(clone, owner);
-        }
-
-        return clone;
     }
 }
