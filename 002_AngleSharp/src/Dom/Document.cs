@@ -388,33 +388,22 @@ public partial class Document : Node, IDocument
     /// <summary>
     /// Returns the live collection of the elements that have all the given classes.
     /// </summary>
-    public IHtmlCollection<IElement> GetElementsByClassName(String classNames)
-    {
-        var classes = classNames.Split(TokenList.Whitespace, StringSplitOptions.RemoveEmptyEntries);
-        return new HtmlCollection<IElement>(() => classes.Length == 0 ? [] : Elements.Where(m => classes.All(m.ClassList.Contains)));
-    }
+    public IHtmlCollection<IElement> GetElementsByClassName(String classNames) =>
+        FindElementsByClassName(classNames);
 
     /// <summary>
     /// Returns the live collection of the elements with the given qualified name, "*" for all.
     /// The name is lowercased for HTML elements.
     /// </summary>
-    public IHtmlCollection<IElement> GetElementsByTagName(String tagName)
-    {
-        var lowered = tagName.ToAsciiLowercase();
-        return new HtmlCollection<IElement>(() => Elements.Where(m => tagName.Is("*") ||
-            (m.Prefix is null ? m.LocalName : m.Prefix + ":" + m.LocalName).Is(m.NamespaceUri.Is(NamespaceNames.HtmlUri) ? lowered : tagName)));
-    }
+    public IHtmlCollection<IElement> GetElementsByTagName(String tagName) =>
+        FindElementsByTagName(tagName);
 
     /// <summary>
     /// Returns the live collection of the elements with the given namespace and local name; "*"
     /// matches any of either.
     /// </summary>
-    public IHtmlCollection<IElement> GetElementsByTagName(String? namespaceUri, String tagName)
-    {
-        var ns = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
-        return new HtmlCollection<IElement>(() => Elements.Where(m =>
-            (ns.Is("*") || m.NamespaceUri.Is(ns)) && (tagName.Is("*") || m.LocalName.Is(tagName))));
-    }
+    public IHtmlCollection<IElement> GetElementsByTagName(String? namespaceUri, String tagName) =>
+        FindElementsByTagName(namespaceUri, tagName);
 
     /// <summary>
     /// Creates an uninitialized event of the interface with the given name, compared without

@@ -312,12 +312,8 @@ public abstract partial class Element : Node, IElement
     /// </summary>
     /// <param name="classNames">The classes, separated by ASCII whitespace.</param>
     /// <returns>The collection.</returns>
-    public IHtmlCollection<IElement> GetElementsByClassName(String classNames)
-    {
-        var classes = classNames.Split(TokenList.Whitespace, StringSplitOptions.RemoveEmptyEntries);
-        return new HtmlCollection<IElement>(() => classes.Length == 0 ? Enumerable.Empty<IElement>() :
-            GetDescendants().OfType<Element>().Where(m => classes.All(m.ClassList.Contains)));
-    }
+    public IHtmlCollection<IElement> GetElementsByClassName(String classNames) =>
+        FindElementsByClassName(classNames);
 
     /// <summary>
     /// Returns the descendant elements with the qualified name, in ASCII lowercase for HTML
@@ -325,12 +321,8 @@ public abstract partial class Element : Node, IElement
     /// </summary>
     /// <param name="tagName">The qualified name.</param>
     /// <returns>The collection.</returns>
-    public IHtmlCollection<IElement> GetElementsByTagName(String tagName)
-    {
-        var lowerName = tagName.ToAsciiLowercase();
-        return new HtmlCollection<IElement>(() => GetDescendants().OfType<Element>().Where(m => tagName.Is("*") ||
-            (m.Prefix is null ? m.LocalName : m.Prefix + ":" + m.LocalName).Is(m.NamespaceUri.Is(NamespaceNames.HtmlUri) ? lowerName : tagName)));
-    }
+    public IHtmlCollection<IElement> GetElementsByTagName(String tagName) =>
+        FindElementsByTagName(tagName);
 
     /// <summary>
     /// Returns the descendant elements with the namespace and local name, where "*" stands for
@@ -339,12 +331,8 @@ public abstract partial class Element : Node, IElement
     /// <param name="namespaceUri">The namespace, null or empty for none.</param>
     /// <param name="tagName">The local name.</param>
     /// <returns>The collection.</returns>
-    public IHtmlCollection<IElement> GetElementsByTagNameNS(String? namespaceUri, String tagName)
-    {
-        namespaceUri = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
-        return new HtmlCollection<IElement>(() => GetDescendants().OfType<Element>().Where(m =>
-            (namespaceUri.Is("*") || m.NamespaceUri.Is(namespaceUri)) && (tagName.Is("*") || m.LocalName.Is(tagName))));
-    }
+    public IHtmlCollection<IElement> GetElementsByTagNameNS(String? namespaceUri, String tagName) =>
+        FindElementsByTagName(namespaceUri, tagName);
 
     /// <summary>
     /// Inserts the element before this one, as its first or last child, or after it.

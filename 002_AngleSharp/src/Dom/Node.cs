@@ -783,6 +783,39 @@ public abstract class Node : EventTarget, INode
         GetDescendants().OfType<Element>().FirstOrDefault(m => m.GetAttribute("id").Is(elementId));
 
     /// <summary>
+    /// Returns the descendant elements that have all the classes, as a live collection; no
+    /// classes give none.
+    /// </summary>
+    protected IHtmlCollection<IElement> FindElementsByClassName(String classNames)
+    {
+        var classes = classNames.Split(TokenList.Whitespace, StringSplitOptions.RemoveEmptyEntries);
+        return new HtmlCollection<IElement>(() => classes.Length == 0 ? Enumerable.Empty<IElement>() :
+            GetDescendants().OfType<Element>().Where(m => classes.All(m.ClassList.Contains)));
+    }
+
+    /// <summary>
+    /// Returns the descendant elements with the qualified name, in ASCII lowercase for HTML
+    /// elements, or all for "*", as a live collection.
+    /// </summary>
+    protected IHtmlCollection<IElement> FindElementsByTagName(String tagName)
+    {
+        var lowerName = tagName.ToAsciiLowercase();
+        return new HtmlCollection<IElement>(() => GetDescendants().OfType<Element>().Where(m => tagName.Is("*") ||
+            (m.Prefix is null ? m.LocalName : m.Prefix + ":" + m.LocalName).Is(m.NamespaceUri.Is(NamespaceNames.HtmlUri) ? lowerName : tagName)));
+    }
+
+    /// <summary>
+    /// Returns the descendant elements with the namespace and local name, where "*" stands for
+    /// any, as a live collection.
+    /// </summary>
+    protected IHtmlCollection<IElement> FindElementsByTagName(String? namespaceUri, String tagName)
+    {
+        namespaceUri = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
+        return new HtmlCollection<IElement>(() => GetDescendants().OfType<Element>().Where(m =>
+            (namespaceUri.Is("*") || m.NamespaceUri.Is(namespaceUri)) && (tagName.Is("*") || m.LocalName.Is(tagName))));
+    }
+
+    /// <summary>
     /// Inserts the nodes just before this node, if it has a parent.
     /// </summary>
     protected void InsertBeforeSelf(INode[] nodes)
