@@ -3,9 +3,9 @@ namespace AngleSharp.Attributes;
 using System;
 
 /// <summary>
-/// Marks a method as an accessor of the DOM, e.g. the getter of a property that an extension method provides.
+/// Marks a method or an indexer as an accessor of the DOM, e.g. the getter of a property that an extension method provides.
 /// </summary>
-[AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
+[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property, AllowMultiple = false)]
 public sealed class DomAccessorAttribute : Attribute
 {
     /// <summary>
