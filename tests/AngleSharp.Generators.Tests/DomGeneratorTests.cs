@@ -27,6 +27,7 @@ public class DomGeneratorTests
                 [DomName("twice")] int Twice(int x);
                 [DomName("bump")] void Bump(ref int x);
                 [DomName("onping")] event DomEventHandler Ping;
+                [DomAccessor(Accessors.Getter | Accessors.Setter)] string this[string key] { get; set; }
             }
             [DomLiterals] public enum Mode { [DomName("on")] On, [DomName("off")] Off }
             [DomExposed("Widget")]
@@ -40,6 +41,8 @@ public class DomGeneratorTests
                 public int Twice(int x) => 2 * x;
                 public void Bump(ref int x) => x++;
                 public event DomEventHandler Ping;
+                private readonly System.Collections.Generic.Dictionary<string, string> _items = new();
+                public string this[string key] { get => _items[key]; set => _items[key] = value; }
             }
         }
         """;
@@ -63,6 +66,8 @@ public class DomGeneratorTests
         Assert.Equal("hi", widget["label"].Get!(instance));
         Assert.Equal(42, widget["twice"].Call(instance, 21));
         Assert.Equal("HI", widget["shout"].Call(instance));
+        widget.NamedSetter!(instance, "key", "value");
+        Assert.Equal("value", widget.NamedGetter!(instance, "key"));
         Assert.Equal(["on", "off"], registry.LiteralGroups.Single().Value.Values);
     }
 

@@ -429,4 +429,8 @@ public interface IDocument : INode, IParentNode, IGlobalEventHandlers, IDocument
     [DomName("onreadystatechange")]
     event DomEventHandler ReadyStateChanged;
 
+    /// <summary>
+    /// Gets the browsing context of the document, which hands out its services.
+    /// </summary>
+    IBrowsingContext Context { get; }
 }

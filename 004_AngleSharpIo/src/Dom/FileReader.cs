@@ -358,7 +358,7 @@ namespace AngleSharp.Io.Dom
         void Fire(String eventName, Int64 loaded, Int64 total, Int32? generation = null, Action settle = null)
         {
             var expected = generation ?? _generation;
-            var loop = _window?.Document?.Context.GetService<IEventLoop>();
+            var loop = _window?.Document?.Context?.GetService<IEventLoop>();
 
             Action dispatch = () =>
             {

@@ -258,7 +258,7 @@ namespace AngleSharp.Io.Dom
             Action done)
         {
             request.SetError(error);
-            Finish(done, request.FireError);
+            Finish(done, () => request.FireError());
         }
 
         /// <summary>

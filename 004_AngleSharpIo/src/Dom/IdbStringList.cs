@@ -6,8 +6,13 @@ using System.Linq;
 
 namespace AngleSharp.Io.Dom
 {
+    /// <summary>
+    /// Represents a list of strings.
+    /// </summary>
     sealed partial class IdbStringList : IStringList
     {
+        private readonly String[] _items;
+
         /// <summary>
         /// A null sequence throws here; null entries are kept and sort first.
         /// </summary>
@@ -25,7 +30,7 @@ namespace AngleSharp.Io.Dom
         /// </summary>
         /// <param name="index">The index of the String to retrieve.</param>
         /// <returns>The String or null.</returns>
-        public String this[Int32 index]
+        public String? this[Int32 index]
         {
             get
             {

@@ -141,7 +141,7 @@ public sealed class IdbObjectStore
     {
         if (_isDeleted)
         {
-            throw new DomException(DomError.InvalidStateError);
+            throw new DomException(DomError.InvalidState);
         }
 
         // Wrappers are cached per store handle, so repeated calls return the same object.
@@ -151,7 +151,7 @@ public sealed class IdbObjectStore
             {
                 if (!_data.Indexes.TryGetValue(name, out var data))
                 {
-                    throw new DomException(DomError.NotFoundError);
+                    throw new DomException(DomError.NotFound);
                 }
                 index = new IdbIndex(this, data);
             }
@@ -172,7 +172,7 @@ public sealed class IdbObjectStore
         // invalid path gives SyntaxError.
         if (path == null || (multiEntry && path is string[]))
         {
-            throw new DomException(multiEntry ? DomError.InvalidAccessError : DomError.SyntaxError);
+            throw new DomException(multiEntry ? DomError.InvalidAccess : DomError.Syntax);
         }
 
         lock (Transaction.Data)
@@ -216,7 +216,7 @@ public sealed class IdbObjectStore
         {
             if (!_data.Indexes.TryGetValue(name, out var index))
             {
-                throw new DomException(DomError.NotFoundError);
+                throw new DomException(DomError.NotFound);
             }
             _data.Indexes.Remove(name);
             // The cached wrapper is dropped, so a later Index(name) call reports NotFoundError.
@@ -231,7 +231,7 @@ public sealed class IdbObjectStore
     {
         if (_isDeleted)
         {
-            throw new DomException(DomError.InvalidStateError);
+            throw new DomException(DomError.InvalidState);
         }
         if (!Transaction.IsActive)
         {
@@ -465,7 +465,7 @@ public sealed class IdbObjectStore
     {
         if (Transaction.Mode != "versionchange" || _isDeleted)
         {
-            throw new DomException(DomError.InvalidStateError);
+            throw new DomException(DomError.InvalidState);
         }
         if (!Transaction.IsActive)
         {
@@ -634,10 +634,10 @@ public class IdbRequest : EventTarget
     /// Reading result or error before the request completes throws InvalidStateError.
     /// </summary>
     [DomName("result")]
-    public object? Result => _isDone ? _result : throw new DomException(DomError.InvalidStateError);
+    public object? Result => _isDone ? _result : throw new DomException(DomError.InvalidState);
 
     [DomName("error")]
-    public object? Error => _isDone ? _error : throw new DomException(DomError.InvalidStateError);
+    public object? Error => _isDone ? _error : throw new DomException(DomError.InvalidState);
 
     [DomName("source")]
     public object? Source { get; internal set; }

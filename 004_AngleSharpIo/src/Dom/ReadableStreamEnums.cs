@@ -17,7 +17,7 @@ namespace AngleSharp.Io.Dom
     /// <summary>
     /// Represents the state of a request.
     /// </summary>
-    [DomName("XmlHttpRequest")]
+    [DomName("XMLHttpRequest")]
     public enum RequesterState : UInt16
     {
         /// <summary>

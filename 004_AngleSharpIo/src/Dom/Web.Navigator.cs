@@ -190,7 +190,7 @@ namespace AngleSharp.Io.Dom
             return String.IsNullOrEmpty(scope) ? null : new LockManager(scope);
         }
 
-        internal static IBrowsingContext GetContext(INavigator navigator)
+        internal static IBrowsingContext GetContext(this INavigator navigator)
         {
             // Only the concrete Navigator carries a context. Any other INavigator gets null here,
             // so every context-based feature returns null.

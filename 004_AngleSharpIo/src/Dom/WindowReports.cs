@@ -16,9 +16,26 @@ internal sealed class WindowReports
     private readonly List<Report> _buffer = new();
     private readonly List<ReportingObserver> _observers = new();
 
+    /// <summary>
+    /// The reports of a window are those that the ReportingService of its browsing context
+    /// queues; the ones still queued when the window is first asked for fill the buffer.
+    /// </summary>
     public static WindowReports For(IWindow window) => Instances.GetValue(
         window,
-        static _ => new WindowReports());
+        static window =>
+        {
+            var reports = new WindowReports();
+
+            if (window.Document?.Context?.GetService<ReportingService>() is ReportingService service)
+            {
+                foreach (var report in service.GetReports())
+                    reports.Add(report);
+
+                service.ReportQueued += (_, e) => reports.Add(e.Report);
+            }
+
+            return reports;
+        });
 
     /// <summary>
     /// Registering twice keeps one entry; the snapshot returned is the buffer at registration time.

@@ -3,6 +3,8 @@ namespace AngleSharp.Io.Http
     using AngleSharp.Dom;
     using System;
     using System.Diagnostics.CodeAnalysis;
+    using System.Threading;
+    using System.Threading.Tasks;
 
     /// <summary>
     /// A decorator that routes requests through an <see cref="IHttpCache"/>.
@@ -49,6 +51,12 @@ namespace AngleSharp.Io.Http
         /// </summary>
         public override Boolean SupportsProtocol(String protocol) =>
             _inner.SupportsProtocol(protocol);
+
+        /// <summary>
+        /// Sends the request through the cache, which asks the inner requester when it must.
+        /// </summary>
+        protected override Task<IResponse> PerformRequestAsync(Request request, CancellationToken cancel) =>
+            _cache.SendAsync(request, _inner.RequestAsync, cancel);
 
         #endregion
     }

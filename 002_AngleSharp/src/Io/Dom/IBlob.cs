@@ -7,7 +7,7 @@ using System;
 /// Immutable raw data.
 /// </summary>
 [DomName("Blob")]
-public interface IBlob
+public interface IBlob : IDisposable
 {
     /// <summary>
     /// Gets the size.
