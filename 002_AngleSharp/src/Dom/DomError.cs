@@ -58,6 +58,31 @@ public enum DomError
     [DomName("NAMESPACE_ERR")]
     Namespace = 14,
     /// <summary>
+    /// The object does not allow this access.
+    /// </summary>
+    [DomName("INVALID_ACCESS_ERR")]
+    InvalidAccess = 15,
+    /// <summary>
+    /// The operation is not allowed for security reasons.
+    /// </summary>
+    [DomName("SECURITY_ERR")]
+    Security = 18,
+    /// <summary>
+    /// The operation was aborted.
+    /// </summary>
+    [DomName("ABORT_ERR")]
+    Abort = 20,
+    /// <summary>
+    /// The storage quota was exceeded.
+    /// </summary>
+    [DomName("QUOTA_EXCEEDED_ERR")]
+    QuotaExceeded = 22,
+    /// <summary>
+    /// The operation timed out.
+    /// </summary>
+    [DomName("TIMEOUT_ERR")]
+    Timeout = 23,
+    /// <summary>
     /// The node is of a type that the operation does not take.
     /// </summary>
     [DomName("INVALID_NODE_TYPE_ERR")]

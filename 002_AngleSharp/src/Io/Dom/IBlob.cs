@@ -2,6 +2,7 @@ namespace AngleSharp.Io.Dom;
 
 using AngleSharp.Attributes;
 using System;
+using System.IO;
 
 /// <summary>
 /// Immutable raw data.
@@ -26,6 +27,11 @@ public interface IBlob : IDisposable
     /// </summary>
     [DomName("isClosed")]
     Boolean IsClosed { get; }
+
+    /// <summary>
+    /// Gets the stream of the data.
+    /// </summary>
+    Stream Body { get; }
 
     /// <summary>
     /// Returns a blob with the given range of the data.

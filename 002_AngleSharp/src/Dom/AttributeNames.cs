@@ -1,0 +1,24 @@
+namespace AngleSharp.Dom;
+
+using System;
+
+/// <summary>
+/// Names of attributes.
+/// </summary>
+public static class AttributeNames
+{
+    /// <summary>
+    /// The disabled attribute.
+    /// </summary>
+    public const String Disabled = "disabled";
+
+    /// <summary>
+    /// The name attribute.
+    /// </summary>
+    public const String Name = "name";
+
+    /// <summary>
+    /// The value attribute.
+    /// </summary>
+    public const String Value = "value";
+}
