@@ -29,5 +29,8 @@ public sealed class BrowsingContext : IBrowsingContext
     public Window Window { get; }
 
     /// <inheritdoc />
+    public IDocument? Active => Window.Document;
+
+    /// <inheritdoc />
     public Object? GetService(Type serviceType) => _services.Find(serviceType.IsInstanceOfType);
 }

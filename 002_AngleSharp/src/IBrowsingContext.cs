@@ -1,5 +1,6 @@
 namespace AngleSharp;
 
+using AngleSharp.Dom;
 using System;
 
 /// <summary>
@@ -13,4 +14,9 @@ public interface IBrowsingContext
     /// <param name="serviceType">The type the service must have.</param>
     /// <returns>The service, or null if there is none.</returns>
     Object? GetService(Type serviceType);
+
+    /// <summary>
+    /// Gets the document that the context shows.
+    /// </summary>
+    IDocument? Active { get; }
 }

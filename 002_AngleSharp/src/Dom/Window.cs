@@ -18,6 +18,7 @@ public sealed partial class Window : EventTarget, IWindow
     internal Window(Document document)
     {
         Document = document;
+        Navigator = new Navigator(document.Context);
     }
 
     /// <summary>
@@ -62,7 +63,7 @@ public sealed partial class Window : EventTarget, IWindow
     public IWindow Proxy => this;
 
     /// <inheritdoc />
-    public INavigator Navigator { get; } = new Navigator();
+    public INavigator Navigator { get; }
 
     /// <summary>
     /// Closes the window: it is closed from now on, and its timers are canceled.

@@ -1,15 +1,29 @@
 namespace AngleSharp.Browser.Dom;
 
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// The navigator of a window, with the plain values of a user agent that has no user interface.
 /// </summary>
 public sealed partial class Navigator : INavigator
 {
-    internal Navigator()
+    internal Navigator(IBrowsingContext? context)
     {
+        Context = context;
     }
+
+    /// <summary>
+    /// Gets the browsing context of the navigator's window.
+    /// </summary>
+    public IBrowsingContext? Context { get; }
+
+    /// <summary>
+    /// Gets or sets the languages the user prefers, most preferred first; null for those of
+    /// GetLanguages(null).
+    /// </summary>
+    public String[]? Languages { get; set; }
 
     /// <summary>
     /// Gets "Netscape", the name the HTML standard asks for.
@@ -41,5 +55,23 @@ public sealed partial class Navigator : INavigator
     /// </summary>
     public void WaitForStorageUpdates()
     {
+    }
+
+    /// <summary>
+    /// Gets the language tags of a culture, from the most specific one to its neutral culture,
+    /// e.g. "de-CH" and "de".
+    /// </summary>
+    /// <param name="source">A CultureInfo, or null for the current UI culture.</param>
+    /// <returns>The language tags; "en-US" for the invariant culture.</returns>
+    public static String[] GetLanguages(Object? source)
+    {
+        var languages = new List<String>();
+
+        for (var culture = source as CultureInfo ?? CultureInfo.CurrentUICulture; culture.Name.Length > 0; culture = culture.Parent)
+        {
+            languages.Add(culture.Name);
+        }
+
+        return languages.Count > 0 ? languages.ToArray() : ["en-US"];
     }
 }
