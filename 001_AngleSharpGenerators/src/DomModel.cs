@@ -29,6 +29,7 @@ namespace AngleSharp.Generators
         private readonly HashSet<String> _namespaceNames = new HashSet<String>(StringComparer.Ordinal);
         private readonly Dictionary<DomType, Simulation> _simulations = new Dictionary<DomType, Simulation>();
         private readonly List<DomType> _variants = new List<DomType>();
+        private readonly HashSet<ISymbol> _collided = new HashSet<ISymbol>(SymbolEqualityComparer.Default);
         private readonly CancellationToken _cancel;
 
         private static readonly Dictionary<String, String> ConstantOwners = new Dictionary<String, String>(StringComparer.Ordinal)
@@ -112,9 +113,14 @@ namespace AngleSharp.Generators
         public void Skip(ISymbol member, ISymbol owner, String reason) =>
             _report(Diagnostic.Create(Diagnostics.Skipped, GetLocation(member), member.Name, owner.Name, reason));
 
-        /// <summary>Reports an emitted name that collides with another member.</summary>
-        public void Collide(ISymbol member, String target) =>
-            _report(Diagnostic.Create(Diagnostics.Collision, GetLocation(member), member.Name, target));
+        /// <summary>Reports an emitted name that collides with another member, once per member.</summary>
+        public void Collide(ISymbol member, String target)
+        {
+            if (_collided.Add(member))
+            {
+                _report(Diagnostic.Create(Diagnostics.Collision, GetLocation(member), member.Name, target));
+            }
+        }
 
         /// <summary>Reports a name that the hosting generator has nothing to bind.</summary>
         public void Unresolved(ISymbol source, String name) =>
@@ -834,20 +840,24 @@ namespace AngleSharp.Generators
             }
         }
 
-        private static void SetMethod(Simulation sim, String name, Callable callable)
+        private void SetMethod(Simulation sim, String name, Callable callable)
         {
             // A second method under a taken name is merged only when it comes from the same owner
             // and the existing entry is a method; otherwise it is dropped, so a property or event
-            // name keeps precedence.
+            // name keeps precedence, which is reported as a collision.
             if (sim.IsDeclared(name) == false)
             {
                 var member = new Member(MemberKind.Method, callable.Owner);
                 member.Overloads.Add(callable);
                 sim.Define(name, member);
             }
-            else if (sim.Members.TryGetValue(name, out var existing) && existing.Kind == MemberKind.Method && SymbolEqualityComparer.Default.Equals(existing.Owner, callable.Owner))
+            else if (sim.Members[name].Kind != MemberKind.Method)
             {
-                existing.Overloads.Add(callable);
+                Collide(callable.Symbol, name);
+            }
+            else if (SymbolEqualityComparer.Default.Equals(sim.Members[name].Owner, callable.Owner))
+            {
+                sim.Members[name].Overloads.Add(callable);
             }
         }
 

@@ -76,6 +76,22 @@ public class DomGeneratorTests
     }
 
     [Fact]
+    public void ReportsAMethodThatSharesItsDomNameWithAProperty()
+    {
+        var collision = Assert.Single(Run("Sample.SampleDom", """
+            using AngleSharp.Attributes;
+            [DomName("Gauge")]
+            public interface IGauge
+            {
+                [DomName("value")] int Value { get; }
+                [DomName("value")] int GetValue();
+            }
+            """).Diagnostics);
+        Assert.Equal("ASG002", collision.Id);
+        Assert.Contains("'GetValue'", collision.GetMessage());
+    }
+
+    [Fact]
     public void EmitsNothingWithoutTheProperty()
     {
         var (output, diagnostics) = Run(null);
@@ -83,14 +99,14 @@ public class DomGeneratorTests
         Assert.Empty(diagnostics);
     }
 
-    static (Compilation Output, ImmutableArray<Diagnostic> Diagnostics) Run(String? name)
+    static (Compilation Output, ImmutableArray<Diagnostic> Diagnostics) Run(String? name, String source = Sample)
     {
         var runtime = Path.GetDirectoryName(typeof(Object).Assembly.Location);
         var references = ((String)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")!).Split(Path.PathSeparator)
             .Where(m => Path.GetDirectoryName(m) == runtime)
             .Append(typeof(DomRegistry).Assembly.Location)
             .Select(m => MetadataReference.CreateFromFile(m));
-        var compilation = CSharpCompilation.Create("Sample", [CSharpSyntaxTree.ParseText(Sample)], references,
+        var compilation = CSharpCompilation.Create("Sample", [CSharpSyntaxTree.ParseText(source)], references,
             new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
         var options = new Options(name == null ? [] : new() { ["build_property.AngleSharpDomRegistration"] = name });
         CSharpGeneratorDriver.Create([new DomGenerator().AsSourceGenerator()], optionsProvider: options)

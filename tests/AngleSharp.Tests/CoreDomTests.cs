@@ -75,6 +75,29 @@ public class CoreDomTests
     }
 
     [Fact]
+    public void DomErrorsReadAsDomExceptions()
+    {
+        var types = Registered().Types;
+        var document = new BrowsingContext().Window.Document;
+        var error = Assert.Throws<DomException>(() => types["Document"].Members["createElement"][0].Call(document, "a b"));
+
+        Assert.Equal("InvalidCharacterError", types["DOMException"]["name"].Get!(error));
+        Assert.Equal(5, types["DOMException"]["code"].Get!(error));
+    }
+
+    [Fact]
+    public void EntityAndNotationReadAsNodes()
+    {
+        var types = Registered().Types;
+        var document = new BrowsingContext().Window.Document;
+        var notation = new Notation(document, "gif");
+
+        Assert.Equal(NodeType.Entity, types["Entity"]["nodeType"].Get!(new Entity(document, "amp")));
+        Assert.Equal(NodeType.Notation, types["Notation"]["nodeType"].Get!(notation));
+        Assert.Equal("gif", types["Notation"]["nodeName"].Get!(notation));
+    }
+
+    [Fact]
     public void CombineRunsCoreDomFirst()
     {
         var order = new List<Int32>();

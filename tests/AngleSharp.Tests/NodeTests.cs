@@ -99,4 +99,28 @@ public class NodeTests
 
         Assert.Equal(new[] { "first x", "second True", "second True" }, seen);
     }
+
+    [Fact]
+    public void DispatchCapturesThenBubblesAlongTheTree()
+    {
+        var document = new BrowsingContext().Window.Document;
+        var outer = document.CreateElement("div");
+        var middle = outer.AppendChild(document.CreateElement("p"));
+        var inner = middle.AppendChild(document.CreateElement("b"));
+        var seen = new List<String>();
+
+        foreach (var (node, name) in new[] { (outer, "outer"), (middle, "middle"), (inner, "inner") })
+        {
+            node.AddEventListener("x", (sender, ev) => seen.Add($"{name} capture {ev.Phase}"), true);
+            node.AddEventListener("x", (sender, ev) => seen.Add($"{name} {ev.Phase} {ev.OriginalTarget == inner}"));
+        }
+
+        middle.AddEventListener("y", (sender, ev) => { ev.Stop(); ev.Cancel(); });
+        outer.AddEventListener("y", (sender, ev) => seen.Add("outer y"));
+
+        Assert.True(inner.Dispatch(new Event("x", true, true)));
+        Assert.False(inner.Dispatch(new Event("y", true, true)));
+        Assert.Equal(["outer capture Capturing", "middle capture Capturing", "inner capture AtTarget",
+            "inner AtTarget True", "middle Bubbling True", "outer Bubbling True"], seen);
+    }
 }

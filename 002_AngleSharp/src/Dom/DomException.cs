@@ -7,7 +7,7 @@ using System;
 /// An error raised by a DOM operation.
 /// </summary>
 [DomName("DOMException")]
-public class DomException : Exception
+public class DomException : Exception, IDomException
 {
     /// <summary>
     /// Creates a new exception with the given error code.
@@ -24,6 +24,29 @@ public class DomException : Exception
     /// </summary>
     [DomName("code")]
     public DomError Code { get; }
+
+    /// <summary>
+    /// Gets the name of the error.
+    /// </summary>
+    [DomName("name")]
+    public String Name => GetName(Code);
+
+    Int32 IDomException.Code => (Int32)Code;
+
+    private static String GetName(DomError code) => code switch
+    {
+        DomError.InvalidCharacter => "InvalidCharacterError",
+        DomError.NotFound => "NotFoundError",
+        DomError.NotSupported => "NotSupportedError",
+        DomError.IndexSize => "IndexSizeError",
+        DomError.HierarchyRequest => "HierarchyRequestError",
+        DomError.InUse => "InUseAttributeError",
+        DomError.InvalidState => "InvalidStateError",
+        DomError.Namespace => "NamespaceError",
+        DomError.WrongDocument => "WrongDocumentError",
+        DomError.InvalidNodeType => "InvalidNodeTypeError",
+        _ => "SyntaxError",
+    };
 
     private static String GetMessage(DomError code) => code switch
     {

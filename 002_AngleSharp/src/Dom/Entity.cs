@@ -7,19 +7,33 @@ using System;
 /// An entity declared in a document type (legacy).
 /// </summary>
 [DomName("Entity")]
-public class Entity : EventTarget
+public class Entity : Node
 {
+    /// <summary>
+    /// Creates a new entity with the given name.
+    /// </summary>
+    /// <param name="owner">The owner document.</param>
+    /// <param name="name">The name.</param>
+    public Entity(Document owner, String name)
+        : base(owner, NodeType.Entity)
+    {
+        NodeName = name;
+    }
+
+    /// <inheritdoc />
+    public override String NodeName { get; }
+
     /// <summary>
     /// Gets or sets the value of the node.
     /// </summary>
     [DomName("nodeValue")]
-    public String? NodeValue { get; set; }
+    public override String? NodeValue { get; set; }
 
     /// <summary>
     /// Gets or sets the text of the node.
     /// </summary>
     [DomName("textContent")]
-    public String? TextContent { get; set; }
+    public override String? TextContent { get; set; }
 
     /// <summary>
     /// Gets the public identifier.
@@ -56,4 +70,11 @@ public class Entity : EventTarget
     /// </summary>
     [DomName("xmlVersion")]
     public String? XmlVersion { get; init; }
+
+    /// <inheritdoc />
+    public override Node Clone(Document owner, Boolean deep) => new Entity(owner, NodeName)
+    {
+        NodeValue = NodeValue, TextContent = TextContent, PublicId = PublicId, SystemId = SystemId, NotationName = NotationName,
+        InputEncoding = InputEncoding, XmlEncoding = XmlEncoding, XmlVersion = XmlVersion,
+    };
 }

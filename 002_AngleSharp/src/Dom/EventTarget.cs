@@ -30,8 +30,7 @@ public class EventTarget : IEventTarget
 
     /// <summary>
     /// Registers a listener with the capture flag of the options; with once set, a newly added
-    /// listener is removed before its first call. Passive and signal change nothing here, as
-    /// dispatched events cannot be canceled and signals carry no state.
+    /// listener is removed before its first call. Passive and signal change nothing here.
     /// </summary>
     /// <param name="type">The type of the events.</param>
     /// <param name="callback">The listener to call.</param>
@@ -73,30 +72,90 @@ public class EventTarget : IEventTarget
     }
 
     /// <summary>
-    /// Calls the listeners of the event's type with this target and the event, in the order of
-    /// their registration. Listeners added or removed meanwhile do not change this dispatch.
+    /// Dispatches the event along its path, from this target through its parents: a shadow
+    /// root's host when the event is composed, a document's window. Capture listeners are called
+    /// from the top down, then the target's, then, when the event bubbles, the bubbling listeners
+    /// upward, each target's in the order of their registration. Listeners added meanwhile are
+    /// not called, removed ones no longer.
     /// </summary>
     /// <param name="ev">The event to dispatch.</param>
-    /// <returns>True, as an event here cannot be canceled.</returns>
+    /// <returns>False, if the default action was prevented.</returns>
     public Boolean Dispatch(Event ev)
     {
-        if (_listeners is not null)
-        {
-            foreach (var listener in _listeners.ToArray())
-            {
-                if (listener.Type.Is(ev.Type))
-                {
-                    // A listener added with once is removed before it is called.
-                    if (_once?.Remove(listener) == true)
-                    {
-                        _listeners.Remove(listener);
-                    }
+        var path = new List<(EventTarget Item, EventTarget Target)>();
+        var target = this;
 
-                    listener.Callback(this, ev);
-                }
+        for (EventTarget? item = this; item is not null; item = GetParent(item, ev))
+        {
+            // A listener outside a shadow root sees its host as the target.
+            if (path.Count > 0 && path[^1].Item is ShadowRoot)
+            {
+                target = item;
+            }
+
+            path.Add((item, target));
+        }
+
+        ev.Path = path.ConvertAll(m => (IEventTarget)m.Item).ToArray();
+
+        for (var i = path.Count - 1; i >= 0; i--)
+        {
+            path[i].Item.Invoke(ev, path[i].Target, path[i].Item == path[i].Target ? EventPhase.AtTarget : EventPhase.Capturing, true);
+        }
+
+        foreach (var (item, shown) in path)
+        {
+            if (item == shown || ev.IsBubbling)
+            {
+                item.Invoke(ev, shown, item == shown ? EventPhase.AtTarget : EventPhase.Bubbling, false);
             }
         }
 
-        return true;
+        ev.Phase = EventPhase.None;
+        ev.CurrentTarget = null;
+        ev.Path = Array.Empty<IEventTarget>();
+        ev.OriginalTarget = path.Exists(m => m.Item is ShadowRoot) ? null : this;
+        ev.IsPropagationStopped = ev.IsImmediatePropagationStopped = false;
+        return !ev.IsDefaultPrevented;
+    }
+
+    private static EventTarget? GetParent(EventTarget item, Event ev) => item switch
+    {
+        ShadowRoot root => ev.IsComposed ? root.Host : null,
+        Document document => document.DefaultView as EventTarget,
+        Node node => node.Parent,
+        _ => null,
+    };
+
+    private void Invoke(Event ev, EventTarget target, EventPhase phase, Boolean capture)
+    {
+        ev.OriginalTarget = target;
+
+        if (_listeners is null || ev.IsPropagationStopped)
+        {
+            return;
+        }
+
+        ev.CurrentTarget = this;
+        ev.Phase = phase;
+
+        foreach (var listener in _listeners.ToArray())
+        {
+            if (listener.Type.Is(ev.Type) && listener.Capture == capture && _listeners.Contains(listener))
+            {
+                // A listener added with once is removed before it is called.
+                if (_once?.Remove(listener) == true)
+                {
+                    _listeners.Remove(listener);
+                }
+
+                listener.Callback(this, ev);
+
+                if (ev.IsImmediatePropagationStopped)
+                {
+                    break;
+                }
+            }
+        }
     }
 }

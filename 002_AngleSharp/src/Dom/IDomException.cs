@@ -14,4 +14,16 @@ public interface IDomException
     /// </summary>
     [DomName("code")]
     Int32 Code { get; }
+
+    /// <summary>
+    /// Gets the name.
+    /// </summary>
+    [DomName("name")]
+    String Name { get; }
+
+    /// <summary>
+    /// Gets the message.
+    /// </summary>
+    [DomName("message")]
+    String Message { get; }
 }

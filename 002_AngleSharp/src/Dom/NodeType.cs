@@ -23,6 +23,11 @@ public enum NodeType
     [DomName("TEXT_NODE")]
     Text = 3,
     /// <summary>
+    /// An entity (legacy).
+    /// </summary>
+    [DomName("ENTITY_NODE")]
+    Entity = 6,
+    /// <summary>
     /// A processing instruction.
     /// </summary>
     [DomName("PROCESSING_INSTRUCTION_NODE")]
@@ -47,4 +52,9 @@ public enum NodeType
     /// </summary>
     [DomName("DOCUMENT_FRAGMENT_NODE")]
     DocumentFragment = 11,
+    /// <summary>
+    /// A notation (legacy).
+    /// </summary>
+    [DomName("NOTATION_NODE")]
+    Notation = 12,
 }

@@ -157,10 +157,12 @@ namespace AngleSharp.Scripting
 
         private static void R103(DomRegistry registry)
         {
-            // There is no Inherits call, so this registration gives DOMException only code and
-            // toString.
+            // There is no Inherits call, so this registration gives DOMException only code, name,
+            // message and toString.
             registry.Type<IDomException>("DOMException")
                 .Property<Int32>("code", t => t.Code)
+                .Property<String>("name", t => t.Name)
+                .Property<String>("message", t => t.Message)
                 .Method("toString", (t, a) => t.ToString(), new DomSignature(Array.Empty<Type>()));
         }
     }

@@ -125,19 +125,23 @@ public class Event
     /// <summary>
     /// Gets if the propagation to further targets is stopped.
     /// </summary>
-    internal Boolean IsPropagationStopped { get; private set; }
+    internal Boolean IsPropagationStopped { get; set; }
 
     /// <summary>
     /// Gets if the propagation to further listeners is stopped.
     /// </summary>
-    internal Boolean IsImmediatePropagationStopped { get; private set; }
+    internal Boolean IsImmediatePropagationStopped { get; set; }
 
     /// <summary>
-    /// Returns the path of the event: the current target while it is dispatched, else nothing.
+    /// Gets the path of the event while it is dispatched, else nothing.
+    /// </summary>
+    internal IEventTarget[] Path { get; set; } = Array.Empty<IEventTarget>();
+
+    /// <summary>
+    /// Returns the path of the event while it is dispatched, else nothing.
     /// </summary>
     [DomName("composedPath")]
-    public IEventTarget[] GetComposedPath() =>
-        CurrentTarget is null ? Array.Empty<IEventTarget>() : new[] { CurrentTarget };
+    public IEventTarget[] GetComposedPath() => (IEventTarget[])Path.Clone();
 
     /// <summary>
     /// Stops the propagation to further targets.
