@@ -10,7 +10,7 @@ using System.Linq;
 /// A live list of elements: every access asks the source again, so it follows the tree.
 /// </summary>
 /// <typeparam name="T">The type of the elements.</typeparam>
-public sealed class HtmlCollection<T> : IHtmlCollection<T>
+public class HtmlCollection<T> : IHtmlCollection<T>
     where T : class, IElement
 {
     private readonly Func<IEnumerable<T>> _elements;

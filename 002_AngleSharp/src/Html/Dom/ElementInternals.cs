@@ -13,7 +13,7 @@ public sealed class ElementInternals
     /// <summary>
     /// The validity view of the flags set by SetValidity.
     /// </summary>
-    sealed class ValidityView : IValidityState
+    internal sealed class ValidityView : IValidityState
     {
         private readonly ValidityStateFlags _flags;
 

@@ -6,6 +6,7 @@ using AngleSharp.Html.Dom.Events;
 using AngleSharp.Text;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 /// <summary>
@@ -383,7 +384,95 @@ public partial class HtmlElement : Element, IHtmlElement
         return true;
     }
 
-    private void SetBooleanAttribute(String name, Boolean value)
+    /// <summary>
+    /// Reflects a string attribute; setting null removes it.
+    /// </summary>
+    protected String GetString(String name) => GetAttribute(name) ?? String.Empty;
+
+    /// <inheritdoc cref="GetString" />
+    protected void SetString(String name, String? value)
+    {
+        if (value is null)
+        {
+            RemoveAttribute(name);
+        }
+        else
+        {
+            SetAttribute(name, value);
+        }
+    }
+
+    /// <summary>
+    /// Reflects an integer attribute: the fallback if it is missing, no integer or below the
+    /// minimum.
+    /// </summary>
+    protected Int32 GetInteger(String name, Int32 fallback, Int32 minimum = Int32.MinValue) =>
+        ParseInteger(GetAttribute(name)) is Int32 value && value >= minimum ? value : fallback;
+
+    /// <inheritdoc cref="GetInteger" />
+    protected void SetInteger(String name, Int32 value) =>
+        SetAttribute(name, value.ToString(CultureInfo.InvariantCulture));
+
+    /// <summary>
+    /// Reflects a number attribute: the fallback if it is missing or no finite number.
+    /// </summary>
+    protected Double GetNumber(String name, Double fallback) => ParseNumber(GetAttribute(name)) ?? fallback;
+
+    /// <inheritdoc cref="GetNumber" />
+    protected void SetNumber(String name, Double value) =>
+        SetAttribute(name, value.ToString(CultureInfo.InvariantCulture));
+
+    /// <summary>
+    /// Reflects a URL attribute: its value resolved against the base address, if it is valid.
+    /// </summary>
+    protected String GetUrl(String name) => GetAttribute(name) is { } value ?
+        (new Url(new Url(BaseUri), value) is { IsInvalid: false } url ? url.Href : value) : String.Empty;
+
+    /// <summary>
+    /// Reflects a form action attribute: its URL, or the document's address if it is missing or
+    /// empty.
+    /// </summary>
+    protected String GetAction(String name) => GetAttribute(name) is { Length: > 0 } ? GetUrl(name) : ((IDocument)Owner!).Url;
+
+    /// <summary>
+    /// Reflects an enumerated attribute: its keyword in ASCII lowercase, the missing value
+    /// default without the attribute, and the invalid value default for another value.
+    /// </summary>
+    protected String GetKeyword(String name, String missing, String invalid, params String[] keywords) =>
+        GetAttribute(name)?.ToAsciiLowercase() is { } value ? (keywords.Contains(value) ? value : invalid) : missing;
+
+    /// <summary>
+    /// Creates an HTML element of this element's document.
+    /// </summary>
+    internal T Create<T>(String localName) where T : HtmlElement => (T)HtmlElementFactory.Instance.Create(Owner!, localName);
+
+    /// <summary>
+    /// Enumerates the ancestor elements, the parent first.
+    /// </summary>
+    internal IEnumerable<IElement> GetAncestors()
+    {
+        for (var parent = ParentElement; parent is not null; parent = parent.ParentElement)
+        {
+            yield return parent;
+        }
+    }
+
+    /// <summary>
+    /// Finds the first element of this element's tree with the id, or null.
+    /// </summary>
+    internal Element? FindById(String? id) => id is { Length: > 0 } ?
+        ((Node)this.GetRoot()).GetDescendants().OfType<Element>().FirstOrDefault(m => m.Id.Is(id)) : null;
+
+    /// <summary>
+    /// Parses a finite number written with a dot, or null.
+    /// </summary>
+    protected static Double? ParseNumber(String? value) =>
+        Double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) && Double.IsFinite(number) ? number : null;
+
+    /// <summary>
+    /// Sets a boolean attribute if true, removes it if false.
+    /// </summary>
+    protected void SetBooleanAttribute(String name, Boolean value)
     {
         if (value)
         {
@@ -399,7 +488,7 @@ public partial class HtmlElement : Element, IHtmlElement
     /// Parses an integer by the rules of HTML: whitespace, a sign, then digits; null without
     /// digits or if the number is too large.
     /// </summary>
-    private static Int32? ParseInteger(String? value)
+    protected static Int32? ParseInteger(String? value)
     {
         if (value is null)
         {
