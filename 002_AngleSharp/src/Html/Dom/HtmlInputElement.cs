@@ -107,7 +107,7 @@ sealed class HtmlInputElement(Document owner, String localName, String? prefix =
     /// </summary>
     public DateTime? ValueAsDate
     {
-        get => Type == "date" && DateTime.TryParseExact(Value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out var date) ? date : null;
+        get => Type == "date" && DateTime.TryParseExact(Value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var date) ? date : null;
         set => Value = Type == "date" ? value?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) ?? String.Empty : throw new DomException(DomError.InvalidState);
     }
 
