@@ -32,6 +32,19 @@ public class ReportingTests
     }
 
     [Fact]
+    public async Task ACancelledRequestIsRethrownAndReportedAsAbandoned()
+    {
+        var service = new ReportingService(new ReportingOptions());
+        var requester = new ReportingRequester(new HttpClientRequester(), service);
+
+        await Assert.ThrowsAnyAsync<OperationCanceledException>(() =>
+            requester.RequestAsync(new Request { Address = new Url("http://127.0.0.1:" + TestServer.FreePort() + "/") }, new CancellationToken(true)));
+
+        var body = Assert.IsType<NetworkErrorReportBody>(Assert.Single(service.GetReports()).Body);
+        Assert.Equal(("application", "abandoned"), (body.Phase, body.Type));
+    }
+
+    [Fact]
     public async Task AnHttpErrorIsReportedToTheLearnedEndpointAsReportsJson()
     {
         using var server = new TestServer((request, _, response) =>

@@ -17,6 +17,19 @@ public class DomException : Exception, IDomException
         : base(GetMessage(code))
     {
         Code = code;
+        Name = GetName(code);
+    }
+
+    /// <summary>
+    /// Creates a new exception with the given DOM name, such as "DataError"; its code is the
+    /// one of that name, or 0 for a name that has none.
+    /// </summary>
+    /// <param name="name">The name of the error.</param>
+    public DomException(String name)
+        : base(name)
+    {
+        Code = Array.Find(Enum.GetValues<DomError>(), code => GetName(code) == name);
+        Name = name;
     }
 
     /// <summary>
@@ -29,7 +42,7 @@ public class DomException : Exception, IDomException
     /// Gets the name of the error.
     /// </summary>
     [DomName("name")]
-    public String Name => GetName(Code);
+    public String Name { get; }
 
     Int32 IDomException.Code => (Int32)Code;
 
@@ -45,6 +58,11 @@ public class DomException : Exception, IDomException
         DomError.Namespace => "NamespaceError",
         DomError.WrongDocument => "WrongDocumentError",
         DomError.InvalidNodeType => "InvalidNodeTypeError",
+        DomError.InvalidAccess => "InvalidAccessError",
+        DomError.Security => "SecurityError",
+        DomError.Abort => "AbortError",
+        DomError.QuotaExceeded => "QuotaExceededError",
+        DomError.Timeout => "TimeoutError",
         _ => "SyntaxError",
     };
 
@@ -60,6 +78,11 @@ public class DomException : Exception, IDomException
         DomError.Namespace => "The operation is not allowed by namespaces in XML.",
         DomError.WrongDocument => "The node belongs to another document or tree.",
         DomError.InvalidNodeType => "The node is of a type that the operation does not take.",
+        DomError.InvalidAccess => "The object does not support the operation or argument.",
+        DomError.Security => "The operation is insecure.",
+        DomError.Abort => "The operation was aborted.",
+        DomError.QuotaExceeded => "The quota has been exceeded.",
+        DomError.Timeout => "The operation timed out.",
         _ => "The string did not match the expected pattern.",
     };
 }
