@@ -4,6 +4,7 @@ using AngleSharp.Dom;
 using AngleSharp.Svg;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// A browsing context with its services, and a window that shows an empty document.
@@ -30,4 +31,10 @@ public sealed class BrowsingContext : IBrowsingContext
 
     /// <inheritdoc />
     public Object? GetService(Type serviceType) => _services.Find(serviceType.IsInstanceOfType);
+
+    /// <inheritdoc />
+    public IEnumerable<T> GetServices<T>() where T : class => _services.OfType<T>();
+
+    /// <inheritdoc />
+    public IDocument? Active => Window.Document;
 }

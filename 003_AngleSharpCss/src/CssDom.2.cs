@@ -153,5 +153,18 @@ namespace AngleSharp.Css
 				.Inherits<ICssRule>()
 				.Includes<ICssGroupingRule>();
         }
+
+        private static void R29(DomRegistry registry)
+        {
+            // The style of CSSStyleRule, CSSPageRule and CSSMarginRule forwards to cssText here.
+            registry.Type<ICssStyleDeclaration>("CSSStyleDeclaration")
+				.Property<string>("cssText", t => t.CssText, (t, v) => t.CssText = v)
+				.Property<int>("length", t => t.Length)
+				.Property<ICssRule>("parentRule", t => t.Parent)
+				.Method("getPropertyValue", (t, a) => t.GetPropertyValue(a.Get<string>(0)), new DomSignature(1, false, [typeof(string)]))
+				.Method("getPropertyPriority", (t, a) => t.GetPropertyPriority(a.Get<string>(0)), new DomSignature(1, false, [typeof(string)]))
+				.Method("setProperty", (t, a) => t.SetProperty(a.Get<string>(0), a.Get<string>(1), a.Get<string>(2, null)), new DomSignature(2, false, [typeof(string), typeof(string), typeof(string)]))
+				.Method("removeProperty", (t, a) => t.RemoveProperty(a.Get<string>(0)), new DomSignature(1, false, [typeof(string)]));
+        }
     }
 }

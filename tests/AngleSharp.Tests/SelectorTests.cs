@@ -72,5 +72,19 @@ public class SelectorTests
         public void Class(String name) => Seen.Add("." + name);
 
         public void Many(IEnumerable<ISelector> selectors) => Seen.Add("many " + String.Concat(selectors.Select(m => m.Text)));
+
+        public void Type(String name) => Seen.Add(name);
+
+        public void Id(String value) => Seen.Add("#" + value);
+
+        public void Child(String name, Int32 step, Int32 offset, ISelector? selector) => Seen.Add(name);
+
+        public void PseudoClass(String name) => Seen.Add(":" + name);
+
+        public void PseudoElement(String name) => Seen.Add("::" + name);
+
+        public void List(IEnumerable<ISelector> selectors) => Seen.Add("list");
+
+        public void Combinator(IEnumerable<ISelector> selectors, IEnumerable<String> symbols) => Seen.Add("combinator");
     }
 }

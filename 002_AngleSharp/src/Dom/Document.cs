@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 
 /// <summary>
 /// A document: the root of a DOM tree, shown in a browsing context.
@@ -17,6 +18,7 @@ using System.Linq;
 public partial class Document : Node, IDocument
 {
     private String _designMode = "off";
+    private Int64 _mutationVersion;
     private IImplementation? _implementation;
     private IHtmlAllCollection? _all;
     private IHtmlCollection<IHtmlAnchorElement>? _anchors;
@@ -48,11 +50,15 @@ public partial class Document : Node, IDocument
     internal Boolean IsLoading => false;
 
     /// <summary>
-    /// Nothing in this core caches work against the document yet, so there is nothing to mark.
+    /// Gets a number that changes whenever the document is marked as mutated, so that work
+    /// cached against the document (such as the CSS property registry) can tell it is stale.
     /// </summary>
-    internal void MarkMutated()
-    {
-    }
+    public Int64 MutationVersion => Interlocked.Read(ref _mutationVersion);
+
+    /// <summary>
+    /// Marks the document as mutated: work cached against it is stale.
+    /// </summary>
+    internal void MarkMutated() => Interlocked.Increment(ref _mutationVersion);
 
     /// <summary>
     /// Creates an HTML element with the given local name and upgrades it if a custom element of

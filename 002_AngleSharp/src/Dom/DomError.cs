@@ -53,6 +53,11 @@ public enum DomError
     [DomName("SYNTAX_ERR")]
     Syntax = 12,
     /// <summary>
+    /// The object cannot be changed in this way.
+    /// </summary>
+    [DomName("INVALID_MODIFICATION_ERR")]
+    InvalidModification = 13,
+    /// <summary>
     /// The operation is not allowed by the rules of namespaces.
     /// </summary>
     [DomName("NAMESPACE_ERR")]

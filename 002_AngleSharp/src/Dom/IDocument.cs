@@ -210,6 +210,11 @@ public interface IDocument : INode, IParentNode, IGlobalEventHandlers, IDocument
     IHtmlScriptElement? CurrentScript { get; }
 
     /// <summary>
+    /// Gets the browsing context of the document.
+    /// </summary>
+    IBrowsingContext Context { get; }
+
+    /// <summary>
     /// Gets the default view.
     /// </summary>
     [DomName("defaultView")]

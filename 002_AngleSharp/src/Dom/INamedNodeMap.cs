@@ -2,12 +2,13 @@ namespace AngleSharp.Dom;
 
 using AngleSharp.Attributes;
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// The attributes of an element.
 /// </summary>
 [DomName("NamedNodeMap")]
-public interface INamedNodeMap
+public interface INamedNodeMap : IEnumerable<IAttr>
 {
     /// <summary>
     /// Gets the attribute at the given index.

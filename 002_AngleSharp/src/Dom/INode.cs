@@ -16,6 +16,11 @@ public interface INode : IEventTarget
     String BaseUri { get; }
 
     /// <summary>
+    /// Gets the base address as a URL.
+    /// </summary>
+    Url BaseUrl { get; }
+
+    /// <summary>
     /// Gets the name of the node.
     /// </summary>
     [DomName("nodeName")]

@@ -1,6 +1,8 @@
 namespace AngleSharp.Dom;
 
 using System;
+using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// The attributes of an element, as a live view.
@@ -30,6 +32,13 @@ public sealed class NamedNodeMap : INamedNodeMap
     /// Gets the number of attributes.
     /// </summary>
     public Int32 Length => _element.AttributeList.Count;
+
+    /// <summary>
+    /// Enumerates the attributes in their order on the element.
+    /// </summary>
+    public IEnumerator<IAttr> GetEnumerator() => _element.AttributeList.GetEnumerator();
+
+    IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
     /// <inheritdoc />
     public IAttr? GetNamedItem(String name) => _element.GetAttributeNode(name);

@@ -90,6 +90,9 @@ public abstract class Node : EventTarget, INode
         }
     }
 
+    /// <inheritdoc />
+    public Url BaseUrl => new(BaseUri);
+
     /// <summary>
     /// Gets the name of the node; the node types with a fixed name give it here.
     /// </summary>

@@ -1,4 +1,3 @@
-using AngleSharp.Css.StyleCollectionExtensions;
 using AngleSharp.Css.Values;
 using AngleSharp.Dom;
 using System;

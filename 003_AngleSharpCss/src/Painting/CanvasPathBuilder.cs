@@ -149,7 +149,7 @@ internal sealed class CanvasPathBuilder
             // command history unchanged.
             if (radius < 0.0)
             {
-                throw new DomException(DomError.IndexSizeError);
+                throw new DomException(DomError.IndexSize);
             }
 
             // The raw values and the matrix are handed over because the arc construction depends
@@ -229,7 +229,7 @@ internal sealed class CanvasPathBuilder
         {
             if (radius < 0.0)
             {
-                throw new DomException(DomError.IndexSizeError);
+                throw new DomException(DomError.IndexSize);
             }
 
             // A circle is drawn as an unrotated ellipse with equal radii, so arc and ellipse share
@@ -253,7 +253,7 @@ internal sealed class CanvasPathBuilder
         {
             if (radiusX < 0.0 || radiusY < 0.0)
             {
-                throw new DomException(DomError.IndexSizeError);
+                throw new DomException(DomError.IndexSize);
             }
 
             Geometry.Ellipse(

@@ -328,7 +328,7 @@ namespace AngleSharp.Css.Painting
             // error.
             if (r0 < 0 || r1 < 0)
             {
-                throw new DomException(DomError.IndexSizeError);
+                throw new DomException(DomError.IndexSize);
             }
 
             return new CanvasGradient(

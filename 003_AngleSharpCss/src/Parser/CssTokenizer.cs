@@ -1,8 +1,7 @@
 namespace AngleSharp.Css.Parser
 {
-    using AngleSharp.Common;
     using AngleSharp.Css.Dom.Events;
-    using AngleSharp.Css.Extensions;
+    using AngleSharp.Css.Parser.Tokens;
     using AngleSharp.Text;
     using System;
 
@@ -19,6 +18,28 @@ namespace AngleSharp.Css.Parser
         /// Will be raised if some parsing error occurred.
         /// </summary>
         public event EventHandler<CssErrorEvent> Error;
+
+        #endregion
+
+        #region ctor
+
+        /// <summary>
+        /// Creates a tokenizer over the source.
+        /// </summary>
+        public CssTokenizer(TextSource source)
+            : base(source)
+        {
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Gets the next token. Not written yet: the tokenizer states come with the value
+        /// parsers, which have not been brought into the build.
+        /// </summary>
+        public CssToken Get() => throw new NotSupportedException("The CSS tokenizer states are not written yet.");
 
         #endregion
 

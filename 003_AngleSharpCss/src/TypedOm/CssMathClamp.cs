@@ -70,7 +70,7 @@ namespace AngleSharp.Css.TypedOm
         /// </summary>
         internal override void Serialize(StringBuilder sb, Boolean nested, Boolean parenless)
         {
-            SerializeFunction(sb, "clamp", _lower, _value, _upper);
+            SerializeFunction(sb, "clamp", new[] { _lower, _value, _upper });
         }
 
         /// <summary>

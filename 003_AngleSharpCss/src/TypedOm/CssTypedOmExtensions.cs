@@ -32,7 +32,7 @@ namespace AngleSharp.Css.TypedOm
 
             // The weak table creates the map at most once per declaration and lets it be collected
             // together with the declaration.
-            return Maps.GetValue(declaration, m => new StylePropertyMap(m));
+            return Maps.GetValue(declaration, m => new StylePropertyMap(m, null));
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace AngleSharp.Css.TypedOm
             }
 
             // Unlike the mutable map, a new read-only map is created on every call.
-            return new StylePropertyMapReadOnly(declaration);
+            return new StylePropertyMapReadOnly(declaration, null, false);
         }
 
         /// <summary>

@@ -17,10 +17,56 @@ public interface ISelectorVisitor
     void Attribute(String name, String op, String? value);
 
     /// <summary>
+    /// Sees a type selector.
+    /// </summary>
+    /// <param name="name">The element name, or "*".</param>
+    void Type(String name);
+
+    /// <summary>
+    /// Sees an id selector.
+    /// </summary>
+    /// <param name="value">The id.</param>
+    void Id(String value);
+
+    /// <summary>
+    /// Sees a child position selector such as :nth-child(2n+1 of .a).
+    /// </summary>
+    /// <param name="name">The name of the pseudo-class.</param>
+    /// <param name="step">The step a of an+b.</param>
+    /// <param name="offset">The offset b of an+b.</param>
+    /// <param name="selector">The selector the counted siblings match, if any.</param>
+    void Child(String name, Int32 step, Int32 offset, ISelector? selector);
+
+    /// <summary>
     /// Sees a class selector.
     /// </summary>
     /// <param name="name">The class.</param>
     void Class(String name);
+
+    /// <summary>
+    /// Sees a pseudo-class selector.
+    /// </summary>
+    /// <param name="name">The name of the pseudo-class.</param>
+    void PseudoClass(String name);
+
+    /// <summary>
+    /// Sees a pseudo-element selector.
+    /// </summary>
+    /// <param name="name">The name of the pseudo-element.</param>
+    void PseudoElement(String name);
+
+    /// <summary>
+    /// Sees a selector list.
+    /// </summary>
+    /// <param name="selectors">The selectors of the list.</param>
+    void List(IEnumerable<ISelector> selectors);
+
+    /// <summary>
+    /// Sees a chain of compound selectors joined by combinators.
+    /// </summary>
+    /// <param name="selectors">The compound selectors, left to right.</param>
+    /// <param name="symbols">The combinators between them.</param>
+    void Combinator(IEnumerable<ISelector> selectors, IEnumerable<String> symbols);
 
     /// <summary>
     /// Sees a compound selector.

@@ -6,8 +6,13 @@ using System;
 /// The specificity of a selector: the counts of ids, of classes (with attributes and
 /// pseudo-classes) and of tags (with pseudo-elements).
 /// </summary>
-public readonly struct Priority
+public readonly struct Priority : IEquatable<Priority>
 {
+    /// <summary>
+    /// The specificity of one tag.
+    /// </summary>
+    public static readonly Priority OneTag = new(0, 0, 1);
+
     /// <summary>
     /// The specificity of one class.
     /// </summary>
@@ -46,4 +51,23 @@ public readonly struct Priority
     /// </summary>
     public static Priority operator +(Priority a, Priority b) =>
         new(a.Ids + b.Ids, a.Classes + b.Classes, a.Tags + b.Tags);
+
+    /// <summary>
+    /// Compares two specificities by their counts.
+    /// </summary>
+    public static Boolean operator ==(Priority a, Priority b) => a.Equals(b);
+
+    /// <summary>
+    /// Compares two specificities by their counts.
+    /// </summary>
+    public static Boolean operator !=(Priority a, Priority b) => !a.Equals(b);
+
+    /// <inheritdoc />
+    public Boolean Equals(Priority other) => Ids == other.Ids && Classes == other.Classes && Tags == other.Tags;
+
+    /// <inheritdoc />
+    public override Boolean Equals(Object? obj) => obj is Priority other && Equals(other);
+
+    /// <inheritdoc />
+    public override Int32 GetHashCode() => HashCode.Combine(Ids, Classes, Tags);
 }

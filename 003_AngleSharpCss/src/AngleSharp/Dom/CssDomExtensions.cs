@@ -1,0 +1,171 @@
+namespace AngleSharp.Dom;
+
+using AngleSharp.Css;
+using AngleSharp.Css.Dom;
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// The inline style of an element (HTMLElement.style and SVGElement.style).
+/// </summary>
+public static class ElementCssInlineStyleExtensions
+{
+    /// <summary>
+    /// Gets the inline style declaration, kept in step with the style attribute. Not written
+    /// yet: it needs the declaration model, which has not been brought into the build.
+    /// </summary>
+    public static ICssStyleDeclaration? GetStyle(this IElement element) =>
+        throw new NotSupportedException("The inline style is not written yet.");
+
+    /// <summary>
+    /// Replaces the inline style by the text. Not written yet: it needs the declaration model,
+    /// which has not been brought into the build.
+    /// </summary>
+    public static void SetStyle(this IElement element, String value) =>
+        throw new NotSupportedException("The inline style is not written yet.");
+}
+
+/// <summary>
+/// The CSS members of Element.
+/// </summary>
+public static class CssElementExtensions
+{
+    /// <summary>
+    /// Gets the pseudo-element of the type. Not written yet: it needs the cascade, which has
+    /// not been brought into the build.
+    /// </summary>
+    public static ICssPseudoElement? Pseudo(this IElement element, String type) =>
+        throw new NotSupportedException("Pseudo-elements are not written yet.");
+
+    /// <summary>
+    /// Gets the text of the element. This library lays nothing out, so the rendered text is
+    /// the text content.
+    /// </summary>
+    public static String GetInnerText(this IElement element) => element.TextContent ?? String.Empty;
+
+    /// <summary>
+    /// Replaces the children of the element by the text.
+    /// </summary>
+    public static void SetInnerText(this IElement element, String value) => element.TextContent = value;
+}
+
+/// <summary>
+/// The style sheets of documents and shadow roots.
+/// </summary>
+public static class DocumentStyleSheetExtensions
+{
+    private static readonly ConditionalWeakTable<INode, IReadOnlyList<ICssStyleSheet>> Adopted = new();
+
+    /// <summary>
+    /// Gets the adopted style sheets of the document.
+    /// </summary>
+    public static IReadOnlyList<ICssStyleSheet> GetAdoptedStyleSheets(this IDocument document) => GetAdopted(document);
+
+    /// <summary>
+    /// Replaces the adopted style sheets of the document.
+    /// </summary>
+    public static void SetAdoptedStyleSheets(this IDocument document, IReadOnlyList<ICssStyleSheet> sheets) => SetAdopted(document, sheets);
+
+    /// <summary>
+    /// Gets the adopted style sheets of the shadow root.
+    /// </summary>
+    public static IReadOnlyList<ICssStyleSheet> GetAdoptedStyleSheets(this IShadowRoot root) => GetAdopted(root);
+
+    /// <summary>
+    /// Replaces the adopted style sheets of the shadow root.
+    /// </summary>
+    public static void SetAdoptedStyleSheets(this IShadowRoot root, IReadOnlyList<ICssStyleSheet> sheets) => SetAdopted(root, sheets);
+
+    /// <summary>
+    /// Gets the enabled style sheets of the document in tree order, then its adopted ones. Not
+    /// written yet: the sheets of link and style elements come with the style sheet parser,
+    /// which has not been brought into the build.
+    /// </summary>
+    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IDocument document) =>
+        throw new NotSupportedException("The style sheets of a document are not written yet.");
+
+    private static IReadOnlyList<ICssStyleSheet> GetAdopted(INode node) =>
+        Adopted.TryGetValue(node, out var sheets) ? sheets : Array.Empty<ICssStyleSheet>();
+
+    private static void SetAdopted(INode node, IReadOnlyList<ICssStyleSheet> sheets) =>
+        Adopted.AddOrUpdate(node, [.. sheets ?? throw new ArgumentNullException(nameof(sheets))]);
+}
+
+/// <summary>
+/// The styles of pseudo-elements. Not written yet: they need the cascade, which has not been
+/// brought into the build.
+/// </summary>
+public static class PseudoElementStyleExtensions
+{
+    /// <summary>Gets the cascaded style.</summary>
+    public static ICssStyleDeclaration GetCascadedStyle(this IPseudoElement element) =>
+        throw new NotSupportedException("The cascade is not written yet.");
+
+    /// <summary>Gets the default style.</summary>
+    public static ICssStyleDeclaration GetDefaultStyle(this IPseudoElement element) =>
+        throw new NotSupportedException("The cascade is not written yet.");
+
+    /// <summary>Gets the computed style before resolving.</summary>
+    public static ICssStyleDeclaration GetRawComputedStyle(this IPseudoElement element) =>
+        throw new NotSupportedException("The cascade is not written yet.");
+}
+
+/// <summary>
+/// The CSS members of Window.
+/// </summary>
+public static class WindowCssExtensions
+{
+    /// <summary>
+    /// Gets a live media query list. Not written yet: it needs media queries, which have not
+    /// been brought into the build.
+    /// </summary>
+    public static IMediaQueryList MatchMedia(this IWindow window, String mediaText) =>
+        throw new NotSupportedException("matchMedia is not written yet.");
+
+    /// <summary>
+    /// Gets the pseudo-elements of the element. Not written yet: it needs the cascade, which
+    /// has not been brought into the build.
+    /// </summary>
+    public static ICssPseudoElementList GetPseudoElements(this IWindow window, IElement element, String? type) =>
+        throw new NotSupportedException("Pseudo-elements are not written yet.");
+
+    /// <summary>
+    /// Gets the width of the viewport of the window's device.
+    /// </summary>
+    public static Int32 InnerWidth(this IWindow window) => GetDevice(window).ViewPortWidth;
+
+    /// <summary>
+    /// Gets the height of the viewport of the window's device.
+    /// </summary>
+    public static Int32 InnerHeight(this IWindow window) => GetDevice(window).ViewPortHeight;
+
+    /// <summary>
+    /// Gets the ratio of device pixels to CSS pixels: the device's resolution over 96 dpi.
+    /// </summary>
+    public static Double DevicePixelRatio(this IWindow window) => GetDevice(window).Resolution / 96.0;
+
+    /// <summary>
+    /// Gets the computed style of the element or of its pseudo-element. Not written yet: it
+    /// needs the cascade, which has not been brought into the build.
+    /// </summary>
+    public static ICssStyleDeclaration GetComputedStyleOfScript(this IWindow window, IElement element, String? pseudo = null) =>
+        throw new NotSupportedException("The cascade is not written yet.");
+
+    /// <summary>
+    /// Gets the style of the element from the default sheets alone. Not written yet: it needs
+    /// the cascade, which has not been brought into the build.
+    /// </summary>
+    public static ICssStyleDeclaration ComputeDefaultStyle(this IWindow window, IElement element) =>
+        throw new NotSupportedException("The cascade is not written yet.");
+
+    /// <summary>
+    /// Gets the computed style before resolving. Not written yet: it needs the cascade, which
+    /// has not been brought into the build.
+    /// </summary>
+    public static ICssStyleDeclaration ComputeRawStyle(this IWindow window, IElement element) =>
+        throw new NotSupportedException("The cascade is not written yet.");
+
+    private static IRenderDevice GetDevice(IWindow window) =>
+        window.Document.Context.GetService<IRenderDevice>() ?? new DefaultRenderDevice();
+}
