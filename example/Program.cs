@@ -1,4 +1,7 @@
 using AngleSharp;
+using AngleSharp.Css;
+using AngleSharp.Css.Painting;
+using AngleSharp.Css.TypedOm;
 using AngleSharp.Dom;
 using AngleSharp.Stubs;
 using System;
@@ -21,3 +24,15 @@ foreach (var call in host.Calls)
 {
     Console.WriteLine(call);
 }
+
+// CSS Typed OM numbers: parse a calc() expression, compute with unit values, convert units.
+var width = CssNumericValue.Parse("calc(100% - 2 * 8px)");
+Console.WriteLine($"{width} is a {width.GetType().Name}; {CssHelpers.In(1).Add(CssHelpers.Px(4)).To("px")}");
+
+// A Path2D hit-tested and filled on the recording canvas of the Paint API.
+var path = new Path2D();
+path.RoundRect(0, 0, 40, 20, 4);
+var canvas = new RecordingPaintRenderingContext2D(new PaintSize(40, 20));
+canvas.FillStyle = "rebeccapurple";
+canvas.Fill(path);
+Console.WriteLine($"inside: {canvas.IsPointInPath(path, 20, 10)}; {String.Join("; ", canvas.Commands)}");

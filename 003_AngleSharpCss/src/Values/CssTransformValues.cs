@@ -122,7 +122,7 @@ public sealed class CssMatrixValue(ICssValue[] arguments) : CssTransformFunction
     /// <summary>
     /// Gets the numbers.
     /// </summary>
-    public ICssValue[] Arguments => arguments;
+    public ICssValue[] Arguments { get; } = arguments;
 
     /// <summary>
     /// Computes the 4×4 matrix of the numbers.
@@ -130,7 +130,7 @@ public sealed class CssMatrixValue(ICssValue[] arguments) : CssTransformFunction
     /// <param name="renderDimensions">The box; the numbers of a matrix need none.</param>
     public TransformMatrix ComputeMatrix(IRenderDimensions? renderDimensions)
     {
-        var n = arguments.Select(m => m is ICssMetricValue metric ? metric.Value : Double.NaN).ToArray();
+        var n = Arguments.Select(m => m is ICssMetricValue metric ? metric.Value : Double.NaN).ToArray();
         // matrix(a, b, c, d, e, f) is matrix3d(a, b, 0, 0, c, d, 0, 0, 0, 0, 1, 0, e, f, 0, 1).
         return new TransformMatrix(n.Length == 6 ? [n[0], n[1], 0, 0, n[2], n[3], 0, 0, 0, 0, 1, 0, n[4], n[5], 0, 1] : n);
     }
