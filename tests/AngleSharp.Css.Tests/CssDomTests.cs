@@ -40,7 +40,7 @@ public class CssDomTests
         Assert.Contains(typeof(CssMathValue), types["CSSMathClamp"].Inherits);
         Assert.Equal(3, types["Path2D"].Constructors.Count);
         Assert.Contains("isPointInStroke", types["PaintRenderingContext2D"].Members.Keys);
-        Assert.Equal("Worklet", registry.Types["Worklet"].Name);
+        Assert.Contains("addModule", types["Worklet"].Members.Keys);
         Assert.Contains("computedStyleMap", types["Element"].Members.Keys);
         Assert.Contains("attributeStyleMap", types["HTMLElement"].Members.Keys);
         Assert.Contains("adoptedStyleSheets", types["Document"].Members.Keys);
