@@ -8,6 +8,11 @@ using System;
 public static class AttributeNames
 {
     /// <summary>
+    /// The class attribute.
+    /// </summary>
+    public const String Class = "class";
+
+    /// <summary>
     /// The disabled attribute.
     /// </summary>
     public const String Disabled = "disabled";
