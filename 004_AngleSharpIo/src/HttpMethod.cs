@@ -25,5 +25,13 @@ namespace AngleSharp.Io
         /// TRACE.
         /// </summary>
         Trace,
+        /// <summary>
+        /// PUT.
+        /// </summary>
+        Put,
+        /// <summary>
+        /// DELETE.
+        /// </summary>
+        Delete,
     }
 }

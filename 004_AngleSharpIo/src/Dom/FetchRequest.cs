@@ -296,7 +296,7 @@ namespace AngleSharp.Io.Dom
         static String Resolve(AngleSharp.Dom.IWindow window, Object input)
         {
             var raw = input?.ToString();
-            var baseUri = window?.Document?.Url;
+            var baseUri = window?.Document?.BaseUri;
             var url = baseUri is null ? new AngleSharp.Dom.Url(raw ?? String.Empty) : new AngleSharp.Dom.Url(new AngleSharp.Dom.Url(baseUri), raw ?? String.Empty);
 
             if (url.IsInvalid)
