@@ -58,7 +58,7 @@ public class TransformStream
 
                 if (transform != null)
                 {
-                    await (transform(chunk, _controller) ?? Task.CompletedTask).ConfigureAwait(false);
+                    await ErrorReadableOnFailure(() => transform(chunk, _controller)).ConfigureAwait(false);
                 }
                 else
                 {
@@ -70,7 +70,7 @@ public class TransformStream
             {
                 if (flush != null)
                 {
-                    await (flush(_controller) ?? Task.CompletedTask).ConfigureAwait(false);
+                    await ErrorReadableOnFailure(() => flush(_controller)).ConfigureAwait(false);
                 }
 
                 // The readable side closes only after flush has run, so flushed output is read
@@ -142,6 +142,23 @@ public class TransformStream
     }
 
     internal Double? GetDesiredSize() => Readable.GetDesiredSize();
+
+    /// <summary>
+    /// A failed transform or flush errors the readable side too, so its reader does not wait
+    /// forever.
+    /// </summary>
+    private async Task ErrorReadableOnFailure(Func<Task?> operation)
+    {
+        try
+        {
+            await (operation() ?? Task.CompletedTask).ConfigureAwait(false);
+        }
+        catch (Exception ex)
+        {
+            Readable.ErrorInternal(StreamErrors.ToReason(ex));
+            throw;
+        }
+    }
 
     /// <summary>
     /// The gate is replaced by null rather than reset, so later waits complete at once until
