@@ -44,6 +44,18 @@ public class FetchTypesTests
     }
 
     [Fact]
+    public async Task ABlobGivesItsBytesAsTextBytesOrAStream()
+    {
+        var blob = new Blob(new Object[] { "hé", new Blob(new Byte[] { 33 }, "") }, new BlobPropertyBag { Type = "Text/Plain" });
+        var reader = ((Blob)blob.Slice(-2)).Stream().GetReader();
+
+        Assert.Equal(("text/plain", 4, "hé!"), (blob.Type, blob.Length, await blob.Text()));
+        Assert.Equal(new Byte[] { 104, 0xC3, 0xA9, 33 }, await blob.ArrayBuffer());
+        Assert.Equal(new Byte[] { 0xA9, 33 }, ((ArraySegment<Byte>)(await reader.Read()).Value!).ToArray());
+        Assert.True((await reader.Read()).Done);
+    }
+
+    [Fact]
     public void FormDataTakesTheNamedEnabledControlsOfAForm()
     {
         var document = new BrowsingContext().Window.Document;

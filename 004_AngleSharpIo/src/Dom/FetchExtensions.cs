@@ -25,7 +25,7 @@ public static class FetchExtensions
     [DomName("fetch")]
     public static async Task<Response> Fetch(this IWindow window, Object input, FetchOptions? init = null)
     {
-        var request = new FetchRequest(window, input, init);
+        var request = new FetchRequest(window, input, init!);
         var signal = request.Signal;
         signal.ThrowIfAborted();
 
