@@ -4,6 +4,7 @@ using AngleSharp.Attributes;
 using AngleSharp.Css.Dom;
 using AngleSharp.Css.Painting;
 using AngleSharp.Css.TypedOm;
+using AngleSharp.Css.Values;
 using AngleSharp.Dom;
 using System;
 
@@ -22,11 +23,14 @@ public static class CssHelpers
     public static String Escape(String text) => CssUtilities.Escape(text);
 
     /// <summary>
-    /// Tests whether the value is valid for the property. Not written yet: it needs the
-    /// declaration model, which has not been brought into the build.
+    /// Tests whether the value is valid for the property.
     /// </summary>
-    public static Boolean Supports(IWindow window, String property, String value) =>
-        throw new NotSupportedException("CSS.supports is not written yet.");
+    public static Boolean Supports(IWindow window, String property, String value)
+    {
+        var declaration = new CssStyleDeclaration(window.Document.Context);
+        declaration.SetProperty(property, value);
+        return declaration.Length == 1;
+    }
 
     /// <summary>
     /// Tests a @supports condition. Not written yet: it needs the declaration model, which has
@@ -41,11 +45,25 @@ public static class CssHelpers
     public static PaintWorklet GetPaintWorklet(IWindow window) => PaintWorklet.For(window.Document);
 
     /// <summary>
-    /// Registers a custom property for the window's document. Not written yet: it needs the
-    /// property syntax checks, which have not been brought into the build.
+    /// Registers a custom property for the window's document.
     /// </summary>
-    public static void RegisterProperty(IWindow window, PropertyDefinition definition) =>
-        throw new NotSupportedException("CSS.registerProperty is not written yet.");
+    /// <exception cref="DomException">SyntaxError for a name that is no custom property name, a
+    /// syntax that does not parse or an initial value that does not fit it;
+    /// InvalidModificationError for a name registered before.</exception>
+    public static void RegisterProperty(IWindow window, PropertyDefinition definition)
+    {
+        var syntax = CssPropertyRegistration.IsCustomPropertyName(definition.Name) ? CssPropertySyntax.Parse(definition.Syntax) : null;
+        var registration = syntax is null ? null : CssPropertyRegistration.Create(definition.Name, syntax, definition.Inherits, definition.InitialValue, CssPropertyRegistrationOrigin.Script);
+
+        if (registration is null)
+        {
+            throw new DomException(DomError.Syntax);
+        }
+        else if (!CssScriptPropertyRegistrations.TryAdd(window.Document, registration))
+        {
+            throw new DomException(DomError.InvalidModification);
+        }
+    }
 
     /// <summary>CSS.number(): a value in number.</summary>
     public static CssUnitValue Number(Double value) => new(value, "number");

@@ -34,6 +34,9 @@ public static class FunctionNames
     public const String Env = "env";
     /// <summary>attr</summary>
     public const String Attr = "attr";
+
+    /// <summary>url</summary>
+    public const String Url = "url";
 }
 
 /// <summary>
@@ -43,6 +46,8 @@ public static class CssKeywords
 {
     /// <summary>important</summary>
     public const String Important = "important";
+    /// <summary>rtl</summary>
+    public const String Rtl = "rtl";
     /// <summary>initial</summary>
     public const String Initial = "initial";
     /// <summary>inherit</summary>

@@ -2,6 +2,9 @@ namespace AngleSharp.Css;
 
 using AngleSharp.Css.Converters;
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using static ValueConverters;
 
 /// <summary>
 /// The flags of a CSS property.
@@ -20,12 +23,14 @@ public enum PropertyFlags : Byte
 }
 
 /// <summary>
-/// What the declaration model knows of a property: its flags and the converter of its values.
+/// What the declaration model knows of a property: its flags, the converter of its values and
+/// its initial value.
 /// </summary>
 /// <param name="name">The name of the property.</param>
 /// <param name="converter">The converter of its values.</param>
 /// <param name="flags">Its flags.</param>
-public sealed class DeclarationInfo(String name, IValueConverter converter, PropertyFlags flags = PropertyFlags.None)
+/// <param name="initialValue">The text of its initial value, if it has one.</param>
+public sealed class DeclarationInfo(String name, IValueConverter converter, PropertyFlags flags = PropertyFlags.None, String? initialValue = null)
 {
     /// <summary>Gets the name of the property.</summary>
     public String Name => name;
@@ -35,6 +40,9 @@ public sealed class DeclarationInfo(String name, IValueConverter converter, Prop
 
     /// <summary>Gets its flags.</summary>
     public PropertyFlags Flags => flags;
+
+    /// <summary>Gets the text of its initial value, if it has one.</summary>
+    public String? InitialValue => initialValue;
 }
 
 /// <summary>
@@ -42,13 +50,61 @@ public sealed class DeclarationInfo(String name, IValueConverter converter, Prop
 /// </summary>
 public class DefaultDeclarationFactory
 {
+    private static readonly IValueConverter Auto = Or(LengthOrPercentConverter, Keywords("auto"));
+    private static readonly IValueConverter LineWidth = Or(LengthConverter, Keywords("thin", "medium", "thick"));
+    private static readonly IValueConverter LineStyle = Keywords("none", "hidden", "dotted", "dashed", "solid", "double", "groove", "ridge", "inset", "outset");
+
+    private static readonly Dictionary<String, DeclarationInfo> Known = Create(
+        ("width height min-width min-height inline-size block-size min-inline-size min-block-size top right bottom left", Auto, "auto", PropertyFlags.None),
+        ("max-width max-height max-inline-size max-block-size", Or(LengthOrPercentConverter, Keywords("none")), "none", PropertyFlags.None),
+        ("margin-top margin-right margin-bottom margin-left", Auto, "0", PropertyFlags.None),
+        ("padding-top padding-right padding-bottom padding-left", LengthOrPercentConverter, "0", PropertyFlags.None),
+        ("margin", Auto.Many(1, 4), null, PropertyFlags.Shorthand),
+        ("padding", LengthOrPercentConverter.Many(1, 4), null, PropertyFlags.Shorthand),
+        ("border-top-width border-right-width border-bottom-width border-left-width", LineWidth, "medium", PropertyFlags.None),
+        ("border-style", LineStyle.Many(1, 4), null, PropertyFlags.Shorthand),
+        ("border", Or(LineWidth, LineStyle, CurrentColorConverter).Many(1, 3), null, PropertyFlags.Shorthand),
+        ("border-spacing", LengthConverter.Many(1, 2), "0", PropertyFlags.Inherited),
+        ("color", CurrentColorConverter, "black", PropertyFlags.Inherited),
+        ("background-color", CurrentColorConverter, "transparent", PropertyFlags.None),
+        ("background-image", Or(Keywords("none"), ImageConverter).FromList(), "none", PropertyFlags.None),
+        ("opacity", Or(NumberConverter, PercentConverter), "1", PropertyFlags.None),
+        ("z-index", Or(IntegerConverter, Keywords("auto")), "auto", PropertyFlags.None),
+        ("font-size", Or(LengthOrPercentConverter, Keywords("xx-small", "x-small", "small", "medium", "large", "x-large", "xx-large", "xxx-large", "smaller", "larger")), "medium", PropertyFlags.Inherited),
+        ("font-family", Or(StringConverter, IdentifierConverter.Many()).FromList(), "serif", PropertyFlags.Inherited),
+        ("line-height", Or(Keywords("normal"), NumberConverter, LengthOrPercentConverter), "normal", PropertyFlags.Inherited),
+        ("display", Keywords("none", "block", "inline", "inline-block", "flex", "inline-flex", "grid", "inline-grid", "flow-root", "list-item", "contents", "table", "table-row", "table-cell"), "inline", PropertyFlags.None),
+        ("position", Keywords("static", "relative", "absolute", "fixed", "sticky"), "static", PropertyFlags.None),
+        ("float", Keywords("none", "left", "right"), "none", PropertyFlags.None),
+        ("text-align", Keywords("start", "end", "left", "right", "center", "justify", "match-parent"), "start", PropertyFlags.Inherited),
+        ("vertical-align", Or(Keywords("baseline", "sub", "super", "text-top", "text-bottom", "middle", "top", "bottom"), LengthOrPercentConverter), "baseline", PropertyFlags.None),
+        ("white-space", Keywords("normal", "pre", "nowrap", "pre-wrap", "pre-line", "break-spaces"), "normal", PropertyFlags.Inherited),
+        ("writing-mode", Keywords("horizontal-tb", "vertical-rl", "vertical-lr", "sideways-rl", "sideways-lr"), "horizontal-tb", PropertyFlags.Inherited),
+        ("direction", Keywords("ltr", CssKeywords.Rtl), "ltr", PropertyFlags.Inherited),
+        ("box-sizing", Keywords("content-box", "border-box"), "content-box", PropertyFlags.None),
+        ("visibility", Keywords("visible", "hidden", "collapse"), "visible", PropertyFlags.Inherited),
+        ("list-style-type", Or(StringConverter, IdentifierConverter), "disc", PropertyFlags.Inherited),
+        ("content", Or(Keywords("normal", "none"), Or(StringConverter, ImageConverter).Many()), "normal", PropertyFlags.None),
+        ("transform", Or(Keywords("none"), TransformConverter.Many()), "none", PropertyFlags.None),
+        ("object-position", PositionConverter, "50% 50%", PropertyFlags.None),
+        ("transition-duration animation-duration", TimeConverter.FromList(), "0s", PropertyFlags.None));
+
     /// <summary>
-    /// Gets the info of the property. Not written yet: the table of properties comes with the
-    /// declaration model, which has not been brought into the build.
+    /// Gets the info of the property: a known property with its converter, else a property of
+    /// the flag Unknown whose values are any text (as a custom property "--*" takes it).
     /// </summary>
     /// <param name="propertyName">The name of the property.</param>
     public virtual DeclarationInfo Create(String propertyName) =>
-        throw new NotSupportedException($"The declaration of '{propertyName}' is not known yet.");
+        Known.TryGetValue(propertyName, out var info) ? info : new DeclarationInfo(propertyName, AnyConverter, PropertyFlags.Unknown);
+
+    /// <summary>
+    /// Gets the infos of the known properties.
+    /// </summary>
+    public static IEnumerable<DeclarationInfo> All => Known.Values;
+
+    private static Dictionary<String, DeclarationInfo> Create(params (String Names, IValueConverter Converter, String? Initial, PropertyFlags Flags)[] entries) =>
+        entries.SelectMany(entry => entry.Names.Split(' ').Select(name => new DeclarationInfo(name, Declared(entry.Converter), entry.Flags, entry.Initial)))
+            .ToDictionary(info => info.Name, StringComparer.OrdinalIgnoreCase);
 }
 
 /// <summary>

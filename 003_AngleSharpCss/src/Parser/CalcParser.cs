@@ -280,16 +280,17 @@ public static class UnitParser
 public static class CompoundParser
 {
     /// <summary>
-    /// Reads an image-set(). Not written yet: images come with the value parsers, which have
-    /// not been brought into the build.
+    /// Reads an image-set() (or -webkit-image-set()), kept as written.
     /// </summary>
     public static ICssImageValue? ParseImageSet(this StringSource source) =>
-        throw new NotSupportedException("image-set() is not parsed yet.");
+        ValueConverters.ReadFunction(source, name => name.Isi("image-set") || name.Isi("-webkit-image-set")) is { } text ? new CssImageFunctionValue(text) : null;
 
     /// <summary>
-    /// Reads a paint(). Not written yet: images come with the value parsers, which have not
-    /// been brought into the build.
+    /// Reads a paint(). Not written yet for a paint() itself: its value comes with the Paint
+    /// API's drawing; any other text is no paint().
     /// </summary>
     public static ICssImageValue? ParsePaint(this StringSource source) =>
-        throw new NotSupportedException("paint() is not parsed yet.");
+        source.Content.AsSpan(source.Index).StartsWith("paint(", StringComparison.OrdinalIgnoreCase)
+            ? throw new NotSupportedException("paint() is not parsed yet.")
+            : null;
 }

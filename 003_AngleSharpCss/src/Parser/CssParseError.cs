@@ -5,4 +5,10 @@ namespace AngleSharp.Css.Parser;
 /// </summary>
 public enum CssParseError
 {
+    /// <summary>The input ended inside a string, a comment, a url() or an escape.</summary>
+    EOF,
+    /// <summary>A line feed ended a string.</summary>
+    LineBreakUnexpected,
+    /// <summary>A character that is not allowed where it stands, such as a quote in url() or a lone backslash.</summary>
+    InvalidCharacter,
 }

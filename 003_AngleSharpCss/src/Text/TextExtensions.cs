@@ -97,6 +97,21 @@ public static class TextExtensions
     }
 
     /// <summary>
+    /// Serializes the text as a CSS string in double quotes.
+    /// </summary>
+    public static String CssString(this String value)
+    {
+        var text = new System.Text.StringBuilder("\"");
+
+        foreach (var c in value)
+        {
+            text.Append(c is '"' or '\\' ? "\\" + c : c == '\0' ? "\uFFFD" : c < ' ' || c == '\u007F' ? $"\\{(Int32)c:x} " : c.ToString());
+        }
+
+        return text.Append('"').ToString();
+    }
+
+    /// <summary>
     /// Splits the text of a dimension into its number and its unit.
     /// </summary>
     /// <param name="value">The text, such as "12.5px".</param>

@@ -4,6 +4,9 @@ using AngleSharp.Css;
 using AngleSharp.Css.Dom;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using AngleSharp.Html.Dom;
+using AngleSharp.Svg.Dom;
 using System.Runtime.CompilerServices;
 
 /// <summary>
@@ -11,19 +14,46 @@ using System.Runtime.CompilerServices;
 /// </summary>
 public static class ElementCssInlineStyleExtensions
 {
-    /// <summary>
-    /// Gets the inline style declaration, kept in step with the style attribute. Not written
-    /// yet: it needs the declaration model, which has not been brought into the build.
-    /// </summary>
-    public static ICssStyleDeclaration? GetStyle(this IElement element) =>
-        throw new NotSupportedException("The inline style is not written yet.");
+    private const String StyleAttribute = "style";
+    private static readonly ConditionalWeakTable<IElement, InlineStyle> Styles = new();
 
     /// <summary>
-    /// Replaces the inline style by the text. Not written yet: it needs the declaration model,
-    /// which has not been brought into the build.
+    /// Gets the inline style declaration of an HTML or SVG element, kept in step with the style
+    /// attribute both ways; null for other elements.
     /// </summary>
-    public static void SetStyle(this IElement element, String value) =>
-        throw new NotSupportedException("The inline style is not written yet.");
+    public static ICssStyleDeclaration? GetStyle(this IElement element) =>
+        element is IHtmlElement or ISvgElement ? Styles.GetValue(element, m => new InlineStyle(m)) : null;
+
+    /// <summary>
+    /// Replaces the inline style by the text.
+    /// </summary>
+    public static void SetStyle(this IElement element, String value) => element.SetAttribute(StyleAttribute, value);
+
+    /// <summary>
+    /// The declarations of the style attribute: read again when the attribute's text changed,
+    /// and written to it on every change.
+    /// </summary>
+    private sealed class InlineStyle(IElement element) : CssStyleDeclaration(element.Owner?.Context)
+    {
+        private String? _text;
+
+        protected override void OnReading()
+        {
+            var text = element.GetAttribute(StyleAttribute);
+
+            if (text != _text)
+            {
+                _text = text;
+                Reset(text ?? String.Empty);
+            }
+        }
+
+        protected override void OnChanged()
+        {
+            _text = Serialize();
+            element.SetAttribute(StyleAttribute, _text);
+        }
+    }
 }
 
 /// <summary>
@@ -78,12 +108,10 @@ public static class DocumentStyleSheetExtensions
     public static void SetAdoptedStyleSheets(this IShadowRoot root, IReadOnlyList<ICssStyleSheet> sheets) => SetAdopted(root, sheets);
 
     /// <summary>
-    /// Gets the enabled style sheets of the document in tree order, then its adopted ones. Not
-    /// written yet: the sheets of link and style elements come with the style sheet parser,
-    /// which has not been brought into the build.
+    /// Gets the enabled style sheets of the document in tree order, then its adopted ones.
     /// </summary>
     public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IDocument document) =>
-        throw new NotSupportedException("The style sheets of a document are not written yet.");
+        ((document as Node)?.GetDescendants() ?? []).OfType<ILinkStyle>().Select(m => m.Sheet).OfType<ICssStyleSheet>().Where(m => !m.IsDisabled).Concat(document.GetAdoptedStyleSheets());
 
     private static IReadOnlyList<ICssStyleSheet> GetAdopted(INode node) =>
         Adopted.TryGetValue(node, out var sheets) ? sheets : Array.Empty<ICssStyleSheet>();
