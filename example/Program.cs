@@ -1,5 +1,6 @@
 using AngleSharp;
 using AngleSharp.Css;
+using AngleSharp.Css.Dom;
 using AngleSharp.Css.Painting;
 using AngleSharp.Css.TypedOm;
 using AngleSharp.Dom;
@@ -34,6 +35,13 @@ foreach (var call in host.Calls)
 // CSS Typed OM numbers: parse a calc() expression, compute with unit values, convert units.
 var width = CssNumericValue.Parse("calc(100% - 2 * 8px)");
 Console.WriteLine($"{width} is a {width.GetType().Name}; {CssHelpers.In(1).Add(CssHelpers.Px(4)).To("px")}");
+
+// Property values: an element's inline style through its attributeStyleMap, and a registered custom property.
+var box = document.CreateElement("div");
+box.SetAttribute("style", "width: 10px");
+box.GetAttributeStyleMap()!.Set("transform", CssStyleValue.Parse("transform", "rotate(45deg) scale(2)"));
+CssHelpers.RegisterProperty(window, new PropertyDefinition { Name = "--gap", Syntax = "<length>", InitialValue = "0px" });
+Console.WriteLine($"style=\"{box.GetAttribute("style")}\"; --gap: {CssStyleValue.Parse("--gap", "2em", document.Context).GetType().Name}");
 
 // A Path2D hit-tested and filled on the recording canvas of the Paint API.
 var path = new Path2D();

@@ -327,11 +327,11 @@ public class CssStyleDeclaration(IBrowsingContext? context = null, ICssRule? par
             {
                 quote = c;
             }
-            else if (c is '(' or '[')
+            else if (c is '(' or '[' or '{')
             {
                 depth++;
             }
-            else if (c is ')' or ']')
+            else if (c is ')' or ']' or '}')
             {
                 depth--;
             }
