@@ -1,0 +1,72 @@
+namespace AngleSharp.Io.Tests;
+
+using AngleSharp.Dom;
+using AngleSharp.Dom.Events;
+using AngleSharp.Io.WebRtc;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Xunit;
+
+public class WebRtcTests
+{
+    [Fact]
+    public async Task TwoPeersExchangeOfferAnswerAndCandidatesThenTextAndBytesOverADataChannelUntilOneCloses()
+    {
+        var window = new BrowsingContext(new LoopbackRtcPlatform()).Window;
+        var (a, b) = (new RtcPeerConnection(window), new RtcPeerConnection(window));
+        var (toA, toB) = (new List<RtcIceCandidateInit?>(), new List<RtcIceCandidateInit?>());
+        a.IceCandidate += (_, ev) => toB.Add(((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson());
+        b.IceCandidate += (_, ev) => toA.Add(((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson());
+        var log = new List<String>();
+        RtcDataChannel? remote = null;
+        b.DataChannel += (_, ev) =>
+        {
+            remote = ((RtcDataChannelEvent)ev).Channel;
+            remote.Message += (_, m) => log.Add("b:" + Show(((MessageEvent)m).Data));
+            remote.Closed += (_, _) => log.Add("b:close");
+        };
+        var channel = a.CreateDataChannel("chat");
+        channel.Opened += (_, _) => log.Add("a:open");
+        channel.Message += (_, m) => log.Add("a:" + Show(((MessageEvent)m).Data));
+
+        var offer = await a.CreateOffer();
+        await a.SetLocalDescription(offer);
+        await b.SetRemoteDescription(offer);
+        var answer = await b.CreateAnswer();
+        await b.SetLocalDescription(answer);
+        await a.SetRemoteDescription(answer);
+        foreach (var c in toA) await a.AddIceCandidate(c);
+        foreach (var c in toB) await b.AddIceCandidate(c);
+        channel.Send("hi");
+        channel.Send(new Byte[] { 1, 2 });
+        remote!.Send("ho");
+        remote.Send(new Byte[] { 3 });
+        var connected = (b.SignalingState, b.ConnectionState, b.IceGatheringState);
+        a.Close();
+
+        Assert.Equal((RtcSignalingState.Stable, RtcPeerConnectionState.Connected, RtcIceGatheringState.Complete), connected);
+        Assert.Equal((answer.Sdp, offer.Sdp), (a.RemoteDescription!.Sdp, b.RemoteDescription!.Sdp));
+        Assert.Equal(2, toA.Count);
+        Assert.Equal(new[] { "a:open", "b:hi", "b:[1,2]", "a:ho", "a:[3]", "b:close" }, log);
+        Assert.Equal((RtcDataChannelState.Closed, RtcDataChannelState.Closed, "chat"), (channel.ReadyState, remote.ReadyState, remote.Label));
+        Assert.Equal((RtcPeerConnectionState.Disconnected, RtcSignalingState.Closed), (b.ConnectionState, a.SignalingState));
+    }
+
+    [Fact]
+    public async Task DescriptionsOutOfTurnAndCandidatesBeforeARemoteDescriptionThrowInvalidState()
+    {
+        var window = new BrowsingContext(new LoopbackRtcPlatform()).Window;
+        var peer = new RtcPeerConnection(window);
+        var offer = await peer.CreateOffer();
+
+        var answer = await Assert.ThrowsAsync<DomException>(() => peer.SetRemoteDescription(new RtcSessionDescriptionInit { Type = RtcSdpType.Answer, Sdp = offer.Sdp }));
+        var candidate = await Assert.ThrowsAsync<DomException>(() => peer.AddIceCandidate(new RtcIceCandidateInit { Candidate = "candidate:1 1 udp 1 127.0.0.1 5 typ host", SdpMid = "0" }));
+        await Assert.ThrowsAsync<DomException>(() => peer.CreateAnswer());
+
+        Assert.Equal(("InvalidStateError", "InvalidStateError"), (answer.Name, candidate.Name));
+        Assert.Equal(RtcSignalingState.Stable, peer.SignalingState);
+    }
+
+    private static String Show(Object? data) => data is Byte[] bytes ? "[" + String.Join(",", bytes) + "]" : data?.ToString() ?? "";
+}
