@@ -138,9 +138,9 @@ public partial class Document : Node, IDocument
     }
 
     /// <summary>
-    /// Gets the address of the document; no loader gives documents another one than about:blank.
+    /// Gets or sets the address of the document, about:blank until the host that loads it sets it.
     /// </summary>
-    public String DocumentUri => "about:blank";
+    public String DocumentUri { get; set; } = "about:blank";
 
     /// <inheritdoc />
     public String Url => DocumentUri;

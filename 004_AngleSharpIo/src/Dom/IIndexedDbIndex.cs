@@ -44,7 +44,7 @@ namespace AngleSharp.Io.Dom
         /// </summary>
         /// <param name="range">The key range in the index.</param>
         /// <returns>The stored values in index key order.</returns>
-        IReadOnlyList<String> GetAll(IndexedDbKeyRange range);
+        IReadOnlyList<String> GetAll(IdbKeyRange range);
 
         /// <summary>
         /// Gets the number of matching entries.
@@ -65,6 +65,6 @@ namespace AngleSharp.Io.Dom
         /// <param name="range">The key range in the index.</param>
         /// <param name="direction">The direction of the iteration.</param>
         /// <returns>The cursor or null if no entry matches.</returns>
-        IIndexedDbCursor OpenCursor(IndexedDbKeyRange range, IndexedDbCursorDirection direction = IndexedDbCursorDirection.Next);
+        IIndexedDbCursor OpenCursor(IdbKeyRange range, IndexedDbCursorDirection direction = IndexedDbCursorDirection.Next);
     }
 }

@@ -54,14 +54,14 @@ namespace AngleSharp.Io.Dom
         /// </summary>
         /// <param name="range">The key range in the store.</param>
         /// <returns>The stored values in key order.</returns>
-        IReadOnlyList<String> GetAll(IndexedDbKeyRange range);
+        IReadOnlyList<String> GetAll(IdbKeyRange range);
 
         /// <summary>
         /// Gets the number of entries with a key in a given range.
         /// </summary>
         /// <param name="range">The key range in the store.</param>
         /// <returns>The count of matching entries.</returns>
-        Int32 Count(IndexedDbKeyRange range);
+        Int32 Count(IdbKeyRange range);
 
         /// <summary>
         /// Creates an index over a specified property of the stored objects.
@@ -100,6 +100,6 @@ namespace AngleSharp.Io.Dom
         /// <param name="range">The key range in the store.</param>
         /// <param name="direction">The direction of the iteration.</param>
         /// <returns>The cursor or null if no entry matches.</returns>
-        IIndexedDbCursor OpenCursor(IndexedDbKeyRange range, IndexedDbCursorDirection direction = IndexedDbCursorDirection.Next);
+        IIndexedDbCursor OpenCursor(IdbKeyRange range, IndexedDbCursorDirection direction = IndexedDbCursorDirection.Next);
     }
 }

@@ -89,6 +89,11 @@ namespace AngleSharp.Io.Dom
                 .GetOrAdd(scope ?? String.Empty, _ => new ConcurrentDictionary<String, LockState>(StringComparer.Ordinal))
                 .GetOrAdd(name ?? String.Empty, _ => new LockState());
         }
+
+        public static IEnumerable<KeyValuePair<String, LockState>> GetStates(String scope)
+        {
+            return Scopes.TryGetValue(scope ?? String.Empty, out var states) ? states : Array.Empty<KeyValuePair<String, LockState>>();
+        }
     }
 
     internal sealed class LockState
@@ -142,6 +147,19 @@ namespace AngleSharp.Io.Dom
                 if (_held.Remove(holder))
                 {
                     GrantNext();
+                }
+            }
+        }
+
+        public void Snapshot(Action<Boolean, Boolean> add)
+        {
+            lock (_held)
+            {
+                _held.ForEach(holder => add(true, holder.IsShared));
+
+                foreach (var holder in _waiting)
+                {
+                    add(false, holder.IsShared);
                 }
             }
         }
