@@ -1,0 +1,78 @@
+namespace AngleSharp.Io.Tests;
+
+using AngleSharp.Dom;
+using AngleSharp.Io.ClipboardApi;
+using AngleSharp.Io.Dom;
+using AngleSharp.Io.GeolocationApi;
+using AngleSharp.Io.NotificationsApi;
+using AngleSharp.Io.PermissionsApi;
+using AngleSharp.Stubs;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Xunit;
+using static WebLockTests;
+
+public class DeviceTests
+{
+    [Fact]
+    public async Task GeolocationReportsThePlatformsReadingUnlessThePermissionIsDenied()
+    {
+        var factory = new GeolocationProviderFactory(new FixedGeolocationPlatform(new GeolocationReading { Latitude = 47.1, Longitude = 8.5, Accuracy = 10 }));
+        var policy = new PermissionPolicy(PermissionState.Granted);
+        var window = Secure("https://a.test/", factory, policy);
+
+        var position = await window.Navigator.Geolocation()!.GetCurrentPosition();
+        policy.Set("https://a.test", "geolocation", PermissionState.Denied);
+
+        Assert.Equal((47.1, 8.5, 10.0), (position.Coordinates.Latitude, position.Coordinates.Longitude, position.Coordinates.Accuracy));
+        Assert.Equal("NotAllowedError", (await Assert.ThrowsAsync<DomException>(() => window.Navigator.Geolocation()!.GetCurrentPosition())).Name);
+    }
+
+    [Fact]
+    public async Task TheClipboardWritesAndReadsThePlatformsTextAndWithoutAPlatformIsNotAllowed()
+    {
+        var platform = new MemoryClipboardPlatform();
+        var clipboard = Secure("https://a.test/", new ClipboardProviderFactory(), platform).Navigator.ClipboardOrDenied();
+
+        await clipboard.WriteText("copied");
+
+        Assert.Equal(("copied", "copied"), (platform.Text, await clipboard.ReadText()));
+        Assert.Equal("NotAllowedError", (await Assert.ThrowsAsync<DomException>(() => Secure("https://a.test/", new ClipboardProviderFactory()).Navigator.ClipboardOrDenied().ReadText())).Name);
+        Assert.Equal("NotAllowedError", (await Assert.ThrowsAsync<DomException>(() => Secure("https://a.test/").Navigator.ClipboardOrDenied().WriteText("x"))).Name);
+    }
+
+    [Fact]
+    public async Task ANotificationReachesThePlatformOnceThePermissionIsGranted()
+    {
+        var shown = new List<String>();
+        var platform = new NotificationPlatform
+        {
+            Show = n => { shown.Add($"show {n.Title}: {n.Body}"); return Task.CompletedTask; },
+            Close = n => { shown.Add($"close {n.Title}"); return Task.CompletedTask; },
+        };
+        var policy = new PermissionPolicy { PromptHandler = (_, name) => Task.FromResult(name == "notifications" ? PermissionState.Granted : PermissionState.Denied) };
+        var window = Secure("https://a.test/", platform, policy);
+
+        _ = new Notification(window, "early");
+        var before = Notification.GetPermission(window);
+        var answer = await Notification.RequestPermission(window);
+        new Notification(window, "Hi", "there").Close();
+
+        Assert.Equal((NotificationPermission.Default, NotificationPermission.Granted), (before, answer));
+        Assert.Equal(new[] { "show Hi: there", "close Hi" }, shown);
+    }
+
+    [Fact]
+    public void TheNavigatorGivesLanguagesAsACopyAndTheHostsFacts()
+    {
+        var navigator = (AngleSharp.Browser.Dom.Navigator)new BrowsingContext().Window.Navigator;
+        navigator.Languages = new[] { "de-CH", "de" };
+
+        navigator.Languages()[0] = "fr";
+
+        Assert.Equal("de-CH", navigator.Language());
+        Assert.Equal(new[] { "de-CH", "de" }, navigator.Languages);
+        Assert.Equal((Environment.ProcessorCount, true, 0, false), (navigator.HardwareConcurrency(), navigator.CookieEnabled(), navigator.MaxTouchPoints(), navigator.Webdriver()));
+    }
+}
