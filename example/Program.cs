@@ -4,8 +4,10 @@ using AngleSharp.Css.Painting;
 using AngleSharp.Css.TypedOm;
 using AngleSharp.Dom;
 using AngleSharp.Io;
+using AngleSharp.Io.ClipboardApi;
 using AngleSharp.Io.Dom;
 using AngleSharp.Io.Network;
+using AngleSharp.Io.PermissionsApi;
 using AngleSharp.Stubs;
 using System;
 using System.IO;
@@ -55,3 +57,22 @@ reader.Loaded += (_, _) => loaded.SetResult();
 reader.ReadAsDataUrl(new Blob(new Object[] { "hi" }, new BlobPropertyBag { Type = "text/plain" }));
 await loaded.Task;
 Console.WriteLine($"blob: {reader.Result}");
+
+// 004: a note kept in IndexedDB goes to the clipboard stand-in while a Web Lock is held.
+var clipboard = new MemoryClipboardPlatform();
+var webWindow = new BrowsingContext(new PermissionPolicy(PermissionState.Granted), new ClipboardProviderFactory(), clipboard).Window;
+webWindow.Document.DocumentUri = "https://example.test/";
+var note = new TaskCompletionSource<Object?>();
+var open = webWindow.IndexedDB()!.Open("notes", 1);
+open.UpgradeNeeded += (_, _) => ((IdbDatabase)open.Result!).CreateObjectStore("notes", new IdbObjectStoreParameters { AutoIncrement = true }).Add("a note from IndexedDB");
+open.Succeeded += (_, _) =>
+{
+    var get = ((IdbDatabase)open.Result!).Transaction("notes").ObjectStore("notes").Get(1);
+    get.Succeeded += (_, _) => note.SetResult(get.Result);
+};
+await webWindow.Navigator.Locks()!.Request("clipboard", async _ =>
+{
+    await webWindow.Navigator.ClipboardOrDenied().WriteText($"{await note.Task}");
+    return null;
+});
+Console.WriteLine($"clipboard: {clipboard.Text}");

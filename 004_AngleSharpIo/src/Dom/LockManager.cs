@@ -40,6 +40,7 @@ public sealed class LockManager
     [DomName("request")]
     public async Task<Object?> Request(String name, LockOptions? options, Func<WebLock?, Task<Object?>> callback)
     {
+        name ??= String.Empty;
         var mode = options?.Mode ?? Exclusive;
         var ifAvailable = options?.IfAvailable ?? false;
         var steal = options?.Steal ?? false;
@@ -50,7 +51,7 @@ public sealed class LockManager
             throw new ArgumentException("The mode must be exclusive or shared.", nameof(options));
         }
 
-        if ((name ?? String.Empty).StartsWith('-') || (steal && (ifAvailable || mode == Shared)) || (signal != null && (steal || ifAvailable)))
+        if (name.StartsWith('-') || (steal && (ifAvailable || mode == Shared)) || (signal != null && (steal || ifAvailable)))
         {
             throw new DomException(DomError.NotSupported);
         }
