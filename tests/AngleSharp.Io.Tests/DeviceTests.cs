@@ -4,6 +4,7 @@ using AngleSharp.Dom;
 using AngleSharp.Io.ClipboardApi;
 using AngleSharp.Io.Dom;
 using AngleSharp.Io.GeolocationApi;
+using AngleSharp.Io.Network;
 using AngleSharp.Io.NotificationsApi;
 using AngleSharp.Io.PermissionsApi;
 using AngleSharp.Stubs;
@@ -74,5 +75,18 @@ public class DeviceTests
         Assert.Equal("de-CH", navigator.Language());
         Assert.Equal(new[] { "de-CH", "de" }, navigator.Languages);
         Assert.Equal((Environment.ProcessorCount, true, 0, false), (navigator.HardwareConcurrency(), navigator.CookieEnabled(), navigator.MaxTouchPoints(), navigator.Webdriver()));
+    }
+
+    [Fact]
+    public async Task SendBeaconPostsTheDataToTheUrlRelativeToTheDocumentWithoutWaiting()
+    {
+        var received = new TaskCompletionSource<String>();
+        using var server = new TestServer((request, body, response) => received.SetResult($"{request.HttpMethod} {request.Url!.AbsolutePath} {request.ContentType} {body}"));
+        var window = Secure(server.Address + "page/", new HttpClientRequester());
+
+        Assert.True(window.Navigator.SendBeacon("beacon", "ping"));
+        Assert.Equal("POST /page/beacon text/plain;charset=UTF-8 ping", await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+        Assert.False(Secure(server.Address).Navigator.SendBeacon("beacon", "ping"));
+        Assert.Throws<ArgumentException>(() => window.Navigator.SendBeacon("ftp://a.test/"));
     }
 }

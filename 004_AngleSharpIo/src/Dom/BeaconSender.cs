@@ -34,9 +34,10 @@ internal static class BeaconSender
         var body = RequestBody.Serialize(data);
         var request = new Request { Address = address, Method = HttpMethod.Post, Content = body.Content };
 
-        if (body.ContentType is not null)
+        // As with fetch, a string body is UTF-8 text unless the serializer gives a type.
+        if ((body.ContentType ?? (data is String ? "text/plain;charset=UTF-8" : null)) is { } type)
         {
-            request.Headers[HeaderNames.ContentType] = body.ContentType;
+            request.Headers[HeaderNames.ContentType] = type;
         }
 
         requester.RequestAsync(request, CancellationToken.None)
