@@ -3,6 +3,7 @@ namespace AngleSharp.Io.Tests;
 using AngleSharp.Dom;
 using AngleSharp.Io.Dom;
 using AngleSharp.Io.FileSystemApi;
+using AngleSharp.Io.PermissionsApi;
 using System;
 using System.IO;
 using System.Text;
@@ -49,5 +50,22 @@ public class FileSystemAccessTests
         Assert.Equal("kept", Encoding.UTF8.GetString(platform.GetFile("a.txt")!));
         Assert.Equal("SecurityError", (await Assert.ThrowsAsync<DomException>(() => Secure("http://a.test/", platform).ShowSaveFilePicker())).Name);
         Assert.NotNull(await Secure("about:blank", platform, new FileSystemAccessOptions { RequireSecureContext = false }).ShowSaveFilePicker());
+    }
+
+    [Fact]
+    public async Task AHandleAsksThePolicyForReadOrWriteAccess()
+    {
+        var platform = new MemoryFileSystemPlatform();
+        platform.SetFile("a.txt", Encoding.UTF8.GetBytes("data"));
+        var policy = new PermissionPolicy { PromptHandler = (_, name) => Task.FromResult(name == "file-system-read" ? PermissionState.Granted : PermissionState.Denied) };
+        var handle = (await Secure("https://a.test/", platform, policy).ShowOpenFilePicker())[0];
+        var readWrite = new FileSystemHandlePermissionDescriptor { Mode = FileSystemPermissionMode.ReadWrite };
+
+        using var file = await handle.GetFile();
+
+        Assert.Equal(PermissionState.Prompt, await handle.QueryPermission(readWrite));
+        Assert.Equal("NotAllowedError", (await Assert.ThrowsAsync<DomException>(() => handle.CreateWritable())).Name);
+        Assert.Equal(PermissionState.Denied, await handle.QueryPermission(readWrite));
+        Assert.Equal(PermissionState.Granted, await handle.QueryPermission());
     }
 }
