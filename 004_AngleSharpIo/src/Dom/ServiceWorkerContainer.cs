@@ -12,7 +12,7 @@ namespace AngleSharp.Io.Dom;
 /// Represents the service worker container returned by navigator.serviceWorker.
 /// </summary>
 [DomName("ServiceWorkerContainer")]
-public sealed partial class ServiceWorkerContainer : EventTarget
+public sealed class ServiceWorkerContainer : EventTarget
 {
     private readonly ServiceWorkerRegistry _registry;
     private readonly Func<Url> _getClientUrl;
@@ -168,6 +168,29 @@ public sealed partial class ServiceWorkerContainer : EventTarget
             Array.Empty<IMessagePort>()));
     }
 
+    /// <summary>
+    /// HTTPS, localhost names and loopback addresses count as trustworthy; plain HTTP elsewhere
+    /// does not.
+    /// </summary>
+    internal static Boolean IsPotentiallyTrustworthy(Url? url)
+    {
+        if (url == null || url.IsInvalid || !IsHttp(url))
+            return false;
+
+        if (url.Scheme == ProtocolNames.Https)
+            return true;
+
+        // Brackets are stripped so IPv6 literals such as [::1] parse.
+        var host = (url.HostName ?? String.Empty).Trim('[', ']');
+        if (host.Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
+            host.EndsWith(".localhost", StringComparison.OrdinalIgnoreCase))
+        {
+            return true;
+        }
+
+        return IPAddress.TryParse(host, out var ip) && IPAddress.IsLoopback(ip);
+    }
+
     private Url GetClientUrl()
     {
         var url = _getClientUrl();
@@ -194,6 +217,11 @@ public sealed partial class ServiceWorkerContainer : EventTarget
         // Fragments are cleared so they do not affect matching.
         url.Fragment = null;
         return url;
+    }
+
+    private static Boolean IsHttp(Url url)
+    {
+        return url.Scheme == ProtocolNames.Http || url.Scheme == ProtocolNames.Https;
     }
 }
 

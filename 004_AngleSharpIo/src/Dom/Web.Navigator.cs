@@ -11,7 +11,7 @@ namespace AngleSharp.Io.Dom
     /// Extensions for browser navigator objects.
     /// </summary>
     [DomExposed("Navigator")]
-    public static partial class NavigatorExtensions
+    public static class NavigatorExtensions
     {
         /// <summary>
         /// Weak tables attach one instance to each navigator without keeping the navigator alive.
@@ -131,6 +131,25 @@ namespace AngleSharp.Io.Dom
         {
             var factory = GetContext(navigator)?.GetService<IStorageManagerProviderFactory>();
             return factory == null ? null : factory.GetStorageManager(navigator);
+        }
+
+        /// <summary>
+        /// Gets the Service Worker container for the current navigator when registration is supported.
+        /// </summary>
+        [DomName("serviceWorker"), DomAccessor(Accessors.Getter)]
+        public static ServiceWorkerContainer ServiceWorker(this INavigator navigator)
+        {
+            var context = GetContext(navigator);
+            var origin = context?.Active?.Url;
+
+            // Null when there is no active URL or it is not potentially trustworthy, and also
+            // below when no provider factory is registered.
+            if (String.IsNullOrEmpty(origin) || !ServiceWorkerContainer.IsPotentiallyTrustworthy(new Url(origin)))
+            {
+                return null;
+            }
+
+            return context.GetService<IServiceWorkerProviderFactory>()?.GetServiceWorkerContainer(navigator);
         }
 
         /// <summary>
