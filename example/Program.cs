@@ -4,15 +4,21 @@ using AngleSharp.Css.Dom;
 using AngleSharp.Css.Painting;
 using AngleSharp.Css.TypedOm;
 using AngleSharp.Dom;
+using AngleSharp.Dom.Events;
 using AngleSharp.Io;
 using AngleSharp.Io.ClipboardApi;
 using AngleSharp.Io.Dom;
 using AngleSharp.Io.Network;
 using AngleSharp.Io.PermissionsApi;
+using AngleSharp.Io.PushApi;
+using AngleSharp.Io.ServiceWorkerApi;
+using AngleSharp.Io.WebRtc;
 using AngleSharp.Stubs;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 // A context whose custom element host is the recording stand-in of stubs/.
@@ -84,3 +90,41 @@ await webWindow.Navigator.Locks()!.Request("clipboard", async _ =>
     return null;
 });
 Console.WriteLine($"clipboard: {clipboard.Text}");
+
+// 004: two RTCPeerConnections on the loopback platform exchange offer, answer and candidates, then a text.
+var rtcWindow = new BrowsingContext(new LoopbackRtcPlatform()).Window;
+var (caller, callee) = (new RtcPeerConnection(rtcWindow), new RtcPeerConnection(rtcWindow));
+var candidates = new List<(RtcPeerConnection To, RtcIceCandidateInit? Candidate)>();
+caller.IceCandidate += (_, ev) => candidates.Add((callee, ((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson()));
+callee.IceCandidate += (_, ev) => candidates.Add((caller, ((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson()));
+callee.DataChannel += (_, ev) => ((RtcDataChannelEvent)ev).Channel.Message += (_, m) => Console.WriteLine($"rtc: {((MessageEvent)m).Data}");
+var chat = caller.CreateDataChannel("chat");
+chat.Opened += (_, _) => chat.Send("hello over a data channel");
+var offer = await caller.CreateOffer();
+await caller.SetLocalDescription(offer);
+await callee.SetRemoteDescription(offer);
+var answer = await callee.CreateAnswer();
+await callee.SetLocalDescription(answer);
+await caller.SetRemoteDescription(answer);
+foreach (var (to, candidate) in candidates)
+{
+    await to.AddIceCandidate(candidate);
+}
+
+// 004: a service worker answers a request, takes a push message and fires a background sync.
+var scheduler = new RecordingSyncPlatform { Dispatch = (_, task) => { Console.WriteLine($"sync: {task.Tag}"); return Task.CompletedTask; } };
+var registry = new ServiceWorkerRegistry(new ServiceWorkerPlatform
+{
+    Fetch = (_, request, _) => Task.FromResult<IResponse>(new DefaultResponse { Address = request.Address, Content = new MemoryStream(Encoding.UTF8.GetBytes("from the worker")) }),
+})
+{
+    PushPlatform = new PushPlatform { Dispatch = (_, data) => { Console.WriteLine($"push: {data.Text()}"); return Task.CompletedTask; } },
+    SyncPlatform = scheduler,
+};
+var registration = await registry.RegisterAsync(new Url("https://example.test/sw.js"), new Url("https://example.test/"));
+using var answered = await new ServiceWorkerRequester(about, registry).RequestAsync(new Request { Address = new Url("https://example.test/data") }, CancellationToken.None);
+Console.WriteLine($"service worker: {new StreamReader(answered.Content).ReadToEnd()}");
+var subscription = await registration.PushManager.Subscribe();
+await registry.DeliverPushAsync(subscription.Endpoint, Encoding.UTF8.GetBytes("a push message"));
+await registration.Sync.Register("outbox");
+await scheduler.FireAsync("outbox");

@@ -533,9 +533,11 @@ namespace AngleSharp.Generators
         /// <summary>
         /// True when the generated space may reference the member. Explicit
         /// interface implementations probe accessibility from their interface.
+        /// An init-only setter is never callable from the generated lambdas.
         /// </summary>
         public Boolean IsAccessible(ISymbol symbol) =>
-            Compilation.IsSymbolAccessibleWithin(Implemented(symbol), Compilation.Assembly, null);
+            !(symbol is IMethodSymbol { IsInitOnly: true })
+            && Compilation.IsSymbolAccessibleWithin(Implemented(symbol), Compilation.Assembly, null);
 
         /// <summary>The interface member an explicit implementation stands for.</summary>
         public static ISymbol Implemented(ISymbol member)

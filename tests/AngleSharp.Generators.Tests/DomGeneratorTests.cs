@@ -30,6 +30,7 @@ public class DomGeneratorTests
                 [DomAccessor(Accessors.Getter | Accessors.Setter)] string this[string key] { get; set; }
             }
             [DomLiterals] public enum Mode { [DomName("on")] On, [DomName("off")] Off }
+            [DomName("Tag")] public class Tag { [DomName("name")] public string Name { get; init; } }
             [DomExposed("Widget")]
             public static class WidgetExtensions
             {
@@ -69,6 +70,7 @@ public class DomGeneratorTests
         widget.NamedSetter!(instance, "key", "value");
         Assert.Equal("value", widget.NamedGetter!(instance, "key"));
         Assert.Equal(["on", "off"], registry.LiteralGroups.Single().Value.Values);
+        Assert.Null(registry.Types["Tag"]["name"].Set);
     }
 
     [Fact]
