@@ -2,6 +2,7 @@ namespace AngleSharp.Io.Tests;
 
 using AngleSharp.Dom;
 using AngleSharp.Io.Dom;
+using AngleSharp.Io.PermissionsApi;
 using AngleSharp.Io.PushApi;
 using AngleSharp.Io.ServiceWorkerApi;
 using AngleSharp.Stubs;
@@ -68,7 +69,7 @@ public class BackgroundTests
     }
 
     [Fact]
-    public async Task AFailingSyncIsRetriedUntilItsLastChanceAndAnUntrustedScopeIsRefused()
+    public async Task AFailingSyncIsRetriedUntilItsLastChanceAndAnUntrustedScopeOrADeniedPermissionIsRefused()
     {
         var chances = new List<Boolean>();
         var platform = new RecordingSyncPlatform { Dispatch = (_, task) => { chances.Add(task.LastChance); return Task.FromException(new InvalidOperationException()); } };
@@ -84,6 +85,10 @@ public class BackgroundTests
         Assert.Empty(await sync.GetTags());
         Assert.Empty(platform.Scheduled);
         Assert.Equal("SecurityError", (await Assert.ThrowsAsync<DomException>(() => Register(sync: platform, scope: "http://a.test/").Result.Sync.Register("x"))).Name);
+        var denied = new ServiceWorkerRegistry(new ServiceWorkerPlatform()) { SyncPlatform = platform, PermissionPolicy = new PermissionPolicy(PermissionState.Denied) };
+        var registration = await denied.RegisterAsync(new Url("https://a.test/sw.js"), new Url("https://a.test/"));
+        Assert.Equal("NotAllowedError", (await Assert.ThrowsAsync<DomException>(() => registration.Sync.Register("x"))).Name);
+        Assert.Empty(platform.Scheduled);
     }
 
     [Fact]

@@ -50,7 +50,7 @@ public class ServiceWorkerTests
     public async Task NavigatorServiceWorkerRegistersForATrustworthyOriginAndIsMissingForAnUntrustedOne()
     {
         var factory = new ServiceWorkerProviderFactory(new ServiceWorkerRegistry(new ServiceWorkerPlatform()));
-        var container = Secure("https://a.test/app/index.html", factory).Navigator.ServiceWorker()!;
+        var container = Secure("https://a.test/app/index.html", factory, new AngleSharp.Stubs.RecordingSyncPlatform()).Navigator.ServiceWorker()!;
 
         var registration = await container.Register("sw.js");
 
@@ -58,6 +58,7 @@ public class ServiceWorkerTests
         Assert.Same(registration, await container.GetRegistration());
         Assert.Equal(new[] { registration }, await container.GetRegistrations());
         Assert.Same(registration.Active, container.Controller);
+        Assert.NotNull(registration.Sync);
         Assert.Equal("SecurityError", (await Assert.ThrowsAsync<DomException>(() => container.Register("https://b.test/sw.js"))).Name);
         Assert.Equal("SecurityError", (await Assert.ThrowsAsync<DomException>(() => container.Register("sw.js", new ServiceWorkerRegistrationOptions { Scope = "/" }))).Name);
         Assert.NotNull(Secure("http://localhost/", factory).Navigator.ServiceWorker());

@@ -2,6 +2,7 @@ namespace AngleSharp.Io.Tests;
 
 using AngleSharp.Dom;
 using AngleSharp.Dom.Events;
+using AngleSharp.Io.Dom;
 using AngleSharp.Io.WebRtc;
 using System;
 using System.Collections.Generic;
@@ -38,6 +39,7 @@ public class WebRtcTests
         await a.SetRemoteDescription(answer);
         foreach (var c in toA) await a.AddIceCandidate(c);
         foreach (var c in toB) await b.AddIceCandidate(c);
+        channel.BinaryType = "blob";
         channel.Send("hi");
         channel.Send(new Byte[] { 1, 2 });
         remote!.Send("ho");
@@ -48,7 +50,7 @@ public class WebRtcTests
         Assert.Equal((RtcSignalingState.Stable, RtcPeerConnectionState.Connected, RtcIceGatheringState.Complete), connected);
         Assert.Equal((answer.Sdp, offer.Sdp), (a.RemoteDescription!.Sdp, b.RemoteDescription!.Sdp));
         Assert.Equal(2, toA.Count);
-        Assert.Equal(new[] { "a:open", "b:hi", "b:[1,2]", "a:ho", "a:[3]", "b:close" }, log);
+        Assert.Equal(new[] { "a:open", "b:hi", "b:[1,2]", "a:ho", "a:blob(1)", "b:close" }, log);
         Assert.Equal((RtcDataChannelState.Closed, RtcDataChannelState.Closed, "chat"), (channel.ReadyState, remote.ReadyState, remote.Label));
         Assert.Equal((RtcPeerConnectionState.Disconnected, RtcSignalingState.Closed), (b.ConnectionState, a.SignalingState));
     }
@@ -68,5 +70,10 @@ public class WebRtcTests
         Assert.Equal(RtcSignalingState.Stable, peer.SignalingState);
     }
 
-    private static String Show(Object? data) => data is Byte[] bytes ? "[" + String.Join(",", bytes) + "]" : data?.ToString() ?? "";
+    private static String Show(Object? data) => data switch
+    {
+        Byte[] bytes => "[" + String.Join(",", bytes) + "]",
+        Blob blob => $"blob({blob.Length})",
+        _ => data?.ToString() ?? "",
+    };
 }
