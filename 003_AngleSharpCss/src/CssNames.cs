@@ -67,6 +67,8 @@ public static class CssKeywords
 /// </summary>
 public static class PseudoClassNames
 {
+    /// <summary>The colon in front of a pseudo-class.</summary>
+    public const String Separator = ":";
     /// <summary>root</summary>
     public const String Root = "root";
     /// <summary>is</summary>

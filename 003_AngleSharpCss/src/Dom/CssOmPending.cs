@@ -24,6 +24,15 @@ public static class PseudoClassStateStore
     private static readonly ConditionalWeakTable<IElement, System.Collections.Generic.Dictionary<String, Boolean>> States = new();
 
     /// <summary>
+    /// Forces the state of the pseudo-class (such as "hover") on the element; null lifts it.
+    /// </summary>
+    public static void Set(IElement element, String pseudoClass, Boolean? state)
+    {
+        var states = States.GetOrCreateValue(element);
+        _ = state is Boolean forced ? states[pseudoClass] = forced : states.Remove(pseudoClass);
+    }
+
+    /// <summary>
     /// Gets the forced state of the pseudo-class on the element.
     /// </summary>
     /// <returns>True if a state is forced.</returns>

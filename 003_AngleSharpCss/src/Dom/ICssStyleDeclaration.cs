@@ -458,4 +458,18 @@ public readonly struct RuleMatch
 public abstract class CssStyleRule
 {
     internal StyleRuleIndex.SelectorInfo? IndexInfo;
+
+    /// <summary>Gets the selector, or null if it is invalid.</summary>
+    public ISelector? Selector { get; internal set; }
+
+    /// <summary>
+    /// Matches the element against the selector, with the document element as the scope if
+    /// none is given.
+    /// </summary>
+    /// <returns>True if the element matches; the specificity is then the selector's.</returns>
+    public Boolean TryMatch(IElement element, IElement? scope, out Priority specificity)
+    {
+        specificity = Selector?.Specificity ?? Priority.Zero;
+        return Selector is not null && Selector.Match(element, scope ?? element.Owner?.DocumentElement ?? element);
+    }
 }

@@ -514,7 +514,7 @@ namespace AngleSharp.Css.Dom
 
             private static SelectorInfo Create(ICssStyleRule rule)
             {
-                return new SelectorInfo(rule.Selector, rule.Owner?.Context?.GetService<ICssSelectorParser>());
+                return new SelectorInfo(rule.Selector, rule.Owner?.Context?.GetService<ICssSelectorParser>() ?? new CssSelectorParser());
             }
         }
 

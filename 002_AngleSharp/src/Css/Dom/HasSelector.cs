@@ -8,10 +8,9 @@ using System;
 static class HasSelector
 {
     /// <summary>
-    /// Checks whether the selector contains a :has() pseudo-class. This core has no :has()
-    /// selector yet, so none does.
+    /// Checks whether the selector contains a :has() pseudo-class, by its text.
     /// </summary>
     /// <param name="selector">The selector to check.</param>
-    /// <returns>False.</returns>
-    public static Boolean IsContainedIn(ISelector selector) => false;
+    /// <returns>True, if the selector contains :has().</returns>
+    public static Boolean IsContainedIn(ISelector selector) => selector.Text.Contains(":has(", StringComparison.OrdinalIgnoreCase);
 }

@@ -19,6 +19,11 @@ public readonly struct Priority : IEquatable<Priority>
     public static readonly Priority OneClass = new(0, 1, 0);
 
     /// <summary>
+    /// No specificity, as of the universal selector.
+    /// </summary>
+    public static readonly Priority Zero = new(0, 0, 0);
+
+    /// <summary>
     /// Creates a new specificity.
     /// </summary>
     /// <param name="ids">The count of ids.</param>

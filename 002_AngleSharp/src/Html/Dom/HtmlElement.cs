@@ -26,6 +26,11 @@ public partial class HtmlElement : Element, IHtmlElement
     private TokenList? _dropZone;
     private ElementInternals? _internals;
     private Boolean _isPopoverShowing;
+
+    /// <summary>
+    /// Gets whether the element is a popover that is showing; the :popover-open selector reads it.
+    /// </summary>
+    internal Boolean IsPopoverShowing => _isPopoverShowing;
     private Boolean _isClicking;
 
     /// <summary>
