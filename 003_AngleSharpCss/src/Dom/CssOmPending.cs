@@ -29,7 +29,15 @@ public static class PseudoClassStateStore
     public static void Set(IElement element, String pseudoClass, Boolean? state)
     {
         var states = States.GetOrCreateValue(element);
-        _ = state is Boolean forced ? states[pseudoClass] = forced : states.Remove(pseudoClass);
+
+        if (state is Boolean forced)
+        {
+            states[pseudoClass] = forced;
+        }
+        else
+        {
+            states.Remove(pseudoClass);
+        }
     }
 
     /// <summary>
