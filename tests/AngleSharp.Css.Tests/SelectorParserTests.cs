@@ -132,6 +132,16 @@ public class SelectorParserTests
     }
 
     [Fact]
+    public void DefinedMatchesAllButUndefinedCustomElements()
+    {
+        var document = Build();
+        var defined = Parser.ParseSelector(":defined")!;
+
+        Assert.True(defined.Match(document.Body!, document.Body!));
+        Assert.False(defined.Match(document.CreateElement("my-el"), document.Body!));
+    }
+
+    [Fact]
     public void ForcedStateWinsOverTheOwnTest()
     {
         var document = Build();

@@ -33,6 +33,7 @@ static class CssPseudoClassSelectorFactory
         new PseudoClassSelector("first-of-type", (e, s) => ChildSelector.Position(e, false, ChildSelector.SameType(e)) == 1),
         new PseudoClassSelector("last-of-type", (e, s) => ChildSelector.Position(e, true, ChildSelector.SameType(e)) == 1),
         new PseudoClassSelector("only-of-type", (e, s) => ChildSelector.Position(e, false, ChildSelector.SameType(e)) == 1 && ChildSelector.Position(e, true, ChildSelector.SameType(e)) == 1),
+        new PseudoClassSelector("defined", (e, s) => CustomElementRegistry.IsDefined(e)),
         new FullscreenPseudoClassSelector(),
         new ModalPseudoClassSelector(),
         new PopoverOpenPseudoClassSelector(),

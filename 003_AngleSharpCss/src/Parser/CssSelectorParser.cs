@@ -25,7 +25,8 @@ public sealed class CssSelectorParser : ICssSelectorParser
     /// front, or "&amp;" before a leading combinator). Without a parent "&amp;" is :scope.
     /// </summary>
     /// <param name="selectorText">The selector text.</param>
-    /// <param name="parent">The selector of the parent style rule, or null.</param>
+    /// <param name="parent">The selector of the parent style rule (a NestedDeclarationsSelector of
+    /// the parent rule follows later changes of its selector), or null.</param>
     /// <returns>The selector, or null if the text is no valid selector.</returns>
     public ISelector? ParseSelector(String selectorText, ISelector? parent)
     {
