@@ -2,6 +2,7 @@ using AngleSharp;
 using AngleSharp.Css;
 using AngleSharp.Css.Dom;
 using AngleSharp.Css.Painting;
+using AngleSharp.Css.Parser;
 using AngleSharp.Css.TypedOm;
 using AngleSharp.Dom;
 using AngleSharp.Io;
@@ -42,6 +43,17 @@ box.SetAttribute("style", "width: 10px");
 box.GetAttributeStyleMap()!.Set("transform", CssStyleValue.Parse("transform", "rotate(45deg) scale(2)"));
 CssHelpers.RegisterProperty(window, new PropertyDefinition { Name = "--gap", Syntax = "<length>", InitialValue = "0px" });
 Console.WriteLine($"style=\"{box.GetAttribute("style")}\"; --gap: {CssStyleValue.Parse("--gap", "2em", document.Context).GetType().Name}");
+
+// Style sheets and the cascade: a style element's sheet (through the CssStyleSheetProvider service), read back through
+// the CSSOM, and the computed style of an element that a @media rule and an @property registration reach.
+var cssWindow = new BrowsingContext(new CssStyleSheetProvider(), new DefaultRenderDevice { ViewPortWidth = 800 }).Window;
+var page = cssWindow.Document;
+var body = page.AppendChild(page.CreateElement("html")).AppendChild(page.CreateElement("body"));
+var style = body.AppendChild(page.CreateElement("style"));
+style.TextContent = "@property --pad { syntax: '<length>'; inherits: true; initial-value: 2px } @media (min-width: 600px) { p { color: blue } }";
+var paragraph = body.AppendChild(page.CreateElement("p"));
+var sheet = (ICssStyleSheet)((ILinkStyle)style).Sheet!;
+Console.WriteLine($"{sheet.Rules[1]!.CssText}; color: {cssWindow.GetComputedStyleOfScript((IElement)paragraph).GetPropertyValue("color")}, --pad: {((IElement)paragraph).ComputedStyleMap()!.Get("--pad")}");
 
 // A Path2D hit-tested and filled on the recording canvas of the Paint API.
 var path = new Path2D();

@@ -33,11 +33,11 @@ public static class CssHelpers
     }
 
     /// <summary>
-    /// Tests a @supports condition. Not written yet: it needs the declaration model, which has
-    /// not been brought into the build.
+    /// Tests a @supports condition, or a declaration without its parentheses.
     /// </summary>
     public static Boolean Supports(IWindow window, String conditionText) =>
-        throw new NotSupportedException("CSS.supports is not written yet.");
+        SupportsCondition.Evaluate(conditionText, window.Document.Context) ||
+        SupportsCondition.Evaluate($"({conditionText})", window.Document.Context);
 
     /// <summary>
     /// Gets the paint worklet of the window's document.

@@ -9,6 +9,34 @@ public static class PropertyNames
 {
     /// <summary>content</summary>
     public const String Content = "content";
+    /// <summary>inline-size</summary>
+    public const String InlineSize = "inline-size";
+    /// <summary>block-size</summary>
+    public const String BlockSize = "block-size";
+    /// <summary>min-inline-size</summary>
+    public const String MinInlineSize = "min-inline-size";
+    /// <summary>min-block-size</summary>
+    public const String MinBlockSize = "min-block-size";
+    /// <summary>max-inline-size</summary>
+    public const String MaxInlineSize = "max-inline-size";
+    /// <summary>max-block-size</summary>
+    public const String MaxBlockSize = "max-block-size";
+    /// <summary>writing-mode</summary>
+    public const String WritingMode = "writing-mode";
+    /// <summary>direction</summary>
+    public const String Direction = "direction";
+    /// <summary>width</summary>
+    public const String Width = "width";
+    /// <summary>height</summary>
+    public const String Height = "height";
+    /// <summary>left</summary>
+    public const String Left = "left";
+    /// <summary>right</summary>
+    public const String Right = "right";
+    /// <summary>top</summary>
+    public const String Top = "top";
+    /// <summary>bottom</summary>
+    public const String Bottom = "bottom";
 }
 
 /// <summary>
@@ -37,6 +65,12 @@ public static class FunctionNames
 
     /// <summary>url</summary>
     public const String Url = "url";
+    /// <summary>url-prefix</summary>
+    public const String UrlPrefix = "url-prefix";
+    /// <summary>domain</summary>
+    public const String Domain = "domain";
+    /// <summary>regexp</summary>
+    public const String Regexp = "regexp";
 }
 
 /// <summary>

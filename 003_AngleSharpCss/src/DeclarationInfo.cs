@@ -57,7 +57,7 @@ public class DefaultDeclarationFactory
     private static readonly Dictionary<String, DeclarationInfo> Known = Create(
         ("width height min-width min-height inline-size block-size min-inline-size min-block-size top right bottom left", Auto, "auto", PropertyFlags.None),
         ("max-width max-height max-inline-size max-block-size", Or(LengthOrPercentConverter, Keywords("none")), "none", PropertyFlags.None),
-        ("margin-top margin-right margin-bottom margin-left", Auto, "0", PropertyFlags.None),
+        ("margin-top margin-right margin-bottom margin-left margin-block-start margin-block-end margin-inline-start margin-inline-end", Auto, "0", PropertyFlags.None),
         ("padding-top padding-right padding-bottom padding-left", LengthOrPercentConverter, "0", PropertyFlags.None),
         ("margin", Auto.Many(1, 4), null, PropertyFlags.Shorthand),
         ("padding", LengthOrPercentConverter.Many(1, 4), null, PropertyFlags.Shorthand),

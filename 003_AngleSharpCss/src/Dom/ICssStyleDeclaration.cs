@@ -447,29 +447,7 @@ public interface IStyleCollection : IEnumerable<ICssStyleRule>
 /// <summary>
 /// A style rule that matched an element, as the cascade collects it.
 /// </summary>
-public readonly struct RuleMatch
-{
-}
-
-/// <summary>
-/// The concrete style rule of the style sheet model; the rule index keeps its selector
-/// analysis on it.
-/// </summary>
-public abstract class CssStyleRule
-{
-    internal StyleRuleIndex.SelectorInfo? IndexInfo;
-
-    /// <summary>Gets the selector, or null if it is invalid.</summary>
-    public ISelector? Selector { get; internal set; }
-
-    /// <summary>
-    /// Matches the element against the selector, with the document element as the scope if
-    /// none is given.
-    /// </summary>
-    /// <returns>True if the element matches; the specificity is then the selector's.</returns>
-    public Boolean TryMatch(IElement element, IElement? scope, out Priority specificity)
-    {
-        specificity = Selector?.Specificity ?? Priority.Zero;
-        return Selector is not null && Selector.Match(element, scope ?? element.Owner?.DocumentElement ?? element);
-    }
-}
+/// <param name="Rule">The rule.</param>
+/// <param name="Index">The position of the rule in the style collection.</param>
+/// <param name="Specificity">The specificity it matched with.</param>
+public readonly record struct RuleMatch(CssStyleRule Rule, Int32 Index, Priority Specificity);

@@ -11,4 +11,6 @@ public enum CssParseError
     LineBreakUnexpected,
     /// <summary>A character that is not allowed where it stands, such as a quote in url() or a lone backslash.</summary>
     InvalidCharacter,
+    /// <summary>A rule that does not parse, such as an invalid selector or an unknown at-rule; it is dropped.</summary>
+    InvalidRule,
 }

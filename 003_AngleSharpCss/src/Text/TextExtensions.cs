@@ -112,6 +112,11 @@ public static class TextExtensions
     }
 
     /// <summary>
+    /// Writes a CSS function with its argument, such as url("a").
+    /// </summary>
+    public static String CssFunction(this String name, String argument) => $"{name}({argument})";
+
+    /// <summary>
     /// Splits the text of a dimension into its number and its unit.
     /// </summary>
     /// <param name="value">The text, such as "12.5px".</param>

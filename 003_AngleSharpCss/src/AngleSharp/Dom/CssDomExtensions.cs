@@ -78,6 +78,12 @@ public static class CssElementExtensions
     /// Replaces the children of the element by the text.
     /// </summary>
     public static void SetInnerText(this IElement element, String value) => element.TextContent = value;
+
+    /// <summary>
+    /// Gets the computed style of the element in its document.
+    /// </summary>
+    public static ICssStyleDeclaration ComputeCurrentStyle(this IElement element) =>
+        CssCascade.Compute(CssCascade.GetStyles(element.Owner!), element);
 }
 
 /// <summary>
@@ -174,25 +180,35 @@ public static class WindowCssExtensions
     public static Double DevicePixelRatio(this IWindow window) => GetDevice(window).Resolution / 96.0;
 
     /// <summary>
-    /// Gets the computed style of the element or of its pseudo-element. Not written yet: it
-    /// needs the cascade, which has not been brought into the build.
+    /// Gets the computed style of the element (window.getComputedStyle). Pseudo-elements are
+    /// not written yet: a pseudo-element type throws NotSupportedException.
     /// </summary>
     public static ICssStyleDeclaration GetComputedStyleOfScript(this IWindow window, IElement element, String? pseudo = null) =>
-        throw new NotSupportedException("The cascade is not written yet.");
+        String.IsNullOrEmpty(pseudo)
+            ? CssCascade.Compute(CssCascade.GetStyles(element.Owner ?? window.Document), element)
+            : throw new NotSupportedException("Pseudo-elements are not written yet.");
 
     /// <summary>
-    /// Gets the style of the element from the default sheets alone. Not written yet: it needs
-    /// the cascade, which has not been brought into the build.
+    /// Gets the style of the element from the default sheets alone.
     /// </summary>
     public static ICssStyleDeclaration ComputeDefaultStyle(this IWindow window, IElement element) =>
-        throw new NotSupportedException("The cascade is not written yet.");
+        CssCascade.Compute(CssCascade.GetStyles(element.Owner ?? window.Document, true), element);
 
     /// <summary>
-    /// Gets the computed style before resolving. Not written yet: it needs the cascade, which
-    /// has not been brought into the build.
+    /// Gets the cascaded declarations of the element's rules, before inheritance and initial
+    /// values.
     /// </summary>
-    public static ICssStyleDeclaration ComputeRawStyle(this IWindow window, IElement element) =>
-        throw new NotSupportedException("The cascade is not written yet.");
+    public static ICssStyleDeclaration ComputeRawStyle(this IWindow window, IElement element)
+    {
+        var result = new CssStyleDeclaration(window.Document.Context);
+
+        foreach (var property in CssCascade.Cascade(CssCascade.GetStyles(element.Owner ?? window.Document), element, true))
+        {
+            result.AddProperty((CssProperty)property);
+        }
+
+        return result;
+    }
 
     private static IRenderDevice GetDevice(IWindow window) =>
         window.Document.Context.GetService<IRenderDevice>() ?? new DefaultRenderDevice();
