@@ -145,12 +145,13 @@ public class CssCascadeTests
             #x { color: blue } p.a { color: green }
             p { width: 1px !important } p.a { width: 2px }
             p { height: 1px } p { height: 2px }
+            p { & > span { width: 3px } }
             """);
         var p = Add(body, "p", "a", "x");
         var span = Add(p, "span");
 
         Assert.Equal(("blue", "1px", "2px"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "height")));
-        Assert.Equal(("blue", "auto"), (Value(window, span, "color"), Value(window, span, "width")));
+        Assert.Equal(("blue", "3px"), (Value(window, span, "color"), Value(window, span, "width")));
         Assert.Equal("2px", p.ComputedStyleMap()!.Get("height")!.ToString());
     }
 

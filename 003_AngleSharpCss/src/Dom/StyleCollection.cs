@@ -308,6 +308,8 @@ namespace AngleSharp.Css.Dom
                         _signature.Add(styleRule.Selector);
                         rules.Add(styleRule);
                         layers.Add(layer);
+                        // Nested rules follow the rule they are nested in.
+                        AddRules(rules, layers, styleRule.Rules, layer);
                         break;
 
                     case CssPropertyRule property:

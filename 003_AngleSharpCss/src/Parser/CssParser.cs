@@ -106,6 +106,11 @@ public sealed class CssParser(IBrowsingContext? context = null)
                 i++;
             }
 
+            if (i == end)
+            {
+                break;
+            }
+
             var at = i;
             var stop = Find(i, end);
             var prelude = _text[i..stop].Trim();
@@ -124,9 +129,10 @@ public sealed class CssParser(IBrowsingContext? context = null)
             }
             else
             {
+                // A custom property's value may hold a block.
                 if (stop < end && _text[stop] == '{')
                 {
-                    stop = Close(stop, end);
+                    stop = Find(Close(stop, end) + 1, end);
                 }
 
                 text.Append(_text[i..Math.Min(stop, end)]).Append(';');
