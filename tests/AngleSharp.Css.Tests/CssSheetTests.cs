@@ -219,10 +219,11 @@ public class CssCascadeTests
             @media (min-width: 900px), print { p { width: 1px } }
             @supports (display: grid) { p { display: grid } }
             @supports (display: grid) and (unknown: 1) { p { float: left } }
+            @supports (display: grid) or (unknown) { p { position: fixed } }
             """, new DefaultRenderDevice { ViewPortWidth = 800 });
         var p = Add(body, "p");
 
-        Assert.Equal(("red", "auto", "grid", "none"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "display"), Value(window, p, "float")));
+        Assert.Equal(("red", "auto", "grid", "none", "fixed"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "display"), Value(window, p, "float"), Value(window, p, "position")));
         Assert.True(CssHelpers.Supports(window, "(display: flex) or (x: y)"));
         Assert.False(CssHelpers.Supports(window, "not (display: flex)"));
         Assert.True(CssHelpers.Supports(window, "display: block"));

@@ -357,7 +357,8 @@ internal static class SupportsCondition
             return declaration.Length == 1;
         }
 
-        return Test(inner, context, evaluate);
+        // Anything else in parentheses is a condition, or else unknown and false.
+        return Test(inner, context, evaluate) ?? false;
     }
 }
 
