@@ -66,7 +66,7 @@ public sealed class CssParser(IBrowsingContext? context = null)
     internal ISelector? ParseSelector(String text, CssStyleRule? parent) =>
         parent is null && context?.GetService<ICssSelectorParser>() is { } parser
             ? parser.ParseSelector(text)
-            : (context?.GetService<ICssSelectorParser>() as CssSelectorParser ?? new CssSelectorParser()).ParseSelector(text, parent?.Selector);
+            : (context?.GetService<ICssSelectorParser>() as CssSelectorParser ?? new CssSelectorParser()).ParseSelector(text, parent is null ? null : new NestedDeclarationsSelector(parent));
 
     /// <summary>
     /// Parses a keyframe selector: from, to and percentages, separated by commas.
