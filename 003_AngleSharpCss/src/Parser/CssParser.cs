@@ -161,7 +161,7 @@ public sealed class CssParser(IBrowsingContext? context = null)
     {
         var name = prelude.StartsWith('@') ? new String(prelude.Skip(1).TakeWhile(m => m.IsName()).ToArray()).ToLowerInvariant() : null;
         var rest = name is null ? prelude : prelude[(name.Length + 1)..].Trim();
-        var styleParent = parent as CssStyleRule ?? Ancestors(parent).OfType<CssStyleRule>().FirstOrDefault();
+        var styleParent = Ancestors(parent).OfType<CssStyleRule>().FirstOrDefault();
 
         if (parent is CssKeyframesRule)
         {
