@@ -87,6 +87,10 @@ public class DefaultDeclarationFactory
         ("content", Or(Keywords("normal", "none"), Or(StringConverter, ImageConverter).Many()), "normal", PropertyFlags.None),
         ("transform", Or(Keywords("none"), TransformConverter.Many()), "none", PropertyFlags.None),
         ("object-position", PositionConverter, "50% 50%", PropertyFlags.None),
+        ("box-shadow", Or(Keywords("none"), ShadowConverter.FromList()), "none", PropertyFlags.None),
+        ("text-shadow", Or(Keywords("none"), ShadowConverter.FromList()), "none", PropertyFlags.Inherited),
+        ("border-radius", RadiusConverter, null, PropertyFlags.Shorthand),
+        ("clip", Or(ShapeConverter, Keywords("auto")), "auto", PropertyFlags.None),
         ("transition-duration animation-duration", TimeConverter.FromList(), "0s", PropertyFlags.None));
 
     /// <summary>

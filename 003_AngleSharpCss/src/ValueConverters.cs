@@ -50,6 +50,12 @@ public static class ValueConverters
         source.ParseCustomIdent() is { } ident ? new CssIdentifierValue(ident) : null);
     /// <summary>&lt;position&gt;: one or two lengths, percentages or side keywords.</summary>
     public static readonly IValueConverter PositionConverter = new ClassValueConverter<CssPoint2D>(ParsePosition);
+    /// <summary>&lt;shadow&gt;: inset, two to four lengths and a colour.</summary>
+    public static readonly IValueConverter ShadowConverter = new ClassValueConverter<CssShadowValue>(ParseShadow);
+    /// <summary>The radii of border-radius: one to four, then optionally a slash and one to four more.</summary>
+    public static readonly IValueConverter RadiusConverter = new ClassValueConverter<CssRadiusValue>(ParseRadius);
+    /// <summary>&lt;shape&gt;: rect() of four lengths or auto.</summary>
+    public static readonly IValueConverter ShapeConverter = new ClassValueConverter<CssShapeValue>(ParseShape);
     /// <summary>Any text, as a custom property takes it.</summary>
     public static readonly IValueConverter AnyConverter = new ClassValueConverter<ICssValue>(source =>
     {
@@ -360,6 +366,111 @@ public static class ValueConverters
             : value;
 
         return new CssPoint2D(Percent(x), Percent(y));
+    }
+
+    private static CssShadowValue? ParseShadow(StringSource source)
+    {
+        var start = source.Index;
+        var inset = false;
+        ICssValue? color = null;
+        var lengths = new List<ICssValue>();
+
+        while (true)
+        {
+            source.SkipSpacesAndComments();
+
+            if (!inset && Keywords("inset").Convert(source) is not null)
+            {
+                inset = true;
+            }
+            else if (lengths.Count < 4 && LengthConverter.Convert(source) is { } length)
+            {
+                lengths.Add(length);
+            }
+            else if (color is null && CurrentColorConverter.Convert(source) is { } value)
+            {
+                color = value;
+            }
+            else
+            {
+                break;
+            }
+        }
+
+        if (lengths.Count < 2)
+        {
+            source.BackTo(start);
+            return null;
+        }
+
+        return new CssShadowValue(inset, lengths[0], lengths[1], lengths.ElementAtOrDefault(2), lengths.ElementAtOrDefault(3), color);
+    }
+
+    private static CssRadiusValue? ParseRadius(StringSource source)
+    {
+        var start = source.Index;
+        var radii = LengthOrPercentConverter.Many(1, 4);
+        var horizontal = radii.Convert(source) as CssTupleValue;
+        var vertical = horizontal;
+        source.SkipSpacesAndComments();
+
+        if (horizontal is not null && source.Current == '/')
+        {
+            source.Next();
+            source.SkipSpacesAndComments();
+            vertical = radii.Convert(source) as CssTupleValue;
+        }
+
+        if (horizontal is null || vertical is null)
+        {
+            source.BackTo(start);
+            return null;
+        }
+
+        // Missing corners repeat their opposite corner, as with margin.
+        static IEnumerable<ICssValue> Corners(ICssValue[] c) => [c[0], c.ElementAtOrDefault(1) ?? c[0], c.ElementAtOrDefault(2) ?? c[0], c.ElementAtOrDefault(3) ?? c.ElementAtOrDefault(1) ?? c[0]];
+        return new CssRadiusValue([.. Corners(horizontal.Items), .. Corners(vertical.Items)]);
+    }
+
+    private static CssShapeValue? ParseShape(StringSource source)
+    {
+        var start = source.Index;
+
+        if (source.ParseCustomIdent().Isi("rect") && source.Current == '(')
+        {
+            source.Next();
+            var edge = Or(LengthConverter, Keywords("auto"));
+            var edges = new List<ICssValue?>();
+
+            while (edges.Count < 4)
+            {
+                source.SkipSpacesAndComments();
+
+                if (edges.Count > 0 && source.Current == ',')
+                {
+                    source.Next();
+                    source.SkipSpacesAndComments();
+                }
+
+                if (edge.Convert(source) is not { } value)
+                {
+                    break;
+                }
+
+                edges.Add(value is CssIdentifierValue ? null : value);
+            }
+
+            source.SkipSpacesAndComments();
+
+            if (edges.Count == 4 && source.Current == ')')
+            {
+                source.Next();
+                return new CssShapeValue(edges[0], edges[1], edges[2], edges[3]);
+            }
+        }
+
+        source.BackTo(start);
+        return null;
     }
 
     private static ICssValue? Fail(StringSource source, Int32 start)

@@ -5,6 +5,7 @@ using AngleSharp.Text;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 /// <summary>
 /// Reads numbers, dimensions, percentages and the math functions calc(), min(), max() and
@@ -286,11 +287,39 @@ public static class CompoundParser
         ValueConverters.ReadFunction(source, name => name.Isi("image-set") || name.Isi("-webkit-image-set")) is { } text ? new CssImageFunctionValue(text) : null;
 
     /// <summary>
-    /// Reads a paint(). Not written yet for a paint() itself: its value comes with the Paint
-    /// API's drawing; any other text is no paint().
+    /// Reads a paint(): the name of a paint definition, then its arguments, each kept as its text.
     /// </summary>
-    public static ICssImageValue? ParsePaint(this StringSource source) =>
-        source.Content.AsSpan(source.Index).StartsWith("paint(", StringComparison.OrdinalIgnoreCase)
-            ? throw new NotSupportedException("paint() is not parsed yet.")
-            : null;
+    public static ICssImageValue? ParsePaint(this StringSource source)
+    {
+        var start = source.Index;
+
+        if (ValueConverters.ReadFunction(source, name => name.Isi("paint")) is { } text)
+        {
+            // The arguments split at the commas outside nested parentheses.
+            var parts = new List<String>();
+            var depth = 0;
+            var from = "paint(".Length;
+
+            for (var i = from; i < text.Length; i++)
+            {
+                depth += text[i] == '(' ? 1 : text[i] == ')' ? -1 : 0;
+
+                if (depth < 0 || (depth == 0 && text[i] == ','))
+                {
+                    parts.Add(text[from..i].Trim());
+                    from = i + 1;
+                }
+            }
+
+            var name = parts[0];
+
+            if (name.Length > 0 && name[0].IsNameStart() && name.All(m => m.IsName()))
+            {
+                return new CssPaintValue(name, parts.Skip(1).Select(m => (ICssValue)new CssAnyValue(m)).ToArray());
+            }
+        }
+
+        source.BackTo(start);
+        return null;
+    }
 }

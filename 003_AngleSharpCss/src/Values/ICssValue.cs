@@ -1,6 +1,7 @@
 namespace AngleSharp.Css.Values;
 
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// A value of the CSS value model, as the parsers build it.
@@ -48,6 +49,24 @@ public interface ICssSpecialValue : ICssValue
 /// </summary>
 public interface ICssImageValue : ICssValue
 {
+}
+
+/// <summary>
+/// A value made of several values, such as a list or a tuple.
+/// </summary>
+public interface ICssMultipleValue : ICssValue, IEnumerable<ICssValue>
+{
+}
+
+/// <summary>
+/// A function value with its arguments.
+/// </summary>
+public interface ICssFunctionValue : ICssValue
+{
+    /// <summary>
+    /// Gets the arguments.
+    /// </summary>
+    ICssValue[] Arguments { get; }
 }
 
 /// <summary>
