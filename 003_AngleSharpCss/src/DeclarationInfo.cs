@@ -121,6 +121,12 @@ public static class CssBrowsingContextExtensions
     /// </summary>
     public static DeclarationInfo GetDeclarationInfo(this IBrowsingContext context, String propertyName) =>
         (context.GetService<DefaultDeclarationFactory>() ?? new DefaultDeclarationFactory()).Create(propertyName);
+
+    /// <summary>
+    /// Gets the first of the context's services for the resource that reads the content type.
+    /// </summary>
+    public static Media.IResourceService<TResource>? GetResourceService<TResource>(this IBrowsingContext context, String type) =>
+        context.GetServices<Media.IResourceService<TResource>>().FirstOrDefault(m => m.SupportsType(type));
 }
 
 /// <summary>

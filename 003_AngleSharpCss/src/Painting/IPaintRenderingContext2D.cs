@@ -246,3 +246,15 @@ public interface IPaintRenderingContext2D : ICanvasPath
     /// </summary>
     Double[] GetLineDash();
 }
+
+/// <summary>
+/// Creates the rendering contexts that paint() draws on: a renderer hands it in as a service of
+/// the context, else paint() records on a <see cref="RecordingPaintRenderingContext2D"/>.
+/// </summary>
+public interface IPaintRenderingContextFactory
+{
+    /// <summary>
+    /// Creates a context of the size, or null to use the recording context.
+    /// </summary>
+    IPaintRenderingContext2D? Create(PaintSize size, Double devicePixelRatio, PaintRenderingContext2DSettings settings);
+}

@@ -78,6 +78,13 @@ public static class CssElementExtensions
     /// Replaces the children of the element by the text.
     /// </summary>
     public static void SetInnerText(this IElement element, String value) => element.TextContent = value;
+
+    /// <summary>
+    /// Gets the computed style of an element whose document has no window. Not written yet: it
+    /// needs the cascade, which has not been brought into the build.
+    /// </summary>
+    public static ICssStyleDeclaration ComputeCurrentStyle(this IElement element) =>
+        throw new NotSupportedException("The cascade is not written yet.");
 }
 
 /// <summary>
