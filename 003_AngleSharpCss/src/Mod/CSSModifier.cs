@@ -18,12 +18,9 @@ namespace AngleSharp.Css.Mod
         private float ScaleFactor;
         private static CssParser CreateParser()
         {
-            return new CssParser(new CssParserOptions
-            {
-                IsIncludingUnknownDeclarations = true,
-                IsIncludingUnknownRules = true,
-                IsToleratingInvalidSelectors = true
-            });
+            // The parser takes no options: it keeps unknown declarations, and the one rule read here
+            // is valid.
+            return new CssParser();
         }
         private ICssStyleDeclaration _DeclarationInstance = null;
         public static bool CheckREM = false;
@@ -96,16 +93,16 @@ namespace AngleSharp.Css.Mod
 
             switch (cssValue)
             {
-                case CssLengthValue lengthValue:
-                    return lengthValue.Type == CssLengthValue.Unit.Rem
-                        ? new CssLengthValue(lengthValue.Value * ScaleFactor, CssLengthValue.Unit.Px)
+                case CssMetricValue lengthValue:
+                    return lengthValue.UnitString.Equals("rem", StringComparison.OrdinalIgnoreCase)
+                        ? new CssMetricValue(lengthValue.Value * ScaleFactor, "px")
                         : lengthValue;
 
                 case CssTupleValue tupleValue:
                     return new CssTupleValue(tupleValue.Select(ConvertCSSValue).ToArray(), tupleValue.Separator);
 
-                case CssListValue listValue:
-                    return new CssListValue(listValue.Select(ConvertCSSValue).ToArray());
+                case CssListValue<ICssValue> listValue:
+                    return new CssListValue<ICssValue>(listValue.Select(ConvertCSSValue).ToArray());
 
                 case CssShadowValue shadowValue:
                     return new CssShadowValue(
@@ -120,7 +117,8 @@ namespace AngleSharp.Css.Mod
                     return new CssTranslateValue(
                         ConvertCSSValue(translateValue.ShiftX),
                         ConvertCSSValue(translateValue.ShiftY),
-                        ConvertCSSValue(translateValue.ShiftZ));
+                        ConvertCSSValue(translateValue.ShiftZ),
+                        translateValue.Name);
 
                 case CssRadiusValue radiusValue:
                     return new CssRadiusValue(radiusValue.Select(ConvertCSSValue).ToArray());
