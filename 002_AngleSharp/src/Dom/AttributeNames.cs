@@ -23,6 +23,11 @@ public static class AttributeNames
     public const String Name = "name";
 
     /// <summary>
+    /// The src attribute.
+    /// </summary>
+    public const String Src = "src";
+
+    /// <summary>
     /// The value attribute.
     /// </summary>
     public const String Value = "value";

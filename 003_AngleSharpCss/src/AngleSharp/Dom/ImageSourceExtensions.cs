@@ -133,12 +133,12 @@ namespace AngleSharp.Dom
                             // Width divided by slot size: 800w in a 400px slot gives 2. A slot of
                             // zero or less counts as density 1.
                             density = sourceSize > 0
-                                ? StringExtensions.ToDouble(number) / sourceSize.Value
+                                ? TextExtensions.ToDouble(number) / sourceSize.Value
                                 : 1;
                             hasWidthDescriptor = true;
                             break;
                         case 'x':
-                            density = StringExtensions.ToDouble(number, 1);
+                            density = TextExtensions.ToDouble(number, 1);
                             break;
                     }
                 }
