@@ -151,11 +151,10 @@ public static class PseudoElementStyleExtensions
 public static class WindowCssExtensions
 {
     /// <summary>
-    /// Gets a live media query list. Not written yet: it needs media queries, which have not
-    /// been brought into the build.
+    /// Gets a live media query list, evaluated against the window's device.
     /// </summary>
     public static IMediaQueryList MatchMedia(this IWindow window, String mediaText) =>
-        throw new NotSupportedException("matchMedia is not written yet.");
+        new MediaQueryList(window.Document.Context, GetDevice(window), mediaText);
 
     /// <summary>
     /// Gets the pseudo-elements of the element. Not written yet: it needs the cascade, which
