@@ -145,12 +145,13 @@ public class CssCascadeTests
             #x { color: blue } p.a { color: green }
             p { width: 1px !important } p.a { width: 2px }
             p { height: 1px } p { height: 2px }
+            p { & > span { width: 3px } }
             """);
         var p = Add(body, "p", "a", "x");
         var span = Add(p, "span");
 
         Assert.Equal(("blue", "1px", "2px"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "height")));
-        Assert.Equal(("blue", "auto"), (Value(window, span, "color"), Value(window, span, "width")));
+        Assert.Equal(("blue", "3px"), (Value(window, span, "color"), Value(window, span, "width")));
         Assert.Equal("2px", p.ComputedStyleMap()!.Get("height")!.ToString());
     }
 
@@ -218,10 +219,11 @@ public class CssCascadeTests
             @media (min-width: 900px), print { p { width: 1px } }
             @supports (display: grid) { p { display: grid } }
             @supports (display: grid) and (unknown: 1) { p { float: left } }
+            @supports (display: grid) or (unknown) { p { position: fixed } }
             """, new DefaultRenderDevice { ViewPortWidth = 800 });
         var p = Add(body, "p");
 
-        Assert.Equal(("red", "auto", "grid", "none"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "display"), Value(window, p, "float")));
+        Assert.Equal(("red", "auto", "grid", "none", "fixed"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "display"), Value(window, p, "float"), Value(window, p, "position")));
         Assert.True(CssHelpers.Supports(window, "(display: flex) or (x: y)"));
         Assert.False(CssHelpers.Supports(window, "not (display: flex)"));
         Assert.True(CssHelpers.Supports(window, "display: block"));

@@ -66,7 +66,7 @@ public sealed class CssParser(IBrowsingContext? context = null)
     internal ISelector? ParseSelector(String text, CssStyleRule? parent) =>
         parent is null && context?.GetService<ICssSelectorParser>() is { } parser
             ? parser.ParseSelector(text)
-            : (context?.GetService<ICssSelectorParser>() as CssSelectorParser ?? new CssSelectorParser()).ParseSelector(text, parent?.Selector);
+            : (context?.GetService<ICssSelectorParser>() as CssSelectorParser ?? new CssSelectorParser()).ParseSelector(text, parent is null ? null : new NestedDeclarationsSelector(parent));
 
     /// <summary>
     /// Parses a keyframe selector: from, to and percentages, separated by commas.
@@ -106,6 +106,11 @@ public sealed class CssParser(IBrowsingContext? context = null)
                 i++;
             }
 
+            if (i == end)
+            {
+                break;
+            }
+
             var at = i;
             var stop = Find(i, end);
             var prelude = _text[i..stop].Trim();
@@ -124,9 +129,10 @@ public sealed class CssParser(IBrowsingContext? context = null)
             }
             else
             {
+                // A custom property's value may hold a block.
                 if (stop < end && _text[stop] == '{')
                 {
-                    stop = Close(stop, end);
+                    stop = Find(Close(stop, end) + 1, end);
                 }
 
                 text.Append(_text[i..Math.Min(stop, end)]).Append(';');
@@ -155,7 +161,7 @@ public sealed class CssParser(IBrowsingContext? context = null)
     {
         var name = prelude.StartsWith('@') ? new String(prelude.Skip(1).TakeWhile(m => m.IsName()).ToArray()).ToLowerInvariant() : null;
         var rest = name is null ? prelude : prelude[(name.Length + 1)..].Trim();
-        var styleParent = parent as CssStyleRule ?? Ancestors(parent).OfType<CssStyleRule>().FirstOrDefault();
+        var styleParent = Ancestors(parent).OfType<CssStyleRule>().FirstOrDefault();
 
         if (parent is CssKeyframesRule)
         {
