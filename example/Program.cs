@@ -5,6 +5,7 @@ using AngleSharp.Css.Painting;
 using AngleSharp.Css.Parser;
 using AngleSharp.Css.TypedOm;
 using AngleSharp.Dom;
+using AngleSharp.Html.Dom;
 using AngleSharp.Io;
 using AngleSharp.Io.ClipboardApi;
 using AngleSharp.Io.Dom;
@@ -64,6 +65,23 @@ var canvas = new RecordingPaintRenderingContext2D(new PaintSize(40, 20));
 canvas.FillStyle = "rebeccapurple";
 canvas.Fill(path);
 Console.WriteLine($"inside: {canvas.IsPointInPath(path, 20, 10)}; {String.Join("; ", canvas.Commands)}");
+
+// matchMedia follows the device; paint() draws with a definition that the stand-in module loader of stubs/ registers;
+// an image picks the srcset candidate of the device's pixel ratio.
+var device = new DefaultRenderDevice { ViewPortWidth = 800, Resolution = 192 };
+var modules = new PaintModuleLoader().Add("https://example.test/half.js", scope => scope.RegisterPaint("half", new PaintDefinition((context, size, _, _) => context.FillRect(0, 0, size.Width / 2, size.Height))));
+var paintWindow = new BrowsingContext(device, modules).Window;
+paintWindow.Document.DocumentUri = "https://example.test/";
+var narrow = paintWindow.MatchMedia("(max-width: 600px)");
+narrow.Changed += (_, _) => Console.WriteLine($"(max-width: 600px) matches: {narrow.IsMatched}");
+device.ViewPortWidth = 500;
+await CssHelpers.GetPaintWorklet(paintWindow).AddModule("half.js");
+var tile = (IElement)paintWindow.Document.AppendChild(paintWindow.Document.CreateElement("div"));
+tile.SetAttribute("style", "background-image: paint(half)");
+Console.WriteLine($"paint: {String.Join("; ", ((RecordingPaintRenderingContext2D)tile.DrawPaintImages("background-image", new PaintSize(20, 10))[0].Context).Commands)}");
+var img = (IHtmlImageElement)tile.AppendChild(paintWindow.Document.CreateElement("img"));
+img.SetAttribute("srcset", "a.png 1x, b.png 2x");
+Console.WriteLine($"img: {img.GetImageSource()?.Url}");
 
 // 004: fetch an about: page from the context's requester, then read a Blob with a FileReader.
 var about = new AboutRequester();
