@@ -80,7 +80,6 @@ public class MediaPaintImageTests
         var loader = new PaintModuleLoader().Add("https://example.test/ring.js", scope => scope.RegisterPaint("ring", new PaintDefinition((context, size, properties, arguments) =>
         {
             seen = $"{size.Width}x{size.Height} {String.Join(" ", properties.Select(m => $"{m.Key}={m.Value[0]}"))} {arguments[0].GetType().Name}:{arguments[0]} {arguments[1].GetType().Name}:{arguments[1]}";
-            context.FillStyle = properties.Get("color")!.ToString();
             context.FillRect(0, 0, size.Width, size.Height);
         })
         { InputProperties = ["--ring", "color"], InputArguments = ["<length>", "*"] }));

@@ -22,8 +22,8 @@ public enum RenderMode
 /// </summary>
 public static class CssValueExtensions
 {
-    // The initial font size; nothing is laid out, so em, rem and the other font-relative units
-    // refer to it, and ex, ch and ic to its usual half and full width.
+    // The initial font size: nothing is laid out, so the font-relative units refer to it, ex and
+    // ch to half of it.
     private const Double FontSize = 16;
 
     /// <summary>
@@ -35,7 +35,7 @@ public static class CssValueExtensions
         var sum = CssStyleValueReifier.ReifyNumeric(value)?.ToSumValue();
         Double width = device.ViewPortWidth, height = device.ViewPortHeight;
 
-        return sum?.Sum(item => item.GetSingleUnit() is { } unit && CssUnits.TryConvert(item.Value, unit, "px", out var px) ? px : item.Value * (item.GetSingleUnit() switch
+        return sum?.Sum(item => item.GetSingleUnit() is not { } unit ? 0 : CssUnits.TryConvert(item.Value, unit, "px", out var px) ? px : item.Value * unit switch
         {
             "em" or "rem" or "lh" or "rlh" or "cap" or "rcap" or "ic" or "ric" => FontSize,
             "ex" or "rex" or "ch" or "rch" => FontSize / 2,
@@ -45,6 +45,6 @@ public static class CssValueExtensions
             "vmin" or "svmin" or "lvmin" or "dvmin" => Math.Min(width, height) / 100,
             "vmax" or "svmax" or "lvmax" or "dvmax" => Math.Max(width, height) / 100,
             _ => 0,
-        })) ?? 0;
+        }) ?? 0;
     }
 }
