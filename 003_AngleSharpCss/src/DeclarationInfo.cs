@@ -87,6 +87,10 @@ public class DefaultDeclarationFactory
         ("content", Or(Keywords("normal", "none"), Or(StringConverter, ImageConverter).Many()), "normal", PropertyFlags.None),
         ("transform", Or(Keywords("none"), TransformConverter.Many()), "none", PropertyFlags.None),
         ("object-position", PositionConverter, "50% 50%", PropertyFlags.None),
+        ("box-shadow", Or(Keywords("none"), ShadowConverter.FromList()), "none", PropertyFlags.None),
+        ("text-shadow", Or(Keywords("none"), ShadowConverter.FromList()), "none", PropertyFlags.Inherited),
+        ("border-radius", RadiusConverter, null, PropertyFlags.Shorthand),
+        ("clip", Or(ShapeConverter, Keywords("auto")), "auto", PropertyFlags.None),
         ("transition-duration animation-duration", TimeConverter.FromList(), "0s", PropertyFlags.None));
 
     /// <summary>
@@ -117,6 +121,12 @@ public static class CssBrowsingContextExtensions
     /// </summary>
     public static DeclarationInfo GetDeclarationInfo(this IBrowsingContext context, String propertyName) =>
         (context.GetService<DefaultDeclarationFactory>() ?? new DefaultDeclarationFactory()).Create(propertyName);
+
+    /// <summary>
+    /// Gets the first of the context's services for the resource that reads the content type.
+    /// </summary>
+    public static Media.IResourceService<TResource>? GetResourceService<TResource>(this IBrowsingContext context, String type) =>
+        context.GetServices<Media.IResourceService<TResource>>().FirstOrDefault(m => m.SupportsType(type));
 }
 
 /// <summary>
