@@ -228,4 +228,22 @@ public class CssCascadeTests
         Assert.False(CssHelpers.Supports(window, "not (display: flex)"));
         Assert.True(CssHelpers.Supports(window, "display: block"));
     }
+
+    [Fact]
+    public void PseudoElementsTakeTheirRulesAndInheritFromTheHost()
+    {
+        var (window, body) = Page("""
+            p { color: blue } p.x::before { content: "x"; color: red } body > p::after { width: 1px }
+            """);
+        var p = Add(body, "p", "x");
+        var before = window.GetComputedStyleOfScript(p, "::before");
+
+        Assert.Equal(("red", "\"x\""), (before.GetPropertyValue("color"), before.GetPropertyValue("content")));
+        Assert.Equal(("blue", "normal"), (Value(window, p, "color"), Value(window, p, "content")));
+        Assert.Equal(("blue", "1px"), (window.GetComputedStyleOfScript(p, ":after").GetPropertyValue("color"), window.GetComputedStyleOfScript(p, "::after").GetPropertyValue("width")));
+        Assert.Same(p.Pseudo("::before"), p.Pseudo(":before"));
+        Assert.Null(p.Pseudo("::hover"));
+        var list = window.GetPseudoElements(p, null);
+        Assert.Equal(["::before", "::first-line", "::first-letter"], Enumerable.Range(0, list.Length).Select(i => list[i]!.Type));
+    }
 }

@@ -55,6 +55,8 @@ sealed class ComplexSelector(List<ISelector> compounds, List<String> symbols) : 
 
         var symbol = symbols[index - 1];
         var sibling = symbol is CombinatorSymbols.Adjacent or CombinatorSymbols.Sibling;
+        // A pseudo-element's compound has tested its host, so the combinator goes on from there.
+        element = element is PseudoElement pseudo ? pseudo.Host : element;
 
         for (var next = sibling ? element.PreviousElementSibling : element.ParentElement; next is not null;
             next = sibling ? next.PreviousElementSibling : next.ParentElement)

@@ -68,7 +68,7 @@ internal static class CssCascade
     public static CssStyleDeclaration Compute(StyleCollection styles, IElement element)
     {
         var context = element.Owner!.Context;
-        var parent = element.ParentElement is { } p ? Compute(styles, p) : null;
+        var parent = (element is PseudoElement pseudo ? pseudo.Host : element.ParentElement) is { } p ? Compute(styles, p) : null;
         var registry = styles.GetRegistrations();
         var result = new CssStyleDeclaration(context);
 

@@ -101,3 +101,19 @@ sealed class PseudoElementSelector(String name) : ISelector
     public Boolean Match(IElement element, IElement scope) =>
         element is ICssPseudoElement pseudo && pseudo.Type.Equals(Text, StringComparison.OrdinalIgnoreCase);
 }
+
+/// <summary>
+/// A simple selector in front of a pseudo-element in a compound, such as p and .x in
+/// p.x::before: it tests the pseudo-element's host.
+/// </summary>
+/// <param name="inner">The simple selector.</param>
+sealed class HostSelector(ISelector inner) : ISelector
+{
+    public Priority Specificity => inner.Specificity;
+
+    public String Text => inner.Text;
+
+    public void Accept(ISelectorVisitor visitor) => inner.Accept(visitor);
+
+    public Boolean Match(IElement element, IElement scope) => inner.Match(element is PseudoElement pseudo ? pseudo.Host : element, scope);
+}

@@ -148,6 +148,7 @@ public sealed class CssSelectorParser : ICssSelectorParser
 
         /// <summary>
         /// Reads the simple selectors of a compound; a type or the universal selector comes first.
+        /// Those in front of a pseudo-element test its host.
         /// </summary>
         private ISelector Compound()
         {
@@ -156,6 +157,11 @@ public sealed class CssSelectorParser : ICssSelectorParser
             while (Current is { } token && Simple(token, parts.Count == 0) is { } part)
             {
                 parts.Add(part);
+            }
+
+            for (var i = parts.FindIndex(m => m is PseudoElementSelector) - 1; i >= 0; i--)
+            {
+                parts[i] = new HostSelector(parts[i]);
             }
 
             if (parts.Count == 1)

@@ -3,6 +3,7 @@ namespace AngleSharp.Dom;
 using AngleSharp.Css;
 using AngleSharp.Css.Dom;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using AngleSharp.Html.Dom;
@@ -61,12 +62,20 @@ public static class ElementCssInlineStyleExtensions
 /// </summary>
 public static class CssElementExtensions
 {
+    private static readonly ConditionalWeakTable<IElement, ConcurrentDictionary<String, ICssPseudoElement>> PseudoElements = new();
+
     /// <summary>
-    /// Gets the pseudo-element of the type. Not written yet: it needs the cascade, which has
-    /// not been brought into the build.
+    /// Gets the pseudo-element of the type ("::before", "::after", "::first-line" or
+    /// "::first-letter", or one of them with a single colon), the same object each time; null
+    /// for a type that is no pseudo-element.
     /// </summary>
-    public static ICssPseudoElement? Pseudo(this IElement element, String type) =>
-        throw new NotSupportedException("Pseudo-elements are not written yet.");
+    public static ICssPseudoElement? Pseudo(this IElement element, String type)
+    {
+        var name = type.StartsWith("::") ? type[2..] : type.StartsWith(':') ? type[1..] : String.Empty;
+        return PseudoElementSubjectVisitor.IsLegacyPseudoElement(name) ?
+            PseudoElements.GetOrCreateValue(element).GetOrAdd("::" + name.ToLowerInvariant(), m => new CssPseudoElement(element, m)) :
+            null;
+    }
 
     /// <summary>
     /// Gets the text of the element. This library lays nothing out, so the rendered text is
@@ -127,22 +136,21 @@ public static class DocumentStyleSheetExtensions
 }
 
 /// <summary>
-/// The styles of pseudo-elements. Not written yet: they need the cascade, which has not been
-/// brought into the build.
+/// The styles of pseudo-elements, as the window gives those of elements.
 /// </summary>
 public static class PseudoElementStyleExtensions
 {
-    /// <summary>Gets the cascaded style.</summary>
+    /// <summary>Gets the cascaded declarations of the rules that target it.</summary>
     public static ICssStyleDeclaration GetCascadedStyle(this IPseudoElement element) =>
-        throw new NotSupportedException("The cascade is not written yet.");
+        WindowCssExtensions.GetCascadedStyle(CssCascade.GetStyles(element.Owner!), element);
 
-    /// <summary>Gets the default style.</summary>
+    /// <summary>Gets the style from the default sheets alone.</summary>
     public static ICssStyleDeclaration GetDefaultStyle(this IPseudoElement element) =>
-        throw new NotSupportedException("The cascade is not written yet.");
+        CssCascade.Compute(CssCascade.GetStyles(element.Owner!, true), element);
 
-    /// <summary>Gets the computed style before resolving.</summary>
+    /// <summary>Gets the computed style before resolving (this library resolves nothing further).</summary>
     public static ICssStyleDeclaration GetRawComputedStyle(this IPseudoElement element) =>
-        throw new NotSupportedException("The cascade is not written yet.");
+        CssCascade.Compute(CssCascade.GetStyles(element.Owner!), element);
 }
 
 /// <summary>
@@ -157,11 +165,16 @@ public static class WindowCssExtensions
         new MediaQueryList(window.Document.Context, GetDevice(window), mediaText);
 
     /// <summary>
-    /// Gets the pseudo-elements of the element. Not written yet: it needs the cascade, which
-    /// has not been brought into the build.
+    /// Gets the pseudo-elements of the element, of the type or of every type: ::before and
+    /// ::after only where their content is other than none or normal.
     /// </summary>
-    public static ICssPseudoElementList GetPseudoElements(this IWindow window, IElement element, String? type) =>
-        throw new NotSupportedException("Pseudo-elements are not written yet.");
+    public static ICssPseudoElementList GetPseudoElements(this IWindow window, IElement element, String? type)
+    {
+        var styles = CssCascade.GetStyles(element.Owner ?? window.Document);
+        var types = type is null ? new[] { PseudoElementNames.Before, PseudoElementNames.After, PseudoElementNames.FirstLine, PseudoElementNames.FirstLetter }.Select(m => "::" + m) : [type];
+        return new PseudoElementList([.. types.Select(element.Pseudo).OfType<CssPseudoElement>().Where(m => m.Type is not ("::before" or "::after") ||
+            styles.GetIndex().MayDeclareContent(m) && CssCascade.Compute(styles, m).GetPropertyValue(PropertyNames.Content) is not ("none" or "normal" or ""))]);
+    }
 
     /// <summary>
     /// Gets the width of the viewport of the window's device.
@@ -179,13 +192,14 @@ public static class WindowCssExtensions
     public static Double DevicePixelRatio(this IWindow window) => GetDevice(window).Resolution / 96.0;
 
     /// <summary>
-    /// Gets the computed style of the element (window.getComputedStyle). Pseudo-elements are
-    /// not written yet: a pseudo-element type throws NotSupportedException.
+    /// Gets the computed style of the element (window.getComputedStyle), or of its
+    /// pseudo-element where the type starts with a colon: empty for a type that is no
+    /// pseudo-element.
     /// </summary>
     public static ICssStyleDeclaration GetComputedStyleOfScript(this IWindow window, IElement element, String? pseudo = null) =>
-        String.IsNullOrEmpty(pseudo)
-            ? CssCascade.Compute(CssCascade.GetStyles(element.Owner ?? window.Document), element)
-            : throw new NotSupportedException("Pseudo-elements are not written yet.");
+        pseudo?.StartsWith(':') is true
+            ? element.Pseudo(pseudo)?.Style ?? new CssStyleDeclaration(window.Document.Context)
+            : CssCascade.Compute(CssCascade.GetStyles(element.Owner ?? window.Document), element);
 
     /// <summary>
     /// Gets the style of the element from the default sheets alone.
@@ -197,16 +211,31 @@ public static class WindowCssExtensions
     /// Gets the cascaded declarations of the element's rules, before inheritance and initial
     /// values.
     /// </summary>
-    public static ICssStyleDeclaration ComputeRawStyle(this IWindow window, IElement element)
-    {
-        var result = new CssStyleDeclaration(window.Document.Context);
+    public static ICssStyleDeclaration ComputeRawStyle(this IWindow window, IElement element) =>
+        GetCascadedStyle(CssCascade.GetStyles(element.Owner ?? window.Document), element);
 
-        foreach (var property in CssCascade.Cascade(CssCascade.GetStyles(element.Owner ?? window.Document), element, true))
+    internal static ICssStyleDeclaration GetCascadedStyle(StyleCollection styles, IElement element)
+    {
+        var result = new CssStyleDeclaration(element.Owner?.Context);
+
+        foreach (var property in CssCascade.Cascade(styles, element, true))
         {
             result.AddProperty((CssProperty)property);
         }
 
         return result;
+    }
+
+    /// <summary>
+    /// The pseudo-elements that GetPseudoElements gives.
+    /// </summary>
+    private sealed class PseudoElementList(IReadOnlyList<ICssPseudoElement> items) : ICssPseudoElementList
+    {
+        public Int32 Length => items.Count;
+
+        public ICssPseudoElement? this[Int32 index] => index >= 0 && index < items.Count ? items[index] : null;
+
+        public ICssPseudoElement? this[String type] => items.FirstOrDefault(m => m.Type.Equals(type, StringComparison.OrdinalIgnoreCase));
     }
 
     private static IRenderDevice GetDevice(IWindow window) =>
