@@ -782,7 +782,7 @@ public abstract class Node : EventTarget, INode
     /// <summary>
     /// Returns the first descendant element with the given id, if any.
     /// </summary>
-    protected IElement? FindElementById(String elementId) => elementId.Length == 0 ? null :
+    protected internal IElement? FindElementById(String elementId) => elementId.Length == 0 ? null :
         GetDescendants().OfType<Element>().FirstOrDefault(m => m.GetAttribute("id").Is(elementId));
 
     /// <summary>

@@ -465,8 +465,7 @@ public partial class HtmlElement : Element, IHtmlElement
     /// <summary>
     /// Finds the first element of this element's tree with the id, or null.
     /// </summary>
-    internal Element? FindById(String? id) => id is { Length: > 0 } ?
-        ((Node)this.GetRoot()).GetDescendants().OfType<Element>().FirstOrDefault(m => m.Id.Is(id)) : null;
+    internal IElement? FindById(String? id) => id is null ? null : ((Node)this.GetRoot()).FindElementById(id);
 
     /// <summary>
     /// Parses a finite number written with a dot, or null.
