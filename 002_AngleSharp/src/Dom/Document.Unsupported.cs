@@ -1,6 +1,5 @@
-// Stand-ins: this project holds no HTML parser, no selector engine, no CSS parser, no editing, no
-// navigation and no element class outside HTML and SVG; these members of Document throw
-// NotSupportedException.
+// Stand-ins: this project holds no HTML parser, no editing, no navigation and no element class
+// outside HTML and SVG; these members of Document throw NotSupportedException.
 namespace AngleSharp.Dom;
 
 using System;
@@ -41,16 +40,6 @@ public partial class Document
     public ILocation? Location => throw Unsupported("document.location needs navigation");
 
     /// <summary>
-    /// Stand-in: selector queries need a selector engine.
-    /// </summary>
-    public IElement? QuerySelector(String selectors) => throw Unsupported("querySelector needs a selector engine");
-
-    /// <summary>
-    /// Stand-in: selector queries need a selector engine.
-    /// </summary>
-    public IHtmlCollection<IElement> QuerySelectorAll(String selectors) => throw Unsupported("querySelectorAll needs a selector engine");
-
-    /// <summary>
     /// Stand-in: editing commands need an editing engine.
     /// </summary>
     public Boolean ExecuteCommand(String commandId, Boolean showUserInterface = false, String value = "") => throw Unsupported("execCommand needs an editing engine");
@@ -79,40 +68,6 @@ public partial class Document
     /// Stand-in: editing commands need an editing engine.
     /// </summary>
     public String? GetCommandValue(String commandId) => throw Unsupported("queryCommandValue needs an editing engine");
-
-    /// <summary>
-    /// Stand-in: style sheets come from a CSS parser.
-    /// </summary>
-    public IStyleSheetList StyleSheets => throw Unsupported("styleSheets needs a CSS parser");
-
-    /// <summary>
-    /// Stand-in: style sheet sets come from a CSS parser.
-    /// </summary>
-    public String? SelectedStyleSheetSet
-    {
-        get => throw Unsupported("selectedStyleSheetSet needs a CSS parser");
-        set => throw Unsupported("selectedStyleSheetSet needs a CSS parser");
-    }
-
-    /// <summary>
-    /// Stand-in: style sheet sets come from a CSS parser.
-    /// </summary>
-    public String? LastStyleSheetSet => throw Unsupported("lastStyleSheetSet needs a CSS parser");
-
-    /// <summary>
-    /// Stand-in: style sheet sets come from a CSS parser.
-    /// </summary>
-    public String? PreferredStyleSheetSet => throw Unsupported("preferredStyleSheetSet needs a CSS parser");
-
-    /// <summary>
-    /// Stand-in: style sheet sets come from a CSS parser.
-    /// </summary>
-    public IStringList StyleSheetSets => throw Unsupported("styleSheetSets needs a CSS parser");
-
-    /// <summary>
-    /// Stand-in: style sheet sets come from a CSS parser.
-    /// </summary>
-    public void EnableStyleSheetsForSet(String? name) => throw Unsupported("enableStyleSheetsForSet needs a CSS parser");
 
     /// <summary>
     /// Stand-in: this project has element classes for the HTML and SVG namespaces only.

@@ -27,6 +27,8 @@ public partial class Document : Node, IDocument
     private IHtmlCollection<IHtmlScriptElement>? _scripts;
     private IHtmlCollection<IHtmlEmbedElement>? _plugins;
     private IHtmlCollection<IElement>? _links;
+    private StyleSheetList? _styleSheets;
+    private String? _lastStyleSheetSet;
 
     internal Document(IBrowsingContext context)
         : base(null, NodeType.Document)
@@ -386,6 +388,76 @@ public partial class Document : Node, IDocument
     public IElement? GetElementById(String elementId) => FindElementById(elementId);
 
     /// <summary>
+    /// Returns the first descendant element that matches the selectors.
+    /// </summary>
+    public IElement? QuerySelector(String selectors) => FindElementBySelectors(selectors, null);
+
+    /// <summary>
+    /// Returns the descendant elements that match the selectors, in tree order, as a static
+    /// collection.
+    /// </summary>
+    public IHtmlCollection<IElement> QuerySelectorAll(String selectors) => FindElementsBySelectors(selectors, null);
+
+    /// <summary>
+    /// Gets the live list of the sheets of the style and link elements, in tree order.
+    /// </summary>
+    public IStyleSheetList StyleSheets => _styleSheets ??= new StyleSheetList(this);
+
+    /// <summary>
+    /// Gets the title that the enabled titled sheets share: empty if none is enabled, null if
+    /// their titles differ. Setting it enables that set and makes it the last set; null does
+    /// nothing.
+    /// </summary>
+    public String? SelectedStyleSheetSet
+    {
+        get
+        {
+            var titles = TitledSheets.Where(m => !m.IsDisabled).Select(m => m.Title).Distinct().ToArray();
+            return titles.Length == 0 ? String.Empty : titles.Length == 1 ? titles[0] : null;
+        }
+        set
+        {
+            if (value is not null)
+            {
+                EnableStyleSheetsForSet(value);
+                _lastStyleSheetSet = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Gets the set that selectedStyleSheetSet was last set to, null if never.
+    /// </summary>
+    public String? LastStyleSheetSet => _lastStyleSheetSet;
+
+    /// <summary>
+    /// Gets the set that the last meta element of http-equiv default-style names, else empty.
+    /// </summary>
+    public String? PreferredStyleSheetSet =>
+        Elements.OfType<IHtmlMetaElement>().LastOrDefault(m => m.HttpEquivalent?.ToAsciiLowercase() == "default-style" &&
+            !String.IsNullOrEmpty(m.Content))?.Content ?? String.Empty;
+
+    /// <summary>
+    /// Gets the distinct titles of the titled sheets, in tree order.
+    /// </summary>
+    public IStringList StyleSheetSets => new StringList(() => TitledSheets.Select(m => m.Title!).Distinct());
+
+    /// <summary>
+    /// Enables the titled sheets with the title and disables the other titled ones; null does
+    /// nothing, and sheets without a title are left as they are.
+    /// </summary>
+    public void EnableStyleSheetsForSet(String? name)
+    {
+        if (name is not null)
+        {
+            foreach (var sheet in TitledSheets)
+            {
+                sheet.IsDisabled = sheet.Title != name;
+            }
+        }
+    }
+
+    /// <summary>
     /// Returns the live list of the HTML elements with the given name attribute.
     /// </summary>
     public INodeList GetElementsByName(String name) =>
@@ -575,4 +647,9 @@ public partial class Document : Node, IDocument
     /// The descendant elements in tree order.
     /// </summary>
     private IEnumerable<Element> Elements => GetDescendants().OfType<Element>();
+
+    /// <summary>
+    /// The sheets with a non-empty title, in tree order.
+    /// </summary>
+    private IEnumerable<IStyleSheet> TitledSheets => ((StyleSheetList)StyleSheets).Sheets.Where(m => !String.IsNullOrEmpty(m.Title));
 }

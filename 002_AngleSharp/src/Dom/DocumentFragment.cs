@@ -40,6 +40,17 @@ public partial class DocumentFragment : Node, IDocumentFragment
     /// <inheritdoc />
     public IElement? GetElementById(String elementId) => FindElementById(elementId);
 
+    /// <summary>
+    /// Returns the first descendant element that matches the selectors.
+    /// </summary>
+    public IElement? QuerySelector(String selectors) => FindElementBySelectors(selectors, null);
+
+    /// <summary>
+    /// Returns the descendant elements that match the selectors, in tree order, as a static
+    /// collection.
+    /// </summary>
+    public IHtmlCollection<IElement> QuerySelectorAll(String selectors) => FindElementsBySelectors(selectors, null);
+
     /// <inheritdoc />
     public override Node Clone(Document owner, Boolean deep)
     {

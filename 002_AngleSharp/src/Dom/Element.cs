@@ -335,6 +335,48 @@ public abstract partial class Element : Node, IElement
         FindElementsByTagName(namespaceUri, tagName);
 
     /// <summary>
+    /// Checks if the element matches the selectors, with itself as the scope.
+    /// </summary>
+    /// <param name="selectors">The selectors, read by the context's ICssSelectorParser.</param>
+    /// <returns>True if the element matches.</returns>
+    public Boolean Matches(String selectors) => ParseSelectors(selectors).Match(this, this);
+
+    /// <summary>
+    /// Returns the nearest inclusive ancestor that matches the selectors, with this element as
+    /// the scope.
+    /// </summary>
+    /// <param name="selectors">The selectors, read by the context's ICssSelectorParser.</param>
+    /// <returns>The element, or null if none matches.</returns>
+    public IElement? Closest(String selectors)
+    {
+        var selector = ParseSelectors(selectors);
+        IElement? element = this;
+
+        while (element is not null && !selector.Match(element, this))
+        {
+            element = element.ParentElement;
+        }
+
+        return element;
+    }
+
+    /// <summary>
+    /// Returns the first descendant element that matches the selectors, with this element as the
+    /// scope.
+    /// </summary>
+    /// <param name="selectors">The selectors, read by the context's ICssSelectorParser.</param>
+    /// <returns>The element, or null if none matches.</returns>
+    public IElement? QuerySelector(String selectors) => FindElementBySelectors(selectors, this);
+
+    /// <summary>
+    /// Returns the descendant elements that match the selectors, in tree order, with this
+    /// element as the scope.
+    /// </summary>
+    /// <param name="selectors">The selectors, read by the context's ICssSelectorParser.</param>
+    /// <returns>A static collection.</returns>
+    public IHtmlCollection<IElement> QuerySelectorAll(String selectors) => FindElementsBySelectors(selectors, this);
+
+    /// <summary>
     /// Inserts the element before this one, as its first or last child, or after it.
     /// </summary>
     /// <param name="where">beforebegin, afterbegin, beforeend or afterend, in any case.</param>

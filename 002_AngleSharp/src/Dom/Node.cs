@@ -1,5 +1,7 @@
 namespace AngleSharp.Dom;
 
+using AngleSharp.Css.Dom;
+using AngleSharp.Css.Parser;
 using AngleSharp.Text;
 using System;
 using System.Collections.Generic;
@@ -816,6 +818,41 @@ public abstract class Node : EventTarget, INode
         namespaceUri = String.IsNullOrEmpty(namespaceUri) ? null : namespaceUri;
         return new HtmlCollection<IElement>(() => GetDescendants().OfType<Element>().Where(m =>
             (namespaceUri.Is("*") || m.NamespaceUri.Is(namespaceUri)) && (tagName.Is("*") || m.LocalName.Is(tagName))));
+    }
+
+    /// <summary>
+    /// Parses the selectors with the ICssSelectorParser among the services of the context; a
+    /// text it rejects throws a SyntaxError.
+    /// </summary>
+    protected ISelector ParseSelectors(String selectors)
+    {
+        var parser = Context.GetService<ICssSelectorParser>() ??
+            throw new NotSupportedException("No ICssSelectorParser is among the services of the context.");
+        return parser.ParseSelector(selectors) ?? throw new DomException(DomError.Syntax);
+    }
+
+    /// <summary>
+    /// Returns the first descendant element in tree order that matches the selectors; without a
+    /// scope :scope is the document element.
+    /// </summary>
+    protected IElement? FindElementBySelectors(String selectors, IElement? scope) =>
+        MatchDescendants(selectors, scope).FirstOrDefault();
+
+    /// <summary>
+    /// Returns the descendant elements that match the selectors, in tree order, as a static
+    /// collection; without a scope :scope is the document element.
+    /// </summary>
+    protected IHtmlCollection<IElement> FindElementsBySelectors(String selectors, IElement? scope)
+    {
+        var elements = MatchDescendants(selectors, scope).ToArray();
+        return new HtmlCollection<IElement>(() => elements);
+    }
+
+    private IEnumerable<IElement> MatchDescendants(String selectors, IElement? scope)
+    {
+        var selector = ParseSelectors(selectors);
+        var root = scope ?? NodeDocument.DocumentElement!;
+        return GetDescendants().OfType<Element>().Where(m => selector.Match(m, root));
     }
 
     /// <summary>

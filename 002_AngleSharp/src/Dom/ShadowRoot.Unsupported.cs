@@ -1,5 +1,5 @@
-// Stand-ins: this project holds no HTML parser or serializer and no CSS style sheets; these
-// members throw NotSupportedException.
+// Stand-ins: this project holds no HTML parser or serializer; these members throw
+// NotSupportedException.
 namespace AngleSharp.Dom;
 
 using System;
@@ -15,13 +15,6 @@ public sealed partial class ShadowRoot
         get => throw new NotSupportedException("No HTML serializer is available.");
         set => throw new NotSupportedException("No HTML parser is available.");
     }
-
-    /// <summary>
-    /// Would return the style sheets of the shadow tree; always throws, as no style sheets are
-    /// parsed.
-    /// </summary>
-    public IStyleSheetList StyleSheets =>
-        throw new NotSupportedException("No CSS style sheets are available.");
 
     /// <summary>
     /// Would replace the children by the parsed HTML; always throws, as no HTML parser is

@@ -7,6 +7,8 @@ using System;
 /// </summary>
 public sealed partial class ShadowRoot : DocumentFragment, IShadowRoot
 {
+    private StyleSheetList? _styleSheets;
+
     /// <summary>
     /// Creates the shadow root of the host.
     /// </summary>
@@ -28,6 +30,12 @@ public sealed partial class ShadowRoot : DocumentFragment, IShadowRoot
 
     /// <inheritdoc />
     public ShadowRootMode Mode { get; }
+
+    /// <summary>
+    /// Gets the live list of the sheets of the style and link elements in the shadow tree, in
+    /// tree order.
+    /// </summary>
+    public IStyleSheetList StyleSheets => _styleSheets ??= new StyleSheetList(this);
 
     /// <summary>
     /// Gets the focused element of the document, retargeted against the shadow tree: the
