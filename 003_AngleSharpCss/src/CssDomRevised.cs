@@ -81,7 +81,7 @@ namespace AngleSharp.Css
         private static void R79(DomRegistry registry)
         {
             registry.Type<IHtmlElement>("HTMLElement").
-                     Property("style", t => t.GetStyle(), (t, v) => t.SetStyle((String)(Object)v), DomPropertyFlags.None).
+                     Property<Object?>("style", t => t.GetStyle(), (t, v) => t.SetStyle((String)v!), DomPropertyFlags.None).
                      Property("attributeStyleMap", t => t.GetAttributeStyleMap(), null, DomPropertyFlags.None);
         }
         /// <summary>
@@ -90,7 +90,7 @@ namespace AngleSharp.Css
         private static void R80(DomRegistry registry)
         {
             registry.Type<ISvgElement>("SVGElement").
-                     Property("style", t => t.GetStyle(), (t, v) => t.SetStyle((String)(Object)v), DomPropertyFlags.None).
+                     Property<Object?>("style", t => t.GetStyle(), (t, v) => t.SetStyle((String)v!), DomPropertyFlags.None).
                      Property("attributeStyleMap", t => t.GetAttributeStyleMap(), null, DomPropertyFlags.None);
         }
         private static void R81(DomRegistry registry)

@@ -52,6 +52,12 @@ public static class CssHelpers
     /// InvalidModificationError for a name registered before.</exception>
     public static void RegisterProperty(IWindow window, PropertyDefinition definition)
     {
+        // A name registered before is told of before the syntax is read.
+        if (CssScriptPropertyRegistrations.Get(window.Document)?.Contains(definition.Name) == true)
+        {
+            throw new DomException(DomError.InvalidModification);
+        }
+
         var syntax = CssPropertyRegistration.IsCustomPropertyName(definition.Name) ? CssPropertySyntax.Parse(definition.Syntax) : null;
         var registration = syntax is null ? null : CssPropertyRegistration.Create(definition.Name, syntax, definition.Inherits, definition.InitialValue, CssPropertyRegistrationOrigin.Script);
 

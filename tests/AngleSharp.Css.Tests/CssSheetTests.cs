@@ -146,6 +146,7 @@ public class CssCascadeTests
             p { width: 1px !important } p.a { width: 2px }
             p { height: 1px } p { height: 2px }
             p { & > span { width: 3px } }
+            b { color: red !important; color: blue }
             """);
         var p = Add(body, "p", "a", "x");
         var span = Add(p, "span");
@@ -153,6 +154,7 @@ public class CssCascadeTests
         Assert.Equal(("blue", "1px", "2px"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "height")));
         Assert.Equal(("blue", "3px"), (Value(window, span, "color"), Value(window, span, "width")));
         Assert.Equal("2px", p.ComputedStyleMap()!.Get("height")!.ToString());
+        Assert.Equal("red", Value(window, Add(body, "b"), "color"));
     }
 
     [Fact]
@@ -167,7 +169,7 @@ public class CssCascadeTests
             """);
         var p = Add(body, "p");
         var div = Add(body, "div");
-        div.SetAttribute("style", "color: yellow");
+        div.SetAttribute("style", "/* theme */ color: yellow");
 
         Assert.Equal(("red", "2px"), (Value(window, p, "color"), Value(window, p, "width")));
         Assert.Equal("yellow", Value(window, div, "color"));

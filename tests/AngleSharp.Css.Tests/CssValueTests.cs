@@ -145,7 +145,8 @@ public class CssStyleMapTests
     [Fact]
     public void DeclarationMapsAndReadOnlyMaps()
     {
-        var declaration = new CssStyleDeclaration { CssText = "margin-top: 1em; color: blue" };
+        var declaration = new CssStyleDeclaration { CssText = "/* note */ margin-top: 1em /* a; b */; color: blue" };
+        Assert.Equal("margin-top: 1em; color: blue;", declaration.CssText);
         var map = declaration.GetStyleMap();
         Assert.Same(map, declaration.GetStyleMap());
         map.Set("margin-top", "auto");

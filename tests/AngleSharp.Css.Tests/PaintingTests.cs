@@ -48,6 +48,18 @@ public class PaintingTests
     }
 
     [Fact]
+    public void PathDataBuildsThePathUpToTheFirstError()
+    {
+        var path = new Path2D("M0 10 a10 10 0 0 1 20 0 v10 h-20 z");
+        var context = Context();
+        Assert.True(context.IsPointInPath(path, 10, 2));
+        Assert.True(context.IsPointInPath(path, 10, 15));
+        Assert.False(context.IsPointInPath(path, 1, 1));
+
+        Assert.Equal("Path2D(moveTo(0, 0), lineTo(20, 0))", new Path2D("M0 0 L20 0 L20 x20 Z").ToString());
+    }
+
+    [Fact]
     public void FillRulesDecideForOverlappingSubpaths()
     {
         var path = new Path2D();

@@ -327,6 +327,12 @@ public class CssStyleDeclaration(IBrowsingContext? context = null, ICssRule? par
             {
                 quote = c;
             }
+            else if (c == '/' && i + 1 < text.Length && text[i + 1] == '*')
+            {
+                // A comment is dropped as CSS Syntax drops it, a space standing in its place.
+                var end = text.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                text = text.Substring(0, i) + " " + (end < 0 ? String.Empty : text.Substring(end + 2));
+            }
             else if (c is '(' or '[' or '{')
             {
                 depth++;
@@ -349,9 +355,10 @@ public class CssStyleDeclaration(IBrowsingContext? context = null, ICssRule? par
                     var important = bang >= 0 && value.Substring(bang + 1).Trim().Isi(CssKeywords.Important);
                     var property = CreateProperty(declaration.Substring(0, colon).Trim(), important ? value.Substring(0, bang).Trim() : value, important);
 
-                    if (property is not null)
+                    if (property is not null && (important || !_declarations.Any(m => m.IsImportant && m.Name.Is(property.Name))))
                     {
-                        // A later declaration of the same name takes the place of the earlier one.
+                        // A later declaration of the same name takes the place of the earlier one,
+                        // unless only the earlier one is important.
                         _declarations.RemoveAll(m => m.Name.Is(property.Name));
                         _declarations.Add(property);
                     }

@@ -36,7 +36,7 @@ public sealed class CanvasGradient
     public IReadOnlyList<Double> Arguments { get; }
 
     /// <summary>
-    /// Gets the colour stops in the order they were added, with serialized colours.
+    /// Gets the colour stops sorted by offset, with serialized colours.
     /// </summary>
     public IReadOnlyList<KeyValuePair<Double, String>> Stops => _stops;
 
@@ -54,7 +54,9 @@ public sealed class CanvasGradient
             throw new DomException(DomError.IndexSize);
         }
 
-        _stops.Add(new(offset, CanvasColor.Normalize(color) ?? throw new DomException(DomError.Syntax)));
+        // The stops stay sorted by offset, a stop of an equal offset after the ones already there.
+        var index = _stops.FindIndex(m => m.Key > offset);
+        _stops.Insert(index < 0 ? _stops.Count : index, new(offset, CanvasColor.Normalize(color) ?? throw new DomException(DomError.Syntax)));
     }
 
     /// <inheritdoc />

@@ -2,7 +2,9 @@ namespace AngleSharp.Css.Painting
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using AngleSharp.Attributes;
     using AngleSharp.Css.TypedOm;
     using AngleSharp.Dom;
@@ -59,9 +61,7 @@ namespace AngleSharp.Css.Painting
                 throw new ArgumentNullException(nameof(d));
             }
 
-            // The SVG data is only recorded as a command; no geometry is built from it, so
-            // containment tests on this path see it as empty.
-            _commands.Add(new PaintCommand("d", d));
+            Build(d);
         }
 
         /// <summary>
@@ -159,6 +159,132 @@ namespace AngleSharp.Css.Painting
                 endAngle,
                 counterclockwise,
                 PaintMatrix.Identity);
+
+        /// <summary>
+        /// Builds the path from SVG path data (M, L, H, V, C, S, Q, T, A and Z, absolute or
+        /// relative), up to the first error as the SVG grammar's error handling says.
+        /// </summary>
+        private void Build(string d)
+        {
+            var arity = new Dictionary<char, int> { ['M'] = 2, ['L'] = 2, ['H'] = 1, ['V'] = 1, ['C'] = 6, ['S'] = 4, ['Q'] = 4, ['T'] = 2, ['A'] = 7, ['Z'] = 0 };
+            var number = new Regex(@"\G[ \t\r\n]*(,[ \t\r\n]*)?([+-]?(\d+\.?\d*|\.\d+)([eE][+-]?\d+)?)");
+            var flag = new Regex(@"\G[ \t\r\n]*(,[ \t\r\n]*)?([01])");
+            var command = '\0';
+            var last = '\0';
+            double x = 0, y = 0, sx = 0, sy = 0, qx = 0, qy = 0;
+            var i = 0;
+
+            while (true)
+            {
+                while (i < d.Length && d[i] is ' ' or '\t' or '\r' or '\n')
+                {
+                    i++;
+                }
+
+                var letter = i < d.Length && char.IsLetter(d[i]);
+
+                if (i == d.Length || (letter ? !arity.ContainsKey(char.ToUpperInvariant(d[i])) || (command == '\0' && d[i] is not 'M' and not 'm') : command is '\0' or 'Z' or 'z'))
+                {
+                    return;
+                }
+
+                command = letter ? d[i++] : command;
+                var upper = char.ToUpperInvariant(command);
+                var relative = command != upper;
+                var a = new double[arity[upper]];
+
+                for (var k = 0; k < a.Length; k++)
+                {
+                    // A comma may stand between the numbers, but not right after the letter.
+                    var match = (upper == 'A' && k is 3 or 4 ? flag : number).Match(d, i);
+
+                    if (!match.Success || (letter && k == 0 && match.Groups[1].Success))
+                    {
+                        return;
+                    }
+
+                    a[k] = double.Parse(match.Groups[2].Value, NumberStyles.Float, CultureInfo.InvariantCulture);
+                    i += match.Length;
+                }
+
+                // Relative coordinates are offsets from the current point.
+                double X(int k) => relative ? x + a[k] : a[k];
+                double Y(int k) => relative ? y + a[k] : a[k];
+                double ex = x, ey = y;
+
+                switch (upper)
+                {
+                    case 'M':
+                        (ex, ey) = (sx, sy) = (X(0), Y(1));
+                        MoveTo(ex, ey);
+                        // Further coordinate pairs are lines.
+                        command = relative ? 'l' : 'L';
+                        break;
+                    case 'L':
+                    case 'H':
+                    case 'V':
+                        (ex, ey) = upper == 'H' ? (X(0), y) : upper == 'V' ? (x, Y(0)) : (X(0), Y(1));
+                        LineTo(ex, ey);
+                        break;
+                    case 'C':
+                    case 'S':
+                        // S reflects the second control point of a C or S before it.
+                        var (c1x, c1y) = upper == 'C' ? (X(0), Y(1)) : last is 'C' or 'S' ? (2 * x - qx, 2 * y - qy) : (x, y);
+                        var o = upper == 'C' ? 2 : 0;
+                        (qx, qy, ex, ey) = (X(o), Y(o + 1), X(o + 2), Y(o + 3));
+                        BezierCurveTo(c1x, c1y, qx, qy, ex, ey);
+                        break;
+                    case 'Q':
+                    case 'T':
+                        // T reflects the control point of a Q or T before it.
+                        (qx, qy) = upper == 'Q' ? (X(0), Y(1)) : last is 'Q' or 'T' ? (2 * x - qx, 2 * y - qy) : (x, y);
+                        (ex, ey) = upper == 'Q' ? (X(2), Y(3)) : (X(0), Y(1));
+                        QuadraticCurveTo(qx, qy, ex, ey);
+                        break;
+                    case 'A':
+                        (ex, ey) = (X(5), Y(6));
+                        Arc(x, y, Math.Abs(a[0]), Math.Abs(a[1]), a[2] * Math.PI / 180, a[3] != 0, a[4] != 0, ex, ey);
+                        break;
+                    default:
+                        ClosePath();
+                        (ex, ey) = (sx, sy);
+                        break;
+                }
+
+                (x, y, last) = (ex, ey, upper);
+            }
+        }
+
+        /// <summary>
+        /// Adds an SVG elliptical arc from (x1, y1) to (x2, y2) as the ellipse it lies on, after
+        /// the conversion from endpoint to center parameterization of SVG.
+        /// </summary>
+        private void Arc(double x1, double y1, double rx, double ry, double phi, bool large, bool sweep, double x2, double y2)
+        {
+            if (x1 == x2 && y1 == y2)
+            {
+                return;
+            }
+            else if (rx == 0 || ry == 0)
+            {
+                LineTo(x2, y2);
+                return;
+            }
+
+            var (cos, sin) = (Math.Cos(phi), Math.Sin(phi));
+            var (dx, dy) = ((x1 - x2) / 2, (y1 - y2) / 2);
+            var (px, py) = (cos * dx + sin * dy, cos * dy - sin * dx);
+            // Radii too small to reach the end point grow until they do.
+            var scale = Math.Max(1, Math.Sqrt(px * px / (rx * rx) + py * py / (ry * ry)));
+            (rx, ry) = (rx * scale, ry * scale);
+            var square = (rx * rx * ry * ry - rx * rx * py * py - ry * ry * px * px) / (rx * rx * py * py + ry * ry * px * px);
+            var root = (large == sweep ? -1 : 1) * Math.Sqrt(Math.Max(0, square));
+            var (cx, cy) = (root * rx * py / ry, -root * ry * px / rx);
+            var start = Math.Atan2((py - cy) / ry, (px - cx) / rx);
+            var delta = Math.Atan2((-py - cy) / ry, (-px - cx) / rx) - start;
+            delta += sweep && delta < 0 ? 2 * Math.PI : !sweep && delta > 0 ? -2 * Math.PI : 0;
+            Ellipse(cos * cx - sin * cy + (x1 + x2) / 2, sin * cx + cos * cy + (y1 + y2) / 2, rx, ry, phi, start, start + delta, !sweep);
+        }
 
         /// <inheritdoc />
         public override string ToString() => "Path2D(" + string.Join(", ", _commands) + ")";
