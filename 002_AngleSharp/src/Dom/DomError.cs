@@ -28,6 +28,11 @@ public enum DomError
     [DomName("INVALID_CHARACTER_ERR")]
     InvalidCharacter = 5,
     /// <summary>
+    /// The object cannot be changed.
+    /// </summary>
+    [DomName("NO_MODIFICATION_ALLOWED_ERR")]
+    NoModificationAllowed = 7,
+    /// <summary>
     /// The object is not where it was looked for.
     /// </summary>
     [DomName("NOT_FOUND_ERR")]

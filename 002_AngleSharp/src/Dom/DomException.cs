@@ -49,6 +49,7 @@ public class DomException : Exception, IDomException
     private static String GetName(DomError code) => code switch
     {
         DomError.InvalidCharacter => "InvalidCharacterError",
+        DomError.NoModificationAllowed => "NoModificationAllowedError",
         DomError.NotFound => "NotFoundError",
         DomError.NotSupported => "NotSupportedError",
         DomError.IndexSize => "IndexSizeError",
@@ -70,6 +71,7 @@ public class DomException : Exception, IDomException
     private static String GetMessage(DomError code) => code switch
     {
         DomError.InvalidCharacter => "The string contains invalid characters.",
+        DomError.NoModificationAllowed => "The object can not be modified.",
         DomError.NotFound => "The object could not be found here.",
         DomError.NotSupported => "The operation is not supported.",
         DomError.IndexSize => "The index is not in the allowed range.",

@@ -1,5 +1,4 @@
-// Stand-ins: this project holds no HTML parser or serializer and no CSS style sheets; these
-// members throw NotSupportedException.
+// Stand-ins: this project holds no CSS style sheets; these members throw NotSupportedException.
 namespace AngleSharp.Dom;
 
 using System;
@@ -7,26 +6,9 @@ using System;
 public sealed partial class ShadowRoot
 {
     /// <summary>
-    /// Would serialize or parse the children; always throws, as no HTML parser or serializer is
-    /// available.
-    /// </summary>
-    public String InnerHtml
-    {
-        get => throw new NotSupportedException("No HTML serializer is available.");
-        set => throw new NotSupportedException("No HTML parser is available.");
-    }
-
-    /// <summary>
     /// Would return the style sheets of the shadow tree; always throws, as no style sheets are
     /// parsed.
     /// </summary>
     public IStyleSheetList StyleSheets =>
         throw new NotSupportedException("No CSS style sheets are available.");
-
-    /// <summary>
-    /// Would replace the children by the parsed HTML; always throws, as no HTML parser is
-    /// available.
-    /// </summary>
-    public void SetHtmlUnsafe(String html) =>
-        throw new NotSupportedException("No HTML parser is available.");
 }

@@ -1,5 +1,6 @@
 namespace AngleSharp.Dom;
 
+using AngleSharp.Html;
 using System;
 
 /// <summary>
@@ -54,4 +55,19 @@ public sealed partial class ShadowRoot : DocumentFragment, IShadowRoot
             return null;
         }
     }
+
+    /// <summary>
+    /// Gets the HTML serialization of the children, or replaces them by the HTML parsed in the
+    /// context of the host.
+    /// </summary>
+    public String InnerHtml
+    {
+        get => HtmlSerializer.SerializeChildren(this);
+        set => ReplaceChildren(Element.ParseFragment(Host, value));
+    }
+
+    /// <summary>
+    /// Replaces the children by the HTML parsed in the context of the host.
+    /// </summary>
+    public void SetHtmlUnsafe(String html) => InnerHtml = html;
 }
