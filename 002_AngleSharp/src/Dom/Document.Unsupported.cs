@@ -1,4 +1,4 @@
-// Stand-ins: this project holds no HTML parser, no editing, no navigation and no element class
+// Stand-ins: this project holds no streaming HTML parser (a document that is written to), no editing, no navigation and no element class
 // outside HTML and SVG; these members of Document throw NotSupportedException.
 namespace AngleSharp.Dom;
 
@@ -10,29 +10,29 @@ using System;
 public partial class Document
 {
     /// <summary>
-    /// Stand-in: opening a document for writing needs an HTML parser.
+    /// Stand-in: opening a document for writing needs a streaming HTML parser.
     /// </summary>
-    public IDocument Open(String type = "text/html", String? replace = null) => throw Unsupported("document.open needs an HTML parser");
+    public IDocument Open(String type = "text/html", String? replace = null) => throw Unsupported("document.open needs a streaming HTML parser");
 
     /// <summary>
-    /// Stand-in: closing the input stream needs an HTML parser.
+    /// Stand-in: closing the input stream needs a streaming HTML parser.
     /// </summary>
-    public void Close() => throw Unsupported("document.close needs an HTML parser");
+    public void Close() => throw Unsupported("document.close needs a streaming HTML parser");
 
     /// <summary>
-    /// Stand-in: writing markup needs an HTML parser.
+    /// Stand-in: writing markup needs a streaming HTML parser.
     /// </summary>
-    public void Write(String content) => throw Unsupported("document.write needs an HTML parser");
+    public void Write(String content) => throw Unsupported("document.write needs a streaming HTML parser");
 
     /// <summary>
-    /// Stand-in: writing markup needs an HTML parser.
+    /// Stand-in: writing markup needs a streaming HTML parser.
     /// </summary>
-    public void WriteLine(String content) => throw Unsupported("document.writeln needs an HTML parser");
+    public void WriteLine(String content) => throw Unsupported("document.writeln needs a streaming HTML parser");
 
     /// <summary>
-    /// Stand-in: loading needs a loader and an HTML parser.
+    /// Stand-in: loading needs a loader and a streaming HTML parser.
     /// </summary>
-    public void Load(String url) => throw Unsupported("document.load needs a loader and an HTML parser");
+    public void Load(String url) => throw Unsupported("document.load needs a loader and a streaming HTML parser");
 
     /// <summary>
     /// Stand-in: the location belongs to navigation.
