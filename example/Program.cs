@@ -1,4 +1,5 @@
 using AngleSharp;
+using AngleSharp.Browser;
 using AngleSharp.Css;
 using AngleSharp.Css.Dom;
 using AngleSharp.Css.Painting;
@@ -102,18 +103,23 @@ reader.ReadAsDataUrl(new Blob(new Object[] { "hi" }, new BlobPropertyBag { Type 
 await loaded.Task;
 Console.WriteLine($"blob: {reader.Result}");
 
-// 004: a note kept in IndexedDB goes to the clipboard stand-in while a Web Lock is held.
+// 004: a note kept in IndexedDB goes to the clipboard stand-in while a Web Lock is held. The IndexedDB part runs as one
+// task on the event loop stand-in, as a page's script would, so its handlers are attached before any event fires.
 var clipboard = new MemoryClipboardPlatform();
-var webWindow = new BrowsingContext(new PermissionPolicy(PermissionState.Granted), new ClipboardProviderFactory(), clipboard).Window;
+var loop = new ScriptEventLoop();
+var webWindow = new BrowsingContext(new PermissionPolicy(PermissionState.Granted), new ClipboardProviderFactory(), clipboard, loop).Window;
 webWindow.Document.DocumentUri = "https://example.test/";
 var note = new TaskCompletionSource<Object?>();
-var open = webWindow.IndexedDB()!.Open("notes", 1);
-open.UpgradeNeeded += (_, _) => ((IdbDatabase)open.Result!).CreateObjectStore("notes", new IdbObjectStoreParameters { AutoIncrement = true }).Add("a note from IndexedDB");
-open.Succeeded += (_, _) =>
+loop.Enqueue(() =>
 {
-    var get = ((IdbDatabase)open.Result!).Transaction("notes").ObjectStore("notes").Get(1);
-    get.Succeeded += (_, _) => note.SetResult(get.Result);
-};
+    var open = webWindow.IndexedDB()!.Open("notes", 1);
+    open.UpgradeNeeded += (_, _) => ((IdbDatabase)open.Result!).CreateObjectStore("notes", new IdbObjectStoreParameters { AutoIncrement = true }).Add("a note from IndexedDB");
+    open.Succeeded += (_, _) =>
+    {
+        var get = ((IdbDatabase)open.Result!).Transaction("notes").ObjectStore("notes").Get(1);
+        get.Succeeded += (_, _) => note.SetResult(get.Result);
+    };
+});
 await webWindow.Navigator.Locks()!.Request("clipboard", async _ =>
 {
     await webWindow.Navigator.ClipboardOrDenied().WriteText($"{await note.Task}");

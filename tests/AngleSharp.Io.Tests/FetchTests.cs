@@ -90,4 +90,27 @@ public class FetchTests
         Assert.Equal("AbortError", error.Name);
         await Assert.ThrowsAsync<DomException>(() => window.Fetch(server.Address, new FetchOptions { Signal = controller.Signal }));
     }
+
+    [Fact]
+    public async Task AFetchAbortedWhileItsBodyIsReadFailsTheReadWithAbortError()
+    {
+        using var release = new ManualResetEventSlim();
+        using var server = new TestServer((_, _, response) =>
+        {
+            response.SendChunked = true;
+            response.OutputStream.Write(new Byte[] { 65 });
+            response.OutputStream.Flush();
+            release.Wait(TimeSpan.FromSeconds(10));
+        });
+        var window = new BrowsingContext(new HttpClientRequester()).Window;
+        var controller = new AbortController();
+
+        var response = await window.Fetch(server.Address, new FetchOptions { Signal = controller.Signal });
+        var text = response.Text();
+        controller.Abort();
+        var error = await Assert.ThrowsAsync<DomException>(() => text.WaitAsync(TimeSpan.FromSeconds(5)));
+        release.Set();
+
+        Assert.Equal("AbortError", error.Name);
+    }
 }

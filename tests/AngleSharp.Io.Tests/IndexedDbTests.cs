@@ -161,6 +161,27 @@ public class IndexedDbTests
     }
 
     [Fact]
+    public void ASuccessHandlerThatThrowsAbortsItsTransactionAndALaterOneCompletes()
+    {
+        var db = Library();
+        var events = new List<String>();
+
+        Run(db, "readwrite", store =>
+        {
+            store.Add(Book("1", "A", "x")).Succeeded += (_, _) => throw new InvalidOperationException("handler");
+            store.Transaction.Aborted += (_, _) => events.Add(((DomException)store.Transaction.Error).Name);
+        });
+
+        Run(db, "readwrite", store =>
+        {
+            Collect(events, store.Count());
+            store.Transaction.Completed += (_, _) => events.Add("complete");
+        });
+
+        Assert.Equal(new[] { "AbortError", "0", "complete" }, events);
+    }
+
+    [Fact]
     public void AnUpgradeIsBlockedUntilOpenConnectionsCloseAndDeleteDatabaseWaitsToo()
     {
         var first = Library();

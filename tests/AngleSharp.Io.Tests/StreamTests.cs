@@ -121,6 +121,20 @@ public class StreamTests
         Assert.Throws<NotSupportedException>(() => new TextDecoderStream("no-such-encoding"));
     }
 
+    [Fact]
+    public async Task AResponseReadsABlobStreamToItsEnd()
+    {
+        Assert.Equal("abc", await new Response(new Blob(new Object[] { "abc" }, null).Stream()).Text().WaitAsync(TimeSpan.FromSeconds(10)));
+    }
+
+    [Fact]
+    public async Task AnEmptyTextDecoderStreamClosesWithNoText()
+    {
+        var decoder = new TextDecoderStream();
+
+        Assert.Empty(await Pipe(decoder.Writable, decoder.Readable));
+    }
+
     private static async Task<List<Object?>> Pipe(WritableStream writable, ReadableStream readable, params Object[] chunks)
     {
         var reading = ReadAll(readable);

@@ -24,6 +24,11 @@ public class WebRtcTests
         b.DataChannel += (_, ev) =>
         {
             remote = ((RtcDataChannelEvent)ev).Channel;
+            remote.Opened += (_, _) =>
+            {
+                log.Add("b:open");
+                remote.Send("ho");
+            };
             remote.Message += (_, m) => log.Add("b:" + Show(((MessageEvent)m).Data));
             remote.Closed += (_, _) => log.Add("b:close");
         };
@@ -42,15 +47,14 @@ public class WebRtcTests
         channel.BinaryType = "blob";
         channel.Send("hi");
         channel.Send(new Byte[] { 1, 2 });
-        remote!.Send("ho");
-        remote.Send(new Byte[] { 3 });
+        remote!.Send(new Byte[] { 3 });
         var connected = (b.SignalingState, b.ConnectionState, b.IceGatheringState);
         a.Close();
 
         Assert.Equal((RtcSignalingState.Stable, RtcPeerConnectionState.Connected, RtcIceGatheringState.Complete), connected);
         Assert.Equal((answer.Sdp, offer.Sdp), (a.RemoteDescription!.Sdp, b.RemoteDescription!.Sdp));
         Assert.Equal(2, toA.Count);
-        Assert.Equal(new[] { "a:open", "b:hi", "b:[1,2]", "a:ho", "a:blob(1)", "b:close" }, log);
+        Assert.Equal(new[] { "b:open", "a:open", "a:ho", "b:hi", "b:[1,2]", "a:blob(1)", "b:close" }, log);
         Assert.Equal((RtcDataChannelState.Closed, RtcDataChannelState.Closed, "chat"), (channel.ReadyState, remote.ReadyState, remote.Label));
         Assert.Equal((RtcPeerConnectionState.Disconnected, RtcSignalingState.Closed), (b.ConnectionState, a.SignalingState));
     }

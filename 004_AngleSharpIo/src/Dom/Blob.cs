@@ -29,8 +29,10 @@ public class Blob : IBlob
     public Blob(Byte[] content, String type)
     {
         _content = content ?? Array.Empty<Byte>();
-        // The type is kept in lower case, as the MIME type compares without case.
-        Type = (type ?? String.Empty).ToLowerInvariant();
+        // The type is kept in lower case, as the MIME type compares without case; one with
+        // characters outside U+0020 to U+007E becomes empty.
+        type ??= String.Empty;
+        Type = type.AsSpan().IndexOfAnyExceptInRange(' ', '~') < 0 ? type.ToLowerInvariant() : String.Empty;
     }
 
     public Int32 Length => _content.Length;
@@ -55,8 +57,12 @@ public class Blob : IBlob
         return new Blob(_content.AsSpan(from, span).ToArray(), contentType ?? String.Empty);
     }
 
+    /// <summary>
+    /// Decodes the bytes as UTF-8, dropping a leading byte order mark.
+    /// </summary>
     [DomName("text")]
-    public Task<String> Text() => Task.FromResult(Encoding.UTF8.GetString(_content));
+    public Task<String> Text() =>
+        Task.FromResult(Encoding.UTF8.GetString(_content.AsSpan().StartsWith(Encoding.UTF8.Preamble) ? _content.AsSpan(3) : _content));
 
     [DomName("arrayBuffer")]
     public Task<Byte[]> ArrayBuffer() => Task.FromResult((Byte[])_content.Clone());

@@ -308,6 +308,11 @@ namespace AngleSharp.Io.Dom
             {
                 dispatch();
             }
+            catch (Exception)
+            {
+                // A handler that throws aborts the transaction, as IndexedDB says.
+                Fail(new DomException(DomError.Abort));
+            }
             finally
             {
                 _isActive = false;
@@ -443,10 +448,16 @@ namespace AngleSharp.Io.Dom
                 else
                     handled = request.FireError();
             }
+            catch (Exception)
+            {
+                // A handler that throws aborts the transaction with an AbortError, as IndexedDB
+                // says.
+                Fail(new DomException(DomError.Abort));
+                return;
+            }
             finally
             {
                 _isActive = false;
-                // Reset in finally so a throwing handler does not block the queue.
                 _isRunning = false;
             }
 

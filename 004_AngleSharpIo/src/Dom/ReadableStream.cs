@@ -598,7 +598,7 @@ internal sealed class ReadableStreamContentStream : Stream
             _done = result.Done;
             _rest = result.Value switch
             {
-                null => default,
+                null => ArraySegment<Byte>.Empty,
                 Byte[] bytes => new ArraySegment<Byte>(bytes),
                 ArraySegment<Byte> segment => segment,
                 _ => throw new InvalidOperationException("The chunk is not binary data."),

@@ -3,6 +3,7 @@ using AngleSharp.Io;
 using System;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace AngleSharp.Io.Dom;
@@ -164,7 +165,23 @@ public sealed class Response
             return memory.ToArray();
         }
 
-        return await ReadAllAsync(_response.Content).ConfigureAwait(false);
+        // Aborting the fetch's signal while the body is read fails the read with its reason.
+        using var cancel = new CancellationTokenSource();
+        Action abort = cancel.Cancel;
+        _signal?.OnAbort(abort);
+
+        try
+        {
+            return await ReadAllAsync(_response.Content, cancel.Token).ConfigureAwait(false);
+        }
+        catch (OperationCanceledException) when (_signal?.IsAborted == true)
+        {
+            throw _signal.CreateException();
+        }
+        finally
+        {
+            _signal?.RemoveOnAbort(abort);
+        }
     }
 
     private ReadableStream CreateBodyStream()
@@ -208,13 +225,13 @@ public sealed class Response
         return JsonReader.Parse(text);
     }
 
-    private static async Task<Byte[]> ReadAllAsync(Stream? content)
+    private static async Task<Byte[]> ReadAllAsync(Stream? content, CancellationToken cancel = default)
     {
         if (content == null)
             return Array.Empty<Byte>();
 
         using var memory = new MemoryStream();
-        await content.CopyToAsync(memory).ConfigureAwait(false);
+        await content.CopyToAsync(memory, cancel).ConfigureAwait(false);
         return memory.ToArray();
     }
 

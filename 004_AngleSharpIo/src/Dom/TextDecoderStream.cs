@@ -167,13 +167,13 @@ public sealed class TextDecoderStream
 
     /// <summary>
     /// Compares at most the shorter of length and the mark's size, so a short buffer matching so
-    /// far counts as a prefix.
+    /// far counts as a prefix; a buffer that ends before length is none.
     /// </summary>
     private static Boolean IsPrefix(Byte[] bytes, Byte[] bom, Int32 length)
     {
         for (var i = 0; i < length && i < bom.Length; i++)
         {
-            if (bytes[i] != bom[i])
+            if (i >= bytes.Length || bytes[i] != bom[i])
             {
                 return false;
             }

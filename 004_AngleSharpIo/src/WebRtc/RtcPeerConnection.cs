@@ -275,6 +275,14 @@ namespace AngleSharp.Io.WebRtc
         {
             channel.Announce();
             Dispatch(new RtcDataChannelEvent(RtcEventNames.DataChannel, channel));
+
+            // The channel announces itself open after the datachannel event, unless a handler
+            // closed it.
+            if (channel.ReadyState == RtcDataChannelState.Open)
+            {
+                channel.Dispatch(new Event(RtcEventNames.Open));
+            }
+
             channel.DeliverEarlyMessages();
         }
 
