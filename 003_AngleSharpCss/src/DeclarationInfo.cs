@@ -55,13 +55,17 @@ public class DefaultDeclarationFactory
     private static readonly IValueConverter LineStyle = Keywords("none", "hidden", "dotted", "dashed", "solid", "double", "groove", "ridge", "inset", "outset");
 
     private static readonly Dictionary<String, DeclarationInfo> Known = Create(
-        ("width height min-width min-height inline-size block-size min-inline-size min-block-size top right bottom left", Auto, "auto", PropertyFlags.None),
+        ("width height min-width min-height inline-size block-size min-inline-size min-block-size top right bottom left inset-block-start inset-block-end inset-inline-start inset-inline-end", Auto, "auto", PropertyFlags.None),
         ("max-width max-height max-inline-size max-block-size", Or(LengthOrPercentConverter, Keywords("none")), "none", PropertyFlags.None),
         ("margin-top margin-right margin-bottom margin-left margin-block-start margin-block-end margin-inline-start margin-inline-end", Auto, "0", PropertyFlags.None),
-        ("padding-top padding-right padding-bottom padding-left", LengthOrPercentConverter, "0", PropertyFlags.None),
+        ("padding-top padding-right padding-bottom padding-left padding-block-start padding-block-end padding-inline-start padding-inline-end", LengthOrPercentConverter, "0", PropertyFlags.None),
+        ("scroll-margin-top scroll-margin-right scroll-margin-bottom scroll-margin-left scroll-margin-block-start scroll-margin-block-end scroll-margin-inline-start scroll-margin-inline-end", LengthConverter, "0", PropertyFlags.None),
+        ("scroll-padding-top scroll-padding-right scroll-padding-bottom scroll-padding-left scroll-padding-block-start scroll-padding-block-end scroll-padding-inline-start scroll-padding-inline-end", Auto, "auto", PropertyFlags.None),
         ("margin", Auto.Many(1, 4), null, PropertyFlags.Shorthand),
         ("padding", LengthOrPercentConverter.Many(1, 4), null, PropertyFlags.Shorthand),
-        ("border-top-width border-right-width border-bottom-width border-left-width", LineWidth, "medium", PropertyFlags.None),
+        ("border-top-width border-right-width border-bottom-width border-left-width border-block-start-width border-block-end-width border-inline-start-width border-inline-end-width", LineWidth, "medium", PropertyFlags.None),
+        ("border-top-style border-right-style border-bottom-style border-left-style border-block-start-style border-block-end-style border-inline-start-style border-inline-end-style", LineStyle, "none", PropertyFlags.None),
+        ("border-top-color border-right-color border-bottom-color border-left-color border-block-start-color border-block-end-color border-inline-start-color border-inline-end-color", CurrentColorConverter, "currentcolor", PropertyFlags.None),
         ("border-style", LineStyle.Many(1, 4), null, PropertyFlags.Shorthand),
         ("border", Or(LineWidth, LineStyle, CurrentColorConverter).Many(1, 3), null, PropertyFlags.Shorthand),
         ("border-spacing", LengthConverter.Many(1, 2), "0", PropertyFlags.Inherited),

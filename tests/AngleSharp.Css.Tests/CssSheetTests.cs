@@ -61,9 +61,10 @@ public class CssSheetTests
         sheet.RemoveAt(1);
         Assert.Equal(DomError.IndexSize, Assert.Throws<DomException>(() => sheet.RemoveAt(2)).Code);
         Assert.Equal(2, sheet.Rules.Length);
-        Assert.Same(sheet, sheet.Replace("x { color: red } y { color: red }").Result);
-        Assert.Equal(2, sheet.Rules.Length);
-        Assert.Same(sheet, sheet.Rules[1]!.Owner);
+        var constructed = new CssStyleSheet(null, null, null, false);
+        Assert.Same(constructed, constructed.Replace("x { color: red } y { color: red }").Result);
+        Assert.Equal(2, constructed.Rules.Length);
+        Assert.Same(constructed, constructed.Rules[1]!.Owner);
     }
 
     [Fact]
@@ -146,13 +147,22 @@ public class CssCascadeTests
             p { width: 1px !important } p.a { width: 2px }
             p { height: 1px } p { height: 2px }
             p { & > span { width: 3px } }
+            .lst, #nomatch { color: red } .lst2 { color: blue }
             """);
         var p = Add(body, "p", "a", "x");
         var span = Add(p, "span");
+        var host = Add(body, "div", "lst lst2");
+        var shadow = host.AttachShadow();
+        var inner = (IElement)shadow.AppendChild(window.Document.CreateElement("p"));
+        var adopted = new CssStyleSheet(window, null, null, false);
+        adopted.ReplaceSync("p { width: 7px }");
+        shadow.SetAdoptedStyleSheets([adopted]);
 
         Assert.Equal(("blue", "1px", "2px"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "height")));
         Assert.Equal(("blue", "3px"), (Value(window, span, "color"), Value(window, span, "width")));
         Assert.Equal("2px", p.ComputedStyleMap()!.Get("height")!.ToString());
+        Assert.Equal("blue", Value(window, host, "color"));
+        Assert.Equal(("7px", "blue"), (Value(window, inner, "width"), Value(window, inner, "color")));
     }
 
     [Fact]
@@ -189,12 +199,18 @@ public class CssCascadeTests
     [Fact]
     public void LogicalPropertiesFollowWritingModeAndDirection()
     {
-        var (window, body) = Page("body { writing-mode: vertical-rl } p { inline-size: 10px } section { writing-mode: horizontal-tb } div { direction: rtl; margin-inline-start: 3px }");
+        var (window, body) = Page("""
+            body { writing-mode: vertical-rl } p { inline-size: 10px; padding-block-start: 2px } section { writing-mode: horizontal-tb } div { direction: rtl; margin-inline-start: 3px }
+            section { margin-left: 1px } .mx { margin-inline-start: 5px } section.mx.my { margin-left: 9px }
+            """);
         var p = Add(body, "p");
         var div = Add(Add(body, "section"), "div");
+        var section = Add(body, "section", "mx my");
 
         Assert.Equal(("10px", "auto"), (Value(window, p, "height"), Value(window, p, "width")));
         Assert.Equal("3px", div.ComputedStyleMap()!.Get("margin-right")!.ToString());
+        Assert.Equal("9px", Value(window, section, "margin-left"));
+        Assert.Equal("2px", Value(window, p, "padding-right"));
     }
 
     [Fact]
@@ -203,12 +219,14 @@ public class CssCascadeTests
         var (window, body) = Page("""
             @property --a { syntax: "<length>"; inherits: false; initial-value: 1px }
             @property --b { syntax: "<length>"; inherits: true; initial-value: 2px }
-            body { --a: 5px; --b: 6px; --c: x }
+            body { --a: 5px; --b: 6px; --c: x; color: maroon }
+            p { color: initial }
             """);
         var p = Add(body, "p");
 
         Assert.Equal(("1px", "6px", "x"), (Value(window, p, "--a"), Value(window, p, "--b"), Value(window, p, "--c")));
         Assert.Equal("5px", Value(window, body, "--a"));
+        Assert.Equal("black", Value(window, p, "color"));
     }
 
     [Fact]
@@ -227,6 +245,8 @@ public class CssCascadeTests
         Assert.True(CssHelpers.Supports(window, "(display: flex) or (x: y)"));
         Assert.False(CssHelpers.Supports(window, "not (display: flex)"));
         Assert.True(CssHelpers.Supports(window, "display: block"));
+        Assert.Equal([false, true, true, true, true], new[] { "(width < 800px)", "(800px = width)", "(500px < width)", "(400px < width <= 800px)", "(max-width: 100px) or (orientation: landscape)" }
+            .Select(m => window.MatchMedia(m).IsMatched));
     }
 
     [Fact]

@@ -89,6 +89,13 @@ sealed class ListSelector : Selectors, ISelector
 
     protected override Priority ComputeSpecificity() =>
         _selectors.Select(m => m.Specificity).MaxBy(m => (m.Ids, m.Classes, m.Tags));
+
+    /// <summary>
+    /// Gets the highest specificity of the selectors that the element matches, by which the
+    /// list of a style rule is ranked.
+    /// </summary>
+    public Priority GetSpecificity(IElement element, IElement scope) =>
+        _selectors.Where(m => m.Match(element, scope)).Select(m => m.Specificity).MaxBy(m => (m.Ids, m.Classes, m.Tags));
 }
 
 /// <summary>

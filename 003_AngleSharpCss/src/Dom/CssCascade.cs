@@ -50,15 +50,22 @@ internal static class CssCascade
     private sealed record ComputeContext(IBrowsingContext Context) : ICssComputeContext;
 
     /// <summary>
-    /// Gets the style rules of the document: those of the context's default sheets, then those
-    /// of the document's sheets.
+    /// Gets the style rules of the node's tree: those of the context's default sheets, then those
+    /// of the document's sheets, or in a shadow tree those of its shadow root, with the host as
+    /// the scope and the collection of the host's tree as the outer one.
     /// </summary>
-    public static StyleCollection GetStyles(IDocument document, Boolean defaultsOnly = false)
+    public static StyleCollection GetStyles(INode node, Boolean defaultsOnly = false)
     {
+        var document = node as IDocument ?? node.Owner!;
         var context = document.Context;
         var device = context.GetService<IRenderDevice>() ?? new DefaultRenderDevice();
         var defaults = context.GetServices<ICssDefaultStyleSheetProvider>().Select(m => m.Default).OfType<ICssStyleSheet>().ToArray();
-        return new StyleCollection(defaults, defaultsOnly ? [] : document.GetEffectiveStyleSheets().ToArray(), device, null, document);
+        var root = (node is PseudoElement pseudo ? pseudo.Host : node).GetRoot() as IShadowRoot;
+        var sheets = root?.GetEffectiveStyleSheets() ?? document.GetEffectiveStyleSheets();
+        return new StyleCollection(defaults, defaultsOnly ? [] : sheets.ToArray(), device, root?.Host, document)
+        {
+            OuterProvider = root?.Host is { } host ? () => GetStyles(host, defaultsOnly) : null,
+        };
     }
 
     /// <summary>
@@ -68,9 +75,11 @@ internal static class CssCascade
     public static CssStyleDeclaration Compute(StyleCollection styles, IElement element)
     {
         var context = element.Owner!.Context;
-        var parent = (element is PseudoElement pseudo ? pseudo.Host : element.ParentElement) is { } p ? Compute(styles, p) : null;
+        var parent = (element is PseudoElement pseudo ? pseudo.Host : element.ParentElement) is { } p ? Compute(styles, p) :
+            element.Parent is IShadowRoot && styles is { Scope: { } host, Outer: { } outer } ? Compute(outer, host) : null;
         var registry = styles.GetRegistrations();
         var result = new CssStyleDeclaration(context);
+        var reset = new HashSet<String>(StringComparer.OrdinalIgnoreCase);
 
         foreach (var property in Cascade(styles, element, true))
         {
@@ -88,11 +97,15 @@ internal static class CssCascade
             {
                 result.AddProperty((CssProperty)property);
             }
+            else
+            {
+                reset.Add(property.Name);
+            }
         }
 
         foreach (var inherited in parent?.GetLocalDeclarations() ?? [])
         {
-            if (result.GetDeclaration(inherited.Name) is null && Inherits(inherited.Name, registry, context))
+            if (result.GetDeclaration(inherited.Name) is null && !reset.Contains(inherited.Name) && Inherits(inherited.Name, registry, context))
             {
                 result.AddProperty((CssProperty)inherited);
             }
@@ -123,7 +136,7 @@ internal static class CssCascade
 
         foreach (var index in styles.GetIndex().GetCandidates(element))
         {
-            if (rules[index] is CssStyleRule rule && rule.TryMatch(element, null, out var specificity))
+            if (rules[index] is CssStyleRule rule && rule.TryMatch(element, styles.Scope, out var specificity))
             {
                 matches.Add(new RuleMatch(rule, index, specificity));
             }
@@ -157,8 +170,9 @@ internal static class CssCascade
             .OrderBy(m => m.Tier).ThenBy(m => m.Layer)
             .ThenBy(m => m.Specificity.Ids).ThenBy(m => m.Specificity.Classes).ThenBy(m => m.Specificity.Tags)
             .ThenBy(m => m.Order)
-            .GroupBy(m => m.Property.Name)
-            .Select(m => m.Last().Property);
+            // The winner of each name, kept in the cascade order of the winners.
+            .Reverse().DistinctBy(m => m.Property.Name).Reverse()
+            .Select(m => m.Property);
     }
 
     private static Boolean Inherits(String name, CssPropertyRegistry registry, IBrowsingContext context) =>

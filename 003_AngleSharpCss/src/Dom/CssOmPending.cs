@@ -31,7 +31,7 @@ sealed class CssPseudoElement(IElement host, String type) : PseudoElement(host, 
 {
     public String Type => LocalName;
 
-    public ICssStyleDeclaration Style => CssCascade.Compute(CssCascade.GetStyles(Owner!), this);
+    public ICssStyleDeclaration Style => CssCascade.Compute(CssCascade.GetStyles(this), this);
 }
 
 /// <summary>

@@ -155,7 +155,7 @@ public sealed class CssStyleRule : CssGroupingRule, ICssStyleRule
     /// Matches the element against the selector, within the scoping roots of an enclosing
     /// @scope rule if there is one.
     /// </summary>
-    /// <returns>True if the element matches; the specificity is then the selector's.</returns>
+    /// <returns>True if the element matches; the specificity is then that of the match.</returns>
     public Boolean TryMatch(IElement element, IElement? scope, out Priority specificity)
     {
         specificity = Selector?.Specificity ?? Priority.Zero;
@@ -170,11 +170,23 @@ public sealed class CssStyleRule : CssGroupingRule, ICssStyleRule
         {
             if (rule is CssScopeRule scopeRule)
             {
-                return scopeRule.GetRoots(element).Any(m => Selector.Match(element, m));
+                scope = scopeRule.GetRoots(element).FirstOrDefault(m => Selector.Match(element, m));
+                return scope is not null && Ranked(element, scope, out specificity);
             }
         }
 
-        return Selector.Match(element, scope ?? root ?? element);
+        scope ??= root ?? element;
+        return Selector.Match(element, scope) && Ranked(element, scope, out specificity);
+    }
+
+    /// <summary>
+    /// Gives the specificity of a match: a selector list is ranked by the selectors in it that
+    /// match, not by its highest.
+    /// </summary>
+    private Boolean Ranked(IElement element, IElement scope, out Priority specificity)
+    {
+        specificity = Selector is ListSelector list ? list.GetSpecificity(element, scope) : Selector!.Specificity;
+        return true;
     }
 
     internal void SetSelector(String text, ISelector selector)
@@ -462,6 +474,7 @@ public sealed class CssKeyframeRule : CssRule, ICssKeyframeRule
 public class CssStyleSheet : ICssStyleSheet
 {
     private readonly IBrowsingContext? _context;
+    private readonly Boolean _constructed;
 
     /// <summary>
     /// Creates a constructed style sheet.
@@ -476,6 +489,7 @@ public class CssStyleSheet : ICssStyleSheet
         Window = window;
         BaseUrl = baseUrl;
         IsDisabled = disabled;
+        _constructed = true;
     }
 
     internal CssStyleSheet(IBrowsingContext? context, IElement? owner, String? media)
@@ -538,6 +552,11 @@ public class CssStyleSheet : ICssStyleSheet
     /// <inheritdoc />
     public void ReplaceSync(String text)
     {
+        if (!_constructed)
+        {
+            throw new DomException("NotAllowedError");
+        }
+
         Rules.Items.Clear();
         Rules.Items.AddRange(new CssParser(_context).ParseRules(text, this, null));
     }

@@ -91,7 +91,8 @@ public interface IKeyframeSelector : IStyleFormattable
 }
 
 /// <summary>
-/// One media query: [not|only] a media type and features joined by "and".
+/// One media query: [not|only] a media type and features joined by "and", or without a type
+/// features joined by "or".
 /// </summary>
 public sealed class CssMedium : IStyleFormattable
 {
@@ -106,6 +107,9 @@ public sealed class CssMedium : IStyleFormattable
 
     /// <summary>Gets the features.</summary>
     public List<IMediaFeature> Features { get; } = [];
+
+    /// <summary>Gets whether the features are joined by "or", so that one of them is enough.</summary>
+    public Boolean IsDisjunction { get; private set; }
 
     /// <summary>
     /// Parses a media query, or gives null if it is invalid.
@@ -128,10 +132,11 @@ public sealed class CssMedium : IStyleFormattable
         }
         else if (i < items.Count)
         {
-            items.Insert(i, "and");
+            medium.IsDisjunction = i + 1 < items.Count && items[i + 1] == "or";
+            items.Insert(i, medium.IsDisjunction ? "or" : "and");
         }
 
-        for (; i + 1 < items.Count && items[i] == "and" && CreateFeature(items[i + 1]) is { } feature; i += 2)
+        for (; i + 1 < items.Count && items[i] == (medium.IsDisjunction ? "or" : "and") && CreateFeature(items[i + 1]) is { } feature; i += 2)
         {
             medium.Features.Add(feature);
         }
@@ -144,7 +149,8 @@ public sealed class CssMedium : IStyleFormattable
     /// </summary>
     public Boolean Validate(IRenderDevice device)
     {
-        var result = Type is "" or "all" or "screen" && Features.All(m => MediaParsing.Evaluate(m, device));
+        var result = Type is "" or "all" or "screen" &&
+            (IsDisjunction ? Features.Any(m => MediaParsing.Evaluate(m, device)) : Features.All(m => MediaParsing.Evaluate(m, device)));
         return result != IsInverse;
     }
 
@@ -163,7 +169,7 @@ public sealed class CssMedium : IStyleFormattable
         }
 
         parts.AddRange(Features.Select(m => m.ToCss()));
-        writer.Write(String.Join(" and ", parts));
+        writer.Write(String.Join(IsDisjunction ? " or " : " and ", parts));
     }
 
     private static IMediaFeature? CreateFeature(String group)
@@ -175,34 +181,47 @@ public sealed class CssMedium : IStyleFormattable
 
         var inner = group[1..^1].Trim();
         var match = Regex.Match(inner, @"^([-\w]+)\s*(?::\s*(.+)|([<>]=?|=)\s*(.+))?$", RegexOptions.Singleline);
+        // A range with the value first, such as (500px < width), turns its operator round; one
+        // with a value on each side, (400px < width <= 800px), holds both of its features.
+        var range = Regex.Match(inner, @"^([^<>=:]*\d[^<>=:]*?)\s*([<>]=?|=)\s*([a-z][-a-z]*)\s*(?:([<>]=?)\s*(.+))?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
-        if (match.Success)
+        if (range.Success)
         {
-            var name = match.Groups[1].Value.ToLowerInvariant();
-            var op = match.Groups[3].Value;
-            var value = (match.Groups[2].Success ? match.Groups[2].Value : match.Groups[4].Value).Trim();
-            var min = name.StartsWith("min-") || op.StartsWith('>');
-            var max = name.StartsWith("max-") || op.StartsWith('<');
-            return new MediaFeature(min || max ? Regex.Replace(name, "^m(in|ax)-", String.Empty) : name, min, max, value);
+            var name = range.Groups[3].Value.ToLowerInvariant();
+            var op = range.Groups[2].Value;
+            var first = CreateFeature(name, (op[0] switch { '<' => ">", '>' => "<", _ => "=" }) + op[1..], range.Groups[1].Value);
+            return range.Groups[4].Success ? new MediaCondition(new CssMedium { Features = { first, CreateFeature(name, range.Groups[4].Value, range.Groups[5].Value) } }) : first;
+        }
+        else if (match.Success)
+        {
+            return CreateFeature(match.Groups[1].Value.ToLowerInvariant(), match.Groups[3].Value, match.Groups[2].Success ? match.Groups[2].Value : match.Groups[4].Value);
         }
 
         return Parse(inner) is { } nested ? new MediaCondition(nested) : null;
     }
+
+    private static MediaFeature CreateFeature(String name, String op, String value)
+    {
+        var min = name.StartsWith("min-") || op.StartsWith('>');
+        var max = name.StartsWith("max-") || op.StartsWith('<');
+        return new MediaFeature(min || max ? Regex.Replace(name, "^m(in|ax)-", String.Empty) : name, min, max, value.Trim(), op is "<" or ">");
+    }
 }
 
 /// <summary>
-/// A media feature with an optional value.
+/// A media feature with an optional value; a strict one (&lt; or &gt;) excludes the value.
 /// </summary>
-internal sealed class MediaFeature(String name, Boolean min, Boolean max, String value) : IMediaFeature
+internal sealed class MediaFeature(String name, Boolean min, Boolean max, String value, Boolean strict = false) : IMediaFeature
 {
     public String Name => name;
     public Boolean IsMinimum => min;
     public Boolean IsMaximum => max;
+    public Boolean IsStrict => strict;
     public String Value => value;
     public Boolean HasValue => value.Length > 0;
 
-    public void ToCss(TextWriter writer, IStyleFormatter formatter) =>
-        writer.Write($"({(min ? "min-" : max ? "max-" : String.Empty)}{name}{(HasValue ? ": " + value : String.Empty)})");
+    public void ToCss(TextWriter writer, IStyleFormatter formatter) => writer.Write(strict ? $"({name} {(min ? '>' : '<')} {value})" :
+        $"({(min ? "min-" : max ? "max-" : String.Empty)}{name}{(HasValue ? ": " + value : String.Empty)})");
 }
 
 /// <summary>
@@ -348,12 +367,11 @@ internal static class SupportsCondition
         }
 
         var inner = group[1..^1];
-        var colon = inner.IndexOf(':');
 
         if (Regex.IsMatch(inner, @"^\s*[-\w]+\s*:"))
         {
-            var declaration = new CssStyleDeclaration(context);
-            declaration.SetProperty(inner[..colon].Trim(), inner[(colon + 1)..].Trim());
+            // Read as a block, a declaration with !important is supported as one without.
+            var declaration = new CssStyleDeclaration(context) { CssText = inner };
             return declaration.Length == 1;
         }
 
@@ -466,7 +484,8 @@ internal static class MediaParsing
         }
 
         var expected = ToNumber(feature.Name, feature.Value, device);
-        return feature.IsMinimum ? value >= expected : feature.IsMaximum ? value <= expected : value == expected;
+        var strict = feature is MediaFeature { IsStrict: true };
+        return feature.IsMinimum ? value > expected || !strict && value == expected : feature.IsMaximum ? value < expected || !strict && value == expected : value == expected;
     }
 
     private static Double ToNumber(String name, String text, IRenderDevice device)

@@ -92,7 +92,7 @@ public static class CssElementExtensions
     /// Gets the computed style of the element in its document.
     /// </summary>
     public static ICssStyleDeclaration ComputeCurrentStyle(this IElement element) =>
-        CssCascade.Compute(CssCascade.GetStyles(element.Owner!), element);
+        CssCascade.Compute(CssCascade.GetStyles(element), element);
 }
 
 /// <summary>
@@ -125,8 +125,15 @@ public static class DocumentStyleSheetExtensions
     /// <summary>
     /// Gets the enabled style sheets of the document in tree order, then its adopted ones.
     /// </summary>
-    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IDocument document) =>
-        ((document as Node)?.GetDescendants() ?? []).OfType<ILinkStyle>().Select(m => m.Sheet).OfType<ICssStyleSheet>().Where(m => !m.IsDisabled).Concat(document.GetAdoptedStyleSheets());
+    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IDocument document) => GetEffective(document);
+
+    /// <summary>
+    /// Gets the enabled style sheets of the shadow root in tree order, then its adopted ones.
+    /// </summary>
+    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IShadowRoot root) => GetEffective(root);
+
+    private static IEnumerable<ICssStyleSheet> GetEffective(INode node) =>
+        ((node as Node)?.GetDescendants() ?? []).OfType<ILinkStyle>().Select(m => m.Sheet).OfType<ICssStyleSheet>().Where(m => !m.IsDisabled).Concat(GetAdopted(node));
 
     private static IReadOnlyList<ICssStyleSheet> GetAdopted(INode node) =>
         Adopted.TryGetValue(node, out var sheets) ? sheets : Array.Empty<ICssStyleSheet>();
@@ -142,15 +149,15 @@ public static class PseudoElementStyleExtensions
 {
     /// <summary>Gets the cascaded declarations of the rules that target it.</summary>
     public static ICssStyleDeclaration GetCascadedStyle(this IPseudoElement element) =>
-        WindowCssExtensions.GetCascadedStyle(CssCascade.GetStyles(element.Owner!), element);
+        WindowCssExtensions.GetCascadedStyle(CssCascade.GetStyles(element), element);
 
     /// <summary>Gets the style from the default sheets alone.</summary>
     public static ICssStyleDeclaration GetDefaultStyle(this IPseudoElement element) =>
-        CssCascade.Compute(CssCascade.GetStyles(element.Owner!, true), element);
+        CssCascade.Compute(CssCascade.GetStyles(element, true), element);
 
     /// <summary>Gets the computed style before resolving (this library resolves nothing further).</summary>
     public static ICssStyleDeclaration GetRawComputedStyle(this IPseudoElement element) =>
-        CssCascade.Compute(CssCascade.GetStyles(element.Owner!), element);
+        CssCascade.Compute(CssCascade.GetStyles(element), element);
 }
 
 /// <summary>
@@ -170,7 +177,7 @@ public static class WindowCssExtensions
     /// </summary>
     public static ICssPseudoElementList GetPseudoElements(this IWindow window, IElement element, String? type)
     {
-        var styles = CssCascade.GetStyles(element.Owner ?? window.Document);
+        var styles = CssCascade.GetStyles(element);
         var types = type is null ? new[] { PseudoElementNames.Before, PseudoElementNames.After, PseudoElementNames.FirstLine, PseudoElementNames.FirstLetter }.Select(m => "::" + m) : [type];
         return new PseudoElementList([.. types.Select(element.Pseudo).OfType<CssPseudoElement>().Where(m => m.Type is not ("::before" or "::after") ||
             styles.GetIndex().MayDeclareContent(m) && CssCascade.Compute(styles, m).GetPropertyValue(PropertyNames.Content) is not ("none" or "normal" or ""))]);
@@ -199,20 +206,20 @@ public static class WindowCssExtensions
     public static ICssStyleDeclaration GetComputedStyleOfScript(this IWindow window, IElement element, String? pseudo = null) =>
         pseudo?.StartsWith(':') is true
             ? element.Pseudo(pseudo)?.Style ?? new CssStyleDeclaration(window.Document.Context)
-            : CssCascade.Compute(CssCascade.GetStyles(element.Owner ?? window.Document), element);
+            : CssCascade.Compute(CssCascade.GetStyles(element), element);
 
     /// <summary>
     /// Gets the style of the element from the default sheets alone.
     /// </summary>
     public static ICssStyleDeclaration ComputeDefaultStyle(this IWindow window, IElement element) =>
-        CssCascade.Compute(CssCascade.GetStyles(element.Owner ?? window.Document, true), element);
+        CssCascade.Compute(CssCascade.GetStyles(element, true), element);
 
     /// <summary>
     /// Gets the cascaded declarations of the element's rules, before inheritance and initial
     /// values.
     /// </summary>
     public static ICssStyleDeclaration ComputeRawStyle(this IWindow window, IElement element) =>
-        GetCascadedStyle(CssCascade.GetStyles(element.Owner ?? window.Document), element);
+        GetCascadedStyle(CssCascade.GetStyles(element), element);
 
     internal static ICssStyleDeclaration GetCascadedStyle(StyleCollection styles, IElement element)
     {
