@@ -31,6 +31,8 @@ public class DocumentTests
         var empty = new BrowsingContext().Window.Document;
         empty.Title = "Nowhere";
         Assert.Equal(String.Empty, empty.Title);
+        ((Document)empty).DocumentUri = "https://example.test/a";
+        Assert.Equal(("null", "https://example.test"), (document.Origin, empty.Origin));
     }
 
     [Fact]
@@ -164,6 +166,36 @@ public class DocumentTests
         Assert.Same(body, range.Tail);
         Assert.Equal(1, range.End);
         Assert.Equal(DomError.IndexSize, Assert.Throws<DomException>(() => range.StartWith(text, 7)).Code);
+    }
+
+    [Fact]
+    public void RangeExtractsClonesInsertsAndSurrounds()
+    {
+        var document = CreateDocument("t");
+        var body = document.GetElementsByTagName("body")[0];
+        var first = body.AppendChild(document.CreateElement("p"));
+        var text = first.AppendChild(document.CreateTextNode("abcdef"));
+        var second = body.AppendChild(document.CreateElement("p"));
+        var last = second.AppendChild(document.CreateTextNode("ghi"));
+        var range = document.CreateRange();
+        range.StartWith(text, 2);
+        range.EndWith(last, 1);
+
+        var copy = range.CopyContent();
+        var extracted = range.ExtractContent();
+        Assert.Equal(["P", "P"], extracted.ChildNodes.Select(m => m.NodeName));
+        Assert.True(copy.Equals(extracted));
+        Assert.Equal(("cdefg", "ab", "hi"), (extracted.TextContent, first.TextContent, second.TextContent));
+        Assert.Equal((body, 1, true), (range.Head, range.Start, range.IsCollapsed));
+
+        range.StartWith(text, 1);
+        range.Collapse(true);
+        range.Insert(document.CreateElement("b"));
+        Assert.Equal(["a", "B", "b"], first.ChildNodes.Select(m => m.NodeValue ?? m.NodeName));
+        Assert.Equal((first, 2), (range.Tail, range.End));
+
+        range.EndWith(last, 1);
+        Assert.Equal(DomError.InvalidState, Assert.Throws<DomException>(() => range.Surround(document.CreateElement("i"))).Code);
     }
 
     private static List<String> Walk(Func<INode?> next)

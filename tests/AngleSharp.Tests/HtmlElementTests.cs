@@ -86,7 +86,7 @@ public class HtmlElementTests
         select.Options.SelectedIndex = 0;
         Assert.Same(a, Assert.Single(select.SelectedOptions));
         select.Value = "nothing";
-        Assert.Equal(1, select.SelectedIndex);
+        Assert.Equal(-1, select.SelectedIndex);
         form.Reset();
         Assert.Equal(1, select.SelectedIndex);
 
@@ -187,7 +187,13 @@ public class HtmlElementTests
         details.AddEventListener("toggle", (sender, ev) => events.Add(ev.Type));
         details.IsOpen = true;
         details.IsOpen = true;
-        Assert.Equal(["close", "toggle"], events);
+        details.RemoveAttribute("open");
+        Assert.Equal(["close", "toggle", "toggle"], events);
+
+        var template = (IHtmlTemplateElement)Add(root, "template");
+        template.Content.AppendChild(document.CreateTextNode("x"));
+        var clone = (IHtmlTemplateElement)template.Clone();
+        Assert.Equal(("x", false), (clone.Content.TextContent, clone.Content.Owner == document));
     }
 
     [Fact]

@@ -101,6 +101,18 @@ public class NodeTests
     }
 
     [Fact]
+    public void DispatchRefusesARedispatchAndIgnoresPassiveCancels()
+    {
+        var target = new EventTarget();
+        var ev = new Event("x", false, true);
+        target.AddEventListener("x", (sender, e) => Assert.Equal(DomError.InvalidState, Assert.Throws<DomException>(() => target.Dispatch(e)).Code));
+        target.AddEventListener("x", (sender, e) => e.Cancel(), new AddEventListenerOptions { Passive = true });
+
+        Assert.True(target.Dispatch(ev));
+        Assert.False(ev.IsDefaultPrevented);
+    }
+
+    [Fact]
     public void DispatchCapturesThenBubblesAlongTheTree()
     {
         var document = new BrowsingContext().Window.Document;

@@ -147,8 +147,12 @@ namespace AngleSharp.Dom
 
         internal static void CopyIsValue(Element source, Element target) => SetIsValue(target, GetIsValue(source));
 
-        internal static void NotifyAttributeChanged(Element element, String name, String? oldValue, String? newValue, String? namespaceUri) =>
+        internal static void NotifyAttributeChanged(Element element, String name, String? oldValue, String? newValue, String? namespaceUri)
+        {
             GetDefinition(element)?.Registry.AttributeChanged(element, name, oldValue, newValue, namespaceUri);
+            // Every change of an attribute passes here, so the element's own steps run here too.
+            element.AttributeChanged(name, oldValue, newValue, namespaceUri);
+        }
 
         /// <summary>
         /// Moves the element's data into the new document's registry so state and definition follow

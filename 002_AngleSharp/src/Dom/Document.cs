@@ -27,6 +27,8 @@ public partial class Document : Node, IDocument
     private IHtmlCollection<IHtmlScriptElement>? _scripts;
     private IHtmlCollection<IHtmlEmbedElement>? _plugins;
     private IHtmlCollection<IElement>? _links;
+    private Document? _templateDocument;
+    private Boolean _isTemplateDocument;
 
     internal Document(IBrowsingContext context)
         : base(null, NodeType.Document)
@@ -43,6 +45,12 @@ public partial class Document : Node, IDocument
     /// The custom element registry, created on first use.
     /// </summary>
     internal CustomElementRegistry? CustomElements { get; set; }
+
+    /// <summary>
+    /// The inert document without a window that owns the contents of the templates of this
+    /// document, created on first use; such a document owns those of its own templates.
+    /// </summary>
+    internal Document TemplateDocument => _isTemplateDocument ? this : _templateDocument ??= new Document(Context) { _isTemplateDocument = true };
 
     /// <summary>
     /// No parser loads documents in this core, so a document is never loading.
@@ -311,9 +319,9 @@ public partial class Document : Node, IDocument
     public String Cookie { get; set; } = String.Empty;
 
     /// <summary>
-    /// Gets the origin; an about:blank document of its own has an opaque origin, "null".
+    /// Gets the origin of the document's address; about:blank has an opaque origin, "null".
     /// </summary>
-    public String? Origin => "null";
+    public String? Origin => new Url(DocumentUri).Origin;
 
     /// <summary>
     /// Gets or sets the domain, a plain stored value.
@@ -415,7 +423,7 @@ public partial class Document : Node, IDocument
     /// Creates an uninitialized event of the interface with the given name, compared without
     /// case, as the DOM standard's table of createEvent names lists them.
     /// </summary>
-    public Event CreateEvent(String type) => type.ToAsciiLowercase() switch
+    public Event CreateEvent(String type) => Event.Uninitialized(type.ToAsciiLowercase() switch
     {
         "event" or "events" or "htmlevents" or "svgevents" => new Event(String.Empty),
         "customevent" => new CustomEvent(String.Empty, false, false, null),
@@ -428,7 +436,7 @@ public partial class Document : Node, IDocument
         "touchevent" => new TouchEvent(String.Empty, false, false, null, 0, null, null, null, false, false, false, false),
         "uievent" or "uievents" => new UiEvent(String.Empty, false, false, null, 0),
         _ => throw new DomException(DomError.NotSupported),
-    };
+    });
 
     /// <summary>
     /// Creates a range that is collapsed at the start of the document.

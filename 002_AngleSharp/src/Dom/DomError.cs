@@ -28,6 +28,11 @@ public enum DomError
     [DomName("INVALID_CHARACTER_ERR")]
     InvalidCharacter = 5,
     /// <summary>
+    /// The object cannot be modified.
+    /// </summary>
+    [DomName("NO_MODIFICATION_ALLOWED_ERR")]
+    NoModificationAllowed = 7,
+    /// <summary>
     /// The object is not where it was looked for.
     /// </summary>
     [DomName("NOT_FOUND_ERR")]
@@ -68,15 +73,30 @@ public enum DomError
     [DomName("INVALID_ACCESS_ERR")]
     InvalidAccess = 15,
     /// <summary>
+    /// The type of the object does not match the expected type.
+    /// </summary>
+    [DomName("TYPE_MISMATCH_ERR")]
+    TypeMismatch = 17,
+    /// <summary>
     /// The operation is not allowed for security reasons.
     /// </summary>
     [DomName("SECURITY_ERR")]
     Security = 18,
     /// <summary>
+    /// A network error occurred.
+    /// </summary>
+    [DomName("NETWORK_ERR")]
+    Network = 19,
+    /// <summary>
     /// The operation was aborted.
     /// </summary>
     [DomName("ABORT_ERR")]
     Abort = 20,
+    /// <summary>
+    /// The given URL does not match another URL.
+    /// </summary>
+    [DomName("URL_MISMATCH_ERR")]
+    UrlMismatch = 21,
     /// <summary>
     /// The storage quota was exceeded.
     /// </summary>
@@ -92,4 +112,9 @@ public enum DomError
     /// </summary>
     [DomName("INVALID_NODE_TYPE_ERR")]
     InvalidNodeType = 24,
+    /// <summary>
+    /// The object cannot be cloned.
+    /// </summary>
+    [DomName("DATA_CLONE_ERR")]
+    DataClone = 25,
 }

@@ -64,6 +64,11 @@ public class DomException : Exception, IDomException
         DomError.Abort => "AbortError",
         DomError.QuotaExceeded => "QuotaExceededError",
         DomError.Timeout => "TimeoutError",
+        DomError.NoModificationAllowed => "NoModificationAllowedError",
+        DomError.TypeMismatch => "TypeMismatchError",
+        DomError.Network => "NetworkError",
+        DomError.UrlMismatch => "URLMismatchError",
+        DomError.DataClone => "DataCloneError",
         _ => "SyntaxError",
     };
 
@@ -85,6 +90,11 @@ public class DomException : Exception, IDomException
         DomError.Abort => "The operation was aborted.",
         DomError.QuotaExceeded => "The quota has been exceeded.",
         DomError.Timeout => "The operation timed out.",
+        DomError.NoModificationAllowed => "The object can not be modified.",
+        DomError.TypeMismatch => "The type of the object does not match the expected type.",
+        DomError.Network => "A network error occurred.",
+        DomError.UrlMismatch => "The given URL does not match another URL.",
+        DomError.DataClone => "The object can not be cloned.",
         _ => "The string did not match the expected pattern.",
     };
 }

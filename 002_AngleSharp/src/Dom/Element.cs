@@ -409,6 +409,13 @@ public abstract partial class Element : Node, IElement
     }
 
     /// <summary>
+    /// The element's own steps for a change of one of its attributes; none here.
+    /// </summary>
+    internal virtual void AttributeChanged(String localName, String? oldValue, String? newValue, String? namespaceUri)
+    {
+    }
+
+    /// <summary>
     /// Parses the given HTML as the new contents of the element.
     /// </summary>
     /// <param name="html">The HTML to parse.</param>

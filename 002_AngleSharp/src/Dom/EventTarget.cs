@@ -12,6 +12,7 @@ public class EventTarget : IEventTarget
 {
     private List<(String Type, DomEventHandler Callback, Boolean Capture)>? _listeners;
     private HashSet<(String Type, DomEventHandler Callback, Boolean Capture)>? _once;
+    private HashSet<(String Type, DomEventHandler Callback, Boolean Capture)>? _passive;
 
     /// <summary>
     /// Registers a listener for events of the given type. A null callback, or one already
@@ -30,19 +31,35 @@ public class EventTarget : IEventTarget
 
     /// <summary>
     /// Registers a listener with the capture flag of the options; with once set, a newly added
-    /// listener is removed before its first call. Passive and signal change nothing here.
+    /// listener is removed before its first call, with passive set its preventDefault is ignored.
+    /// An aborted signal adds nothing, and its abort removes the listener.
     /// </summary>
     /// <param name="type">The type of the events.</param>
     /// <param name="callback">The listener to call.</param>
     /// <param name="options">The options of the listener.</param>
     public void AddEventListener(String type, DomEventHandler? callback, AddEventListenerOptions options)
     {
+        if (options.Signal is { IsAborted: true })
+        {
+            return;
+        }
+
         var isNew = callback is not null && _listeners?.Contains((type, callback, options.Capture)) != true;
         AddEventListener(type, callback, options.Capture);
 
         if (isNew && options.Once)
         {
             (_once ??= new()).Add((type, callback!, options.Capture));
+        }
+
+        if (isNew && options.Passive)
+        {
+            (_passive ??= new()).Add((type, callback!, options.Capture));
+        }
+
+        if (callback is not null && options.Signal is EventTarget signal)
+        {
+            signal.AddEventListener("abort", (sender, ev) => RemoveEventListener(type, callback, options.Capture));
         }
     }
 
@@ -68,6 +85,7 @@ public class EventTarget : IEventTarget
         {
             _listeners?.Remove((type, callback, capture));
             _once?.Remove((type, callback, capture));
+            _passive?.Remove((type, callback, capture));
         }
     }
 
@@ -78,10 +96,16 @@ public class EventTarget : IEventTarget
     /// upward, each target's in the order of their registration. Listeners added meanwhile are
     /// not called, removed ones no longer.
     /// </summary>
-    /// <param name="ev">The event to dispatch.</param>
+    /// <param name="ev">The event to dispatch, which may be neither uninitialized nor being
+    /// dispatched.</param>
     /// <returns>False, if the default action was prevented.</returns>
     public Boolean Dispatch(Event ev)
     {
+        if (ev.Path.Length > 0 || !ev.IsInitialized)
+        {
+            throw new DomException(DomError.InvalidState);
+        }
+
         var path = new List<(EventTarget Item, EventTarget Target)>();
         var target = this;
 
@@ -143,13 +167,17 @@ public class EventTarget : IEventTarget
         {
             if (listener.Type.Is(ev.Type) && listener.Capture == capture && _listeners.Contains(listener))
             {
+                var passive = _passive?.Contains(listener) == true;
+
                 // A listener added with once is removed before it is called.
-                if (_once?.Remove(listener) == true)
+                if (_once?.Contains(listener) == true)
                 {
-                    _listeners.Remove(listener);
+                    RemoveEventListener(listener.Type, listener.Callback, listener.Capture);
                 }
 
+                ev.IsInPassiveListener = passive;
                 listener.Callback(this, ev);
+                ev.IsInPassiveListener = false;
 
                 if (ev.IsImmediatePropagationStopped)
                 {

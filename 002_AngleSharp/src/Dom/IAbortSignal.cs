@@ -1,6 +1,7 @@
 namespace AngleSharp.Dom;
 
 using AngleSharp.Attributes;
+using System;
 
 /// <summary>
 /// A signal that tells if an operation was aborted.
@@ -8,4 +9,9 @@ using AngleSharp.Attributes;
 [DomName("AbortSignal")]
 public interface IAbortSignal
 {
+    /// <summary>
+    /// Gets if the signal was aborted.
+    /// </summary>
+    [DomName("aborted")]
+    Boolean IsAborted { get; }
 }

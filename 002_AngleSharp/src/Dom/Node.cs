@@ -552,7 +552,7 @@ public abstract class Node : EventTarget, INode
     /// documents, fragments and elements have children, no node goes below itself, and a
     /// document holds no text, at most one element and one doctype, the doctype first.
     /// </summary>
-    private void EnsureValidity(Node node, Node? child, Boolean replacing)
+    internal void EnsureValidity(Node node, Node? child, Boolean replacing)
     {
         if (NodeType is not (NodeType.Document or NodeType.DocumentFragment or NodeType.Element))
         {

@@ -132,6 +132,125 @@ sealed partial class Range : IRange
         (Head, Start, Tail, End) = (refNode, 0, refNode, LengthOf(refNode));
     }
 
+    /// <summary>
+    /// Removes the nodes that lie wholly in the range and the data of the character data at its
+    /// ends; the range collapses to where its start was.
+    /// </summary>
+    public void ClearContent()
+    {
+        var (head, start, tail, end) = (Head, Start, Tail, End);
+
+        if (IsCollapsed)
+        {
+            return;
+        }
+        else if (head == tail && head is ICharacterData data)
+        {
+            data.Delete(start, end - start);
+            Collapse(true);
+            return;
+        }
+
+        var removed = Descendants(CommonAncestor).Where(m => IsContained(m) && !IsContained(m.Parent!)).ToArray();
+        var (node, offset) = GetCollapsePoint();
+        (head as ICharacterData)?.Delete(start, LengthOf(head) - start);
+
+        foreach (var child in removed)
+        {
+            child.Parent!.RemoveChild(child);
+        }
+
+        (tail as ICharacterData)?.Delete(0, end);
+        (Head, Start, Tail, End) = (node, offset, node, offset);
+    }
+
+    /// <inheritdoc />
+    public IDocumentFragment ExtractContent() => CopyContent(true);
+
+    /// <inheritdoc />
+    public IDocumentFragment CopyContent() => CopyContent(false);
+
+    /// <summary>
+    /// Inserts the node at the start: a Text node that holds the start is split there. A collapsed
+    /// range ends after the inserted node.
+    /// </summary>
+    public void Insert(INode node)
+    {
+        if (Head is IProcessingInstruction or IComment or IText { Parent: null } || Head == node)
+        {
+            throw new DomException(DomError.HierarchyRequest);
+        }
+
+        var reference = Head is IText ? Head : Start < Head.ChildNodes.Length ? Head.ChildNodes[Start] : null;
+        var parent = reference?.Parent ?? Head;
+        var collapsed = IsCollapsed;
+        ((Node)parent).EnsureValidity((Node)node, (Node?)reference, false);
+
+        if (Head is IText text)
+        {
+            reference = text.Split(Start);
+
+            // The end in the moved data moves with it.
+            if (Tail == text)
+            {
+                (Tail, End) = (reference, End - Start);
+            }
+        }
+
+        if (node == reference)
+        {
+            reference = node.NextSibling;
+        }
+
+        node.Parent?.RemoveChild(node);
+        var offset = (reference is null ? LengthOf(parent) : IndexOf(reference)) + (node is IDocumentFragment ? node.ChildNodes.Length : 1);
+        parent.InsertBefore(node, reference);
+
+        if (collapsed)
+        {
+            (Tail, End) = (parent, offset);
+        }
+    }
+
+    /// <summary>
+    /// Moves the contents into the new parent, which takes their place and is then selected. A
+    /// node other than Text that lies partly in the range cannot be split.
+    /// </summary>
+    public void Surround(INode newParent)
+    {
+        for (var node = Head; !node.Contains(Tail); node = node.Parent!)
+        {
+            if (node is not IText)
+            {
+                throw new DomException(DomError.InvalidState);
+            }
+        }
+
+        for (var node = Tail; !node.Contains(Head); node = node.Parent!)
+        {
+            if (node is not IText)
+            {
+                throw new DomException(DomError.InvalidState);
+            }
+        }
+
+        if (newParent is IDocument or IDocumentType or IDocumentFragment)
+        {
+            throw new DomException(DomError.InvalidNodeType);
+        }
+
+        var fragment = ExtractContent();
+
+        while (newParent.FirstChild is { } child)
+        {
+            newParent.RemoveChild(child);
+        }
+
+        Insert(newParent);
+        newParent.AppendChild(fragment);
+        Select(newParent);
+    }
+
     /// <inheritdoc />
     public IRange Clone() => new Range(Head, Start, Tail, End);
 
@@ -239,6 +358,119 @@ sealed partial class Range : IRange
 
         return result.ToString();
     }
+
+    /// <summary>
+    /// Moves or copies the contents into a fragment of the start's document: the character data
+    /// at the ends is cut, the nodes that lie partly in the range are copied without their
+    /// children, which the same steps fill from the part of them in the range. Extracting
+    /// collapses the range to where its start was.
+    /// </summary>
+    private DocumentFragment CopyContent(Boolean extract)
+    {
+        var (head, start, tail, end) = (Head, Start, Tail, End);
+        var fragment = new DocumentFragment((Document)(head.Owner ?? head));
+
+        if (IsCollapsed)
+        {
+            return fragment;
+        }
+        else if (head == tail && head is ICharacterData)
+        {
+            CopyData(fragment, head, start, end - start, extract);
+
+            if (extract)
+            {
+                Collapse(true);
+            }
+
+            return fragment;
+        }
+
+        var ancestor = CommonAncestor;
+        var first = head.Contains(tail) ? null : ancestor.ChildNodes.First(m => m.Contains(head));
+        var last = tail.Contains(head) ? null : ancestor.ChildNodes.First(m => m.Contains(tail));
+        var contained = ancestor.ChildNodes.Where(IsContained).ToArray();
+
+        if (contained.Any(m => m is IDocumentType))
+        {
+            throw new DomException(DomError.HierarchyRequest);
+        }
+
+        var (node, offset) = GetCollapsePoint();
+
+        if (first is ICharacterData)
+        {
+            CopyData(fragment, head, start, LengthOf(head) - start, extract);
+        }
+        else if (first is not null)
+        {
+            fragment.AppendChild(first.Clone(false)).AppendChild(new Range(head, start, first, LengthOf(first)).CopyContent(extract));
+        }
+
+        foreach (var child in contained)
+        {
+            fragment.AppendChild(extract ? child : child.Clone(true));
+        }
+
+        if (last is ICharacterData)
+        {
+            CopyData(fragment, tail, 0, end, extract);
+        }
+        else if (last is not null)
+        {
+            fragment.AppendChild(last.Clone(false)).AppendChild(new Range(last, 0, tail, end).CopyContent(extract));
+        }
+
+        if (extract)
+        {
+            (Head, Start, Tail, End) = (node, offset, node, offset);
+        }
+
+        return fragment;
+    }
+
+    /// <summary>
+    /// Appends a copy of the character data with the given part of its data, which extracting
+    /// removes from the node.
+    /// </summary>
+    private static void CopyData(DocumentFragment fragment, INode node, Int32 offset, Int32 count, Boolean extract)
+    {
+        var data = (ICharacterData)node;
+        var clone = (ICharacterData)node.Clone(false);
+        clone.Data = data.Substring(offset, count);
+        fragment.AppendChild(clone);
+
+        if (extract)
+        {
+            data.Delete(offset, count);
+        }
+    }
+
+    /// <summary>
+    /// Where the range collapses once its contents are gone: at the start, unless the start's
+    /// node holds no end, then after the start's ancestor below the common ancestor.
+    /// </summary>
+    private (INode Node, Int32 Offset) GetCollapsePoint()
+    {
+        var reference = Head;
+
+        if (reference.Contains(Tail))
+        {
+            return (Head, Start);
+        }
+
+        while (reference.Parent is { } parent && !parent.Contains(Tail))
+        {
+            reference = parent;
+        }
+
+        return (reference.Parent!, IndexOf(reference) + 1);
+    }
+
+    /// <summary>
+    /// A node of the range's tree lies wholly in the range when both its start and its end do.
+    /// </summary>
+    private Boolean IsContained(INode node) => Compare(node, 0, Head, Start) > 0 && Compare(node, LengthOf(node), Tail, End) < 0;
 
     /// <summary>
     /// Tells if the first boundary point is before (-1), at (0) or after (1) the second one, by

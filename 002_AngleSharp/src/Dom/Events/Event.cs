@@ -133,15 +133,36 @@ public class Event
     internal Boolean IsImmediatePropagationStopped { get; set; }
 
     /// <summary>
+    /// Gets if the event was initialized, by its constructor or initEvent; createEvent's is not.
+    /// </summary>
+    internal Boolean IsInitialized { get; private set; } = true;
+
+    /// <summary>
+    /// Gets if a passive listener is being called, whose preventDefault is ignored.
+    /// </summary>
+    internal Boolean IsInPassiveListener { get; set; }
+
+    /// <summary>
     /// Gets the path of the event while it is dispatched, else nothing.
     /// </summary>
     internal IEventTarget[] Path { get; set; } = Array.Empty<IEventTarget>();
 
     /// <summary>
-    /// Returns the path of the event while it is dispatched, else nothing.
+    /// Returns the path of the event while it is dispatched, else nothing; a listener outside a
+    /// closed shadow root does not see the nodes inside it.
     /// </summary>
     [DomName("composedPath")]
-    public IEventTarget[] GetComposedPath() => (IEventTarget[])Path.Clone();
+    public IEventTarget[] GetComposedPath()
+    {
+        var start = Array.IndexOf(Path, CurrentTarget);
+
+        while (start > 0 && Path[start - 1] is not IShadowRoot { Mode: ShadowRootMode.Closed })
+        {
+            start--;
+        }
+
+        return start < 0 ? Array.Empty<IEventTarget>() : Path[start..];
+    }
 
     /// <summary>
     /// Stops the propagation to further targets.
@@ -160,12 +181,12 @@ public class Event
     }
 
     /// <summary>
-    /// Prevents the default action, if the event is cancelable.
+    /// Prevents the default action, if the event is cancelable and no passive listener calls.
     /// </summary>
     [DomName("preventDefault")]
     public void Cancel()
     {
-        if (IsCancelable)
+        if (IsCancelable && !IsInPassiveListener)
         {
             IsDefaultPrevented = true;
         }
@@ -188,6 +209,16 @@ public class Event
             IsDefaultPrevented = false;
             IsPropagationStopped = false;
             IsImmediatePropagationStopped = false;
+            IsInitialized = true;
         }
+    }
+
+    /// <summary>
+    /// Clears the initialized flag of a new event, as createEvent gives it.
+    /// </summary>
+    internal static Event Uninitialized(Event ev)
+    {
+        ev.IsInitialized = false;
+        return ev;
     }
 }

@@ -2,10 +2,12 @@ namespace AngleSharp.Html.Dom;
 
 using AngleSharp.Dom;
 using AngleSharp.Html.Dom.Events;
+using AngleSharp.Text;
 using System;
 
 /// <summary>
-/// The details element: opening or closing it through open fires a toggle event.
+/// The details element: adding or removing its open attribute, also through open, fires a toggle
+/// event.
 /// </summary>
 sealed class HtmlDetailsElement(Document owner, String localName, String? prefix = null, NodeFlags flags = NodeFlags.None)
     : HtmlElement(owner, localName, prefix, flags), IHtmlDetailsElement
@@ -18,8 +20,16 @@ sealed class HtmlDetailsElement(Document owner, String localName, String? prefix
             if (value != IsOpen)
             {
                 SetBooleanAttribute("open", value);
-                Dispatch(new ToggleEvent("toggle", false, false, value ? "closed" : "open", value ? "open" : "closed"));
             }
+        }
+    }
+
+    internal override void AttributeChanged(String localName, String? oldValue, String? newValue, String? namespaceUri)
+    {
+        if (localName.Is("open") && namespaceUri is null && (oldValue is null) != (newValue is null))
+        {
+            var value = newValue is not null;
+            Dispatch(new ToggleEvent("toggle", false, false, value ? "closed" : "open", value ? "open" : "closed"));
         }
     }
 }

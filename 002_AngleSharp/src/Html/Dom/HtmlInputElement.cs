@@ -158,7 +158,7 @@ sealed class HtmlInputElement(Document owner, String localName, String? prefix =
                 flags |= ValidityStateFlags.ValueMissing;
             }
 
-            if (value.Length > 0 && (Type == "email" && !Regex.IsMatch(value, @"^[^@\s]+@[^@\s.]+(\.[^@\s.]+)*$") ||
+            if (value.Length > 0 && (Type == "email" && (IsMultiple ? value.Split(',', StringSplitOptions.TrimEntries) : [value]).Any(m => !Regex.IsMatch(m, @"^[^@\s]+@[^@\s.]+(\.[^@\s.]+)*$")) ||
                 Type == "url" && new Url(value) is { IsInvalid: true } or { IsRelative: true }))
             {
                 flags |= ValidityStateFlags.TypeMismatch;

@@ -16,6 +16,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
 {
     private HtmlOptionsCollection? _options;
     private HtmlCollection<IHtmlOptionElement>? _selectedOptions;
+    private Boolean _noneSelected;
 
     public Boolean IsRequired { get => HasAttribute("required"); set => SetBooleanAttribute("required", value); }
     public Int32 Size { get => GetInteger("size", 0, 0); set => SetInteger("size", value); }
@@ -33,7 +34,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
 
     /// <summary>
     /// Gets the value of the first selected option, or empty; setting selects the first option of
-    /// the value only.
+    /// the value only, or none, until another option is selected or the select is reset.
     /// </summary>
     public String? Value
     {
@@ -41,8 +42,10 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
         set
         {
             Deselect();
+            var option = GetOptions().FirstOrDefault(m => m.Value == value);
+            _noneSelected = option is null;
 
-            if (GetOptions().FirstOrDefault(m => m.Value == value) is { } option)
+            if (option is not null)
             {
                 option.Selectedness = true;
             }
@@ -62,7 +65,11 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
         }
     }
 
-    internal void Deselect() => GetOptions().ForEach(m => m.Selectedness = false);
+    internal void Deselect()
+    {
+        _noneSelected = false;
+        GetOptions().ForEach(m => m.Selectedness = false);
+    }
 
     /// <summary>
     /// A required select misses its value when no option is selected, or only its placeholder: a
@@ -72,7 +79,11 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
         (selected.Count == 0 || selected is [var only] && !IsMultiple && Size <= 1 && only == GetOptions()[0] && only.Parent == this && only.Value.Length == 0) ?
         ValidityStateFlags.ValueMissing : ValidityStateFlags.None;
 
-    internal override void Reset() => GetOptions().ForEach(m => m.Reset());
+    internal override void Reset()
+    {
+        _noneSelected = false;
+        GetOptions().ForEach(m => m.Reset());
+    }
 
     private List<HtmlOptionElement> GetOptions() => ChildNodes.OfType<HtmlElement>().SelectMany(m => m switch
     {
@@ -90,7 +101,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
             return options.Where(m => m.Selectedness);
         }
 
-        var selected = options.LastOrDefault(m => m.Selectedness) ?? (Size <= 1 ? options.FirstOrDefault(m => !m.IsDisabled) : null);
+        var selected = options.LastOrDefault(m => m.Selectedness) ?? (Size <= 1 && !_noneSelected ? options.FirstOrDefault(m => !m.IsDisabled) : null);
         return selected is null ? [] : [selected];
     }
 }

@@ -16,7 +16,7 @@ abstract class HtmlTextControlElement(Document owner, String localName, String? 
     public abstract String Value { get; set; }
     public Boolean IsRequired { get => HasAttribute("required"); set => SetBooleanAttribute("required", value); }
     public Boolean IsReadOnly { get => HasAttribute("readonly"); set => SetBooleanAttribute("readonly", value); }
-    public Int32 MaxLength { get => GetInteger("maxlength", -1, 0); set => SetInteger("maxlength", value); }
+    public Int32 MaxLength { get => GetInteger("maxlength", -1, 0); set => SetInteger("maxlength", value >= 0 ? value : throw new DomException(DomError.IndexSize)); }
     public String? Placeholder { get => GetString("placeholder"); set => SetString("placeholder", value); }
     public String? DirectionName { get => GetString("dirname"); set => SetString("dirname", value); }
     public String? SelectionDirection { get; private set; } = "none";
