@@ -49,7 +49,6 @@ public class DomException : Exception, IDomException
     private static String GetName(DomError code) => code switch
     {
         DomError.InvalidCharacter => "InvalidCharacterError",
-        DomError.NoModificationAllowed => "NoModificationAllowedError",
         DomError.NotFound => "NotFoundError",
         DomError.NotSupported => "NotSupportedError",
         DomError.IndexSize => "IndexSizeError",
@@ -65,13 +64,17 @@ public class DomException : Exception, IDomException
         DomError.Abort => "AbortError",
         DomError.QuotaExceeded => "QuotaExceededError",
         DomError.Timeout => "TimeoutError",
+        DomError.NoModificationAllowed => "NoModificationAllowedError",
+        DomError.TypeMismatch => "TypeMismatchError",
+        DomError.Network => "NetworkError",
+        DomError.UrlMismatch => "URLMismatchError",
+        DomError.DataClone => "DataCloneError",
         _ => "SyntaxError",
     };
 
     private static String GetMessage(DomError code) => code switch
     {
         DomError.InvalidCharacter => "The string contains invalid characters.",
-        DomError.NoModificationAllowed => "The object can not be modified.",
         DomError.NotFound => "The object could not be found here.",
         DomError.NotSupported => "The operation is not supported.",
         DomError.IndexSize => "The index is not in the allowed range.",
@@ -87,6 +90,11 @@ public class DomException : Exception, IDomException
         DomError.Abort => "The operation was aborted.",
         DomError.QuotaExceeded => "The quota has been exceeded.",
         DomError.Timeout => "The operation timed out.",
+        DomError.NoModificationAllowed => "The object can not be modified.",
+        DomError.TypeMismatch => "The type of the object does not match the expected type.",
+        DomError.Network => "A network error occurred.",
+        DomError.UrlMismatch => "The given URL does not match another URL.",
+        DomError.DataClone => "The object can not be cloned.",
         _ => "The string did not match the expected pattern.",
     };
 }
