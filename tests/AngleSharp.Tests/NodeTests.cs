@@ -110,6 +110,12 @@ public class NodeTests
 
         Assert.True(target.Dispatch(ev));
         Assert.False(ev.IsDefaultPrevented);
+
+        // A listener that throws ends the dispatch, so the event can be dispatched again.
+        target.AddEventListener("y", (sender, e) => throw new InvalidOperationException());
+        var failing = new Event("y");
+        Assert.Throws<InvalidOperationException>(() => target.Dispatch(failing));
+        Assert.Throws<InvalidOperationException>(() => target.Dispatch(failing));
     }
 
     [Fact]

@@ -94,7 +94,8 @@ public class EventTarget : IEventTarget
     /// root's host when the event is composed, a document's window. Capture listeners are called
     /// from the top down, then the target's, then, when the event bubbles, the bubbling listeners
     /// upward, each target's in the order of their registration. Listeners added meanwhile are
-    /// not called, removed ones no longer.
+    /// not called, removed ones no longer. An exception of a listener ends the dispatch and
+    /// reaches the caller.
     /// </summary>
     /// <param name="ev">The event to dispatch, which may be neither uninitialized nor being
     /// dispatched.</param>
@@ -122,24 +123,32 @@ public class EventTarget : IEventTarget
 
         ev.Path = path.ConvertAll(m => (IEventTarget)m.Item).ToArray();
 
-        for (var i = path.Count - 1; i >= 0; i--)
+        try
         {
-            path[i].Item.Invoke(ev, path[i].Target, path[i].Item == path[i].Target ? EventPhase.AtTarget : EventPhase.Capturing, true);
-        }
-
-        foreach (var (item, shown) in path)
-        {
-            if (item == shown || ev.IsBubbling)
+            for (var i = path.Count - 1; i >= 0; i--)
             {
-                item.Invoke(ev, shown, item == shown ? EventPhase.AtTarget : EventPhase.Bubbling, false);
+                path[i].Item.Invoke(ev, path[i].Target, path[i].Item == path[i].Target ? EventPhase.AtTarget : EventPhase.Capturing, true);
+            }
+
+            foreach (var (item, shown) in path)
+            {
+                if (item == shown || ev.IsBubbling)
+                {
+                    item.Invoke(ev, shown, item == shown ? EventPhase.AtTarget : EventPhase.Bubbling, false);
+                }
             }
         }
+        finally
+        {
+            // The dispatch ends here also when a listener throws, so the event is no longer being
+            // dispatched and can be dispatched again.
+            ev.Phase = EventPhase.None;
+            ev.CurrentTarget = null;
+            ev.Path = Array.Empty<IEventTarget>();
+            ev.OriginalTarget = path.Exists(m => m.Item is ShadowRoot) ? null : this;
+            ev.IsPropagationStopped = ev.IsImmediatePropagationStopped = ev.IsInPassiveListener = false;
+        }
 
-        ev.Phase = EventPhase.None;
-        ev.CurrentTarget = null;
-        ev.Path = Array.Empty<IEventTarget>();
-        ev.OriginalTarget = path.Exists(m => m.Item is ShadowRoot) ? null : this;
-        ev.IsPropagationStopped = ev.IsImmediatePropagationStopped = false;
         return !ev.IsDefaultPrevented;
     }
 
