@@ -108,6 +108,8 @@ public sealed class Response
             {
                 _body = CreateBodyStream();
                 _body.OnDisturbed(() => _isBodyUsed = true);
+                // Aborting the fetch's signal errors the body with its reason.
+                _signal?.OnAbort(() => _body.ErrorInternal(_signal.Reason));
             }
 
             return _body;
@@ -151,20 +153,6 @@ public sealed class Response
 
         _isBodyUsed = true;
 
-        // A cloned body comes from the shared buffer, since the underlying stream can be read only
-        // once.
-        if (_sharedBody != null)
-            return await _sharedBody.Value.ConfigureAwait(false);
-
-        // Once the body stream exists, reads go through it so state stays consistent.
-        if (_body != null)
-        {
-            using var memory = new MemoryStream();
-            using var content = new ReadableStreamContentStream(_body);
-            await content.CopyToAsync(memory).ConfigureAwait(false);
-            return memory.ToArray();
-        }
-
         // Aborting the fetch's signal while the body is read fails the read with its reason.
         using var cancel = new CancellationTokenSource();
         Action abort = cancel.Cancel;
@@ -172,6 +160,21 @@ public sealed class Response
 
         try
         {
+            // A cloned body comes from the shared buffer, since the underlying stream can be read
+            // only once.
+            if (_sharedBody != null)
+                return await _sharedBody.Value.WaitAsync(cancel.Token).ConfigureAwait(false);
+
+            // Once the body stream exists, reads go through it so state stays consistent; the
+            // stream itself fails on the abort.
+            if (_body != null)
+            {
+                using var memory = new MemoryStream();
+                using var content = new ReadableStreamContentStream(_body);
+                await content.CopyToAsync(memory).ConfigureAwait(false);
+                return memory.ToArray();
+            }
+
             return await ReadAllAsync(_response.Content, cancel.Token).ConfigureAwait(false);
         }
         catch (OperationCanceledException) when (_signal?.IsAborted == true)
