@@ -38,7 +38,8 @@ public static class FetchExtensions
             throw new System.Net.Http.HttpRequestException($"No requester fetches '{address.Href}'.");
         }
 
-        if (!Enum.TryParse<HttpMethod>(request.Method, true, out var method))
+        // Only a method's name is taken, not a number or a list that Enum.TryParse would accept.
+        if (!Enum.TryParse<HttpMethod>(request.Method, true, out var method) || !method.ToString().Equals(request.Method, StringComparison.OrdinalIgnoreCase))
         {
             throw new NotSupportedException($"The method '{request.Method}' is not supported.");
         }
