@@ -1,6 +1,6 @@
 // Stand-in for the event loop of a script engine (IEventLoop of 002): this project has no script
 // engine, in which a page's script runs as one task. It runs its queued tasks in order on one
-// thread of its own.
+// thread of its own; one that throws is reported on the error output.
 namespace AngleSharp.Stubs;
 
 using AngleSharp.Browser;
@@ -21,7 +21,16 @@ public sealed class ScriptEventLoop : IEventLoop
         {
             foreach (var task in _tasks.GetConsumingEnumerable())
             {
-                task(CancellationToken.None);
+                // A task that throws is reported and the loop goes on with the next, as a
+                // script engine's loop does.
+                try
+                {
+                    task(CancellationToken.None);
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine(ex);
+                }
             }
         }) { IsBackground = true, Name = "event loop" }.Start();
     }
