@@ -125,15 +125,15 @@ public static class DocumentStyleSheetExtensions
     /// <summary>
     /// Gets the enabled style sheets of the document in tree order, then its adopted ones.
     /// </summary>
-    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IDocument document) => GetEffective(document);
+    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IDocument document) => GetEffective(document, document.StyleSheets);
 
     /// <summary>
     /// Gets the enabled style sheets of the shadow root in tree order, then its adopted ones.
     /// </summary>
-    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IShadowRoot root) => GetEffective(root);
+    public static IEnumerable<ICssStyleSheet> GetEffectiveStyleSheets(this IShadowRoot root) => GetEffective(root, root.StyleSheets);
 
-    private static IEnumerable<ICssStyleSheet> GetEffective(INode node) =>
-        ((node as Node)?.GetDescendants() ?? []).OfType<ILinkStyle>().Select(m => m.Sheet).OfType<ICssStyleSheet>().Where(m => !m.IsDisabled).Concat(GetAdopted(node));
+    private static IEnumerable<ICssStyleSheet> GetEffective(INode node, IStyleSheetList sheets) =>
+        ((StyleSheetList)sheets).Sheets.OfType<ICssStyleSheet>().Where(m => !m.IsDisabled).Concat(GetAdopted(node));
 
     private static IReadOnlyList<ICssStyleSheet> GetAdopted(INode node) =>
         Adopted.TryGetValue(node, out var sheets) ? sheets : Array.Empty<ICssStyleSheet>();
