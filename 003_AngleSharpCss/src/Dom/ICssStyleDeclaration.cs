@@ -1,6 +1,7 @@
 namespace AngleSharp.Css.Dom;
 
 using AngleSharp.Css.Converters;
+using AngleSharp.Css.Parser;
 using AngleSharp.Css.TypedOm;
 using AngleSharp.Css.Values;
 using AngleSharp.Dom;
@@ -306,10 +307,12 @@ public class CssStyleDeclaration(IBrowsingContext? context = null, ICssRule? par
 
     /// <summary>
     /// Adds the valid declarations of the text ("name: value [!important]" separated by
-    /// semicolons outside of brackets and strings); invalid ones are dropped.
+    /// semicolons outside of brackets and strings), without its comments; invalid ones are
+    /// dropped.
     /// </summary>
     private void Parse(String text)
     {
+        text = CssParser.DropComments(text);
         var start = 0;
         var depth = 0;
         var quote = '\0';
@@ -326,12 +329,6 @@ public class CssStyleDeclaration(IBrowsingContext? context = null, ICssRule? par
             else if (c is '"' or '\'')
             {
                 quote = c;
-            }
-            else if (c == '/' && i + 1 < text.Length && text[i + 1] == '*')
-            {
-                // A comment is dropped as CSS Syntax drops it, a space standing in its place.
-                var end = text.IndexOf("*/", i + 2, StringComparison.Ordinal);
-                text = text.Substring(0, i) + " " + (end < 0 ? String.Empty : text.Substring(end + 2));
             }
             else if (c is '(' or '[' or '{')
             {

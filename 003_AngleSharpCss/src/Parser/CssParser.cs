@@ -48,11 +48,17 @@ public sealed class CssParser(IBrowsingContext? context = null)
     /// </summary>
     internal List<CssRule> ParseRules(String text, ICssStyleSheet? owner, CssRule? parent)
     {
-        // Comments become spaces of the same length, so that positions stay where they are.
-        _text = Regex.Replace(text, @"(""(?:[^""\\]|\\.)*""?|'(?:[^'\\]|\\.)*'?)|/\*.*?(\*/|$)",
-            m => m.Groups[1].Success ? m.Value : Regex.Replace(m.Value, "[^\n]", " "), RegexOptions.Singleline);
+        _text = DropComments(text);
         return Items(0, _text.Length, owner, parent, out _);
     }
+
+    /// <summary>
+    /// Drops the comments outside of strings as CSS Syntax does: they become spaces of the same
+    /// length, so that positions stay where they are.
+    /// </summary>
+    internal static String DropComments(String text) =>
+        Regex.Replace(text, @"(""(?:[^""\\]|\\.)*""?|'(?:[^'\\]|\\.)*'?)|/\*.*?(\*/|$)",
+            m => m.Groups[1].Success ? m.Value : Regex.Replace(m.Value, "[^\n]", " "), RegexOptions.Singleline);
 
     /// <summary>
     /// Parses a keyframe such as "50% { opacity: 0.5 }" for appendRule.
