@@ -15,6 +15,14 @@ namespace AngleSharp.Css.Painting
     [DomName("Path2D")]
     public sealed class Path2D : ICanvasPath
     {
+        /// <summary>
+        /// The numbers that each command of SVG path data takes, and how a number and an arc's
+        /// flag are read.
+        /// </summary>
+        private static readonly Dictionary<char, int> PathArity = new() { ['M'] = 2, ['L'] = 2, ['H'] = 1, ['V'] = 1, ['C'] = 6, ['S'] = 4, ['Q'] = 4, ['T'] = 2, ['A'] = 7, ['Z'] = 0 };
+        private static readonly Regex PathNumber = new(@"\G[ \t\r\n]*(,[ \t\r\n]*)?([+-]?(\d+\.?\d*|\.\d+)([eE][+-]?\d+)?)");
+        private static readonly Regex PathFlag = new(@"\G[ \t\r\n]*(,[ \t\r\n]*)?([01])");
+
         private readonly List<PaintCommand> _commands;
         private readonly CanvasPathBuilder _builder;
 
@@ -166,9 +174,6 @@ namespace AngleSharp.Css.Painting
         /// </summary>
         private void Build(string d)
         {
-            var arity = new Dictionary<char, int> { ['M'] = 2, ['L'] = 2, ['H'] = 1, ['V'] = 1, ['C'] = 6, ['S'] = 4, ['Q'] = 4, ['T'] = 2, ['A'] = 7, ['Z'] = 0 };
-            var number = new Regex(@"\G[ \t\r\n]*(,[ \t\r\n]*)?([+-]?(\d+\.?\d*|\.\d+)([eE][+-]?\d+)?)");
-            var flag = new Regex(@"\G[ \t\r\n]*(,[ \t\r\n]*)?([01])");
             var command = '\0';
             var last = '\0';
             double x = 0, y = 0, sx = 0, sy = 0, qx = 0, qy = 0;
@@ -183,7 +188,7 @@ namespace AngleSharp.Css.Painting
 
                 var letter = i < d.Length && char.IsLetter(d[i]);
 
-                if (i == d.Length || (letter ? !arity.ContainsKey(char.ToUpperInvariant(d[i])) || (command == '\0' && d[i] is not 'M' and not 'm') : command is '\0' or 'Z' or 'z'))
+                if (i == d.Length || (letter ? !PathArity.ContainsKey(char.ToUpperInvariant(d[i])) || (command == '\0' && d[i] is not 'M' and not 'm') : command is '\0' or 'Z' or 'z'))
                 {
                     return;
                 }
@@ -191,12 +196,12 @@ namespace AngleSharp.Css.Painting
                 command = letter ? d[i++] : command;
                 var upper = char.ToUpperInvariant(command);
                 var relative = command != upper;
-                var a = new double[arity[upper]];
+                var a = new double[PathArity[upper]];
 
                 for (var k = 0; k < a.Length; k++)
                 {
                     // A comma may stand between the numbers, but not right after the letter.
-                    var match = (upper == 'A' && k is 3 or 4 ? flag : number).Match(d, i);
+                    var match = (upper == 'A' && k is 3 or 4 ? PathFlag : PathNumber).Match(d, i);
 
                     if (!match.Success || (letter && k == 0 && match.Groups[1].Success))
                     {
