@@ -171,23 +171,23 @@ public sealed class CssStyleRule : CssGroupingRule, ICssStyleRule
             if (rule is CssScopeRule scopeRule)
             {
                 scope = scopeRule.GetRoots(element).FirstOrDefault(m => Selector.Match(element, m));
-                return scope is not null && Ranked(element, scope, out specificity);
+                specificity = scope is null ? specificity : GetSpecificity(element, scope);
+                return scope is not null;
             }
         }
 
         scope ??= root ?? element;
-        return Selector.Match(element, scope) && Ranked(element, scope, out specificity);
+        var matches = Selector.Match(element, scope);
+        specificity = matches ? GetSpecificity(element, scope) : specificity;
+        return matches;
     }
 
     /// <summary>
     /// Gives the specificity of a match: a selector list is ranked by the selectors in it that
     /// match, not by its highest.
     /// </summary>
-    private Boolean Ranked(IElement element, IElement scope, out Priority specificity)
-    {
-        specificity = Selector is ListSelector list ? list.GetSpecificity(element, scope) : Selector!.Specificity;
-        return true;
-    }
+    private Priority GetSpecificity(IElement element, IElement scope) =>
+        Selector is ListSelector list ? list.GetSpecificity(element, scope) : Selector!.Specificity;
 
     internal void SetSelector(String text, ISelector selector)
     {
