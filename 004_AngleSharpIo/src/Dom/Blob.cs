@@ -62,7 +62,7 @@ public class Blob : IBlob
     /// </summary>
     [DomName("text")]
     public Task<String> Text() =>
-        Task.FromResult(Encoding.UTF8.GetString(_content.AsSpan().StartsWith(Encoding.UTF8.Preamble) ? _content.AsSpan(3) : _content));
+        Task.FromResult(Encoding.UTF8.GetString(_content.AsSpan().StartsWith(Encoding.UTF8.Preamble) ? _content.AsSpan(Encoding.UTF8.Preamble.Length) : _content));
 
     [DomName("arrayBuffer")]
     public Task<Byte[]> ArrayBuffer() => Task.FromResult((Byte[])_content.Clone());
