@@ -198,6 +198,21 @@ public class DocumentTests
         Assert.Equal(DomError.InvalidState, Assert.Throws<DomException>(() => range.Surround(document.CreateElement("i"))).Code);
     }
 
+    [Fact]
+    public void RangeInsertMovesItsEndPastTheSplitAndTheNode()
+    {
+        var document = CreateDocument("t");
+        var p = document.Body!.AppendChild(document.CreateElement("p"));
+        var text = p.AppendChild(document.CreateTextNode("abc"));
+        var range = document.CreateRange();
+        range.StartWith(text, 1);
+        range.EndWith(p, 1);
+
+        range.Insert(document.CreateElement("x"));
+        Assert.Equal((text, 1, p, 3), (range.Head, range.Start, range.Tail, range.End));
+        Assert.Equal("bc", range.ToString());
+    }
+
     private static List<String> Walk(Func<INode?> next)
     {
         var names = new List<String>();

@@ -87,6 +87,10 @@ public class HtmlElementTests
         Assert.Same(a, Assert.Single(select.SelectedOptions));
         select.Value = "nothing";
         Assert.Equal(-1, select.SelectedIndex);
+        Add(select, "option");
+        Assert.Equal(1, select.SelectedIndex);
+        select.Options.SelectedIndex = -1;
+        Assert.Equal(-1, select.SelectedIndex);
         form.Reset();
         Assert.Equal(1, select.SelectedIndex);
 

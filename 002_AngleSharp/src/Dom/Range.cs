@@ -171,8 +171,8 @@ sealed partial class Range : IRange
     public IDocumentFragment CopyContent() => CopyContent(false);
 
     /// <summary>
-    /// Inserts the node at the start: a Text node that holds the start is split there. A collapsed
-    /// range ends after the inserted node.
+    /// Inserts the node at the start: a Text node that holds the start is split there. Its own
+    /// boundary points move as a live range's do; a collapsed range ends after the inserted node.
     /// </summary>
     public void Insert(INode node)
     {
@@ -190,10 +190,15 @@ sealed partial class Range : IRange
         {
             reference = text.Split(Start);
 
-            // The end in the moved data moves with it.
+            // The end in the moved data moves with it; an end in the parent after the text moves
+            // past the new node.
             if (Tail == text)
             {
                 (Tail, End) = (reference, End - Start);
+            }
+            else if (Tail == parent && End > IndexOf(text))
+            {
+                End++;
             }
         }
 
@@ -202,13 +207,26 @@ sealed partial class Range : IRange
             reference = node.NextSibling;
         }
 
-        node.Parent?.RemoveChild(node);
-        var offset = (reference is null ? LengthOf(parent) : IndexOf(reference)) + (node is IDocumentFragment ? node.ChildNodes.Length : 1);
+        // A point within the node goes to its place, one after it in its parent moves back.
+        if (node.Parent is { } old)
+        {
+            var index = IndexOf(node);
+            (Tail, End) = node.Contains(Tail) ? (old, index) : (Tail, Tail == old && End > index ? End - 1 : End);
+            Start -= Head == old && Start > index ? 1 : 0;
+            old.RemoveChild(node);
+        }
+
+        var count = node is IDocumentFragment ? node.ChildNodes.Length : 1;
+        var offset = reference is null ? LengthOf(parent) : IndexOf(reference);
         parent.InsertBefore(node, reference);
 
         if (collapsed)
         {
-            (Tail, End) = (parent, offset);
+            (Tail, End) = (parent, offset + count);
+        }
+        else if (Tail == parent && End > offset)
+        {
+            End += count;
         }
     }
 

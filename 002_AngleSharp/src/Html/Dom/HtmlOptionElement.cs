@@ -29,6 +29,10 @@ sealed class HtmlOptionElement(Document owner, String localName, String? prefix 
             {
                 select.Deselect();
             }
+            else if (!value)
+            {
+                Select?.Reselect();
+            }
 
             _selectedness = value;
         }

@@ -16,7 +16,8 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
 {
     private HtmlOptionsCollection? _options;
     private HtmlCollection<IHtmlOptionElement>? _selectedOptions;
-    private Boolean _noneSelected;
+    // The options when the value or index selected none; other options select again.
+    private List<HtmlOptionElement>? _noneSelected;
 
     public Boolean IsRequired { get => HasAttribute("required"); set => SetBooleanAttribute("required", value); }
     public Int32 Size { get => GetInteger("size", 0, 0); set => SetInteger("size", value); }
@@ -34,7 +35,8 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
 
     /// <summary>
     /// Gets the value of the first selected option, or empty; setting selects the first option of
-    /// the value only, or none, until another option is selected or the select is reset.
+    /// the value only, or none, until another option is selected or unselected, the options
+    /// change or the select is reset.
     /// </summary>
     public String? Value
     {
@@ -43,7 +45,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
         {
             Deselect();
             var option = GetOptions().FirstOrDefault(m => m.Value == value);
-            _noneSelected = option is null;
+            _noneSelected = option is null ? GetOptions() : null;
 
             if (option is not null)
             {
@@ -63,13 +65,23 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
         {
             GetOptions()[index].Selectedness = true;
         }
+        else
+        {
+            _noneSelected = GetOptions();
+        }
     }
 
     internal void Deselect()
     {
-        _noneSelected = false;
+        Reselect();
         GetOptions().ForEach(m => m.Selectedness = false);
     }
+
+    /// <summary>
+    /// Lets a single select of display size 1 without a selected option show its first enabled
+    /// one again, as the selectedness setting algorithm does.
+    /// </summary>
+    internal void Reselect() => _noneSelected = null;
 
     /// <summary>
     /// A required select misses its value when no option is selected, or only its placeholder: a
@@ -81,7 +93,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
 
     internal override void Reset()
     {
-        _noneSelected = false;
+        Reselect();
         GetOptions().ForEach(m => m.Reset());
     }
 
@@ -101,7 +113,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
             return options.Where(m => m.Selectedness);
         }
 
-        var selected = options.LastOrDefault(m => m.Selectedness) ?? (Size <= 1 && !_noneSelected ? options.FirstOrDefault(m => !m.IsDisabled) : null);
+        var selected = options.LastOrDefault(m => m.Selectedness) ?? (Size <= 1 && _noneSelected?.SequenceEqual(options) != true ? options.FirstOrDefault(m => !m.IsDisabled) : null);
         return selected is null ? [] : [selected];
     }
 }
