@@ -1,6 +1,7 @@
 namespace AngleSharp.Tests;
 
 using AngleSharp.Dom;
+using AngleSharp.Html.Dom;
 using AngleSharp.Stubs;
 using System;
 using System.Threading.Tasks;
@@ -92,5 +93,24 @@ public class CustomElementTests
             "construct my-el", "connectedCallback my-el", "disconnectedCallback my-el",
             "adoptedCallback my-el document document", "connectedCallback my-el",
         }, host.Calls);
+    }
+
+    [Fact]
+    public void TemplateContentsAreMadeAndAdoptedByAnInertDocument()
+    {
+        var host = new RecordingElementHost();
+        var window = new BrowsingContext(host).Window;
+        var second = new BrowsingContext(host).Window.Document;
+        window.CustomElements().Define("my-el", new RecordingElementHost.Constructor());
+        var div = window.Document.CreateElement("div");
+
+        div.InnerHtml = "<template><my-el></my-el></template>";
+        var template = (IHtmlTemplateElement)div.FirstElementChild!;
+        template.InnerHtml = "<my-el></my-el>";
+        second.Adopt(div);
+
+        Assert.Empty(host.Calls);
+        Assert.Same(((IHtmlTemplateElement)second.CreateElement("template")).Content.Owner, template.Content.Owner);
+        Assert.NotSame(second, template.Content.Owner);
     }
 }

@@ -132,6 +132,11 @@ public class HtmlElementTests
         input.Type = "file";
         Assert.Equal(0, input.Files!.Length);
         Assert.Equal(DomError.InvalidState, Assert.Throws<DomException>(() => input.Value = "C:\\a.txt").Code);
+        Assert.Equal(DomError.IndexSize, Assert.Throws<DomException>(() => input.MinLength = -1).Code);
+        input.Type = "email";
+        input.IsMultiple = true;
+        input.Value = "a@b.c, d@e.f\t,";
+        Assert.Equal("a@b.c,d@e.f,", input.Value);
     }
 
     [Fact]

@@ -62,12 +62,14 @@ public abstract partial class Element
     public void SetHtmlUnsafe(String html) => InnerHtml = html;
 
     /// <summary>
-    /// Parses the HTML as the contents of the context element into a fragment of its document.
+    /// Parses the HTML as the contents of the context element into a fragment of the document
+    /// that made the nodes.
     /// </summary>
     internal static DocumentFragment ParseFragment(Element context, String html)
     {
-        var fragment = new DocumentFragment(context.Owner!);
-        fragment.Append(((Element)context.ParseSubtree(html)).ChildNodes.ToArray());
+        var root = (Element)context.ParseSubtree(html);
+        var fragment = new DocumentFragment(root.Owner!);
+        fragment.Append(root.ChildNodes.ToArray());
         return fragment;
     }
 

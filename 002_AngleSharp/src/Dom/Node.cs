@@ -984,6 +984,18 @@ public abstract class Node : EventTarget, INode
                 registry.ElementMoved(element, oldDocument, document);
             }
         }
+
+        foreach (var item in nodes)
+        {
+            item.Adopted();
+        }
+    }
+
+    /// <summary>
+    /// The adopting steps of the node, run once the subtree has moved into its new document.
+    /// </summary>
+    internal virtual void Adopted()
+    {
     }
 
     private static void Collect(Node node, List<Node> nodes)

@@ -38,13 +38,13 @@ static class HtmlSubtreeExtensions
     /// <summary>
     /// Parses the given HTML as the contents of the element, and gives a new html element, outside
     /// the tree, that holds the parsed nodes; the element itself is left as it is. The nodes are
-    /// made by the element's document; an svg element and what it holds are in the SVG namespace,
-    /// and so is what a context in that namespace holds, but for the contents of foreignObject,
-    /// desc and title.
+    /// made by the element's document, or by the inert document of a template's contents; an svg
+    /// element and what it holds are in the SVG namespace, and so is what a context in that
+    /// namespace holds, but for the contents of foreignObject, desc and title.
     /// </summary>
     public static IElement ParseHtmlSubtree(this Element element, String html)
     {
-        var document = element.Owner!;
+        var document = element is IHtmlTemplateElement template ? ((Node)template.Content).Owner! : element.Owner!;
         var root = (Element)document.CreateElement("html");
         var source = new HtmlDocument();
         source.LoadHtml(html.Replace("\r\n", "\n").Replace('\r', '\n'));
@@ -70,7 +70,8 @@ static class HtmlSubtreeExtensions
                 var inSvg = svg || node.Name.Is(TagNames.Svg);
                 var child = CreateElement(document, node, inSvg);
                 parent.AppendChild(child);
-                AppendNodes(document, child is IHtmlTemplateElement template ? (Node)template.Content : child, node, inSvg && !IsHtmlInSvg(child.LocalName));
+                var target = child is IHtmlTemplateElement template ? (Node)template.Content : child;
+                AppendNodes(target.Owner!, target, node, inSvg && !IsHtmlInSvg(child.LocalName));
             }
         }
     }

@@ -45,7 +45,7 @@ sealed class HtmlInputElement(Document owner, String localName, String? prefix =
     public Boolean IsDefaultChecked { get => HasAttribute("checked"); set => SetBooleanAttribute("checked", value); }
     public Int32 Size { get => GetInteger("size", 20, 1); set => SetInteger("size", value); }
     public Boolean IsMultiple { get => HasAttribute("multiple"); set => SetBooleanAttribute("multiple", value); }
-    public Int32 MinLength { get => GetInteger("minlength", -1, 0); set => SetInteger("minlength", value); }
+    public Int32 MinLength { get => GetInteger("minlength", -1, 0); set => SetInteger("minlength", value >= 0 ? value : throw new DomException(DomError.IndexSize)); }
     public Int32 DisplayWidth { get => GetInteger("width", 0, 0); set => SetInteger("width", value); }
     public Int32 DisplayHeight { get => GetInteger("height", 0, 0); set => SetInteger("height", value); }
     public IFileList? Files => Type == "file" ? _files ??= new FileList([]) : null;
@@ -201,6 +201,7 @@ sealed class HtmlInputElement(Document owner, String localName, String? prefix =
     private String Sanitize(String value) => Type switch
     {
         "text" or "search" or "tel" or "password" => value.Replace("\r", String.Empty).Replace("\n", String.Empty),
+        "email" when IsMultiple => String.Join(",", value.Split(',').Select(m => m.Trim(TokenList.Whitespace))),
         "url" or "email" => value.Replace("\r", String.Empty).Replace("\n", String.Empty).Trim(TokenList.Whitespace),
         "number" => ParseNumber(value) is null ? String.Empty : value,
         _ => value,

@@ -15,6 +15,17 @@ sealed class HtmlTemplateElement(Document owner, String localName, String? prefi
     public IDocumentFragment Content => _content ??= new DocumentFragment(Owner!.TemplateDocument);
 
     /// <summary>
+    /// The contents move into the inert document of the template's new document.
+    /// </summary>
+    internal override void Adopted()
+    {
+        if (_content is not null)
+        {
+            Owner!.TemplateDocument.Adopt(_content);
+        }
+    }
+
+    /// <summary>
     /// A deep copy copies the contents as well, into the contents of the copy.
     /// </summary>
     public override Node Clone(Document owner, Boolean deep)
