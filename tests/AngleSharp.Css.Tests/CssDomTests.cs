@@ -78,8 +78,8 @@ public class CssDomTests
         Assert.Equal(2.0, types["Window"]["devicePixelRatio"].Get!(window));
         Assert.IsType<PaintWorklet>(css["paintWorklet"].Get!(window));
         var div = window.Document.CreateElement("div");
-        types["HTMLElement"]["style"].Set!(div, "color: red");
-        Assert.Equal("color: red", div.GetAttribute("style"));
+        types["HTMLElement"]["style"].Set!(div, "color: red; bogus: 1");
+        Assert.Equal("color: red;", div.GetAttribute("style"));
         var sheets = Array.Empty<ICssStyleSheet>();
         types["Document"]["adoptedStyleSheets"].Set!(window.Document, sheets);
         Assert.Empty((System.Collections.Generic.IReadOnlyList<ICssStyleSheet>)types["Document"]["adoptedStyleSheets"].Get!(window.Document)!);

@@ -61,6 +61,10 @@ public class CssSheetTests
         sheet.RemoveAt(1);
         Assert.Equal(DomError.IndexSize, Assert.Throws<DomException>(() => sheet.RemoveAt(2)).Code);
         Assert.Equal(2, sheet.Rules.Length);
+        var refused = sheet.Replace("x { color: red }");
+        Assert.Equal((true, "NotAllowedError"), (refused.IsFaulted, Assert.IsType<DomException>(refused.Exception!.InnerException).Name));
+        Assert.Throws<DomException>(() => sheet.ReplaceSync("x { color: red }"));
+        Assert.Equal(2, sheet.Rules.Length);
         var constructed = new CssStyleSheet(null, null, null, false);
         Assert.Same(constructed, constructed.Replace("x { color: red } y { color: red }").Result);
         Assert.Equal(2, constructed.Rules.Length);
@@ -256,11 +260,13 @@ public class CssCascadeTests
     {
         var (window, body) = Page("""
             p { color: blue } p.x::before { content: "x"; color: red } body > p::after { width: 1px }
+            :not(.zz) { background-color: lime; & b { color: red } } :empty, p::after { opacity: 0.5 }
             """);
         var p = Add(body, "p", "x");
         var before = window.GetComputedStyleOfScript(p, "::before");
 
         Assert.Equal(("red", "\"x\""), (before.GetPropertyValue("color"), before.GetPropertyValue("content")));
+        Assert.Equal(("transparent", "1", "0.5"), (before.GetPropertyValue("background-color"), before.GetPropertyValue("opacity"), window.GetComputedStyleOfScript(p, "::after").GetPropertyValue("opacity")));
         Assert.Equal(("blue", "normal"), (Value(window, p, "color"), Value(window, p, "content")));
         Assert.Equal(("blue", "1px"), (window.GetComputedStyleOfScript(p, ":after").GetPropertyValue("color"), window.GetComputedStyleOfScript(p, "::after").GetPropertyValue("width")));
         Assert.Same(p.Pseudo("::before"), p.Pseudo(":before"));

@@ -83,7 +83,7 @@ sealed class ListSelector : Selectors, ISelector
 {
     public void Accept(ISelectorVisitor visitor) => visitor.List(_selectors);
 
-    public Boolean Match(IElement element, IElement scope) => _selectors.Any(m => m.Match(element, scope));
+    public Boolean Match(IElement element, IElement scope) => For(element).Any(m => m.Match(element, scope));
 
     protected override String Stringify() => String.Join(", ", _selectors.Select(m => m.Text));
 
@@ -95,7 +95,13 @@ sealed class ListSelector : Selectors, ISelector
     /// list of a style rule is ranked.
     /// </summary>
     public Priority GetSpecificity(IElement element, IElement scope) =>
-        _selectors.Where(m => m.Match(element, scope)).Select(m => m.Specificity).MaxBy(m => (m.Ids, m.Classes, m.Tags));
+        For(element).Where(m => m.Match(element, scope)).Select(m => m.Specificity).MaxBy(m => (m.Ids, m.Classes, m.Tags));
+
+    /// <summary>
+    /// A pseudo-element is tried only with the selectors that target one.
+    /// </summary>
+    private IEnumerable<ISelector> For(IElement element) =>
+        element is PseudoElement ? _selectors.Where(PseudoElementSubjectVisitor.TargetsPseudoElement) : _selectors;
 }
 
 /// <summary>

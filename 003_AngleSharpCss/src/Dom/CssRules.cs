@@ -564,6 +564,11 @@ public class CssStyleSheet : ICssStyleSheet
     /// <inheritdoc />
     public Task<ICssStyleSheet> Replace(String text)
     {
+        if (!_constructed)
+        {
+            return Task.FromException<ICssStyleSheet>(new DomException("NotAllowedError"));
+        }
+
         ReplaceSync(text);
         return Task.FromResult<ICssStyleSheet>(this);
     }

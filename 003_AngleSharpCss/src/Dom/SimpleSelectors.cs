@@ -6,8 +6,7 @@ using System;
 using System.Linq;
 
 /// <summary>
-/// A type selector, or the universal selector "*", which matches no pseudo-element (in front of
-/// one it tests the host). HTML element names match without case.
+/// A type selector, or the universal selector "*". HTML element names match without case.
 /// </summary>
 /// <param name="name">The element name, or "*".</param>
 sealed class TypeSelector(String name) : ISelector
@@ -18,7 +17,7 @@ sealed class TypeSelector(String name) : ISelector
 
     public void Accept(ISelectorVisitor visitor) => visitor.Type(name);
 
-    public Boolean Match(IElement element, IElement scope) => name == "*" ? element is not PseudoElement :
+    public Boolean Match(IElement element, IElement scope) => name == "*" ||
         String.Equals(element.LocalName, name, element.NamespaceUri.Is(NamespaceNames.HtmlUri) ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
 }
 

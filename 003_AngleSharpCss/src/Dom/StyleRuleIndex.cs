@@ -85,8 +85,8 @@ namespace AngleSharp.Css.Dom
 
         private void Add(ICssStyleRule rule, Int32 index)
         {
-            // Rules with nested rules get no keys and land in every ungrouped list, including the
-            // pseudo and content ones.
+            // Rules with nested rules get no keys and land in the ungrouped lists; their nested
+            // rules follow as rules of their own.
             var conditional = rule.Rules.Length > 0;
 
             // A plain style rule without a selector has nothing to match and is not indexed.
@@ -98,12 +98,12 @@ namespace AngleSharp.Css.Dom
             var selector = SelectorInfo.Get(rule);
             var keys = conditional ? null : selector.Keys;
 
-            if (conditional || selector.TargetsPseudo)
+            if (selector.TargetsPseudo)
             {
                 _pseudo.Add(index);
                 _pseudoKeys.Add(keys, index);
 
-                if (conditional || DeclaresContent(rule.Style))
+                if (DeclaresContent(rule.Style))
                 {
                     _contentKeys.Add(keys, index);
                     _contentCount++;

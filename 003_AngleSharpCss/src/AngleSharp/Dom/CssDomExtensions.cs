@@ -26,9 +26,20 @@ public static class ElementCssInlineStyleExtensions
         element is IHtmlElement or ISvgElement ? Styles.GetValue(element, m => new InlineStyle(m)) : null;
 
     /// <summary>
-    /// Replaces the inline style by the text.
+    /// Replaces the inline style by the text, as its cssText does, so that the style attribute
+    /// holds the serialization; for other elements the attribute takes the text.
     /// </summary>
-    public static void SetStyle(this IElement element, String value) => element.SetAttribute(StyleAttribute, value);
+    public static void SetStyle(this IElement element, String value)
+    {
+        if (element.GetStyle() is { } style)
+        {
+            style.CssText = value;
+        }
+        else
+        {
+            element.SetAttribute(StyleAttribute, value);
+        }
+    }
 
     /// <summary>
     /// The declarations of the style attribute: read again when the attribute's text changed,
