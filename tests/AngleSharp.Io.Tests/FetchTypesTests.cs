@@ -44,6 +44,14 @@ public class FetchTypesTests
     }
 
     [Fact]
+    public async Task ARequestBodyReadsAsTextWithoutALeadingByteOrderMark()
+    {
+        var request = new FetchRequest(new BrowsingContext().Window, "http://127.0.0.1/", new FetchOptions { Method = "post", Body = new Byte[] { 0xEF, 0xBB, 0xBF, 65 } });
+
+        Assert.Equal("A", await request.Text());
+    }
+
+    [Fact]
     public async Task ABlobGivesItsBytesAsTextBytesOrAStream()
     {
         var blob = new Blob(new Object[] { "hé", new Blob(new Byte[] { 33 }, "") }, new BlobPropertyBag { Type = "Text/Plain" });

@@ -16,9 +16,6 @@ public class WebRtcTests
     {
         var window = new BrowsingContext(new LoopbackRtcPlatform()).Window;
         var (a, b) = (new RtcPeerConnection(window), new RtcPeerConnection(window));
-        var (toA, toB) = (new List<RtcIceCandidateInit?>(), new List<RtcIceCandidateInit?>());
-        a.IceCandidate += (_, ev) => toB.Add(((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson());
-        b.IceCandidate += (_, ev) => toA.Add(((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson());
         var log = new List<String>();
         RtcDataChannel? remote = null;
         b.DataChannel += (_, ev) =>
@@ -36,14 +33,7 @@ public class WebRtcTests
         channel.Opened += (_, _) => log.Add("a:open");
         channel.Message += (_, m) => log.Add("a:" + Show(((MessageEvent)m).Data));
 
-        var offer = await a.CreateOffer();
-        await a.SetLocalDescription(offer);
-        await b.SetRemoteDescription(offer);
-        var answer = await b.CreateAnswer();
-        await b.SetLocalDescription(answer);
-        await a.SetRemoteDescription(answer);
-        foreach (var c in toA) await a.AddIceCandidate(c);
-        foreach (var c in toB) await b.AddIceCandidate(c);
+        var (offer, answer, toA) = await Connect(a, b);
         channel.BinaryType = "blob";
         channel.Send("hi");
         channel.Send(new Byte[] { 1, 2 });
@@ -72,6 +62,52 @@ public class WebRtcTests
 
         Assert.Equal(("InvalidStateError", "InvalidStateError"), (answer.Name, candidate.Name));
         Assert.Equal(RtcSignalingState.Stable, peer.SignalingState);
+    }
+
+    [Fact]
+    public async Task AChannelCreatedOnConnectedPeersOpensToHandlersAttachedAfterTheCallWithTheOtherSidesText()
+    {
+        var loop = new QueueLoop();
+        var window = new BrowsingContext(new LoopbackRtcPlatform(), loop).Window;
+        var (a, b) = (new RtcPeerConnection(window), new RtcPeerConnection(window));
+        b.DataChannel += (_, ev) =>
+        {
+            var remote = ((RtcDataChannelEvent)ev).Channel;
+            remote.Opened += (_, _) => remote.Send("from " + remote.Label);
+        };
+        a.CreateDataChannel("first");
+        await Connect(a, b);
+        loop.Run();
+        var log = new List<String>();
+
+        var late = a.CreateDataChannel("late");
+        var state = late.ReadyState;
+        late.Opened += (_, _) => log.Add("open");
+        late.Message += (_, m) => log.Add($"{((MessageEvent)m).Data}");
+        loop.Run();
+
+        Assert.Equal(RtcDataChannelState.Connecting, state);
+        Assert.Equal(new[] { "open", "from late" }, log);
+    }
+
+    /// <summary>
+    /// Connects a and b by the offer of a, the answer of b and the candidates of both; gives the
+    /// candidates of b.
+    /// </summary>
+    private static async Task<(RtcSessionDescriptionInit, RtcSessionDescriptionInit, List<RtcIceCandidateInit?>)> Connect(RtcPeerConnection a, RtcPeerConnection b)
+    {
+        var (toA, toB) = (new List<RtcIceCandidateInit?>(), new List<RtcIceCandidateInit?>());
+        a.IceCandidate += (_, ev) => toB.Add(((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson());
+        b.IceCandidate += (_, ev) => toA.Add(((RtcPeerConnectionIceEvent)ev).Candidate?.ToJson());
+        var offer = await a.CreateOffer();
+        await a.SetLocalDescription(offer);
+        await b.SetRemoteDescription(offer);
+        var answer = await b.CreateAnswer();
+        await b.SetLocalDescription(answer);
+        await a.SetRemoteDescription(answer);
+        foreach (var c in toA) await a.AddIceCandidate(c);
+        foreach (var c in toB) await b.AddIceCandidate(c);
+        return (offer, answer, toA);
     }
 
     private static String Show(Object? data) => data switch

@@ -57,12 +57,14 @@ public class Blob : IBlob
         return new Blob(_content.AsSpan(from, span).ToArray(), contentType ?? String.Empty);
     }
 
+    [DomName("text")]
+    public Task<String> Text() => Task.FromResult(Decode(_content));
+
     /// <summary>
     /// Decodes the bytes as UTF-8, dropping a leading byte order mark.
     /// </summary>
-    [DomName("text")]
-    public Task<String> Text() =>
-        Task.FromResult(Encoding.UTF8.GetString(_content.AsSpan().StartsWith(Encoding.UTF8.Preamble) ? _content.AsSpan(Encoding.UTF8.Preamble.Length) : _content));
+    internal static String Decode(ReadOnlySpan<Byte> bytes) =>
+        Encoding.UTF8.GetString(bytes.StartsWith(Encoding.UTF8.Preamble) ? bytes[Encoding.UTF8.Preamble.Length..] : bytes);
 
     [DomName("arrayBuffer")]
     public Task<Byte[]> ArrayBuffer() => Task.FromResult((Byte[])_content.Clone());

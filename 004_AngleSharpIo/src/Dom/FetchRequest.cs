@@ -3,7 +3,6 @@ namespace AngleSharp.Io.Dom
     using AngleSharp.Attributes;
     using System;
     using System.IO;
-    using System.Text;
     using System.Threading.Tasks;
 
     /// <summary>
@@ -240,7 +239,7 @@ namespace AngleSharp.Io.Dom
             // A request with no body reads as an empty string and stays unused. A second read of a
             // present body throws.
             var body = TakeBody();
-            var text = body is null ? String.Empty : Encoding.UTF8.GetString(body);
+            var text = body is null ? String.Empty : Blob.Decode(body);
             return Task.FromResult(text);
         }
 

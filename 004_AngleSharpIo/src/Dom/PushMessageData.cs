@@ -2,7 +2,6 @@ namespace AngleSharp.Io.Dom;
 
 using AngleSharp.Attributes;
 using System;
-using System.Text;
 
 /// <summary>
 /// The data of a push message, read as bytes, a blob, JSON or UTF-8 text.
@@ -34,5 +33,5 @@ public sealed class PushMessageData
     public Object? Json() => JsonReader.Parse(Text());
 
     [DomName("text")]
-    public String Text() => Encoding.UTF8.GetString(_data);
+    public String Text() => Dom.Blob.Decode(_data);
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using AngleSharp.Attributes;
+using AngleSharp.Browser;
 using AngleSharp.Dom;
 using AngleSharp.Dom.Events;
 using AngleSharp.Io.Dom;
@@ -18,6 +19,7 @@ namespace AngleSharp.Io.WebRtc
     public sealed class RtcPeerConnection : EventTarget, IRtcPeerHost
     {
         private readonly List<RtcDataChannel> _channels = new();
+        private readonly IEventLoop? _loop;
         private RtcConfiguration _configuration;
 
         /// <summary>
@@ -29,6 +31,7 @@ namespace AngleSharp.Io.WebRtc
         public RtcPeerConnection(IWindow window, RtcConfiguration? configuration = null)
         {
             var platform = window.Document?.Context?.GetService<IRtcPlatform>() ?? throw new DomException(DomError.NotSupported);
+            _loop = window.Document?.Context?.GetService<IEventLoop>();
             _configuration = (configuration ?? new RtcConfiguration()).Clone();
             _configuration.Validate();
             Peer = platform.CreatePeer(this, _configuration);
@@ -286,7 +289,21 @@ namespace AngleSharp.Io.WebRtc
             channel.DeliverEarlyMessages();
         }
 
-        void IRtcPeerHost.OpenDataChannel(RtcDataChannel channel, UInt16 id) => channel.Open(id);
+        /// <summary>
+        /// The channel opens in a task queued on the event loop, so handlers attached after
+        /// createDataChannel still see open and the messages; without an event loop it opens at once.
+        /// </summary>
+        void IRtcPeerHost.OpenDataChannel(RtcDataChannel channel, UInt16 id)
+        {
+            if (_loop is null)
+            {
+                channel.Open(id);
+            }
+            else
+            {
+                _loop.Enqueue(() => channel.Open(id));
+            }
+        }
 
         void IRtcPeerHost.ReceiveMessage(RtcDataChannel channel, Object data) =>
             channel.Receive(data is Byte[] bytes && channel.BinaryType == "blob" ? new Blob(bytes, String.Empty) : data);
