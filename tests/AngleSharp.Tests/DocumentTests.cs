@@ -208,9 +208,14 @@ public class DocumentTests
         range.StartWith(text, 1);
         range.EndWith(p, 1);
 
-        range.Insert(document.CreateElement("x"));
+        var x = document.CreateElement("x");
+        range.Insert(x);
         Assert.Equal((text, 1, p, 3), (range.Head, range.Start, range.Tail, range.End));
         Assert.Equal("bc", range.ToString());
+
+        range.Select(x);
+        range.Insert(x);
+        Assert.Equal((p, 1, p, 2), (range.Head, range.Start, range.Tail, range.End));
     }
 
     private static List<String> Walk(Func<INode?> next)

@@ -91,6 +91,8 @@ public class HtmlElementTests
         Assert.Equal(1, select.SelectedIndex);
         select.Options.SelectedIndex = -1;
         Assert.Equal(-1, select.SelectedIndex);
+        select.AppendChild(select.RemoveChild(select.LastChild!));
+        Assert.Equal(1, select.SelectedIndex);
         form.Reset();
         Assert.Equal(1, select.SelectedIndex);
 

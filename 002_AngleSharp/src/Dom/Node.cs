@@ -467,6 +467,7 @@ public abstract class Node : EventTarget, INode
         var wasConnected = node.IsConnected();
         ChildNodes.Remove(node);
         node.Parent = null;
+        ChildChanged(node);
 
         if (wasConnected && NodeDocument.CustomElements is { HasDefinitions: true } registry)
         {
@@ -525,6 +526,7 @@ public abstract class Node : EventTarget, INode
             }
 
             item.Parent = this;
+            ChildChanged(item);
 
             if (document.CustomElements is { HasDefinitions: true } registry)
             {
@@ -995,6 +997,13 @@ public abstract class Node : EventTarget, INode
     /// The adopting steps of the node, run once the subtree has moved into its new document.
     /// </summary>
     internal virtual void Adopted()
+    {
+    }
+
+    /// <summary>
+    /// The node's own steps once the child was inserted into it or removed from it; none here.
+    /// </summary>
+    internal virtual void ChildChanged(Node child)
     {
     }
 

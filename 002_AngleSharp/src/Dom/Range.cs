@@ -172,7 +172,8 @@ sealed partial class Range : IRange
 
     /// <summary>
     /// Inserts the node at the start: a Text node that holds the start is split there. Its own
-    /// boundary points move as a live range's do; a collapsed range ends after the inserted node.
+    /// boundary points move as a live range's do; a range collapsed once the node has left its
+    /// place ends after the inserted node.
     /// </summary>
     public void Insert(INode node)
     {
@@ -183,7 +184,6 @@ sealed partial class Range : IRange
 
         var reference = Head is IText ? Head : Start < Head.ChildNodes.Length ? Head.ChildNodes[Start] : null;
         var parent = reference?.Parent ?? Head;
-        var collapsed = IsCollapsed;
         ((Node)parent).EnsureValidity((Node)node, (Node?)reference, false);
 
         if (Head is IText text)
@@ -192,7 +192,7 @@ sealed partial class Range : IRange
 
             // The end in the moved data moves with it; an end in the parent after the text moves
             // past the new node.
-            if (Tail == text)
+            if (Tail == text && End > Start)
             {
                 (Tail, End) = (reference, End - Start);
             }
@@ -220,7 +220,7 @@ sealed partial class Range : IRange
         var offset = reference is null ? LengthOf(parent) : IndexOf(reference);
         parent.InsertBefore(node, reference);
 
-        if (collapsed)
+        if (IsCollapsed)
         {
             (Tail, End) = (parent, offset + count);
         }

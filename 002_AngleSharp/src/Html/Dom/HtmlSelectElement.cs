@@ -16,8 +16,8 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
 {
     private HtmlOptionsCollection? _options;
     private HtmlCollection<IHtmlOptionElement>? _selectedOptions;
-    // The options when the value or index selected none; other options select again.
-    private List<HtmlOptionElement>? _noneSelected;
+    // Set when the value or index selected none, until the options change.
+    private Boolean _noneSelected;
 
     public Boolean IsRequired { get => HasAttribute("required"); set => SetBooleanAttribute("required", value); }
     public Int32 Size { get => GetInteger("size", 0, 0); set => SetInteger("size", value); }
@@ -45,7 +45,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
         {
             Deselect();
             var option = GetOptions().FirstOrDefault(m => m.Value == value);
-            _noneSelected = option is null ? GetOptions() : null;
+            _noneSelected = option is null;
 
             if (option is not null)
             {
@@ -67,7 +67,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
         }
         else
         {
-            _noneSelected = GetOptions();
+            _noneSelected = true;
         }
     }
 
@@ -81,7 +81,18 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
     /// Lets a single select of display size 1 without a selected option show its first enabled
     /// one again, as the selectedness setting algorithm does.
     /// </summary>
-    internal void Reselect() => _noneSelected = null;
+    internal void Reselect() => _noneSelected = false;
+
+    /// <summary>
+    /// An option, or an optgroup that holds one, inserted or removed selects again.
+    /// </summary>
+    internal override void ChildChanged(Node child)
+    {
+        if (child is HtmlOptionElement || child is HtmlOptionsGroupElement && child.ChildNodes.OfType<HtmlOptionElement>().Any())
+        {
+            Reselect();
+        }
+    }
 
     /// <summary>
     /// A required select misses its value when no option is selected, or only its placeholder: a
@@ -113,7 +124,7 @@ sealed class HtmlSelectElement(Document owner, String localName, String? prefix 
             return options.Where(m => m.Selectedness);
         }
 
-        var selected = options.LastOrDefault(m => m.Selectedness) ?? (Size <= 1 && _noneSelected?.SequenceEqual(options) != true ? options.FirstOrDefault(m => !m.IsDisabled) : null);
+        var selected = options.LastOrDefault(m => m.Selectedness) ?? (Size <= 1 && !_noneSelected ? options.FirstOrDefault(m => !m.IsDisabled) : null);
         return selected is null ? [] : [selected];
     }
 }
