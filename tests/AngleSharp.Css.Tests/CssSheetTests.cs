@@ -260,13 +260,13 @@ public class CssCascadeTests
     {
         var (window, body) = Page("""
             p { color: blue } p.x::before { content: "x"; color: red } body > p::after { width: 1px }
-            :not(.zz) { background-color: lime; & b { color: red } } :empty, p::after { opacity: 0.5 }
+            :not(.zz) { background-color: lime; & b { color: red } } :empty, p::after { opacity: 0.5 } p::before:is(:first-child, :focus) { width: 2px }
             """);
         var p = Add(body, "p", "x");
         var before = window.GetComputedStyleOfScript(p, "::before");
 
         Assert.Equal(("red", "\"x\""), (before.GetPropertyValue("color"), before.GetPropertyValue("content")));
-        Assert.Equal(("transparent", "1", "0.5"), (before.GetPropertyValue("background-color"), before.GetPropertyValue("opacity"), window.GetComputedStyleOfScript(p, "::after").GetPropertyValue("opacity")));
+        Assert.Equal(("transparent", "1", "0.5", "2px"), (before.GetPropertyValue("background-color"), before.GetPropertyValue("opacity"), window.GetComputedStyleOfScript(p, "::after").GetPropertyValue("opacity"), before.GetPropertyValue("width")));
         Assert.Equal(("blue", "normal"), (Value(window, p, "color"), Value(window, p, "content")));
         Assert.Equal(("blue", "1px"), (window.GetComputedStyleOfScript(p, ":after").GetPropertyValue("color"), window.GetComputedStyleOfScript(p, "::after").GetPropertyValue("width")));
         Assert.Same(p.Pseudo("::before"), p.Pseudo(":before"));

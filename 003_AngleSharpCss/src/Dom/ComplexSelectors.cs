@@ -98,10 +98,11 @@ sealed class ListSelector : Selectors, ISelector
         For(element).Where(m => m.Match(element, scope)).Select(m => m.Specificity).MaxBy(m => (m.Ids, m.Classes, m.Tags));
 
     /// <summary>
-    /// A pseudo-element is tried only with the selectors that target one.
+    /// A pseudo-element is tried only with the selectors that target one, where the list has
+    /// any; a list in :is() or :not() after a pseudo-element has none and tests it as it is.
     /// </summary>
     private IEnumerable<ISelector> For(IElement element) =>
-        element is PseudoElement ? _selectors.Where(PseudoElementSubjectVisitor.TargetsPseudoElement) : _selectors;
+        element is PseudoElement && _selectors.Where(PseudoElementSubjectVisitor.TargetsPseudoElement).ToList() is { Count: > 0 } targeting ? targeting : _selectors;
 }
 
 /// <summary>
