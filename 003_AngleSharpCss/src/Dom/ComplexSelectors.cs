@@ -81,6 +81,8 @@ sealed class ComplexSelector(List<ISelector> compounds, List<String> symbols) : 
 /// </summary>
 sealed class ListSelector : Selectors, ISelector
 {
+    private ISelector[]? _pseudoTargets;
+
     public void Accept(ISelectorVisitor visitor) => visitor.List(_selectors);
 
     public Boolean Match(IElement element, IElement scope) => For(element).Any(m => m.Match(element, scope));
@@ -100,9 +102,16 @@ sealed class ListSelector : Selectors, ISelector
     /// <summary>
     /// A pseudo-element is tried only with the selectors that target one, where the list has
     /// any; a list in :is() or :not() after a pseudo-element has none and tests it as it is.
+    /// Those selectors are found once, and again after a change of the list.
     /// </summary>
     private IEnumerable<ISelector> For(IElement element) =>
-        element is PseudoElement && _selectors.Where(PseudoElementSubjectVisitor.TargetsPseudoElement).ToList() is { Count: > 0 } targeting ? targeting : _selectors;
+        element is PseudoElement && (_pseudoTargets ??= _selectors.Where(PseudoElementSubjectVisitor.TargetsPseudoElement).ToArray()) is { Length: > 0 } targeting ? targeting : _selectors;
+
+    protected override void Invalidate()
+    {
+        base.Invalidate();
+        _pseudoTargets = null;
+    }
 }
 
 /// <summary>
