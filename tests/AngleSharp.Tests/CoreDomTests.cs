@@ -69,6 +69,7 @@ public class CoreDomTests
         types["EventTarget"]["dispatchEvent"].Call(element, ev);
         Assert.Equal(["ping"], seen);
         Assert.Equal(true, types["Event"]["bubbles"].Get!(ev));
+        Assert.Null(types["Event"]["isTrusted"].Set);
 
         var url = types["URL"].Constructors[0].Call(null, "b?x=1", "https://example.org/a/")!;
         Assert.Equal("https://example.org/a/b?x=1", types["URL"]["href"].Get!(url));

@@ -128,7 +128,7 @@ namespace AngleSharp.Scripting
                 .Property<Boolean>("bubbles", t => t.IsBubbling)
                 .Property<Boolean>("cancelable", t => t.IsCancelable)
                 .Property<Boolean>("defaultPrevented", t => t.IsDefaultPrevented)
-                .Property<Boolean>("isTrusted", t => t.IsTrusted, (t, v) => t.IsTrusted = v)
+                .Property<Boolean>("isTrusted", t => t.IsTrusted)
                 .Property<DateTime>("timeStamp", t => t.Time)
                 .Property<Boolean>("cancelBubble", t => t.CancelBubble, (t, v) => t.CancelBubble = v)
                 .Property<Boolean>("returnValue", t => t.ReturnValue, (t, v) => t.ReturnValue = v)
