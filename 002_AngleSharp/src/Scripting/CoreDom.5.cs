@@ -46,10 +46,10 @@ namespace AngleSharp.Scripting
 
         private static void R53(DomRegistry registry)
         {
-            // These script names are all lowercase, so scripts must use exactly these spellings.
+            // These script names are case-sensitive, so scripts must use exactly these spellings.
             registry.Type<IHtmlMarqueeElement>("HTMLMarqueeElement").Inherits<IHtmlElement>()
-                .Property("scrollamount", t => t.ScrollAmount, (t, v) => t.ScrollAmount = v)
-                .Property("scrolldelay", t => t.ScrollDelay, (t, v) => t.ScrollDelay = v)
+                .Property("scrollAmount", t => t.ScrollAmount, (t, v) => t.ScrollAmount = v)
+                .Property("scrollDelay", t => t.ScrollDelay, (t, v) => t.ScrollDelay = v)
                 .Property("loop", t => t.Loop, (t, v) => t.Loop = v);
         }
     }

@@ -12,13 +12,13 @@ public interface IHtmlMarqueeElement : IHtmlElement
     /// <summary>
     /// Gets or sets the scroll distance per step.
     /// </summary>
-    [DomName("scrollamount")]
+    [DomName("scrollAmount")]
     Int32 ScrollAmount { get; set; }
 
     /// <summary>
     /// Gets or sets the delay between scroll steps.
     /// </summary>
-    [DomName("scrolldelay")]
+    [DomName("scrollDelay")]
     Int32 ScrollDelay { get; set; }
 
     /// <summary>
