@@ -30,7 +30,7 @@ public static partial class CoreDom
     {
         registry.Type<IHtmlModElement>("HTMLModElement").Inherits<IHtmlElement>()
             .Property<String>("cite", t => t.Citation, (t, v) => t.Citation = v)
-            .Property<String>("datetime", t => t.DateTime, (t, v) => t.DateTime = v);
+            .Property<String>("dateTime", t => t.DateTime, (t, v) => t.DateTime = v);
     }
 
     static void R60(DomRegistry registry)

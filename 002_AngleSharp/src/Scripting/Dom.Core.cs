@@ -223,11 +223,9 @@ namespace AngleSharp.Scripting
         /// </summary>
         private static void R88(DomRegistry registry)
         {// Element - HTMLTimeElement
-            // The script property name is all lower case, datetime, and it maps to the DateTime
-            // member.
             registry.Type<IHtmlTimeElement>("HTMLTimeElement")
             .Inherits<IHtmlElement>()
-            .Property<String>("datetime",
+            .Property<String>("dateTime",
                 t => t.DateTime,
                 (t, v) => t.DateTime = v,
                 DomPropertyFlags.None);

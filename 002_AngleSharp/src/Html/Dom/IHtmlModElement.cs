@@ -18,6 +18,6 @@ public interface IHtmlModElement : IHtmlElement
     /// <summary>
     /// Gets or sets the date and time.
     /// </summary>
-    [DomName("datetime")]
+    [DomName("dateTime")]
     String? DateTime { get; set; }
 }

@@ -12,6 +12,6 @@ public interface IHtmlTimeElement : IHtmlElement
     /// <summary>
     /// Gets or sets the date and time.
     /// </summary>
-    [DomName("datetime")]
+    [DomName("dateTime")]
     String? DateTime { get; set; }
 }
