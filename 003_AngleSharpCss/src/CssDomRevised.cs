@@ -201,7 +201,9 @@ namespace AngleSharp.Css
                      Literal(ScrollBehavior.Smooth, "smooth");
             registry.Literals<ScrollLogicalPosition>().
                      Literal(ScrollLogicalPosition.Start, "start").
-                     Literal(ScrollLogicalPosition.End, "end");
+                     Literal(ScrollLogicalPosition.Center, "center").
+                     Literal(ScrollLogicalPosition.End, "end").
+                     Literal(ScrollLogicalPosition.Nearest, "nearest");
             registry.Literals<CssMathOperator>().
                      Literal(CssMathOperator.Sum, "sum").
                      Literal(CssMathOperator.Product, "product").

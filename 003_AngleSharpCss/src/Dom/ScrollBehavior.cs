@@ -20,6 +20,10 @@ public enum ScrollLogicalPosition
 {
     /// <summary>At the start.</summary>
     Start,
+    /// <summary>In the middle.</summary>
+    Center,
     /// <summary>At the end.</summary>
     End,
+    /// <summary>At the nearest edge, or not moved when already in view.</summary>
+    Nearest,
 }
