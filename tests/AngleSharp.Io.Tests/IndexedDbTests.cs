@@ -96,6 +96,15 @@ public class IndexedDbTests
         Assert.Equal(new Object[] { 1.0, 2.0 }, results[6]);
         Assert.Equal("c", results[7]);
         Assert.True(IdbKeyRange.Bound(_window, 1, 3).Includes(_window, 2));
+
+        IdbRequest? generated = null;
+        Run(db, "readwrite", store =>
+        {
+            var notes = store.Transaction.ObjectStore("notes");
+            notes.Put("e", 9007199254740992d);
+            generated = notes.Put("f");
+        }, "notes");
+        Assert.Equal("ConstraintError", ((DomException)generated!.Error!).Name);
     }
 
     [Fact]

@@ -263,8 +263,8 @@ public sealed class IdbObjectStore
         if (key == null)
         {
             // 9007199254740992 is 2^53, the largest integer a double holds exactly; past it,
-            // generated keys could no longer be told apart.
-            if (_data.Generator > 9007199254740992d)
+            // generated keys could no longer be told apart, so generation stops once it is reached.
+            if (_data.Generator >= 9007199254740992d)
             {
                 throw new DomException(ConstraintError);
             }
