@@ -53,9 +53,9 @@ namespace AngleSharp.Io.Http
             }
             else
             {
-                foreach (var directive_Candidate in Split(directive))
+                foreach (var pair in Split(directive))
                 {
-                    result.Apply(directive_Candidate.Key, directive_Candidate.Value);
+                    result.Apply(pair.Key, pair.Value);
                 }
             }
 
