@@ -298,14 +298,14 @@ public sealed class IdbObjectStore
             var added = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<IdbIndexData, object>>();
             foreach (var index in _data.Indexes.Values)
             {
-                foreach (var key2 in index.GetKeys(value))
+                foreach (var indexKey in index.GetKeys(value))
                 {
                     if (index.Unique)
                     {
                         // A unique index may already hold this index key, but only for the same
                         // primary key, which is the record being overwritten by put. Any other
                         // primary key is a conflict.
-                        index.Records.GetBounds(IdbKeyRange.Only(null, key2), out var first, out var last);
+                        index.Records.GetBounds(IdbKeyRange.Only(null, indexKey), out var first, out var last);
                         for (var a = first; a < last; a++)
                         {
                             if (IdbKeys.Compare(index.Records[a].PrimaryKey, key) != 0)
@@ -314,7 +314,7 @@ public sealed class IdbObjectStore
                             }
                         }
                     }
-                    added.Add(new System.Collections.Generic.KeyValuePair<IdbIndexData, object>(index, key2));
+                    added.Add(new System.Collections.Generic.KeyValuePair<IdbIndexData, object>(index, indexKey));
                 }
             }
 
