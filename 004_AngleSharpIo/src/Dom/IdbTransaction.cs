@@ -484,11 +484,11 @@ namespace AngleSharp.Io.Dom
         {
             // Two separate events are dispatched, one to the transaction and one to the database.
             // The result is true if either had its default prevented.
-            var canceled = new Event(type, bubbles, cancelable);
-            Dispatch(canceled);
-            var db = new Event(type, bubbles, cancelable);
-            Database.Dispatch(db);
-            return canceled.IsDefaultPrevented || db.IsDefaultPrevented;
+            var transactionEvent = new Event(type, bubbles, cancelable);
+            Dispatch(transactionEvent);
+            var databaseEvent = new Event(type, bubbles, cancelable);
+            Database.Dispatch(databaseEvent);
+            return transactionEvent.IsDefaultPrevented || databaseEvent.IsDefaultPrevented;
         }
 
         private void Finish(Boolean isCommitted, String type)
