@@ -913,12 +913,12 @@ internal sealed class IdbDatabaseData
             {
                 continue;
             }
-            var later = true;
-            for (var j = 0; j < i && later; j++)
+            var canStart = true;
+            for (var j = 0; j < i && canStart; j++)
             {
-                later = !_transactions[j].ConflictsWith(transaction);
+                canStart = !_transactions[j].ConflictsWith(transaction);
             }
-            if (later)
+            if (canStart)
             {
                 transaction.Start();
             }
