@@ -281,9 +281,9 @@ namespace AngleSharp.Generators
                 .Select(m => m.OriginalDefinition), SymbolEqualityComparer.Default);
 
             var table = own ? _ownByName : _foreignByName;
-            var extensionDefinitions = new List<DomType>();
-            var coreDefinitions = new List<DomType>();
-            var publicDefinitions = new List<DomType>();
+            var variantDefinitions = new List<DomType>();
+            var mixinDefinitions = new List<DomType>();
+            var otherDefinitions = new List<DomType>();
 
             // Interfaces are processed before classes, so when an interface and a class share a
             // DOM name the interface claims the name and the class becomes a variant.
@@ -319,7 +319,7 @@ namespace AngleSharp.Generators
                     if (type.IsGenericType == false)
                     {
                         definition.IsVariant = true;
-                        extensionDefinitions.Add(definition);
+                        variantDefinitions.Add(definition);
                     }
                 }
                 else
@@ -328,7 +328,7 @@ namespace AngleSharp.Generators
 
                     if (type.IsGenericType == false)
                     {
-                        (isMixin ? coreDefinitions : publicDefinitions).Add(definition);
+                        (isMixin ? mixinDefinitions : otherDefinitions).Add(definition);
                     }
                 }
 
@@ -343,9 +343,9 @@ namespace AngleSharp.Generators
             // emitted.
             if (own)
             {
-                Types.AddRange(coreDefinitions);
-                Types.AddRange(publicDefinitions);
-                _variants.AddRange(extensionDefinitions);
+                Types.AddRange(mixinDefinitions);
+                Types.AddRange(otherDefinitions);
+                _variants.AddRange(variantDefinitions);
             }
         }
 
@@ -465,9 +465,9 @@ namespace AngleSharp.Generators
                     .ThenBy(m => m.ToDisplayString(), StringComparer.Ordinal)
                     .ToList())
                 {
-                    var variant = new DomType(constructed, definition.Names, false, definition.NoInterfaceObject, true, definition.Exposed);
-                    _instances[constructed] = variant;
-                    Types.Add(variant);
+                    var instantiation = new DomType(constructed, definition.Names, false, definition.NoInterfaceObject, true, definition.Exposed);
+                    _instances[constructed] = instantiation;
+                    Types.Add(instantiation);
                 }
             }
 
@@ -595,7 +595,7 @@ namespace AngleSharp.Generators
 
             var symbol = type.Symbol;
             var tree = GetTree(symbol);
-            var directives = tree.Where(m => SymbolEqualityComparer.Default.Equals(m, symbol) == false)
+            var ancestors = tree.Where(m => SymbolEqualityComparer.Default.Equals(m, symbol) == false)
                 .Select(Find).Where(m => m != null).Select(m => m!).ToList();
 
             if (type.IsMixin == false)
@@ -619,7 +619,7 @@ namespace AngleSharp.Generators
 
                 if (type.Base == null)
                 {
-                    var bases = directives.Where(m => m.IsMixin == false && m.Symbol.TypeKind == TypeKind.Interface).ToList();
+                    var bases = ancestors.Where(m => m.IsMixin == false && m.Symbol.TypeKind == TypeKind.Interface).ToList();
 
                     //The base is the most derived catalogued interface that no
                     //other candidate derives from; deriving is checked through
@@ -644,9 +644,9 @@ namespace AngleSharp.Generators
             {
                 cover.Add(type.Base.Symbol);
 
-                foreach (var tie in GetTree(type.Base.Symbol))
+                foreach (var covered in GetTree(type.Base.Symbol))
                 {
-                    cover.Add(tie);
+                    cover.Add(covered);
                 }
             }
 
@@ -654,7 +654,7 @@ namespace AngleSharp.Generators
             {
                 // Distinct is needed because GetTree can return the same catalogued type twice,
                 // once as an interface and once via the base chain, though mixins are interfaces.
-                foreach (var gap in directives.Where(m => m.IsMixin && cover.Contains(m.Symbol) == false).Distinct())
+                foreach (var gap in ancestors.Where(m => m.IsMixin && cover.Contains(m.Symbol) == false).Distinct())
                 {
                     type.Mixins.Add(gap);
                 }
