@@ -36,9 +36,9 @@ namespace AngleSharp.Generators
             var owned = new List<KeyValuePair<String, KeyValuePair<String, Double>>>();
             _model.ClassifyEnums(literals, standalone, owned);
 
-            foreach (var ns2 in _model.Namespaces)
+            foreach (var namespaceType in _model.Namespaces)
             {
-                Add(EmitNamespace(ns2, owned));
+                Add(EmitNamespace(namespaceType, owned));
             }
 
             foreach (var type in _model.Types)
@@ -498,8 +498,8 @@ namespace AngleSharp.Generators
                     }
 
                     var args = callable.IsExtension
-                        ? BuildCall(method, 1, ExtensionReceiver(receiver, method), owner, out String extensionSignature)
-                        : BuildCall(method, 0, null, owner, out extensionSignature);
+                        ? BuildCall(method, 1, ExtensionReceiver(receiver, method), owner, out String signature)
+                        : BuildCall(method, 0, null, owner, out signature);
                     var call = callable.IsExtension
                         ? Fq(method.ContainingType) + "." + method.Name + "(" + args + ")"
                         : Target(receiver, method, out String targetName) + "." + targetName + "(" + args + ")";
@@ -510,7 +510,7 @@ namespace AngleSharp.Generators
                     }
 
                     var body = method.ReturnsVoid ? "{ " + call + "; }" : "{ return " + Box(call, method.ReturnType, method) + "; }";
-                    Chain(sb, "Method(" + literal + ", (t, a) => " + body + ", " + extensionSignature + ")");
+                    Chain(sb, "Method(" + literal + ", (t, a) => " + body + ", " + signature + ")");
                     return;
                 }
             }
@@ -563,8 +563,8 @@ namespace AngleSharp.Generators
                     }
                     else if (member.Extended)
                     {
-                        var fromHolder = type.Flatten.Contains(member.Owner!);
-                        var only = fromHolder ? member.Overloads.Where(m => m.IsExtension).ToList() : null;
+                        var inFlatten = type.Flatten.Contains(member.Owner!);
+                        var only = inFlatten ? member.Overloads.Where(m => m.IsExtension).ToList() : null;
                         EmitMember(sb, type, type.Symbol!, name, member, only);
                         any = true;
                     }
@@ -922,13 +922,13 @@ namespace AngleSharp.Generators
 
         static String Target(INamedTypeSymbol receiver, ISymbol member, out String name)
         {
-            var descriptor = DomModel.Implemented(member);
+            var implemented = DomModel.Implemented(member);
 
-            name = (descriptor as IPropertySymbol)?.IsIndexer == true ? "this" : descriptor.Name;
+            name = (implemented as IPropertySymbol)?.IsIndexer == true ? "this" : implemented.Name;
 
-            if (!SymbolEqualityComparer.Default.Equals(descriptor.ContainingType, receiver))
+            if (!SymbolEqualityComparer.Default.Equals(implemented.ContainingType, receiver))
             {
-                return "((" + Fq(descriptor.ContainingType) + ")t)";
+                return "((" + Fq(implemented.ContainingType) + ")t)";
             }
 
             return "t";
