@@ -185,11 +185,9 @@ namespace AngleSharp.Generators
                 EmitStatics(sb, symbol, symbol, (name, call) => Chain(sb, call));
             }
 
-            var receiver = symbol;
-
             foreach (var member in _model.GetOwnMembers(type))
             {
-                EmitMember(sb, type, receiver, member.Key, member.Value, null);
+                EmitMember(sb, type, symbol, member.Key, member.Value, null);
             }
 
             EmitIndexers(sb, type, _model.Simulate(type));
@@ -266,7 +264,7 @@ namespace AngleSharp.Generators
 
                     if (getter == null || getter.Parameters.Length != given || setter != null && (setter.Parameters.Length != given + 1 || _model.TakesWindow(setter) != takes))
                     {
-                        _model.Skip((ISymbol?)getter ?? setter!, owner, "a static accessor taking arguments beside the window has no registered form");
+                        _model.Skip(getter ?? setter!, owner, "a static accessor taking arguments beside the window has no registered form");
                         continue;
                     }
 
