@@ -203,7 +203,7 @@ public abstract class Node : EventTarget, INode
 
         for (var i = 0; i < ChildNodes.Length; i++)
         {
-            if (!ChildNodes[i].Equals((INode)other.ChildNodes[i]))
+            if (!ChildNodes[i].Equals(other.ChildNodes[i]))
             {
                 return false;
             }

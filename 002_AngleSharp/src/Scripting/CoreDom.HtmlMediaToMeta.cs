@@ -103,7 +103,7 @@ namespace AngleSharp.Scripting
             }, (t, h) =>
             {
                 t.Waiting -= h;
-            }).Property("buffered", (t) => (ITimeRanges?)t.BufferedTime).Property("seekable", (t) => (ITimeRanges?)t.SeekableTime).Property("played", (t) => (ITimeRanges?)t.PlayedTime);
+            }).Property("buffered", (t) => t.BufferedTime).Property("seekable", (t) => t.SeekableTime).Property("played", (t) => t.PlayedTime);
             // The explicit casts fix the value type that is inferred for each property. Duration,
             // paused, readyState, playbackState, networkState and seeking have no setter, so
             // scripts cannot assign them.
@@ -141,19 +141,19 @@ namespace AngleSharp.Scripting
             // The track lists are flagged SameObject, so each read should give scripts the
             // identical list object. Error, controller, ended and startDate have no setter and are
             // read-only.
-            icu.Property("currentSrc", (t) => t.CurrentSource).Property("error", (t) => (IMediaError?)t.MediaError).Property("controller", (t) => (IMediaController?)t.Controller).Property("ended", (t) => t.IsEnded).Property("autoplay", (t) => (bool)t.IsAutoplay, (t, v) =>
+            icu.Property("currentSrc", (t) => t.CurrentSource).Property("error", (t) => t.MediaError).Property("controller", (t) => t.Controller).Property("ended", (t) => t.IsEnded).Property("autoplay", (t) => t.IsAutoplay, (t, v) =>
             {
                 t.IsAutoplay = v;
-            }).Property("loop", (t) => (bool)t.IsLoop, (t, v) =>
+            }).Property("loop", (t) => t.IsLoop, (t, v) =>
             {
                 t.IsLoop = v;
-            }).Property("controls", (t) => (bool)t.IsShowingControls, (t, v) =>
+            }).Property("controls", (t) => t.IsShowingControls, (t, v) =>
             {
                 t.IsShowingControls = v;
             }).Property("defaultMuted", (t) => t.IsDefaultMuted, (t, v) =>
             {
                 t.IsDefaultMuted = v;
-            }).Property("startDate", (t) => t.StartDate).Property("audioTracks", (t) => (IAudioTrackList?)t.AudioTracks, null, DomPropertyFlags.SameObject).Property("videoTracks", (t) => (IVideoTrackList?)t.VideoTracks, null, DomPropertyFlags.SameObject).Property("textTracks", (t) => (ITextTrackList?)t.TextTracks, null, DomPropertyFlags.SameObject).Method("load", (t, a) =>
+            }).Property("startDate", (t) => t.StartDate).Property("audioTracks", (t) => t.AudioTracks, null, DomPropertyFlags.SameObject).Property("videoTracks", (t) => t.VideoTracks, null, DomPropertyFlags.SameObject).Property("textTracks", (t) => t.TextTracks, null, DomPropertyFlags.SameObject).Method("load", (t, a) =>
             {
                 // For canPlayType, one string argument is required. For addTextTrack, only the
                 // first argument is required; the second and third default to null when left out.
@@ -183,7 +183,7 @@ namespace AngleSharp.Scripting
         /// </summary>
         private static void R56(DomRegistry registry)
         {
-            registry.Type<IHtmlMenuItemElement>("HTMLMenuItemElement").Inherits<IHtmlElement>().Property("command", (t) => (IHtmlElement?)t.Command).Property("type", (t) => t.Type, (t, v) =>
+            registry.Type<IHtmlMenuItemElement>("HTMLMenuItemElement").Inherits<IHtmlElement>().Property("command", (t) => t.Command).Property("type", (t) => t.Type, (t, v) =>
             {
                 t.Type = v;
             }).Property("label", (t) => t.Label, (t, v) =>

@@ -80,7 +80,7 @@ namespace AngleSharp.Scripting
         private static void R164(DomRegistry registry)
         {
             registry.Type<CustomElementRegistry>("CustomElementRegistry")
-                .Method("define", (t, a) => { t.Define(a.Get<String>(0), a.Get<Object>(1), a.Get<ElementDefinitionOptions>(2, (ElementDefinitionOptions)null)); }, new DomSignature(2, false, typeof(String), typeof(Object), typeof(ElementDefinitionOptions)))
+                .Method("define", (t, a) => { t.Define(a.Get<String>(0), a.Get<Object>(1), a.Get<ElementDefinitionOptions>(2, null)); }, new DomSignature(2, false, typeof(String), typeof(Object), typeof(ElementDefinitionOptions)))
                 .Method("getName", (t, a) => t.GetName(a.Get<Object>(0)), new DomSignature(1, false, typeof(Object)))
                 .Method("whenDefined", (t, a) => t.WhenDefined(a.Get<String>(0)), new DomSignature(1, false, typeof(String)))
                 .Method("upgrade", (t, a) => { t.Upgrade(a.Get<INode>(0)); }, new DomSignature(1, false, typeof(INode)));

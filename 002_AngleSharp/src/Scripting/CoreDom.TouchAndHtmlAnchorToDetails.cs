@@ -163,8 +163,8 @@ namespace AngleSharp.Scripting
                 .Inherits<AngleSharp.Html.Dom.IHtmlElement>()
                 .Property<int>("width", t => t.Width, (t, v) => t.Width = v)
                 .Property<int>("height", t => t.Height, (t, v) => t.Height = v)
-                .Method("toDataURL", (t, a) => t.ToDataUrl(a.Get<string>(0, (string)null)), new DomSignature(0, false, new Type[] { typeof(string) }))
-                .Method("toBlob", (t, a) => t.ToBlob(a.Get<System.Action<System.IO.Stream>>(0), a.Get<string>(1, (string)null)), new DomSignature(1, false, new Type[] { typeof(System.Action<System.IO.Stream>), typeof(string) }))
+                .Method("toDataURL", (t, a) => t.ToDataUrl(a.Get<string>(0, null)), new DomSignature(0, false, new Type[] { typeof(string) }))
+                .Method("toBlob", (t, a) => t.ToBlob(a.Get<System.Action<System.IO.Stream>>(0), a.Get<string>(1, null)), new DomSignature(1, false, new Type[] { typeof(System.Action<System.IO.Stream>), typeof(string) }))
                 .Method("getContext", (t, a) => t.GetContext(a.Get<string>(0)), new DomSignature(1, false, new Type[] { typeof(string) }))
                 .Method("setContext", (t, a) => t.SetContext(a.Get<AngleSharp.Media.Dom.IRenderingContext>(0)), new DomSignature(1, false, new Type[] { typeof(AngleSharp.Media.Dom.IRenderingContext) }))
                 .Method("probablySupportsContext", (t, a) => t.IsSupportingContext(a.Get<string>(0)), new DomSignature(1, false, new Type[] { typeof(string) }));
