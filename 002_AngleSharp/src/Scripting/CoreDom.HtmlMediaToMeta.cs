@@ -19,7 +19,7 @@ namespace AngleSharp.Scripting
         {
             // Each EventHandler takes a subscribe lambda and an unsubscribe lambda. Both must name
             // the same .NET event, or a handler that a script removes stays attached.
-            DomTypeRegistration<IHtmlMediaElement> iap = registry.Type<IHtmlMediaElement>("HTMLMediaElement").Inherits<IHtmlElement>().EventHandler("oncanplay", (t, h) =>
+            DomTypeRegistration<IHtmlMediaElement> mediaRegistration = registry.Type<IHtmlMediaElement>("HTMLMediaElement").Inherits<IHtmlElement>().EventHandler("oncanplay", (t, h) =>
             {
                 t.CanPlay += h;
             }, (t, h) =>
@@ -107,7 +107,7 @@ namespace AngleSharp.Scripting
             // The explicit casts fix the value type that is inferred for each property. Duration,
             // paused, readyState, playbackState, networkState and seeking have no setter, so
             // scripts cannot assign them.
-            DomTypeRegistration<IHtmlMediaElement> icu = iap.Property("duration", (t) => (double)t.Duration).Property("currentTime", (t) => (double)t.CurrentTime, (t, v) =>
+            DomTypeRegistration<IHtmlMediaElement> mediaRegistrationContinued = mediaRegistration.Property("duration", (t) => (double)t.Duration).Property("currentTime", (t) => (double)t.CurrentTime, (t, v) =>
             {
                 t.CurrentTime = v;
             }).Property("defaultPlaybackRate", (t) => (double)t.DefaultPlaybackRate, (t, v) =>
@@ -141,7 +141,7 @@ namespace AngleSharp.Scripting
             // The track lists are flagged SameObject, so each read should give scripts the
             // identical list object. Error, controller, ended and startDate have no setter and are
             // read-only.
-            icu.Property("currentSrc", (t) => t.CurrentSource).Property("error", (t) => t.MediaError).Property("controller", (t) => t.Controller).Property("ended", (t) => t.IsEnded).Property("autoplay", (t) => t.IsAutoplay, (t, v) =>
+            mediaRegistrationContinued.Property("currentSrc", (t) => t.CurrentSource).Property("error", (t) => t.MediaError).Property("controller", (t) => t.Controller).Property("ended", (t) => t.IsEnded).Property("autoplay", (t) => t.IsAutoplay, (t, v) =>
             {
                 t.IsAutoplay = v;
             }).Property("loop", (t) => t.IsLoop, (t, v) =>
