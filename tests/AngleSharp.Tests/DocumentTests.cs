@@ -31,7 +31,7 @@ public class DocumentTests
         var empty = new BrowsingContext().Window.Document;
         empty.Title = "Nowhere";
         Assert.Equal(String.Empty, empty.Title);
-        ((Document)empty).DocumentUri = "https://example.test/a";
+        empty.DocumentUri = "https://example.test/a";
         Assert.Equal(("null", "https://example.test"), (document.Origin, empty.Origin));
     }
 

@@ -47,7 +47,7 @@ public class TreeTests
     {
         var document = new BrowsingContext().Window.Document;
         var element = document.CreateElement("div");
-        element.Append(document.CreateTextNode("a"), new Comment((Document)document, "c"), document.CreateElement("span"));
+        element.Append(document.CreateTextNode("a"), new Comment(document, "c"), document.CreateElement("span"));
         element.LastElementChild!.TextContent = "b";
         Assert.Equal("ab", element.TextContent);
 
