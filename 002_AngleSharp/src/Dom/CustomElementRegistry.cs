@@ -114,7 +114,7 @@ namespace AngleSharp.Dom
         /// </summary>
         internal Boolean HasDefinitions => _definitions.Count > 0 || _hasAdoptedElements;
 
-        internal void HasAdoptedElements() => _hasAdoptedElements = true;
+        internal void MarkHasAdoptedElements() => _hasAdoptedElements = true;
 
         private static CustomElementRegistry Of(Document document) =>
             document.CustomElements ??= new CustomElementRegistry(document);
@@ -171,7 +171,7 @@ namespace AngleSharp.Dom
 
                 if (data.Definition is { } definition)
                 {
-                    newRegistry.HasAdoptedElements();
+                    newRegistry.MarkHasAdoptedElements();
                     // The definition keeps its original registry, so the adopted callback goes
                     // through the defining registry.
                     definition.Registry.ElementAdopted(element, oldDocument, newDocument);
@@ -300,9 +300,9 @@ namespace AngleSharp.Dom
                 return Task.FromException<Object?>(new DomException(DomError.Syntax));
             }
 
-            if (_definitions.TryGetValue(name, out var m))
+            if (_definitions.TryGetValue(name, out var definition))
             {
-                return Task.FromResult<Object?>(m.Constructor);
+                return Task.FromResult<Object?>(definition.Constructor);
             }
 
             // Repeated calls for the same undefined name share one task.
