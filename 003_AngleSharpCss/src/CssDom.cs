@@ -179,14 +179,14 @@ public static partial class CssDom
     {
         registry.Mixin<ICssConditionRule>("CSSConditionRule")
             .WithoutInterfaceObject()
-            .Property<ICssRuleList>("cssRules", t => ((ICssGroupingRule)t).Rules, null, DomPropertyFlags.None)
-            .Property<ICssRuleList>("rules", t => ((ICssGroupingRule)t).Rules, null, DomPropertyFlags.None)
-            .Method("insertRule", (t, a) => ((ICssGroupingRule)t).Insert(a.Get<String>(0), a.Get<Int32>(1)), new DomSignature(2, false, typeof(String), typeof(Int32)))
-            .Method("deleteRule", (t, a) => ((ICssGroupingRule)t).RemoveAt(a.Get<Int32>(0)), new DomSignature(1, false, typeof(Int32)))
-            .Property<CssRuleType>("type", t => ((ICssRule)t).Type, null, DomPropertyFlags.None)
-            .Property<String>("cssText", t => ((ICssRule)t).CssText, (t, v) => ((ICssRule)t).CssText = v, DomPropertyFlags.None)
-            .Property<ICssRule>("parentRule", t => ((ICssRule)t).Parent, null, DomPropertyFlags.None)
-            .Property<ICssStyleSheet>("parentStyleSheet", t => ((ICssRule)t).Owner, null, DomPropertyFlags.None)
+            .Property<ICssRuleList>("cssRules", t => t.Rules, null, DomPropertyFlags.None)
+            .Property<ICssRuleList>("rules", t => t.Rules, null, DomPropertyFlags.None)
+            .Method("insertRule", (t, a) => t.Insert(a.Get<String>(0), a.Get<Int32>(1)), new DomSignature(2, false, typeof(String), typeof(Int32)))
+            .Method("deleteRule", (t, a) => t.RemoveAt(a.Get<Int32>(0)), new DomSignature(1, false, typeof(Int32)))
+            .Property<CssRuleType>("type", t => t.Type, null, DomPropertyFlags.None)
+            .Property<String>("cssText", t => t.CssText, (t, v) => t.CssText = v, DomPropertyFlags.None)
+            .Property<ICssRule>("parentRule", t => t.Parent, null, DomPropertyFlags.None)
+            .Property<ICssStyleSheet>("parentStyleSheet", t => t.Owner, null, DomPropertyFlags.None)
             .Property<String>("conditionText", t => t.ConditionText, (t, v) => t.ConditionText = v, DomPropertyFlags.None)
             ;
     }
