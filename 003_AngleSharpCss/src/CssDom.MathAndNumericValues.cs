@@ -12,7 +12,7 @@ namespace AngleSharp.Css
         {
             // A null setter makes value read-only from script. The constructor takes exactly one
             // numeric value.
-            registry.Type<AngleSharp.Css.TypedOm.CssMathInvert>("CSSMathInvert").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathInvert(a.Get<AngleSharp.Css.TypedOm.CssNumericValue>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.TypedOm.CssNumericValue))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("value", t => t.Value, null, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMathInvert>("CSSMathInvert").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathInvert(a.Get<AngleSharp.Css.TypedOm.CssNumericValue>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.TypedOm.CssNumericValue))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("value", t => t.Value, null, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace AngleSharp.Css
             // The constructor is variadic from index 0 with no required arguments. Rest gathers
             // every script argument into the array handed to CssMathMax, so a call with no
             // arguments passes an empty array.
-            registry.Type<AngleSharp.Css.TypedOm.CssMathMax>("CSSMathMax").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathMax(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMathMax>("CSSMathMax").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathMax(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace AngleSharp.Css
         {
             // Like CSSMathMax, the constructor passes every script argument as one array, and the
             // signature allows zero of them.
-            registry.Type<AngleSharp.Css.TypedOm.CssMathMin>("CSSMathMin").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathMin(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMathMin>("CSSMathMin").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathMin(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace AngleSharp.Css
         private static void R55(AngleSharp.Scripting.DomRegistry registry)
         {
             // Same shape as CSSMathInvert: one required numeric argument, and a read-only value.
-            registry.Type<AngleSharp.Css.TypedOm.CssMathNegate>("CSSMathNegate").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathNegate(a.Get<AngleSharp.Css.TypedOm.CssNumericValue>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.TypedOm.CssNumericValue))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("value", t => t.Value, null, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMathNegate>("CSSMathNegate").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathNegate(a.Get<AngleSharp.Css.TypedOm.CssNumericValue>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.TypedOm.CssNumericValue))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("value", t => t.Value, null, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace AngleSharp.Css
         {
             // The constructor passes all script arguments as one array of operands through Rest,
             // starting at index 0.
-            registry.Type<AngleSharp.Css.TypedOm.CssMathProduct>("CSSMathProduct").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathProduct(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMathProduct>("CSSMathProduct").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathProduct(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace AngleSharp.Css
         {
             // The constructor passes all script arguments as one array of operands through Rest,
             // starting at index 0.
-            registry.Type<AngleSharp.Css.TypedOm.CssMathSum>("CSSMathSum").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathSum(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMathSum>("CSSMathSum").Inherits<AngleSharp.Css.TypedOm.CssMathValue>().Constructor(a => new AngleSharp.Css.TypedOm.CssMathSum(Rest<AngleSharp.Css.TypedOm.CssNumericValue>(a, 0)), new AngleSharp.Scripting.DomSignature(0, true, typeof(AngleSharp.Css.TypedOm.CssNumericValue[]))).Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("values", t => t.Values, null, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace AngleSharp.Css
             // the chain because statics are registered per type here. On every one of them, parse
             // delegates to CssNumericValue.Parse, so the result is not narrowed to the type it is
             // called on.
-            registry.Type<AngleSharp.Css.TypedOm.CssMathValue>("CSSMathValue").Inherits<AngleSharp.Css.TypedOm.CssNumericValue>().Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("operator", t => t.Operator, null, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMathValue>("CSSMathValue").Inherits<AngleSharp.Css.TypedOm.CssNumericValue>().Static("parse", a => AngleSharp.Css.TypedOm.CssNumericValue.Parse(a.Get<String>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(String))).Static("parseAll", a => AngleSharp.Css.TypedOm.CssStyleValue.ParseAll(a.Get<String>(0), a.Get<String>(1)), new AngleSharp.Scripting.DomSignature(2, false, typeof(String), typeof(String))).Property("operator", t => t.Operator, null, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace AngleSharp.Css
             // The signature requires one argument but lists two types. When a script omits the
             // second, Get<Boolean>(1, false) supplies false, so new CSSMatrixComponent(m) and new
             // CSSMatrixComponent(m, false) build the same component.
-            registry.Type<AngleSharp.Css.TypedOm.CssMatrixComponent>("CSSMatrixComponent").Inherits<AngleSharp.Css.TypedOm.CssTransformComponent>().Constructor(a => new AngleSharp.Css.TypedOm.CssMatrixComponent(a.Get<AngleSharp.Css.Values.TransformMatrix>(0), a.Get<Boolean>(1, false)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.Values.TransformMatrix), typeof(Boolean))).Property("matrix", t => t.Matrix, (t, v) => t.Matrix = v, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssMatrixComponent>("CSSMatrixComponent").Inherits<AngleSharp.Css.TypedOm.CssTransformComponent>().Constructor(a => new AngleSharp.Css.TypedOm.CssMatrixComponent(a.Get<AngleSharp.Css.Values.TransformMatrix>(0), a.Get<Boolean>(1, false)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.Values.TransformMatrix), typeof(Boolean))).Property("matrix", t => t.Matrix, (t, v) => t.Matrix = v, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace AngleSharp.Css
             // Script-side access to CSSNumericArray goes through three routes: item(i), bracket
             // indexing and collection enumeration. All three read t[i], and enumeration is bounded
             // by Length, so they return the same elements and should change together.
-            registry.Type<AngleSharp.Css.TypedOm.CssNumericArray>("CSSNumericArray").Method("item", (t, a) => t[a.Get<Int32>(0)], new AngleSharp.Scripting.DomSignature(1, false, typeof(Int32))).Property("length", t => t.Length, null, (AngleSharp.Scripting.DomPropertyFlags)0).Indexer((t, i) => t[i]).Collection(t => t.Length, (t, i) => t[i]);
+            registry.Type<AngleSharp.Css.TypedOm.CssNumericArray>("CSSNumericArray").Method("item", (t, a) => t[a.Get<Int32>(0)], new AngleSharp.Scripting.DomSignature(1, false, typeof(Int32))).Property("length", t => t.Length, null, AngleSharp.Scripting.DomPropertyFlags.None).Indexer((t, i) => t[i]).Collection(t => t.Length, (t, i) => t[i]);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace AngleSharp.Css
         {
             // All eight properties have null setters, so a CSSNumericType is read-only from
             // script.
-            registry.Type<AngleSharp.Css.TypedOm.CssNumericType>("CSSNumericType").Property("length", t => t.Length, null, (AngleSharp.Scripting.DomPropertyFlags)0).Property("angle", t => t.Angle, null, (AngleSharp.Scripting.DomPropertyFlags)0).Property("time", t => t.Time, null, (AngleSharp.Scripting.DomPropertyFlags)0).Property("frequency", t => t.Frequency, null, (AngleSharp.Scripting.DomPropertyFlags)0).Property("resolution", t => t.Resolution, null, (AngleSharp.Scripting.DomPropertyFlags)0).Property("flex", t => t.Flex, null, (AngleSharp.Scripting.DomPropertyFlags)0).Property("percent", t => t.Percent, null, (AngleSharp.Scripting.DomPropertyFlags)0).Property("percentHint", t => t.PercentHint, null, (AngleSharp.Scripting.DomPropertyFlags)0);
+            registry.Type<AngleSharp.Css.TypedOm.CssNumericType>("CSSNumericType").Property("length", t => t.Length, null, AngleSharp.Scripting.DomPropertyFlags.None).Property("angle", t => t.Angle, null, AngleSharp.Scripting.DomPropertyFlags.None).Property("time", t => t.Time, null, AngleSharp.Scripting.DomPropertyFlags.None).Property("frequency", t => t.Frequency, null, AngleSharp.Scripting.DomPropertyFlags.None).Property("resolution", t => t.Resolution, null, AngleSharp.Scripting.DomPropertyFlags.None).Property("flex", t => t.Flex, null, AngleSharp.Scripting.DomPropertyFlags.None).Property("percent", t => t.Percent, null, AngleSharp.Scripting.DomPropertyFlags.None).Property("percentHint", t => t.PercentHint, null, AngleSharp.Scripting.DomPropertyFlags.None);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace AngleSharp.Css
             // CSSPerspective takes any CssStyleValue rather than only a numeric one, and its
             // length can be reassigned from script after construction, unlike the read-only
             // properties of the math types.
-            registry.Type<AngleSharp.Css.TypedOm.CssPerspective>("CSSPerspective").Inherits<AngleSharp.Css.TypedOm.CssTransformComponent>().Constructor(a => new AngleSharp.Css.TypedOm.CssPerspective(a.Get<AngleSharp.Css.TypedOm.CssStyleValue>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.TypedOm.CssStyleValue))).Property("length", t => t.Length, (t, v) => t.Length = v, (AngleSharp.Scripting.DomPropertyFlags)0).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
+            registry.Type<AngleSharp.Css.TypedOm.CssPerspective>("CSSPerspective").Inherits<AngleSharp.Css.TypedOm.CssTransformComponent>().Constructor(a => new AngleSharp.Css.TypedOm.CssPerspective(a.Get<AngleSharp.Css.TypedOm.CssStyleValue>(0)), new AngleSharp.Scripting.DomSignature(1, false, typeof(AngleSharp.Css.TypedOm.CssStyleValue))).Property("length", t => t.Length, (t, v) => t.Length = v, AngleSharp.Scripting.DomPropertyFlags.None).Method("toString", (t, a) => t.ToString(), new AngleSharp.Scripting.DomSignature());
         }
     }
 }
