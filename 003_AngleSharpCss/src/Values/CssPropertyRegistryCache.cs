@@ -72,8 +72,8 @@ namespace AngleSharp.Css.Values
             var mutationVersion = d.MutationVersion;
             // Owner elements and their current sheets are snapshotted separately so a later swap
             // or removal of a sheet on the same element is detected.
-            var ownerlist = d.GetDescendants().OfType<ILinkStyle>().ToArray();
-            var sheets = Array.ConvertAll(ownerlist, static m => m.Sheet);
+            var owners = d.GetDescendants().OfType<ILinkStyle>().ToArray();
+            var sheets = Array.ConvertAll(owners, static m => m.Sheet);
             var adopted = d.GetAdoptedStyleSheets().ToArray();
             var registry = Collect(document, device, defaults);
             // Only sheets that were present are scanned for gates; owners with a null sheet
@@ -81,7 +81,7 @@ namespace AngleSharp.Css.Values
             var all = defaults.Concat(sheets.OfType<ICssStyleSheet>()).Concat(adopted);
             // Concurrent callers may each build and store an entry; the last write wins and each
             // result is complete on its own.
-            holder.Entry = new Entry(version, mutationVersion, device, defaults, scripted, ownerlist, sheets, adopted, GetGates(all), registry);
+            holder.Entry = new Entry(version, mutationVersion, device, defaults, scripted, owners, sheets, adopted, GetGates(all), registry);
             return registry;
         }
 
