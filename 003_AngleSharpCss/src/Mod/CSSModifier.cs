@@ -74,7 +74,6 @@ namespace AngleSharp.Css.Mod
             if (cssValue == null)
                 return string.Empty;
             var name = iproperty.Name;
-            var value = iproperty.Value;
             var important = iproperty.IsImportant;
             var targetValue = ConvertCSSValue(cssValue).CssText;
             var importantText = important ? " !important" : "";
