@@ -99,6 +99,43 @@ public class CoreDomTests
     }
 
     [Fact]
+    public void ScriptMembersFollowTheStandards()
+    {
+        var types = Registered().Types;
+        var document = new BrowsingContext().Window.Document;
+        var create = types["Document"].Members["createElement"][0];
+        var div = (IElement)create.Call(document, "div")!;
+        div.AppendChild(document.CreateElement("span"));
+        Assert.False(((INode)types["Node"]["cloneNode"].Call(div)!).HasChildNodes);
+        Assert.False(((INode)types["Document"]["importNode"].Call(document, div)!).HasChildNodes);
+
+        var anchor = (IElement)create.Call(document, "a")!;
+        types["HTMLAnchorElement"]["type"].Set!(anchor, "text/html");
+        Assert.Equal("text/html", anchor.GetAttribute("type"));
+        var select = (IHtmlSelectElement)create.Call(document, "select")!;
+        select.InnerHtml = "<option>a<option>b<option>c";
+        types["HTMLSelectElement"]["selectedIndex"].Set!(select, 2);
+        Assert.Equal("c", select.Value);
+        types["HTMLSelectElement"]["selectedIndex"].Set!(select, 5);
+        Assert.Equal(-1, select.SelectedIndex);
+
+        Assert.Null(types["Entity"]["notationName"].Set);
+        Assert.Null(types["Notation"]["publicId"].Set);
+        Assert.Null(types["Notation"]["systemId"].Set);
+        var toggle = types["ToggleEvent"].Constructors[0].Call(null, "toggle")!;
+        Assert.Equal("", types["ToggleEvent"]["oldState"].Get!(toggle));
+        Assert.Equal("", types["ToggleEvent"]["newState"].Get!(toggle));
+        Assert.Contains("deleteMedium", types["MediaList"].Members.Keys);
+        Assert.Contains("initHashChangeEvent", types["HashChangeEvent"].Members.Keys);
+        Assert.Null(types["AbortSignal"]["aborted"].Set);
+
+        var style = types["Document"]["createElementNS"].Call(document, NamespaceNames.SvgUri, "style")!;
+        Assert.IsAssignableFrom(types["SVGStyleElement"].ClrTypes[0], style);
+        types["SVGStyleElement"]["media"].Set!(style, "print");
+        Assert.Equal("print", types["SVGStyleElement"]["media"].Get!(style));
+    }
+
+    [Fact]
     public void CombineRunsCoreDomFirst()
     {
         var order = new List<Int32>();

@@ -36,6 +36,6 @@ public interface IMediaList
     /// <summary>
     /// Removes the medium.
     /// </summary>
-    [DomName("removeMedium")]
+    [DomName("deleteMedium")]
     void Remove(String medium);
 }

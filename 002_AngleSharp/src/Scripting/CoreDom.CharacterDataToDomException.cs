@@ -40,7 +40,7 @@ namespace AngleSharp.Scripting
         /// <summary>
         /// Optional arguments take their values from the defaults passed to a.Get. For open, the
         /// type falls back to "text/html" and the second value to null, so its signature accepts
-        /// zero arguments. importNode copies deeply unless false is passed. createNodeIterator and
+        /// zero arguments. importNode copies shallowly unless true is passed. createNodeIterator and
         /// createTreeWalker need only the root and default to FilterSettings.All with no filter.
         /// execCommand defaults to false and an empty string.
         /// </summary>
@@ -111,7 +111,7 @@ namespace AngleSharp.Scripting
                 .Method("createTextNode", (t, a) => t.CreateTextNode(a.Get<String>(0)), new DomSignature(1, false, new[] { typeof(String) }))
                 .Method("createNodeIterator", (t, a) => t.CreateNodeIterator(a.Get<INode>(0), a.Get<FilterSettings>(1, FilterSettings.All), a.Get<NodeFilter>(2, null)), new DomSignature(1, false, new[] { typeof(INode), typeof(FilterSettings), typeof(NodeFilter) }))
                 .Method("createTreeWalker", (t, a) => t.CreateTreeWalker(a.Get<INode>(0), a.Get<FilterSettings>(1, FilterSettings.All), a.Get<NodeFilter>(2, null)), new DomSignature(1, false, new[] { typeof(INode), typeof(FilterSettings), typeof(NodeFilter) }))
-                .Method("importNode", (t, a) => t.Import(a.Get<INode>(0), a.Get<Boolean>(1, true)), new DomSignature(1, false, new[] { typeof(INode), typeof(Boolean) }))
+                .Method("importNode", (t, a) => t.Import(a.Get<INode>(0), a.Get<Boolean>(1, false)), new DomSignature(1, false, new[] { typeof(INode), typeof(Boolean) }))
                 .Method("adoptNode", (t, a) => t.Adopt(a.Get<INode>(0)), new DomSignature(1, false, new[] { typeof(INode) }))
                 .Method("hasFocus", (t, a) => t.HasFocus(), new DomSignature(Array.Empty<Type>()))
                 .Method("execCommand", (t, a) => t.ExecuteCommand(a.Get<String>(0), a.Get<Boolean>(1, false), a.Get<String>(2, "")), new DomSignature(1, false, new[] { typeof(String), typeof(Boolean), typeof(String) }))

@@ -39,14 +39,13 @@ using System.Linq;
         /// Registers Entity with the full node surface, using the same web names as the Notation
         /// registration below. nodeValue and textContent are read on the Entity itself, while the
         /// other node members go through an INode cast. Keep this split when editing, because
-        /// switching the receiver may bind a different member. Of the entity fields, only
-        /// notationName is writable.
+        /// switching the receiver may bind a different member. The entity fields are read-only.
         /// </summary>
         private static void R188(DomRegistry registry)
         {
             // childNodes passes null as its setter and is flagged SameObject, so scripts get it
             // read-only and as the same object on each read. cloneNode with no argument passes
-            // true to Clone. isEqualNode is mapped to Equals.
+            // false to Clone. isEqualNode is mapped to Equals.
             registry.Type<Entity>("Entity").
                 Inherits<global::AngleSharp.Dom.EventTarget>().
                 Property<String>("baseURI", (t) => ((global::AngleSharp.Dom.INode)t).BaseUri).
@@ -63,7 +62,7 @@ using System.Linq;
                 Property<String>("nodeValue", (t) => t.NodeValue, (t, v) => t.NodeValue = v).
                 Property<String>("textContent", (t) => t.TextContent, (t, v) => t.TextContent = v).
                 Method("hasChildNodes", (t, a) => ((global::AngleSharp.Dom.INode)t).HasChildNodes, new DomSignature()).
-                Method("cloneNode", (t, a) => ((global::AngleSharp.Dom.INode)t).Clone(a.Get<Boolean>(0, true)), new DomSignature(0, false, typeof(Boolean))).
+                Method("cloneNode", (t, a) => ((global::AngleSharp.Dom.INode)t).Clone(a.Get<Boolean>(0, false)), new DomSignature(0, false, typeof(Boolean))).
                 Method("isEqualNode", (t, a) => ((global::AngleSharp.Dom.INode)t).Equals(a.Get<global::AngleSharp.Dom.INode>(0)), new DomSignature(1, false, typeof(global::AngleSharp.Dom.INode))).
                 Method("compareDocumentPosition", (t, a) => ((global::AngleSharp.Dom.INode)t).CompareDocumentPosition(a.Get<global::AngleSharp.Dom.INode>(0)), new DomSignature(1, false, typeof(global::AngleSharp.Dom.INode))).
                 Method("normalize", (t, a) => ((global::AngleSharp.Dom.INode)t).Normalize(), new DomSignature()).
@@ -77,7 +76,7 @@ using System.Linq;
                 Method("replaceChild", (t, a) => ((global::AngleSharp.Dom.INode)t).ReplaceChild(a.Get<global::AngleSharp.Dom.INode>(0), a.Get<global::AngleSharp.Dom.INode>(1)), new DomSignature(2, false, typeof(global::AngleSharp.Dom.INode), typeof(global::AngleSharp.Dom.INode))).
                 Property<String>("publicId", (t) => t.PublicId).
                 Property<String>("systemId", (t) => t.SystemId).
-                Property<String>("notationName", (t) => t.NotationName, (t, v) => t.NotationName = v).
+                Property<String>("notationName", (t) => t.NotationName).
                 Property<String>("inputEncoding", (t) => t.InputEncoding).
                 Property<String>("xmlEncoding", (t) => t.XmlEncoding).
                 Property<String>("xmlVersion", (t) => t.XmlVersion);
@@ -85,8 +84,7 @@ using System.Linq;
 
         /// <summary>
         /// Registers Notation with the same node surface as Entity, but here every node member goes
-        /// through the INode cast. publicId and systemId are writable on this type, unlike on
-        /// Entity.
+        /// through the INode cast. publicId and systemId are read-only, as on Entity.
         /// </summary>
         private static void R189(DomRegistry registry)
         {
@@ -108,7 +106,7 @@ using System.Linq;
                 Property<String>("nodeValue", (t) => ((global::AngleSharp.Dom.INode)t).NodeValue, (t, v) => ((global::AngleSharp.Dom.INode)t).NodeValue = v).
                 Property<String>("textContent", (t) => ((global::AngleSharp.Dom.INode)t).TextContent, (t, v) => ((global::AngleSharp.Dom.INode)t).TextContent = v).
                 Method("hasChildNodes", (t, a) => ((global::AngleSharp.Dom.INode)t).HasChildNodes, new DomSignature()).
-                Method("cloneNode", (t, a) => ((global::AngleSharp.Dom.INode)t).Clone(a.Get<Boolean>(0, true)), new DomSignature(0, false, typeof(Boolean))).
+                Method("cloneNode", (t, a) => ((global::AngleSharp.Dom.INode)t).Clone(a.Get<Boolean>(0, false)), new DomSignature(0, false, typeof(Boolean))).
                 Method("isEqualNode", (t, a) => ((global::AngleSharp.Dom.INode)t).Equals(a.Get<global::AngleSharp.Dom.INode>(0)), new DomSignature(1, false, typeof(global::AngleSharp.Dom.INode))).
                 Method("compareDocumentPosition", (t, a) => ((global::AngleSharp.Dom.INode)t).CompareDocumentPosition(a.Get<global::AngleSharp.Dom.INode>(0)), new DomSignature(1, false, typeof(global::AngleSharp.Dom.INode))).
                 Method("normalize", (t, a) => ((global::AngleSharp.Dom.INode)t).Normalize(), new DomSignature()).
@@ -120,8 +118,8 @@ using System.Linq;
                 Method("insertBefore", (t, a) => ((global::AngleSharp.Dom.INode)t).InsertBefore(a.Get<global::AngleSharp.Dom.INode>(0), a.Get<global::AngleSharp.Dom.INode>(1)), new DomSignature(2, false, typeof(global::AngleSharp.Dom.INode), typeof(global::AngleSharp.Dom.INode))).
                 Method("removeChild", (t, a) => ((global::AngleSharp.Dom.INode)t).RemoveChild(a.Get<global::AngleSharp.Dom.INode>(0)), new DomSignature(1, false, typeof(global::AngleSharp.Dom.INode))).
                 Method("replaceChild", (t, a) => ((global::AngleSharp.Dom.INode)t).ReplaceChild(a.Get<global::AngleSharp.Dom.INode>(0), a.Get<global::AngleSharp.Dom.INode>(1)), new DomSignature(2, false, typeof(global::AngleSharp.Dom.INode), typeof(global::AngleSharp.Dom.INode))).
-                Property<String>("publicId", (t) => t.PublicId, (t, v) => t.PublicId = v).
-                Property<String>("systemId", (t) => t.SystemId, (t, v) => t.SystemId = v);
+                Property<String>("publicId", (t) => t.PublicId).
+                Property<String>("systemId", (t) => t.SystemId);
         }
         
         /// <summary>

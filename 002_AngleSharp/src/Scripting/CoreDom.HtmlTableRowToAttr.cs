@@ -433,7 +433,7 @@ namespace AngleSharp.Scripting
                 new DomSignature(1, false, new Type[] { typeof(Int32) }))
             .Method("appendMedium", (t, a) => t.Add(a.Get<String>(0)),
                 new DomSignature(1, false, new Type[] { typeof(String) }))
-            .Method("removeMedium", (t, a) => t.Remove(a.Get<String>(0)),
+            .Method("deleteMedium", (t, a) => t.Remove(a.Get<String>(0)),
                 new DomSignature(1, false, new Type[] { typeof(String) }))
             .Indexer(
                 (t, i) => t[i])

@@ -24,7 +24,7 @@ namespace AngleSharp.Scripting
         private static void R158(DomRegistry registry)
         {
             registry.Type<ToggleEvent>("ToggleEvent").Inherits<Event>()
-                .Constructor(a => new ToggleEvent(a.Get<String>(0), a.GetMember(1, "bubbles", false), a.GetMember(1, "cancelable", false), a.GetMember<String>(1, "oldState", "closed"), a.GetMember<String>(1, "newState", "closed")), new DomSignature(1, false, typeof(String), typeof(Object)))
+                .Constructor(a => new ToggleEvent(a.Get<String>(0), a.GetMember(1, "bubbles", false), a.GetMember(1, "cancelable", false), a.GetMember<String>(1, "oldState", ""), a.GetMember<String>(1, "newState", "")), new DomSignature(1, false, typeof(String), typeof(Object)))
                 .Property<String>("oldState", t => t.OldState)
                 .Property<String>("newState", t => t.NewState);
         }
@@ -69,6 +69,7 @@ namespace AngleSharp.Scripting
                 .Property<Boolean>("once", t => t.Once, (t, v) => t.Once = v)
                 .Property<Boolean>("passive", t => t.Passive, (t, v) => t.Passive = v)
                 .Property<IAbortSignal>("signal", t => t.Signal, (t, v) => t.Signal = v);
+            registry.Type<IAbortSignal>("AbortSignal").Property<Boolean>("aborted", t => t.IsAborted);
         }
 
         private static void R163(DomRegistry registry)
@@ -153,7 +154,7 @@ namespace AngleSharp.Scripting
                 .Constructor(a => new HashChangedEvent(a.Get<String>(0), a.GetMember(1, "bubbles", false), a.GetMember(1, "cancelable", false), a.GetMember<String>(1, "oldURL", null), a.GetMember<String>(1, "newURL", null)), new DomSignature(1, false, typeof(String), typeof(Object)))
                 .Property<String>("oldURL", t => t.PreviousUrl)
                 .Property<String>("newURL", t => t.CurrentUrl)
-                .Method("initHashChangedEvent", (t, a) => t.Init(a.Get<String>(0), a.Get<Boolean>(1), a.Get<Boolean>(2), a.Get<String>(3), a.Get<String>(4)), new DomSignature(5, false, typeof(String), typeof(Boolean), typeof(Boolean), typeof(String), typeof(String)));
+                .Method("initHashChangeEvent", (t, a) => t.Init(a.Get<String>(0), a.Get<Boolean>(1), a.Get<Boolean>(2), a.Get<String>(3), a.Get<String>(4)), new DomSignature(5, false, typeof(String), typeof(Boolean), typeof(Boolean), typeof(String), typeof(String)));
         }
     }
 }

@@ -43,8 +43,6 @@ namespace AngleSharp.Scripting
         /// </summary>
         static void R20(DomRegistry registry)
         {
-            // Anchor and area bindings differ on "type". Here it is read-only through the explicit
-            // null setter, while HTMLAreaElement gives it a setter.
             registry.Type<AngleSharp.Html.Dom.IHtmlAnchorElement>("HTMLAnchorElement")
                 .Inherits<AngleSharp.Html.Dom.IHtmlElement>()
                 .Includes<AngleSharp.Dom.IUrlUtilities>()
@@ -54,7 +52,7 @@ namespace AngleSharp.Scripting
                 .Property<string>("rel", t => t.Relation, (t, v) => t.Relation = v)
                 .Property<AngleSharp.Dom.ITokenList>("relList", t => t.RelationList, null, DomPropertyFlags.SameObject)
                 .Property<string>("hreflang", t => t.TargetLanguage, (t, v) => t.TargetLanguage = v)
-                .Property<string>("type", t => t.Type, null)
+                .Property<string>("type", t => t.Type, (t, v) => t.Type = v)
                 .Property<string>("text", t => t.Text)
                 .Method("toString", (t, a) => t.ToString(), new DomSignature(Array.Empty<Type>()));
         }

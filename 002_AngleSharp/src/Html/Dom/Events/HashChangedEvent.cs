@@ -37,7 +37,7 @@ public class HashChangedEvent : Event
     /// <summary>
     /// Sets the values of the event.
     /// </summary>
-    [DomName("initHashChangedEvent")]
+    [DomName("initHashChangeEvent")]
     public void Init(String type, Boolean bubbles, Boolean cancelable, String? oldUrl, String? newUrl)
     {
         Init(type, bubbles, cancelable);
