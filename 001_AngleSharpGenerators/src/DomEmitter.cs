@@ -248,7 +248,7 @@ namespace AngleSharp.Generators
                     }
 
                     var target = Fq(property.ContainingType) + "." + property.Name;
-                    var set = property.SetMethod != null && _model.IsAccessible(property.SetMethod)
+                    var set = property.SetMethod != null && _model.IsAccessible(property.SetMethod) && DomModel.Implemented(property.SetMethod).DeclaredAccessibility == Accessibility.Public
                         ? ", v => " + target + " = v"
                         : String.Empty;
                     chain(member.Name, "StaticProperty<" + Fq(property.Type) + ">(" + literal + ", () => " + target + set + ")");
@@ -363,7 +363,7 @@ namespace AngleSharp.Generators
                         return;
                     }
 
-                    var set = property.SetMethod != null && _model.IsAccessible(property.SetMethod)
+                    var set = property.SetMethod != null && _model.IsAccessible(property.SetMethod) && DomModel.Implemented(property.SetMethod).DeclaredAccessibility == Accessibility.Public
                         ? ", (t, v) => " + Access(receiver, property) + " = v"
                         : ", null";
                     var same = member.SameObject ? ", global::AngleSharp.Scripting.DomPropertyFlags.SameObject" : String.Empty;

@@ -99,6 +99,28 @@ public class DomGeneratorTests
     }
 
     [Fact]
+    public void EmitsAScriptSetterOnlyForAPublicSet()
+    {
+        using var stream = new MemoryStream();
+        Assert.True(Run("Sample.SampleDom", """
+            using AngleSharp.Attributes;
+            [DomName("Gate")]
+            public class Gate
+            {
+                [DomName("open")] public bool Open { get; set; }
+                [DomName("state")] public string State { get; internal set; }
+                [DomName("count")] public static int Count { get; internal set; }
+            }
+            """).Output.Emit(stream).Success);
+        var registry = new RecordingRegistry();
+        Assembly.Load(stream.ToArray()).GetType("Sample.SampleDom")!.GetMethod("Register")!.CreateDelegate<DomRegistration>()(registry);
+
+        Assert.NotNull(registry.Types["Gate"]["open"].Set);
+        Assert.Null(registry.Types["Gate"]["state"].Set);
+        Assert.Null(registry.Types["Gate"]["count"].Set);
+    }
+
+    [Fact]
     public void EmitsNothingWithoutTheProperty()
     {
         var (output, diagnostics) = Run(null);

@@ -37,4 +37,22 @@ public class IoDomTests
         Assert.IsType<ServiceWorkerContainer>(types["Navigator"]["serviceWorker"].Get!(window.Navigator));
         Assert.IsType<RtcPeerConnection>(types["RTCPeerConnection"].Constructors[0].Invoke!(null, ValueArguments.Of(window)));
     }
+
+    [Fact]
+    public void ReadOnlyAttributesStayReadOnlyAndAbortedIsRegistered()
+    {
+        var registry = new RecordingRegistry();
+        DomRegistrations.Combine(CoreDom.Register, IoDom.Register)(registry);
+        var types = registry.Types;
+
+        foreach (var name in new[] { "installing", "waiting", "active", "updateViaCache" })
+        {
+            Assert.Null(types["ServiceWorkerRegistration"][name].Set);
+        }
+
+        Assert.Null(types["IDBRequest"]["source"].Set);
+        Assert.Null(types["IDBRequest"]["transaction"].Set);
+        Assert.Equal(true, types["AbortSignal"]["aborted"].Get!(AbortSignal.Abort()));
+        Assert.Null(types["AbortSignal"]["aborted"].Set);
+    }
 }
