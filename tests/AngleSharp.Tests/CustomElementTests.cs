@@ -3,6 +3,7 @@ namespace AngleSharp.Tests;
 using AngleSharp.Dom;
 using AngleSharp.Html.Dom;
 using AngleSharp.Stubs;
+using AngleSharp.Svg.Dom;
 using System;
 using System.Threading.Tasks;
 using Xunit;
@@ -38,6 +39,30 @@ public class CustomElementTests
         {
             "construct my-el", "connectedCallback my-el", "attributeChangedCallback my-el title null a null",
             "disconnectedCallback my-el", "construct my-el", "construct my-el",
+        }, host.Calls);
+    }
+
+    [Fact]
+    public void SvgNamesKeepTheirCaseAndUpgradeReportsAttributesInTheirOrder()
+    {
+        var host = new RecordingElementHost();
+        var window = new BrowsingContext(host).Window;
+        var document = window.Document;
+        var circle = document.CreateElement(NamespaceNames.SvgUri, "CIRCLE");
+        var element = document.CreateElement("x-el");
+        element.SetAttribute("a", "1");
+        element.SetAttribute("b", "2");
+        element.SetAttribute("urn:n", "n:c", "3");
+
+        window.CustomElements().Define("x-el", new RecordingElementHost.Constructor("c", "b", "a"));
+        window.CustomElements().Upgrade(element);
+
+        Assert.Equal(("CIRCLE", false), (circle.LocalName, circle is ISvgCircleElement));
+        Assert.Equal("foreignobject", document.CreateElement(NamespaceNames.SvgUri, "foreignobject").LocalName);
+        Assert.Equal(new[]
+        {
+            "construct x-el", "attributeChangedCallback x-el a null 1 null", "attributeChangedCallback x-el b null 2 null",
+            "attributeChangedCallback x-el c null 3 urn:n",
         }, host.Calls);
     }
 

@@ -1,6 +1,7 @@
 namespace AngleSharp.Tests;
 
 using AngleSharp.Dom;
+using AngleSharp.Dom.Geometry;
 using AngleSharp.Html.Dom;
 using AngleSharp.Scripting;
 using AngleSharp.Stubs;
@@ -220,5 +221,21 @@ public class HtmlElementTests
         var rows = (IHtmlCollection<IHtmlTableRowElement>)types["HTMLTableElement"]["rows"].Get!(table)!;
         Assert.Same(row, Assert.Single(rows));
         Assert.Equal("tbody", ((IElement)row!).ParentElement!.LocalName);
+    }
+
+    [Fact]
+    public void Scale3dSelfUrlPathsAndMarqueeLoopFollowTheStandards()
+    {
+        var marquee = (IHtmlMarqueeElement)new BrowsingContext().Window.Document.CreateElement("marquee");
+        marquee.SetAttribute("loop", "0");
+        var zero = marquee.Loop;
+        marquee.Loop = -5;
+
+        Assert.False(new DomMatrix().Scale3dSelf(1, 0, 0, 5).Is2D);
+        Assert.Equal((-1, "0"), (zero, marquee.GetAttribute("loop")));
+        marquee.Loop = 3;
+        Assert.Equal(3, marquee.Loop);
+        Assert.Equal(("/%41", "http://a/%7E", "/b|c"), (new Url("http://a/%41").PathName, new Url("http://a/%7E").Href, new Url("http://a/b|c").PathName));
+        Assert.Equal(("/C:/x", "file:///C:/x"), (new Url("file:///C:/x").PathName, new Url("file:///C:/x").Href));
     }
 }

@@ -119,6 +119,28 @@ public class NodeTests
     }
 
     [Fact]
+    public void CloneKeepsTheUrlAndLoadAndShadowEventsFollowTheirPath()
+    {
+        var window = new BrowsingContext().Window;
+        var document = window.Document;
+        document.DocumentUri = "https://example.test/a";
+        var host = (Element)document.AppendChild(document.CreateElement("div"));
+        var img = host.AppendChild(document.CreateElement("img"));
+        var inner = host.AttachShadow().AppendChild(document.CreateElement("b"));
+        var seen = new List<String>();
+        window.AddEventListener("load", (sender, ev) => seen.Add("load"));
+        window.AddEventListener("x", (sender, ev) => seen.Add("x"));
+        var composed = new Event("x", true, false, true);
+
+        img.Dispatch(new Event("load", true, false));
+        inner.Dispatch(composed);
+
+        Assert.Equal("https://example.test/a", ((IDocument)document.Clone(false)).Url);
+        Assert.Equal(["x"], seen);
+        Assert.Same(host, composed.OriginalTarget);
+    }
+
+    [Fact]
     public void DispatchCapturesThenBubblesAlongTheTree()
     {
         var document = new BrowsingContext().Window.Document;

@@ -9,10 +9,10 @@ public class SvgTests
 {
     [Theory]
     [InlineData("svg", "SvgSvgElement", "svg")]
-    [InlineData("CIRCLE", "SvgCircleElement", "circle")]
+    [InlineData("circle", "SvgCircleElement", "circle")]
     [InlineData("desc", "SvgDescElement", "desc")]
-    [InlineData("foreignobject", "SvgForeignObjectElement", "foreignObject")]
-    [InlineData("Title", "SvgTitleElement", "title")]
+    [InlineData("foreignObject", "SvgForeignObjectElement", "foreignObject")]
+    [InlineData("title", "SvgTitleElement", "title")]
     [InlineData("style", "SvgStyleElement", "style")]
     [InlineData("Rect", "SvgElement", "Rect")]
     public void FactoryCreatesTheClassOfTheName(String name, String type, String localName)

@@ -604,14 +604,13 @@ namespace AngleSharp.Dom
                 _document.MarkMutated();
             }
 
-            // Observed attributes present at upgrade are reported with a null old value, before
-            // connectedCallback.
-            foreach (var attribute in definition.ObservedAttributes)
+            // Observed attributes present at upgrade are reported in the element's order with a
+            // null old value, before connectedCallback.
+            foreach (var attribute in element.AttributeList.ToArray())
             {
-                if (element.HasAttribute(attribute))
+                if (definition.IsObserving(attribute.LocalName))
                 {
-                    var value = element.GetAttribute(attribute);
-                    Call(element, "attributeChangedCallback", attribute, null, value, null);
+                    Call(element, "attributeChangedCallback", attribute.LocalName, null, attribute.Value, attribute.NamespaceUri);
                 }
             }
 

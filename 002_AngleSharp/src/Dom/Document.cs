@@ -89,7 +89,7 @@ public partial class Document : Node, IDocument
     /// <inheritdoc />
     public override Node Clone(Document owner, Boolean deep)
     {
-        var clone = new Document(Context);
+        var clone = new Document(Context) { DocumentUri = DocumentUri };
 
         if (deep)
         {

@@ -145,7 +145,7 @@ public class EventTarget : IEventTarget
             ev.Phase = EventPhase.None;
             ev.CurrentTarget = null;
             ev.Path = Array.Empty<IEventTarget>();
-            ev.OriginalTarget = path.Exists(m => m.Item is ShadowRoot) ? null : this;
+            ev.OriginalTarget = path[^1].Target is Node node && node.GetRoot() is ShadowRoot ? null : path[^1].Target;
             ev.IsPropagationStopped = ev.IsImmediatePropagationStopped = ev.IsInPassiveListener = false;
         }
 
@@ -155,7 +155,7 @@ public class EventTarget : IEventTarget
     private static EventTarget? GetParent(EventTarget item, Event ev) => item switch
     {
         ShadowRoot root => ev.IsComposed ? root.Host : null,
-        Document document => document.DefaultView as EventTarget,
+        Document document => ev.Type.Is("load") ? null : document.DefaultView as EventTarget,
         Node node => node.Parent,
         _ => null,
     };

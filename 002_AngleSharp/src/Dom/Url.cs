@@ -10,7 +10,7 @@ using System.Text;
 /// <summary>
 /// A URL split into its parts, as the URL standard describes it. The special schemes (http,
 /// https, ws, wss, ftp, file) are parsed and resolved with System.Uri, which normalizes the
-/// host, the default port and the dot segments; other schemes are split here, with an opaque
+/// host and the default port; other schemes are split here, with an opaque
 /// path (e.g. "about:blank", "mailto:a@b.c") when no "/" follows the colon.
 /// <para>
 /// A string without a scheme and without a base gives a relative Url (IsRelative); one that
@@ -494,8 +494,9 @@ public sealed class Url : IEquatable<Url>
 
     /// <summary>
     /// Parses with System.Uri: an absolute address or, with a base, a reference to resolve.
-    /// Uri sees only the part before the query, with backslashes as slashes; the query and
-    /// fragment are taken and encoded here, since Uri would escape more than the standard.
+    /// Uri sees only the part before the query, with backslashes as slashes; the path, query
+    /// and fragment are taken and encoded here, since Uri would decode and escape more than the
+    /// standard.
     /// </summary>
     void ParseSpecial(String input, Url? baseUrl)
     {
@@ -523,7 +524,23 @@ public sealed class Url : IEquatable<Url>
         _password = colon < 0 ? String.Empty : info[(colon + 1)..];
         _host = GetHost(uri);
         _port = uri.IsDefaultPort || uri.Port < 0 ? String.Empty : uri.Port.ToString(CultureInfo.InvariantCulture);
-        _path = uri.AbsolutePath;
+        // The path as written: after the authority (which exactly "//" starts for file), else
+        // the reference resolved against the base's path.
+        var start = baseUrl is null ? input.IndexOf(':') + 1 : 0;
+        var slashes = input.Length - start - input.AsSpan(start).TrimStart('/').Length;
+        var path = "/" + input[(start + slashes)..];
+
+        if (baseUrl is not null && slashes == 0)
+        {
+            path = baseUrl._path[..(input.Length > 0 ? baseUrl._path.LastIndexOf('/') + 1 : baseUrl._path.Length)] + input;
+        }
+        else if (slashes >= 2 || baseUrl is null && _scheme != "file")
+        {
+            var slash = input.IndexOf('/', start + (_scheme == "file" ? 2 : slashes));
+            path = slash < 0 ? "/" : input[slash..];
+        }
+
+        _path = RemoveDotSegments(Encode(path, PathSet));
         // An empty reference keeps the base's query.
         _query = query is not null ? Encode(query, SpecialQuerySet) : uri.Query.Length > 0 ? uri.Query[1..] : null;
         _fragment = fragment is null ? null : Encode(fragment, FragmentSet);

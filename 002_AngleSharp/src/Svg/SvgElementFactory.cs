@@ -15,10 +15,7 @@ sealed class SvgElementFactory : IElementFactory<Document, SvgElement>
     public SvgElement Create(Document document, String localName, String? prefix = null, NodeFlags flags = NodeFlags.None) =>
         creators.TryGetValue(localName, out var creator) ? creator(document, prefix) : new(document, localName, prefix, flags);
 
-    /// <summary>
-    /// Lookup ignores case, so "CIRCLE" and "circle" both create a circle element.
-    /// </summary>
-    readonly Dictionary<String, Creator> creators = new(StringComparer.OrdinalIgnoreCase)
+    readonly Dictionary<String, Creator> creators = new(StringComparer.Ordinal)
     {
         { TagNames.Svg, static (document, prefix) => new SvgSvgElement(document, prefix) },
         { TagNames.Circle, static (document, prefix) => new SvgCircleElement(document, prefix) },

@@ -118,7 +118,7 @@ public sealed class DomMatrix : DomMatrixReadOnly
 
     /// <summary>
     /// Post-multiplies a uniform scaling in all three axes around an origin; a scale other
-    /// than 1 makes it 3D.
+    /// than 1 or an originZ other than 0 makes it 3D.
     /// </summary>
     /// <param name="scale">The factor.</param>
     /// <param name="originX">The x of the origin.</param>
@@ -130,7 +130,7 @@ public sealed class DomMatrix : DomMatrixReadOnly
     {
         var values = Multiply(Multiply(Multiply(_values, Translation(originX, originY, originZ)),
             Scaling(scale, scale, scale)), Translation(-originX, -originY, -originZ));
-        return Assign(values, _is2D && scale == 1.0);
+        return Assign(values, _is2D && scale == 1.0 && originZ == 0.0);
     }
 
     /// <summary>
