@@ -161,8 +161,8 @@ namespace AngleSharp.Css
                      Constant("low", 0.0).
                      Constant("medium", 1.0).
                      Constant("high", 2.0);
-            // The rule type numbers skip 9 and jump to 64 for comments, so they are not a dense
-            // range and cannot be used as array indices.
+            // The rule type numbers jump to 64 for comments, so they are not a dense range and
+            // cannot be used as array indices.
             registry.Type<ICssRule>("CSSRule").
                      Constant("STYLE_RULE", 1.0).
                      Constant("CHARSET_RULE", 2.0).
@@ -172,6 +172,7 @@ namespace AngleSharp.Css
                      Constant("PAGE_RULE", 6.0).
                      Constant("KEYFRAMES_RULE", 7.0).
                      Constant("KEYFRAME_RULE", 8.0).
+                     Constant("MARGIN_RULE", 9.0).
                      Constant("NAMESPACE_RULE", 10.0).
                      Constant("COUNTER_STYLE_RULE", 11.0).
                      Constant("SUPPORTS_RULE", 12.0).

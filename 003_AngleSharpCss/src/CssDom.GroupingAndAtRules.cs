@@ -17,7 +17,7 @@ namespace AngleSharp.Css
                 .Property<ICssStyleSheet>("parentStyleSheet", t => t.Owner)
                 .Property<ICssRuleList>("cssRules", t => t.Rules)
                 .Property<ICssRuleList>("rules", t => t.Rules)
-                .Method("insertRule", (t, a) => t.Insert(a.Get<String>(0), a.Get<Int32>(1)), new DomSignature(2, false, new[] { typeof(String), typeof(Int32) }))
+                .Method("insertRule", (t, a) => t.Insert(a.Get<String>(0), a.Get<Int32>(1)), new DomSignature(1, false, new[] { typeof(String), typeof(Int32) }))
                 .Method("deleteRule", (t, a) => { t.RemoveAt(a.Get<Int32>(0)); }, new DomSignature(1, false, new[] { typeof(Int32) }))
             ;
         }
@@ -146,7 +146,7 @@ namespace AngleSharp.Css
             registry.Type<ICssKeyframeRule>("CSSKeyframeRule")
                 .Inherits<ICssRule>()
                 .Property<String>("keyText", t => t.KeyText, (t, v) => t.KeyText = v)
-                .Property<ICssStyleDeclaration>("style", t => t.Style)
+                .ForwardingProperty<ICssStyleDeclaration>("style", t => t.Style, "cssText")
             ;
         }
 

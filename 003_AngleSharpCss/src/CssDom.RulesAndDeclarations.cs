@@ -41,11 +41,10 @@ namespace AngleSharp.Css
 
         private static void R18(DomRegistry registry)
         {
-            // Both members are writable and assign straight through to the rule.
             registry.Type<ICssNamespaceRule>("CSSNamespaceRule")
 				.Inherits<ICssRule>()
-				.Property<string>("namespaceURI", t => t.NamespaceUri, (t, v) => t.NamespaceUri = v)
-				.Property<string>("prefix", t => t.Prefix, (t, v) => t.Prefix = v);
+				.Property<string>("namespaceURI", t => t.NamespaceUri)
+				.Property<string>("prefix", t => t.Prefix);
         }
 
         private static void R19(DomRegistry registry)
@@ -59,12 +58,10 @@ namespace AngleSharp.Css
 
         private static void R20(DomRegistry registry)
         {
-            // style is a plain getter with no setter and no forwarding target, unlike the margin
-            // and page rules.
             registry.Type<ICssPositionTryRule>("CSSPositionTryRule")
 				.Inherits<ICssRule>()
 				.Property<string>("name", t => t.Name)
-				.Property<ICssStyleDeclaration>("style", t => t.Style);
+				.ForwardingProperty<ICssStyleDeclaration>("style", t => t.Style, "cssText");
         }
 
         private static void R21(DomRegistry registry)

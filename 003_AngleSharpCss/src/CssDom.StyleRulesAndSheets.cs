@@ -24,15 +24,13 @@ namespace AngleSharp.Css
 
         static void R31(DomRegistry registry)
         {
-            // insertRule takes both its arguments, the text and the index, because its signature
-            // demands two, so the index is never defaulted here.
             registry.Type<ICssStyleSheet>("CSSStyleSheet")
                 .Inherits<IStyleSheet>()
                 .Property<ICssRule>("ownerRule", t => t.OwnerRule)
                 .Property<ICssRuleList>("cssRules", t => t.Rules)
                 .Property<ICssRuleList>("rules", t => t.Rules)
                 .Property<ICssStyleSheet>("parentStyleSheet", t => t.Parent)
-                .Method("insertRule", (t, a) => t.Insert(a.Get<string>(0), a.Get<int>(1)), new DomSignature(2, false, typeof(string), typeof(int)))
+                .Method("insertRule", (t, a) => t.Insert(a.Get<string>(0), a.Get<int>(1)), new DomSignature(1, false, typeof(string), typeof(int)))
                 .Method("deleteRule", (t, a) => t.RemoveAt(a.Get<int>(0)), new DomSignature(1, false, typeof(int)))
                 .Method("replaceSync", (t, a) => t.ReplaceSync(a.Get<string>(0)), new DomSignature(1, false, typeof(string)))
                 .Method("replace", (t, a) => t.Replace(a.Get<string>(0)), new DomSignature(1, false, typeof(string)))

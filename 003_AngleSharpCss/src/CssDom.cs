@@ -181,13 +181,13 @@ public static partial class CssDom
             .WithoutInterfaceObject()
             .Property<ICssRuleList>("cssRules", t => t.Rules, null, DomPropertyFlags.None)
             .Property<ICssRuleList>("rules", t => t.Rules, null, DomPropertyFlags.None)
-            .Method("insertRule", (t, a) => t.Insert(a.Get<String>(0), a.Get<Int32>(1)), new DomSignature(2, false, typeof(String), typeof(Int32)))
+            .Method("insertRule", (t, a) => t.Insert(a.Get<String>(0), a.Get<Int32>(1)), new DomSignature(1, false, typeof(String), typeof(Int32)))
             .Method("deleteRule", (t, a) => t.RemoveAt(a.Get<Int32>(0)), new DomSignature(1, false, typeof(Int32)))
             .Property<CssRuleType>("type", t => t.Type, null, DomPropertyFlags.None)
             .Property<String>("cssText", t => t.CssText, (t, v) => t.CssText = v, DomPropertyFlags.None)
             .Property<ICssRule>("parentRule", t => t.Parent, null, DomPropertyFlags.None)
             .Property<ICssStyleSheet>("parentStyleSheet", t => t.Owner, null, DomPropertyFlags.None)
-            .Property<String>("conditionText", t => t.ConditionText, (t, v) => t.ConditionText = v, DomPropertyFlags.None)
+            .Property<String>("conditionText", t => t.ConditionText, null, DomPropertyFlags.None)
             ;
     }
 }

@@ -2,11 +2,13 @@ namespace AngleSharp.Css.Tests;
 
 using AngleSharp.Css.Dom;
 using AngleSharp.Css.Painting;
+using AngleSharp.Css.Parser;
 using AngleSharp.Css.TypedOm;
 using AngleSharp.Dom;
 using AngleSharp.Scripting;
 using AngleSharp.Stubs;
 using System;
+using System.Linq;
 using Xunit;
 
 public class CssDomTests
@@ -48,6 +50,21 @@ public class CssDomTests
         Assert.Contains("appendChild", types["Node"].Members.Keys);
         Assert.Equal(1, registry.ConstantGroups["CanvasFillRule"]["evenodd"]);
         Assert.Equal("clamp", registry.LiteralGroups[typeof(CssMathOperator)][CssMathOperator.Clamp]);
+    }
+
+    [Fact]
+    public void RuleRegistrationsFollowTheCssom()
+    {
+        var types = Registered().Types;
+        var sheet = new CssParser().ParseStyleSheet("a { } @media print { b { } }");
+
+        Assert.Equal((false, false, false), (types["CSSNamespaceRule"]["namespaceURI"].Set != null, types["CSSNamespaceRule"]["prefix"].Set != null, types["CSSConditionRule"]["conditionText"].Set != null));
+        Assert.Equal([1, 1, 1], new[] { "CSSStyleSheet", "CSSGroupingRule", "CSSConditionRule" }.Select(m => types[m]["insertRule"].Signature!.Required));
+        types["CSSStyleSheet"]["insertRule"].Call(sheet, "p { }");
+        types["CSSGroupingRule"]["insertRule"].Call(sheet.Rules[2], "i { }");
+        Assert.Equal("p { } a { } @media print { i { } b { } }", String.Join(" ", sheet.Rules.Select(m => m.CssText)));
+        Assert.Equal(9, types["CSSRule"].Constants["MARGIN_RULE"]);
+        Assert.Equal(("cssText", "cssText"), (types["CSSKeyframeRule"]["style"].ForwardTo, types["CSSPositionTryRule"]["style"].ForwardTo));
     }
 
     [Fact]

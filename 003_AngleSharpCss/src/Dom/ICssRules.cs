@@ -28,6 +28,8 @@ public enum CssRuleType : UInt16
     Keyframes = 7,
     /// <summary>A keyframe of @keyframes.</summary>
     Keyframe = 8,
+    /// <summary>A margin rule of @page.</summary>
+    Margin = 9,
     /// <summary>@namespace.</summary>
     Namespace = 10,
     /// <summary>@counter-style.</summary>
