@@ -203,6 +203,21 @@ public class CssCascadeTests
     }
 
     [Fact]
+    public void BodyMarginAndFrameBorderHints()
+    {
+        var (window, body) = Page("");
+        body.SetAttribute("marginheight", "10");
+        body.SetAttribute("topmargin", "20");
+        body.SetAttribute("bottommargin", "30");
+        body.SetAttribute("leftmargin", "3");
+        var iframe = Add(body, "iframe");
+        iframe.SetAttribute("frameborder", "NO");
+
+        Assert.Equal(("10px", "10px", "3px"), (Value(window, body, "margin-top"), Value(window, body, "margin-bottom"), Value(window, body, "margin-left")));
+        Assert.Equal("0", Value(window, iframe, "border"));
+    }
+
+    [Fact]
     public void LogicalPropertiesFollowWritingModeAndDirection()
     {
         var (window, body) = Page("""
@@ -253,6 +268,20 @@ public class CssCascadeTests
         Assert.True(CssHelpers.Supports(window, "display: block"));
         Assert.Equal([false, true, true, true, true], new[] { "(width < 800px)", "(800px = width)", "(500px < width)", "(400px < width <= 800px)", "(max-width: 100px) or (orientation: landscape)" }
             .Select(m => window.MatchMedia(m).IsMatched));
+    }
+
+    [Fact]
+    public void DocumentRulesApplyWhereTheirFunctionsMatchTheWholeAddress()
+    {
+        var (window, body) = Page("""
+            @document url-prefix("https://example.test/") { p { color: red } }
+            @document regexp("https://example\\.test/") { p { width: 1px } }
+            @document regexp("https://example\\.test/pa.e") { p { height: 2px } }
+            """);
+        ((Document)window.Document).DocumentUri = "https://example.test/page";
+        var p = Add(body, "p");
+
+        Assert.Equal(("red", "auto", "2px"), (Value(window, p, "color"), Value(window, p, "width"), Value(window, p, "height")));
     }
 
     [Fact]

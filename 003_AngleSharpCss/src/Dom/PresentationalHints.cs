@@ -74,9 +74,9 @@ namespace AngleSharp.Css.Dom
                     AddDimension(hints, element, "height", "height", false);
                     AddImageSpacing(hints, element);
 
-                    // Only "0" or "no" removes the frame border. The comparison is case-sensitive
+                    // Only "0" or "no" removes the frame border; "no" is compared ignoring case
                     // after trimming.
-                    if (element.GetAttribute("frameborder")?.Trim() is "0" or "no")
+                    if (element.GetAttribute("frameborder")?.Trim() is { } frameborder && (frameborder == "0" || frameborder.Isi("no")))
                     {
                         hints.Append("border: 0;");
                     }
@@ -142,16 +142,11 @@ namespace AngleSharp.Css.Dom
                     AddColor(hints, element, "bgcolor", "background-color");
                     AddColor(hints, element, "text", "color");
                     AddBackground(hints, element);
-                    // Both the marginheight/marginwidth and the topmargin-style attributes are
-                    // emitted. When both are present, the later declaration wins.
-                    AddLength(hints, element, "marginheight", "margin-top");
-                    AddLength(hints, element, "marginheight", "margin-bottom");
-                    AddLength(hints, element, "marginwidth", "margin-left");
-                    AddLength(hints, element, "marginwidth", "margin-right");
-                    AddLength(hints, element, "topmargin", "margin-top");
-                    AddLength(hints, element, "bottommargin", "margin-bottom");
-                    AddLength(hints, element, "leftmargin", "margin-left");
-                    AddLength(hints, element, "rightmargin", "margin-right");
+                    // A present marginheight/marginwidth is taken over the topmargin-style attributes.
+                    AddLength(hints, element, element.HasAttribute("marginheight") ? "marginheight" : "topmargin", "margin-top");
+                    AddLength(hints, element, element.HasAttribute("marginheight") ? "marginheight" : "bottommargin", "margin-bottom");
+                    AddLength(hints, element, element.HasAttribute("marginwidth") ? "marginwidth" : "leftmargin", "margin-left");
+                    AddLength(hints, element, element.HasAttribute("marginwidth") ? "marginwidth" : "rightmargin", "margin-right");
                     break;
                 case "font":
                     AddColor(hints, element, "color", "color");

@@ -12,9 +12,9 @@ namespace AngleSharp.Css.Dom
         public RegexpFunction(String url)
             : base(FunctionNames.Regexp, url)
         {
-            // The pattern is compiled here, so an invalid one throws at construction. IsMatch is
-            // unanchored and searches the whole Href.
-            _regex = new Regex(url, RegexOptions.ECMAScript | RegexOptions.CultureInvariant);
+            // The pattern is compiled here, so an invalid one throws at construction. It is anchored
+            // to match the whole Href only.
+            _regex = new Regex("^(?:" + url + ")$", RegexOptions.ECMAScript | RegexOptions.CultureInvariant);
         }
 
         public override Boolean Matches(Url url) => _regex.IsMatch(url.Href);

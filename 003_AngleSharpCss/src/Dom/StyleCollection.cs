@@ -332,6 +332,11 @@ namespace AngleSharp.Css.Dom
                         AddRules(rules, layers, condition.Rules, layer);
                         break;
 
+                    case ICssDocumentRule document when document.IsValid(_device):
+                        _signature.Add(document.Rules);
+                        AddRules(rules, layers, document.Rules, layer);
+                        break;
+
                     case ICssScopeRule scope:
                         _signature.Add(scope.Rules);
                         AddRules(rules, layers, scope.Rules, layer);
