@@ -144,7 +144,8 @@ public static class ValueConverters
             ? (zero && number.Value == 0) || (accept(type!) && (!integer || Math.Floor(number.Value) == number.Value))
             : type is not null && accept(type))
         {
-            return value;
+            // A plain 0 taken as a length is marked as such, so it reifies as 0px.
+            return value is CssLengthValue { Type: CssLengthType.Number } zeroLength && !accept(type!) ? new CssLengthValue(zeroLength.Value, CssLengthType.Zero) : value;
         }
 
         source.BackTo(start);

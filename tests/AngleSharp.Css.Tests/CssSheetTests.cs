@@ -108,6 +108,15 @@ public class CssSheetTests
     }
 
     [Fact]
+    public void NumbersSerializeRoundedToSixDecimals()
+    {
+        Assert.Equal("0.3px", CssHelpers.Px(0.1).Add(CssHelpers.Px(0.2)).ToString());
+        Assert.Equal("0.333333", CssHelpers.Number(1).Div(CssHelpers.Number(3)).ToString());
+        var keyframes = (ICssKeyframesRule)Parse("@keyframes k { 7% {} 29% {} }").Rules[0]!;
+        Assert.Equal(["7%", "29%"], keyframes.Rules.Cast<ICssKeyframeRule>().Select(m => m.KeyText));
+    }
+
+    [Fact]
     public void StyleRuleStyleMapWritesTheRule()
     {
         var rule = (ICssStyleRule)Parse("p { width: 1px }").Rules[0]!;

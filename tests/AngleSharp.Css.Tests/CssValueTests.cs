@@ -160,6 +160,27 @@ public class CssStyleMapTests
         Assert.Equal("static", declaration.WithInitialValues().GetPropertyValue("position"));
         Assert.True(CssHelpers.Supports(new BrowsingContext().Window, "float", "left"));
     }
+
+    [Fact]
+    public void PerspectiveStays3DUniversalInitialIsFreeAndVarStaysAlone()
+    {
+        var perspective = new CssPerspective(CssHelpers.Px(10)) { Is2D = true };
+        Assert.False(perspective.Is2D);
+        Assert.Equal(-0.1, perspective.ToMatrix()[3, 2], 9);
+
+        var window = new BrowsingContext().Window;
+        CssHelpers.RegisterProperty(window, new PropertyDefinition { Name = "--u", Syntax = "*", InitialValue = "1em" });
+
+        var element = window.Document.CreateElement("div");
+        var map = element.GetAttributeStyleMap()!;
+        var unparsed = CssStyleValue.Parse("transition-duration", "var(--x)");
+        Assert.Throws<ArgumentException>(() => map.Set("transition-duration", unparsed, CssHelpers.S(1)));
+        map.Set("transition-duration", CssHelpers.S(1));
+        Assert.Throws<ArgumentException>(() => map.Append("transition-duration", unparsed));
+        map.Set("transition-duration", unparsed);
+        Assert.Throws<ArgumentException>(() => map.Append("transition-duration", CssHelpers.S(1)));
+        Assert.Equal("transition-duration: var(--x);", element.GetAttribute("style"));
+    }
 }
 
 public class CssRegisterPropertyTests

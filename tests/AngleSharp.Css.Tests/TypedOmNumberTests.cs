@@ -90,6 +90,23 @@ public class TypedOmNumberTests
     }
 
     [Fact]
+    public void ArithmeticSplicesOnlyThisTimeIsInSecondsAndZeroLengthsArePx()
+    {
+        Assert.Equal("calc(1s)", CssHelpers.S(1).ToSum().ToString());
+        Assert.Equal("calc(0.5s)", CssHelpers.Ms(500).ToSum().ToString());
+        Assert.Equal("min(1px, 1em, 2px)", new CssMathMin(CssHelpers.Px(1), CssHelpers.Em(1)).Min(CssHelpers.Px(2)).ToString());
+        Assert.Equal("max(1px, 1em, 2px)", new CssMathMax(CssHelpers.Px(1), CssHelpers.Em(1)).Max(CssHelpers.Px(2)).ToString());
+        Assert.Equal("calc(1px + (2px + 1em))", CssHelpers.Px(1).Add(new CssMathSum(CssHelpers.Px(2), CssHelpers.Em(1))).ToString());
+        Assert.Equal("calc(1px + 2px + 1em)", new CssMathSum(CssHelpers.Px(1), CssHelpers.Px(2)).Add(CssHelpers.Em(1)).ToString());
+        Assert.Equal("calc(1px * (2px * 1em))", CssHelpers.Px(1).Mul(new CssMathProduct(CssHelpers.Px(2), CssHelpers.Em(1))).ToString());
+
+        var width = Assert.IsType<CssUnitValue>(CssStyleValue.Parse("width", "0"));
+        Assert.Equal((0d, "px"), (width.Value, width.Unit));
+        Assert.Equal("number", Assert.IsType<CssUnitValue>(CssStyleValue.Parse("opacity", "0")).Unit);
+        Assert.Equal(10, Assert.IsType<CssTransformValue>(CssStyleValue.Parse("transform", "translate(0, 10px)")).ToMatrix()[1, 3]);
+    }
+
+    [Fact]
     public void MismatchedTypesCannotBeAdded()
     {
         Assert.Throws<ArgumentException>(() => CssHelpers.Px(1).Add(CssHelpers.S(1)));

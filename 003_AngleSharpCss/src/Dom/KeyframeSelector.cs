@@ -34,11 +34,9 @@ namespace AngleSharp.Css.Dom
 
         private static void Write(TextWriter writer, Double value)
         {
-            // Stops are stored as fractions: 0.5 writes as 50% and 1 as 100%. Invariant culture
-            // keeps a dot separator, e.g. 12.5%.
-            var percentage = 100.0 * value;
-            var text = percentage.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            writer.Write(text);
+            // Stops are stored as fractions: 0.5 writes as 50% and 1 as 100%, written as a CSS
+            // number, e.g. 12.5%.
+            writer.Write(FormatValue.CssStringify(100.0 * value));
             writer.Write('%');
         }
     }

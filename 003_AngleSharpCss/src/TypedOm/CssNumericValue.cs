@@ -86,8 +86,8 @@ namespace AngleSharp.Css.TypedOm
         [DomName("add")]
         public CssNumericValue Add(params CssNumericValue[] values)
         {
-            // Nested sums among the operands, and this value itself, are spliced in one level
-            // deep, so (a+b)+c gives a three-item sum rather than a sum inside a sum.
+            // Only this value is spliced in when it is a sum, so (a+b)+c gives a three-item sum,
+            // while a+(b+c) keeps the nested sum as one operand.
             var items = Flatten<CssMathSum>(values, m => m.Values);
 
             // Folding happens only when every item is a plain unit value with the same unit, e.g.
@@ -167,9 +167,9 @@ namespace AngleSharp.Css.TypedOm
         [DomName("min")]
         public CssNumericValue Min(params CssNumericValue[] values)
         {
-            // This value is always the first item, so Min on its own with no arguments returns
-            // this value folded into a unit value.
-            var items = new[] { this }.Concat(Check(values)).ToArray();
+            // This value, or the items of this min(), come first, so Min on its own with no
+            // arguments returns this value folded into a unit value.
+            var items = Flatten<CssMathMin>(values, m => m.Values).ToArray();
 
             // Only same-unit operands are compared numerically. Values like min(1px, 1em) stay
             // symbolic, because comparing them needs conversion that is not done here.
@@ -188,7 +188,7 @@ namespace AngleSharp.Css.TypedOm
         [DomName("max")]
         public CssNumericValue Max(params CssNumericValue[] values)
         {
-            var items = new[] { this }.Concat(Check(values)).ToArray();
+            var items = Flatten<CssMathMax>(values, m => m.Values).ToArray();
 
             if (TryGetCommonUnit(items, out var unit))
             {
@@ -433,22 +433,9 @@ namespace AngleSharp.Css.TypedOm
         private List<CssNumericValue> Flatten<T>(CssNumericValue[] values, Func<T, IEnumerable<CssNumericValue>> getValues)
             where T : CssNumericValue
         {
-            var list = new List<CssNumericValue>();
-
-            foreach (var value in new[] { this }.Concat(Check(values)))
-            {
-                // Only the top level is flattened. The items of a nested sum or product are added
-                // as they are, without recursing into them.
-                if (value is T typed)
-                {
-                    list.AddRange(getValues(typed));
-                }
-                else
-                {
-                    list.Add(value);
-                }
-            }
-
+            // Only this value is flattened, one level deep; the arguments are added as they are.
+            var list = this is T typed ? new List<CssNumericValue>(getValues(typed)) : new List<CssNumericValue> { this };
+            list.AddRange(Check(values));
             return list;
         }
 

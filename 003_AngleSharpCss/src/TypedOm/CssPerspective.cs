@@ -40,14 +40,20 @@ namespace AngleSharp.Css.TypedOm
         }
 
         /// <inheritdoc />
+        public override Boolean Is2D
+        {
+            // A perspective is never 2D, and the setter does nothing.
+            get => false;
+            set { }
+        }
+
+        /// <inheritdoc />
         public override TransformMatrix ToMatrix()
         {
             var matrix = Identity();
 
-            // The keyword "none", or a value that reports itself as 2D, leaves the matrix as the
-            // identity. This constructor passes false to the base, so the perspective term applies
-            // unless Is2D is changed later.
-            if (!Is2D && _length is CssNumericValue numeric)
+            // The keyword "none" leaves the matrix as the identity.
+            if (_length is CssNumericValue numeric)
             {
                 // The distance is clamped to at least 1px, so zero or negative lengths cannot
                 // divide by zero or flip the sign. For example, 0px acts as 1px and gives -1 in

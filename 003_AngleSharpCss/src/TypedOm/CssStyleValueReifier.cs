@@ -190,8 +190,9 @@ namespace AngleSharp.Css.TypedOm
                         return null;
                     }
 
-                    // A unitless length maps onto a plain number.
-                    var unit = length.Type == CssLengthType.Number ? string.Empty : length.UnitString;
+                    // A unitless number maps onto a plain number, a unitless 0 taken as a length
+                    // onto 0px.
+                    var unit = length.Type == CssLengthType.Zero ? "px" : length.UnitString;
                     return ReifyUnit(length.Value, unit);
 
                 case ICssMetricValue metric:

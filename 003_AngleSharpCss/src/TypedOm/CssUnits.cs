@@ -95,8 +95,8 @@ internal static class CssUnits
         ["grad"] = new(CssNumericBaseType.Angle, "deg", 0.9),
         ["turn"] = new(CssNumericBaseType.Angle, "deg", 360),
         // Times
-        ["ms"] = new(CssNumericBaseType.Time, "ms", 1),
-        ["s"] = new(CssNumericBaseType.Time, "ms", 1000),
+        ["ms"] = new(CssNumericBaseType.Time, "s", 0.001),
+        ["s"] = new(CssNumericBaseType.Time, "s", 1),
         // Frequencies
         ["hz"] = new(CssNumericBaseType.Frequency, "hz", 1),
         ["khz"] = new(CssNumericBaseType.Frequency, "hz", 1e3),
@@ -167,7 +167,7 @@ internal static class CssUnits
         // IsKnown.
         var info = Units[unit];
 
-        // E.g. 2in becomes 192px (2 × 96), 1s becomes 1000ms; relative units come back unchanged.
+        // E.g. 2in becomes 192px (2 × 96), 500ms becomes 0.5s; relative units come back unchanged.
         if (info.Canonical is not null)
         {
             value *= info.Factor;

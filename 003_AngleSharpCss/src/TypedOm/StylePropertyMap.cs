@@ -119,10 +119,10 @@ internal sealed class StylePropertyMap : StylePropertyMapReadOnly, IStylePropert
         var property = TypedOmProperties.Parse(Context, name, text, registration);
 
         // A standard property is checked only after parsing whether it is list-valued; a var()
-        // reference is let through.
+        // reference among several values is rejected as well.
         if (!isCustom &&
             (append || texts.Length > 1) &&
-            property.RawValue is not CssListValue<ICssValue> and not CssReferenceValue)
+            property.RawValue is not CssListValue<ICssValue>)
         {
             throw new ArgumentException(
                 $"The property '{name}' is not list-valued.",

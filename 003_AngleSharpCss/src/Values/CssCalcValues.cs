@@ -16,6 +16,10 @@ public enum CssLengthType
     /// A percentage.
     /// </summary>
     Percent,
+    /// <summary>
+    /// A unitless zero taken as a length.
+    /// </summary>
+    Zero,
 }
 
 /// <summary>

@@ -81,9 +81,9 @@ sealed class CssPropertyRegistration : ICssPropertyRegistration
 
         if (initialText is not null)
         {
-            // This check runs before matching, and a failure rejects the whole registration rather
-            // than just dropping the initial value.
-            if (!CssPropertySyntax.IsComputationallyIndependent(initialText))
+            // For a syntax other than the universal one, this check runs before matching, and a
+            // failure rejects the whole registration rather than just dropping the initial value.
+            if (!syntax.IsUniversal && !CssPropertySyntax.IsComputationallyIndependent(initialText))
             {
                 return null;
             }
