@@ -3,13 +3,17 @@ namespace AngleSharp.Io.Tests;
 using AngleSharp.Dom;
 using AngleSharp.Io.ClipboardApi;
 using AngleSharp.Io.Dom;
+using AngleSharp.Io.FileSystemApi;
 using AngleSharp.Io.GeolocationApi;
 using AngleSharp.Io.Network;
 using AngleSharp.Io.NotificationsApi;
 using AngleSharp.Io.PermissionsApi;
+using AngleSharp.Io.Storage;
 using AngleSharp.Stubs;
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 using static WebLockTests;
@@ -28,6 +32,24 @@ public class DeviceTests
 
         Assert.Equal((47.1, 8.5, 10.0), (position.Coordinates.Latitude, position.Coordinates.Longitude, position.Coordinates.Accuracy));
         Assert.Equal("NotAllowedError", (await Assert.ThrowsAsync<DomException>(() => window.Navigator.Geolocation()!.GetCurrentPosition())).Name);
+    }
+
+    [Fact]
+    public async Task AnEmptyStorageKeyHoldsItsValueGeolocationWaitsLongestByDefaultAndFileSlicesCountFromTheEnd()
+    {
+        var bucket = new StorageBucket();
+        bucket.Set("", "x");
+        var geolocation = new OptionsPlatform();
+        await Secure("https://a.test/", new GeolocationProviderFactory(geolocation)).Navigator.Geolocation()!.GetCurrentPosition();
+        var files = new MemoryFileSystemPlatform();
+        files.SetFile("a.txt", Encoding.UTF8.GetBytes("hello world"), "text/plain");
+        using var file = await (await Secure("https://a.test/", files).ShowOpenFilePicker())[0].GetFile();
+        Func<IBlob, (String, String)> read = blob => (new StreamReader(blob.Body).ReadToEnd(), blob.Type);
+
+        Assert.Equal("x", bucket.Get(""));
+        Assert.Equal(0xFFFFFFFF, geolocation.Options!.Timeout);
+        Assert.Equal(("world", ""), read(file.Slice(-5)));
+        Assert.Equal(("hello", "text/html"), read(file.Slice(0, -6, "text/html")));
     }
 
     [Fact]
@@ -88,5 +110,16 @@ public class DeviceTests
         Assert.Equal("POST /page/beacon text/plain;charset=UTF-8 ping", await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
         Assert.False(Secure(server.Address).Navigator.SendBeacon("beacon", "ping"));
         Assert.Throws<ArgumentException>(() => window.Navigator.SendBeacon("ftp://a.test/"));
+    }
+
+    private sealed class OptionsPlatform : IGeolocationPlatform
+    {
+        public GeolocationOptions? Options;
+
+        public Task<GeolocationReading> GetCurrentPositionAsync(GeolocationOptions options)
+        {
+            Options = options;
+            return Task.FromResult(GeolocationReading.Empty);
+        }
     }
 }

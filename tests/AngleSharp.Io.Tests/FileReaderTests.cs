@@ -2,6 +2,7 @@ namespace AngleSharp.Io.Tests;
 
 using AngleSharp.Dom;
 using AngleSharp.Io.Dom;
+using AngleSharp.Stubs;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -68,6 +69,27 @@ public class FileReaderTests
 
         Assert.Equal("InvalidStateError", error.Name);
         Assert.Equal(new[] { "loadstart 0/3", "abort 0/0", "loadend 0/0" }, events);
+        Assert.Equal((FileReaderState.Done, null), (reader.ReadyState, reader.Result));
+    }
+
+    [Fact]
+    public async Task ALoadendReachesTheReaderOnlyWhenNotLoadingAndAbortWhenDoneClearsTheResult()
+    {
+        var reader = new FileReader(new BrowsingContext(new ScriptEventLoop()).Window);
+        var events = Record(reader);
+        var second = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        reader.Loaded += (_, _) =>
+        {
+            if (reader.Result is "abc")
+                reader.ReadAsText(new Blob(new Object[] { "de" }));
+        };
+        reader.Ended += (_, _) => second.TrySetResult();
+
+        reader.ReadAsText(new Blob(new Object[] { "abc" }));
+        await second.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        reader.Abort();
+
+        Assert.Equal(new[] { "loadstart 0/3", "progress 3/3", "load 3/3 Done", "loadstart 0/2", "progress 2/2", "load 2/2 Done", "loadend 2/2" }, events);
         Assert.Equal((FileReaderState.Done, null), (reader.ReadyState, reader.Result));
     }
 

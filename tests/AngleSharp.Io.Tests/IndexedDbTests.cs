@@ -228,6 +228,29 @@ public class IndexedDbTests
         Assert.Equal("DataError", Assert.Throws<DomException>(() => _factory.Cmp(Double.NaN, 1)).Name);
     }
 
+    [Fact]
+    public void AnAbortPassesEachPendingRequestsErrorOnAndAnEmptyKeyPathListIsASyntaxError()
+    {
+        Exception? error = null;
+        var db = Open("library", 1, (db, _) =>
+        {
+            db.CreateObjectStore("books", new IdbObjectStoreParameters { KeyPath = "isbn" });
+            error = Record.Exception(() => db.CreateObjectStore("s", new IdbObjectStoreParameters { KeyPath = new Object[0] }));
+        });
+        var events = new List<String>();
+        db.Failed += (_, _) => events.Add("database error");
+        var store = db.Transaction("books", "readwrite").ObjectStore("books");
+
+        var request = store.Add(Book("1", "A", "x"));
+        request.Failed += (_, _) => events.Add("request " + ((DomException)request.Error!).Name);
+        store.Transaction.Failed += (_, _) => events.Add("transaction error");
+        store.Transaction.Abort();
+        _loop.Run();
+
+        Assert.Equal(new[] { "request AbortError", "transaction error", "database error" }, events);
+        Assert.Equal("SyntaxError", ((DomException)error!).Name);
+    }
+
     private IdbDatabase Library() => Open("library", 1, (db, _) =>
     {
         var books = db.CreateObjectStore("books", new IdbObjectStoreParameters { KeyPath = "isbn" });

@@ -209,13 +209,13 @@ namespace AngleSharp.Io.Dom
         [DomName("abort")]
         public void Abort()
         {
-            // Abort does nothing unless a read is in progress. Its abort and loadend events are
-            // sent even though the generation has already moved on.
+            // Abort clears the result and does nothing else unless a read is in progress. Its abort
+            // and loadend events are sent even though the generation has already moved on.
+            _result = null;
             if (_readyState == FileReaderState.Loading)
             {
                 _generation++;
                 _readyState = FileReaderState.Done;
-                _result = null;
                 Fire(AbortEvent, 0, 0);
                 Fire(LoadEndEvent, 0, 0);
             }
@@ -369,9 +369,9 @@ namespace AngleSharp.Io.Dom
                     settle?.Invoke();
                 }
 
-                // Stale progress, load and error events are dropped. Abort and loadend are always
-                // delivered.
-                if (expected == _generation || eventName == AbortEvent || eventName == LoadEndEvent)
+                // Stale progress, load and error events are dropped. Abort is always delivered, and
+                // loadend only while the reader is not loading.
+                if (eventName == LoadEndEvent ? _readyState != FileReaderState.Loading : expected == _generation || eventName == AbortEvent)
                 {
                     Dispatch(new ProgressEvent(eventName, false, false, total > 0, loaded, total));
                 }

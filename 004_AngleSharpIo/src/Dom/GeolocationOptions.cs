@@ -25,11 +25,11 @@ namespace AngleSharp.Io.Dom
         [DomName("timeout")]
         public Int64 Timeout
         {
-            // All options default to false or 0 and are passed to the provider as set. Nothing
-            // here rejects negative values.
+            // The timeout defaults to 0xFFFFFFFF, the other options to false or 0; all are passed
+            // to the provider as set. Nothing here rejects negative values.
             get;
             set;
-        }
+        } = 0xFFFFFFFF;
 
         /// <summary>
         /// Gets or sets the maximum age of an acceptable cached reading in milliseconds.

@@ -155,8 +155,8 @@ namespace AngleSharp.Io.Dom
             {
                 null => null,
                 String path when IsValidPath(path) => path,
-                String[] paths when Array.TrueForAll(paths, IsValidPath) => paths,
-                Object[] paths when Array.TrueForAll(paths, m => m is String path && IsValidPath(path)) =>
+                String[] paths when paths.Length > 0 && Array.TrueForAll(paths, IsValidPath) => paths,
+                Object[] paths when paths.Length > 0 && Array.TrueForAll(paths, m => m is String path && IsValidPath(path)) =>
                     Array.ConvertAll(paths, m => (String)m!),
                 _ => throw new DomException(DomError.Syntax),
             };

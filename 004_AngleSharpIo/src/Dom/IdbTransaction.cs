@@ -356,6 +356,7 @@ namespace AngleSharp.Io.Dom
                 {
                     request.SetError(new DomException(DomError.Abort));
                     request.FireError();
+                    PassOn("error", bubbles: true, cancelable: true);
                 });
             }
 
@@ -412,6 +413,7 @@ namespace AngleSharp.Io.Dom
                 _isRunning = false;
                 request.SetError(new DomException(DomError.Abort));
                 request.FireError();
+                PassOn("error", bubbles: true, cancelable: true);
                 return;
             }
 

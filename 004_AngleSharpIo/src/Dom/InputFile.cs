@@ -102,10 +102,12 @@ namespace AngleSharp.Io.Dom
             // Reads from the given start regardless of the current position, so the stream must be
             // seekable.
             var resultStream = new MemoryStream();
-            _content.Position = start;
-            // The length is clamped. For example, with 10 bytes, start 4 and end 100 give 6 bytes;
-            // a start beyond the end gives 0.
-            var length = Math.Max(0, (Int32)Math.Min(end, _content.Length) - start);
+            var size = (Int32)_content.Length;
+            Int32 Clamp(Int32 position) => position < 0 ? Math.Max(size + position, 0) : Math.Min(position, size);
+            _content.Position = Clamp(start);
+            // Negative positions count from the end and the length is clamped. For example, with
+            // 10 bytes, start 4 and end 100 give 6 bytes; a start beyond the end gives 0.
+            var length = Math.Max(0, Clamp(end) - Clamp(start));
             var buffer = new Byte[length];
             var offset = 0;
 
@@ -127,8 +129,9 @@ namespace AngleSharp.Io.Dom
             resultStream.Position = 0L;
             // The position is reset to 0, not restored to where it was before the slice.
             _content.Position = 0L;
-            // The slice keeps the name, takes a fresh modification time, and owns its own stream.
-            return new InputFile(_fileName, contentType ?? _type, resultStream);
+            // The slice keeps the name, takes a fresh modification time, owns its own stream, and
+            // has the given type or none.
+            return new InputFile(_fileName, contentType ?? String.Empty, resultStream);
         }
     }
 }

@@ -62,16 +62,13 @@ namespace AngleSharp.Io.Storage
         #region Methods
 
         /// <summary>
-        /// Gets the entry with the given key. Unknown or empty keys camouflage
-        /// to null.
+        /// Gets the entry with the given key. Unknown keys camouflage to null.
         /// </summary>
         /// <param name="key">The key of the entry to return.</param>
         /// <returns>The corresponding value or null.</returns>
         public String Get(String key)
         {
-            // An empty key reads as null even when Set stored a value under it, since Set doesn't
-            // check for empty keys.
-            if (String.IsNullOrEmpty(key))
+            if (key is null)
             {
                 return null;
             }
