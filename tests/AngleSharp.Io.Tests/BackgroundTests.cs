@@ -26,7 +26,7 @@ public class BackgroundTests
 
         Assert.Null(await manager.GetSubscription());
         var subscription = await manager.Subscribe(new PushSubscriptionOptionsInit { UserVisibleOnly = true, ApplicationServerKey = Convert.ToBase64String(key).Replace('+', '-').Replace('/', '_') });
-        Assert.Same(subscription, await manager.Subscribe(new PushSubscriptionOptionsInit { ApplicationServerKey = key }));
+        Assert.Same(subscription, await manager.Subscribe(new PushSubscriptionOptionsInit { UserVisibleOnly = true, ApplicationServerKey = key }));
         Assert.Same(subscription, await manager.GetSubscription());
         Assert.True(await registry.DeliverPushAsync(subscription.Endpoint, Encoding.UTF8.GetBytes("hello")));
         Assert.False(await registry.DeliverPushAsync("https://push.invalid/other", Array.Empty<Byte>()));

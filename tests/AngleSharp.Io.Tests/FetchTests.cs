@@ -51,7 +51,7 @@ public class FetchTests
 
         var boundary = multipart.Substring("multipart/form-data; boundary=".Length, multipart.IndexOf('|') - "multipart/form-data; boundary=".Length);
         Assert.Equal($"multipart/form-data; boundary={boundary}|--{boundary}\r\nContent-Disposition: form-data; name=\"a\"\r\n\r\n1\r\n--{boundary}--\r\n", multipart);
-        Assert.Equal("application/x-www-form-urlencoded; charset=UTF-8|b=2&c=x+y", encoded);
+        Assert.Equal("application/x-www-form-urlencoded;charset=UTF-8|b=2&c=x+y", encoded);
         Assert.Equal(new[] { "POST /", "POST /" }, server.Requests.ConvertAll(m => m.Line));
     }
 
@@ -68,6 +68,29 @@ public class FetchTests
         var response = await window.Fetch("../x?y=1");
 
         Assert.Equal("/x?y=1", await response.Text());
+    }
+
+    [Fact]
+    public async Task BodiesGetTheFetchContentTypesTheUrlLosesItsFragmentAndABeaconUsesTheBase()
+    {
+        var beacon = new TaskCompletionSource<String>();
+        using var server = new TestServer((request, body, response) =>
+        {
+            if (request.HttpMethod == "POST") beacon.SetResult($"{request.Url!.AbsolutePath} [{request.Headers["Content-Type"]}] {body}");
+            TestServer.Write(response, "");
+        });
+        var window = WebLockTests.Secure(server.Address + "page", new HttpClientRequester());
+        var @base = window.Document.AppendChild(window.Document.CreateElement("html")).AppendChild(window.Document.CreateElement("base"));
+        ((IElement)@base).SetAttribute("href", server.Address + "dir/");
+        var blob = new Blob(new Object[] { "x" });
+
+        var response = await window.Fetch(server.Address + "x#frag");
+        Assert.True(window.Navigator.SendBeacon("beacon", blob));
+
+        Assert.Equal(server.Address + "x", response.Url);
+        Assert.Equal("/dir/beacon [] x", await beacon.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+        var request = new FetchRequest(window, server.Address, new FetchOptions { Method = "post", Body = blob });
+        Assert.Equal(("application/x-www-form-urlencoded;charset=UTF-8", null, null), (new Response(new UrlSearchParams("a=1")).Headers.Get("content-type"), new Response(blob).Headers.Get("content-type"), request.Headers.Get("content-type")));
     }
 
     [Fact]

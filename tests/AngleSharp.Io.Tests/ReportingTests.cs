@@ -106,4 +106,19 @@ public class ReportingTests
 
         Assert.Equal(["https://a.com/old", "https://a.com/new"], seen);
     }
+
+    [Fact]
+    public void AReportingObserverWithEmptyTypesReceivesEveryReport()
+    {
+        var service = new ReportingService(new ReportingOptions());
+        var seen = new List<String>();
+        var observer = new ReportingObserver(new BrowsingContext(service).Window, (reports, _) => seen.AddRange(reports.Select(r => r.Type)),
+            new ReportingObserverOptions { Types = [] });
+
+        observer.Observe();
+        service.QueueReport(new Report(ReportTypes.Crash, "https://a.com/crash", null));
+        service.QueueReport(new Report(ReportTypes.Deprecation, "https://a.com/old", null));
+
+        Assert.Equal([ReportTypes.Crash, ReportTypes.Deprecation], seen);
+    }
 }

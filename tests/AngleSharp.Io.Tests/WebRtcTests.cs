@@ -3,6 +3,8 @@ namespace AngleSharp.Io.Tests;
 using AngleSharp.Dom;
 using AngleSharp.Dom.Events;
 using AngleSharp.Io.Dom;
+using AngleSharp.Io.PushApi;
+using AngleSharp.Io.ServiceWorkerApi;
 using AngleSharp.Io.WebRtc;
 using System;
 using System.Collections.Generic;
@@ -88,6 +90,30 @@ public class WebRtcTests
 
         Assert.Equal(RtcDataChannelState.Connecting, state);
         Assert.Equal(new[] { "open", "from late" }, log);
+    }
+
+    [Fact]
+    public async Task PushRefusesOtherOptionsWhileSubscribedAndAChannelTakesAGivenIdOnlyWhenNegotiated()
+    {
+        var registry = new ServiceWorkerRegistry(new ServiceWorkerPlatform()) { PushPlatform = new PushPlatform() };
+        var manager = (await registry.RegisterAsync(new Url("https://a.test/sw.js"), new Url("https://a.test/"))).PushManager;
+        var key = new Byte[65];
+        key[0] = 4;
+        await manager.Subscribe(new PushSubscriptionOptionsInit { UserVisibleOnly = true, ApplicationServerKey = key });
+        var window = new BrowsingContext(new LoopbackRtcPlatform()).Window;
+        var (a, b) = (new RtcPeerConnection(window), new RtcPeerConnection(window));
+        RtcDataChannel? remote = null;
+        b.DataChannel += (_, ev) => remote = ((RtcDataChannelEvent)ev).Channel;
+
+        var given = a.CreateDataChannel("w", new RtcDataChannelInit { Id = 7 });
+        var negotiated = a.CreateDataChannel("n", new RtcDataChannelInit { Negotiated = true, Id = 7 });
+        var before = given.Id;
+        await Connect(a, b);
+
+        Assert.Equal("InvalidStateError", (await Assert.ThrowsAsync<DomException>(() => manager.Subscribe(new PushSubscriptionOptionsInit { ApplicationServerKey = key }))).Name);
+        Assert.Equal((null, 7), (before, negotiated.Id));
+        Assert.NotNull(given.Id);
+        Assert.Equal(given.Id, remote!.Id);
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ internal static class BeaconSender
     /// </summary>
     public static Boolean Send(IBrowsingContext? context, String url, Object? data)
     {
-        var address = new Url(new Url(context?.Active?.Url ?? "about:blank"), url);
+        var address = new Url(new Url(context?.Active?.BaseUri ?? "about:blank"), url);
 
         if (address.IsInvalid || (address.Scheme != ProtocolNames.Http && address.Scheme != ProtocolNames.Https))
         {

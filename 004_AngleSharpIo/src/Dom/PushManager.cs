@@ -24,7 +24,7 @@ public sealed class PushManager
 
     /// <summary>
     /// Subscribes the registration, which needs an active worker and the push permission; an
-    /// existing subscription is returned when its application server key is the same.
+    /// existing subscription is returned when its options are the same.
     /// </summary>
     [DomName("subscribe")]
     public async Task<PushSubscription> Subscribe(PushSubscriptionOptionsInit? options = null)
@@ -44,7 +44,8 @@ public sealed class PushManager
         if (_subscription is { } current)
         {
             var known = current.Options.ApplicationServerKey;
-            return known == key || (known is not null && key is not null && known.AsSpan().SequenceEqual(key))
+            return current.Options.UserVisibleOnly == (options?.UserVisibleOnly ?? false)
+                && (known == key || (known is not null && key is not null && known.AsSpan().SequenceEqual(key)))
                 ? current
                 : throw new DomException(DomError.InvalidState);
         }

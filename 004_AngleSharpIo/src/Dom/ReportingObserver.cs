@@ -41,8 +41,8 @@ public sealed class ReportingObserver
         // Null window or callback fails here rather than later inside observe or notify.
         _window = window ?? throw new ArgumentNullException(nameof(window));
         _callback = callback ?? throw new ArgumentNullException(nameof(callback));
-        // Null types means every report type passes the filter; an empty array lets none through.
-        _types = options?.Types == null
+        // Null or empty types means every report type passes the filter.
+        _types = options?.Types is not { Length: > 0 }
             ? null
             : new HashSet<String>(options.Types, StringComparer.Ordinal);
         _buffered = options?.Buffered ?? false;

@@ -73,7 +73,7 @@ internal static class RequestBody
                 var data = parameters.ToString()!;
                 return new SerializedBody(
                     new MemoryStream(Encoding.UTF8.GetBytes(data)),
-                    "application/x-www-form-urlencoded; charset=UTF-8");
+                    "application/x-www-form-urlencoded;charset=UTF-8");
             }
 
             case ReadableStream readableStream:
@@ -86,7 +86,7 @@ internal static class RequestBody
                 if (stream.CanSeek)
                     stream.Seek(0, SeekOrigin.Begin);
 
-                return new SerializedBody(stream, blob.Type);
+                return new SerializedBody(stream, String.IsNullOrEmpty(blob.Type) ? null : blob.Type);
             }
 
             default:

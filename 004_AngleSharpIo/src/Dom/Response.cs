@@ -84,7 +84,7 @@ public sealed class Response
     public Boolean IsOk => Status >= 200 && Status <= 299;
 
     [DomName("url")]
-    public String Url => _response.Address?.Href ?? String.Empty;
+    public String Url => _response.Address is { } address ? new AngleSharp.Dom.Url(address) { Fragment = null }.Href : String.Empty;
 
     [DomName("redirected")]
     public Boolean IsRedirected => _isRedirected;

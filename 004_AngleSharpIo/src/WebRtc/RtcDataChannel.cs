@@ -37,7 +37,7 @@ namespace AngleSharp.Io.WebRtc
             MaxRetransmits = options.MaxRetransmits;
             Protocol = options.Protocol ?? String.Empty;
             Negotiated = options.Negotiated;
-            Id = options.Id;
+            Id = options.Negotiated ? options.Id : null;
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace AngleSharp.Io.WebRtc
         /// that will be assigned one automatically during negotiation.
         /// </summary>
         [DomName("id")]
-        public UInt16? Id { get; private set; }
+        public UInt16? Id { get; internal set; }
 
         /// <summary>
         /// The state of the channel.

@@ -269,7 +269,7 @@ namespace AngleSharp.Io.WebRtc
 
         RtcDataChannel IRtcPeerHost.CreateRemoteDataChannel(String label, RtcDataChannelInit options)
         {
-            var channel = new RtcDataChannel(this, label, options);
+            var channel = new RtcDataChannel(this, label, options) { Id = options.Id };
             _channels.Add(channel);
             return channel;
         }
