@@ -66,5 +66,7 @@ public class SelectorQueryTests
         style["selectedStyleSheetSet"].Set!(document, "a");
         Assert.Equal([false, true], new[] { sheets[0]!.IsDisabled, sheets[1]!.IsDisabled });
         Assert.Equal("a", style["lastStyleSheetSet"].Get!(document));
+        head.AppendChild(document.CreateElement(NamespaceNames.SvgUri, "style")).TextContent = "p { color: red }";
+        Assert.Equal(3, ((IStyleSheetList)style["styleSheets"].Get!(document)!).Length);
     }
 }

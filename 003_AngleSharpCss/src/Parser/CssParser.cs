@@ -5,6 +5,7 @@ using AngleSharp.Css.Values;
 using AngleSharp.Css.Dom.Events;
 using AngleSharp.Dom;
 using AngleSharp.Html.Dom;
+using AngleSharp.Svg.Dom;
 using AngleSharp.Text;
 using System;
 using System.Collections.Generic;
@@ -383,8 +384,8 @@ public sealed class CssParser(IBrowsingContext? context = null)
 }
 
 /// <summary>
-/// Gives the sheets of style elements, parsed again when their text or media changed; a
-/// context takes it as a service. Link elements have none, since nothing is loaded.
+/// Gives the sheets of HTML and SVG style elements, parsed again when their text or media
+/// changed; a context takes it as a service. Link elements have none, since nothing is loaded.
 /// </summary>
 public sealed class CssStyleSheetProvider : IStyleSheetProvider
 {
@@ -393,16 +394,23 @@ public sealed class CssStyleSheetProvider : IStyleSheetProvider
     /// <inheritdoc />
     public IStyleSheet? GetSheet(IElement owner)
     {
-        if (owner is not IHtmlStyleElement style || !(String.IsNullOrEmpty(style.Type) || style.Type.Isi("text/css")))
+        var (type, media) = owner switch
+        {
+            IHtmlStyleElement html => (html.Type, html.Media),
+            ISvgStyleElement svg => (svg.Type, svg.Media),
+            _ => (null, null),
+        };
+
+        if (owner is not (IHtmlStyleElement or ISvgStyleElement) || !(String.IsNullOrEmpty(type) || type.Isi("text/css")))
         {
             return null;
         }
 
         var text = owner.TextContent ?? String.Empty;
 
-        if (!_sheets.TryGetValue(owner, out var entry) || entry.Item1 != text || entry.Item2 != style.Media)
+        if (!_sheets.TryGetValue(owner, out var entry) || entry.Item1 != text || entry.Item2 != media)
         {
-            entry = Tuple.Create(text, style.Media, new CssParser(owner.Owner?.Context).ParseStyleSheet(text, owner, style.Media));
+            entry = Tuple.Create(text, media, new CssParser(owner.Owner?.Context).ParseStyleSheet(text, owner, media));
             _sheets.AddOrUpdate(owner, entry);
         }
 
