@@ -352,12 +352,7 @@ namespace AngleSharp.Io.Dom
                 // Each pending request gets its own posted Abort error; its operation is dropped
                 // without running.
                 var (request, _) = _operations.Dequeue();
-                Database.Scheduler.Post(() =>
-                {
-                    request.SetError(new DomException(DomError.Abort));
-                    request.FireError();
-                    PassOn("error", bubbles: true, cancelable: true);
-                });
+                Database.Scheduler.Post(() => FailAborted(request));
             }
 
             // Posted after the request errors, so the abort event comes after them in posting
@@ -411,9 +406,7 @@ namespace AngleSharp.Io.Dom
                 // The transaction rolled back while this request was
                 // queued, so it never runs against the database.
                 _isRunning = false;
-                request.SetError(new DomException(DomError.Abort));
-                request.FireError();
-                PassOn("error", bubbles: true, cancelable: true);
+                FailAborted(request);
                 return;
             }
 
@@ -480,6 +473,14 @@ namespace AngleSharp.Io.Dom
             }
 
             Next();
+        }
+
+        private void FailAborted(IdbRequest request)
+        {
+            // The request's AbortError bubbles on to the transaction and the database.
+            request.SetError(new DomException(DomError.Abort));
+            request.FireError();
+            PassOn("error", bubbles: true, cancelable: true);
         }
 
         private Boolean PassOn(String type, Boolean bubbles, Boolean cancelable)
