@@ -29,6 +29,9 @@ public class FetchTypesTests
         var response = new Response("héllo", new ResponseInit { Status = 201 });
         var streamed = new Response(new Blob(new Object[] { "a", new Byte[] { 98 } }, new BlobPropertyBag { Type = "Text/Plain" }));
         var reader = streamed.Body.GetReader();
+        var early = new Response("abc");
+        _ = early.Body;
+        var clone = early.Clone();
 
         Assert.Equal(("PUT", "text/plain;charset=UTF-8"), (copy.Method, copy.Headers.Get("content-type")));
         Assert.Equal("hi", await copy.Text());
@@ -41,6 +44,8 @@ public class FetchTypesTests
         Assert.True(streamed.IsBodyUsed);
         await Assert.ThrowsAsync<InvalidOperationException>(() => streamed.Text());
         Assert.Throws<InvalidOperationException>(() => new FetchRequest(window, "http://127.0.0.1/", new FetchOptions { Body = "x" }));
+        Assert.Equal("abc", await clone.Text());
+        Assert.Equal(new Byte[] { 97, 98, 99 }, ((ArraySegment<Byte>)(await early.Body.GetReader().Read()).Value!).ToArray());
     }
 
     [Fact]

@@ -109,7 +109,7 @@ public sealed class Response
                 _body = CreateBodyStream();
                 _body.OnDisturbed(() => _isBodyUsed = true);
                 // Aborting the fetch's signal errors the body with its reason.
-                _signal?.OnAbort(() => _body.ErrorInternal(_signal.Reason));
+                _signal?.OnAbort(() => _body?.ErrorInternal(_signal.Reason));
             }
 
             return _body;
@@ -216,6 +216,10 @@ public sealed class Response
         {
             var content = _response.Content;
             _sharedBody = new Lazy<Task<Byte[]>>(() => ReadAllAsync(content));
+            // A body stream made before, still unread, is locked and replaced by one over the
+            // shared buffer, so the content has one reader.
+            _body?.GetReader();
+            _body = null;
         }
 
         return new Response(this);
